@@ -1,0 +1,14 @@
+public enum ACT_AI_HP
+{
+	/// <summary>
+	/// OK is 0, the default value; MAX equals HP_END, which is 6.
+	/// </summary>
+	OK,
+	HP_100,
+	HP_75,
+	HP_50,
+	HP_25,
+	HP_10,
+	HP_END,
+	MAX = HP_END
+}

@@ -1,0 +1,69 @@
+/// <summary>
+/// Projectile sound ids, stored as short. NONE (-1) means no sound. Values are written out and run
+/// 0 to 53 with no gaps.
+/// </summary>
+public enum ACT_ATTACK_EN_FLY : short {
+NONE = -1,
+/// <summary>
+/// A new entry needs the next free number, 54, and must sit above MAX.
+/// </summary>
+EN_N_BAT_FLYID02 = 0,
+EN_GTBAT_FLYID02 = 1,
+EN_SKLTA_FLYID02 = 2,
+EN_SKLTA_FLYID02_1 = 3,
+EN_SKLTA_FLYID07 = 4,
+EN_SKLTA_FLYID07_1 = 5,
+EN_SKLTA_FLYID03 = 6,
+EN_SKLTA_FLYID03_1 = 7,
+EN_SKLTA_FLYID02_2 = 8,
+EN_SKLAR_FLYID02 = 9,
+EN_SKLAR_FLYID02_1 = 10,
+EN_SKLAR_FLYID07 = 11,
+EN_SKLAR_FLYID07_1 = 12,
+EN_SKLAR_FLYID03 = 13,
+EN_SKLAR_FLYID03_1 = 14,
+EN_SKLAR_FLYID02_2 = 15,
+EN_SKLAR_FLYID04 = 16,
+EN_SKLAR_FLYID05 = 17,
+EN_SKLAR_FLYID06 = 18,
+EN_GOBAC_FLY_EO = 19,
+EN_GOBAC_FLYID02 = 20,
+EN_GOBAC_FLYID02_1 = 21,
+EN_GOBAC_FLYID03 = 22,
+EN_GOBAC_FLYID03_2 = 23,
+EN_GOBAC_FLYID05 = 24,
+EN_GOBAC_FLYID06 = 25,
+EN_GOBAR_FLYID02 = 26,
+EN_GOBAR_FLYID02_1 = 27,
+EN_GOBAR_FLYID03 = 28,
+EN_GOBAR_FLYID03_2 = 29,
+EN_GOBAR_FLYID05 = 30,
+EN_GOBAR_FLYID06 = 31,
+EN_GREDM_FLYID06 = 32,
+EN_GHOST_FLYID01_R = 33,
+EN_FANTM_FLYID01_R = 34,
+EN_FANTM_FLYID05_R = 35,
+EN_IMP___FLYID04 = 36,
+EN_LESDM_FLYID05 = 37,
+EN_ZOMBI_FLYID03 = 38,
+EN_GARGO_FLYID07 = 39,
+EN_SUCUB_CC_FLYID05 = 40,
+EN_LESDM_CC_FLYID05 = 41,
+EN_SKLTA_FLYID04 = 42,
+EN_SKLTA_FLYID05 = 43,
+EN_SKLTA_FLYID06 = 44,
+DRAGON_FLY_LASER = 45,
+EN_SUCUB_FLYID06 = 46,
+EN_LESDM_FLYID05_2 = 47,
+EN_LESDM_FLYID05_3 = 48,
+EN_GHOST_FLYID01_L = 49,
+EN_GHOST_FLYID05 = 50,
+EN_FANTM_FLYID08 = 51,
+EN_FANTM_FLYID09 = 52,
+EN_FANTM_FLYID10 = 53,
+/// <summary>
+/// MAX takes the last value plus one (53 + 1 = 54), so it equals the number of ids only while the
+/// explicit values stay contiguous from zero.
+/// </summary>
+MAX,
+};

@@ -1,0 +1,40 @@
+using UnityEngine;
+
+/// <summary>
+/// Monster master data; a name of "none" marks an entry whose name was never filled in, with races
+/// and growths as lookup tables.
+/// </summary>
+public class MonsterDataBase {
+	public class Monster {
+		public int id;
+		public string name = "none";
+		public int rarity;
+		public int variation;
+		public int race;
+		public int size;
+		public int growth;
+		public int cost;
+		public int range;
+		public int card_direction;
+		public int card_move_type;
+		public int card_attack_type;
+		public int is_auction;
+		public int t_id;
+		public int edi_t_id;
+		public int orb_type;
+	}
+	
+	public class Race {
+		public int id;
+		public string name = "none";
+	}
+	
+	public class Growth {
+		public int id;
+		public string name = "none";
+	}
+	
+	public Monster[] monsters;
+	public Race[] races;
+	public Growth[] growths;
+}

@@ -1,0 +1,99 @@
+using UnityEngine;
+
+// ランキング画面：国プラグ
+public class RankingViewNation : RankingViewBase
+{
+	// スライダーを出さないリスト件数の上限
+	private readonly int NoScrollLimit = 5;
+
+	//=========================================
+	override protected void InitList()
+	{
+		if (m_rankingRespData == null)
+		{
+			return;
+		}
+
+		int AddNum = 0;
+		SIM_Ranking Allrankingdata = m_rankingRespData.m_data;
+		if (Allrankingdata.ranking_nation == null)
+		{
+			return;
+		}
+
+		AddNum = Allrankingdata.ranking_nation.Length;
+
+		for (int i = 0; i < AddNum; i++)
+		{
+			// A failed instantiate or a missing item script stops the loop early and also skips
+			// the page number and slider update.
+			GameObject instance = Instantiate(m_PrefabListRanking) as GameObject;
+
+			if (instance == null)
+			{
+				return;
+			}
+
+			instance.SetActive(true);
+
+			RankingNationListItemScript ranking = instance.GetComponentInChildren<RankingNationListItemScript>();
+
+			if (ranking == null)
+			{
+				return;
+			}
+
+			// ランキングの登録
+			ranking.Set(Allrankingdata.ranking_nation[i]);
+
+			// リストにランキングを追加
+			m_ScrollList.AddItem(instance);
+
+		}
+
+		// ページ数代入
+		m_PageNum.Text = Allrankingdata.ranking_common.page + "/" + Allrankingdata.ranking_common.page_max;
+
+		// 上限を超えていたらスライダーを表示する
+		if (AddNum > NoScrollLimit)
+		{
+			m_ArrowSlider.SetActive(true);
+			m_ArrowSlider.GetComponent<ArrowSliderScript>().AdjustSlider();
+		}
+		else
+		{
+			m_ArrowSlider.SetActive(false);
+		}
+
+	}
+
+	//1行のスクロールの量を返す
+	override protected float OneLineScrollSize()
+	{
+		return 0.08f;
+	}
+
+	//スクロールするのはどれくらいでするか
+	override protected int HitScrollLineOffset()
+	{
+		return 2;
+	}
+
+	//現在表示中のランキングのアイテム数を返す
+	override protected int GetRankingListItemNum()
+	{
+		if(m_rankingRespData.m_data.ranking_nation == null)
+		{
+			return 0;
+		}
+		return m_rankingRespData.m_data.ranking_nation.Length;
+	}
+
+	//ランキング種類を返す
+	public override int GetRankingType()
+	{
+		// Must match case 10 in the manager's InitialSetup and the type sent by CoNation.
+		return 10;
+	}
+
+}

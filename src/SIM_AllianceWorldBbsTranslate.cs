@@ -1,0 +1,7 @@
+/// <summary>
+/// Translated text of one message.
+/// </summary>
+public class SIM_AllianceWorldBbsTranslate
+{
+    public string body;
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// This holds no members or methods.
+/// </summary>
+public class SimCastleBesieged
+{
+	public SimCastleBesieged() {}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+using common;
+
+// SimulationScene用Input管理
+
+public class SimUIManager : UIManager
+{
+}

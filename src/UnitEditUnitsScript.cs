@@ -1,0 +1,20 @@
+using UnityEngine;
+using PointerEvent;
+using SimpleWebRpc;
+using CodeStage.AntiCheat.ObscuredTypes;
+using SRPG;
+using Network;
+
+/// <summary>
+/// These fields are wired in the inspector. The large and small arrays are indexed in the same
+/// order as the position mask tables in UnitEditUnits.
+/// </summary>
+public class UnitEditUnitsScript : MonoBehaviour {
+	//--------------------------------------------------------------
+	//  Memberの外部変数定義
+	//--------------------------------------------------------------
+	public Transform LayoutsTransform;
+	public GameObject CommanderLayout;
+	public GameObject[] MonsterSizeLLayoutsArray;
+	public GameObject[] MonsterSizeSLayoutsArray;
+}

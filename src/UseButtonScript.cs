@@ -1,0 +1,5 @@
+using UnityEngine;
+
+//使用する
+public class UseButtonScript : MonoBehaviour {
+}
