@@ -1,0 +1,9 @@
+// Stand-in for the Unity engine: AnimationBlendMode, how an animation state mixes with others.
+namespace UnityEngine
+{
+	public enum AnimationBlendMode
+	{
+		Blend = 0,
+		Additive = 1,
+	}
+}

@@ -1,0 +1,15 @@
+// Stand-in for the Unity engine: AsyncOperation, a level load that ends at the end of the frame.
+namespace UnityEngine
+{
+	public class AsyncOperation : YieldInstruction
+	{
+		internal bool m_IsDone;
+
+		public bool isDone { get { return m_IsDone; } }
+		public float progress { get { return m_IsDone ? 1f : 0f; } }
+		public int priority { get; set; }
+		public bool allowSceneActivation { get; set; }
+
+		public AsyncOperation() { allowSceneActivation = true; }
+	}
+}

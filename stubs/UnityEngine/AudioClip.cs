@@ -1,0 +1,8 @@
+// Stand-in for the Unity engine: AudioClip, a sound asset (holds no samples here).
+namespace UnityEngine
+{
+	public class AudioClip : Object
+	{
+		public float length { get; set; }
+	}
+}

@@ -1,0 +1,9 @@
+// Stand-in for the Unity engine: AudioListener, the ears of the scene (global volume kept, nothing heard).
+namespace UnityEngine
+{
+	public class AudioListener : Behaviour
+	{
+		public static float volume { get; set; } = 1f;
+		public static bool pause { get; set; }
+	}
+}

@@ -1,0 +1,16 @@
+// Stand-in for the Unity engine: Collider, the shape of an object for hits (the stand-in hits nothing).
+namespace UnityEngine
+{
+	public class Collider : Component
+	{
+		public bool enabled { get; set; } = true;
+		public bool isTrigger { get; set; }
+		public Bounds bounds { get { return new Bounds( transform.position, Vector3.zero ); } }
+
+		internal override void CopyStateTo( Component clone )
+		{
+			Collider c = (Collider)clone;
+			c.enabled = enabled; c.isTrigger = isTrigger;
+		}
+	}
+}

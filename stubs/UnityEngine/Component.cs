@@ -1,0 +1,63 @@
+// Stand-in for the Unity engine: Component, a part attached to a GameObject.
+using System;
+
+namespace UnityEngine
+{
+	public class Component : Object
+	{
+		internal GameObject m_GameObject;
+
+		public GameObject gameObject { get { return m_GameObject; } }
+		public Transform transform { get { return m_GameObject != null ? m_GameObject.transform : null; } }
+
+		public override string name
+		{
+			get { return m_GameObject != null ? m_GameObject.name : base.name; }
+			set { if( m_GameObject != null ) m_GameObject.name = value; else base.name = value; }
+		}
+
+		public string tag
+		{
+			get { return m_GameObject.tag; }
+			set { m_GameObject.tag = value; }
+		}
+
+		public Renderer renderer { get { return m_GameObject.renderer; } }
+		public Animation animation { get { return m_GameObject.animation; } }
+		public AudioSource audio { get { return m_GameObject.audio; } }
+		public Camera camera { get { return m_GameObject.camera; } }
+		public Collider collider { get { return m_GameObject.collider; } }
+		public ParticleSystem particleSystem { get { return m_GameObject.particleSystem; } }
+		public GUIText guiText { get { return m_GameObject.guiText; } }
+
+		public bool CompareTag( string tag ) { return m_GameObject.CompareTag( tag ); }
+
+		public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
+		public Component GetComponent( Type type ) { return m_GameObject.GetComponent( type ); }
+		public Component GetComponent( string type ) { return m_GameObject.GetComponent( type ); }
+		public T GetComponentInChildren<T>() { return m_GameObject.GetComponentInChildren<T>(); }
+		public Component GetComponentInChildren( Type type ) { return m_GameObject.GetComponentInChildren( type ); }
+		public T[] GetComponentsInChildren<T>() { return m_GameObject.GetComponentsInChildren<T>(); }
+		public T[] GetComponentsInChildren<T>( bool includeInactive ) { return m_GameObject.GetComponentsInChildren<T>( includeInactive ); }
+		public Component[] GetComponentsInChildren( Type type ) { return m_GameObject.GetComponentsInChildren( type ); }
+		public Component[] GetComponentsInChildren( Type type, bool includeInactive ) { return m_GameObject.GetComponentsInChildren( type, includeInactive ); }
+		public T GetComponentInParent<T>() { return m_GameObject.GetComponentInParent<T>(); }
+		public T[] GetComponents<T>() { return m_GameObject.GetComponents<T>(); }
+		public Component[] GetComponents( Type type ) { return m_GameObject.GetComponents( type ); }
+
+		public void SendMessage( string methodName ) { m_GameObject.SendMessage( methodName, null, SendMessageOptions.RequireReceiver ); }
+		public void SendMessage( string methodName, object value ) { m_GameObject.SendMessage( methodName, value, SendMessageOptions.RequireReceiver ); }
+		public void SendMessage( string methodName, object value, SendMessageOptions options ) { m_GameObject.SendMessage( methodName, value, options ); }
+		public void SendMessage( string methodName, SendMessageOptions options ) { m_GameObject.SendMessage( methodName, null, options ); }
+		public void SendMessageUpwards( string methodName ) { m_GameObject.SendMessageUpwards( methodName, null, SendMessageOptions.RequireReceiver ); }
+		public void SendMessageUpwards( string methodName, object value ) { m_GameObject.SendMessageUpwards( methodName, value, SendMessageOptions.RequireReceiver ); }
+		public void SendMessageUpwards( string methodName, object value, SendMessageOptions options ) { m_GameObject.SendMessageUpwards( methodName, value, options ); }
+		public void BroadcastMessage( string methodName ) { m_GameObject.BroadcastMessage( methodName, null, SendMessageOptions.RequireReceiver ); }
+		public void BroadcastMessage( string methodName, object parameter ) { m_GameObject.BroadcastMessage( methodName, parameter, SendMessageOptions.RequireReceiver ); }
+		public void BroadcastMessage( string methodName, object parameter, SendMessageOptions options ) { m_GameObject.BroadcastMessage( methodName, parameter, options ); }
+		public void BroadcastMessage( string methodName, SendMessageOptions options ) { m_GameObject.BroadcastMessage( methodName, null, options ); }
+
+		// Copies the engine state of a component onto its clone (Instantiate); scripts copy their fields instead.
+		internal virtual void CopyStateTo( Component clone ) { }
+	}
+}

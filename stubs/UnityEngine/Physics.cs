@@ -1,0 +1,17 @@
+// Stand-in for the Unity engine: Physics, casts into the scene. The stand-in has no physics: casts hit nothing.
+namespace UnityEngine
+{
+	public static class Physics
+	{
+		public static Vector3 gravity { get; set; } = new Vector3( 0f, -9.81f, 0f );
+
+		public static bool Raycast( Ray ray, out RaycastHit hitInfo ) { hitInfo = new RaycastHit(); return false; }
+		public static bool Raycast( Ray ray, out RaycastHit hitInfo, float distance ) { hitInfo = new RaycastHit(); return false; }
+		public static bool Raycast( Ray ray, out RaycastHit hitInfo, float distance, int layerMask ) { hitInfo = new RaycastHit(); return false; }
+		public static bool Raycast( Ray ray, float distance, int layerMask ) { return false; }
+		public static bool Raycast( Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance, int layerMask ) { hitInfo = new RaycastHit(); return false; }
+		public static bool SphereCast( Vector3 origin, float radius, Vector3 direction, out RaycastHit hitInfo, float distance ) { hitInfo = new RaycastHit(); return false; }
+		public static bool SphereCast( Vector3 origin, float radius, Vector3 direction, out RaycastHit hitInfo, float distance, int layerMask ) { hitInfo = new RaycastHit(); return false; }
+		public static RaycastHit[] RaycastAll( Ray ray, float distance, int layerMask ) { return new RaycastHit[0]; }
+	}
+}

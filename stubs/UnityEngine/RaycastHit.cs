@@ -1,0 +1,12 @@
+// Stand-in for the Unity engine: RaycastHit, the result of a physics cast (the stand-in hits nothing).
+namespace UnityEngine
+{
+	public struct RaycastHit
+	{
+		public Vector3 point { get; set; }
+		public Vector3 normal { get; set; }
+		public float distance { get; set; }
+		public Collider collider { get; set; }
+		public Transform transform { get { return collider != null ? collider.transform : null; } }
+	}
+}

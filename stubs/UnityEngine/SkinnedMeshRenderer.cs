@@ -1,0 +1,8 @@
+// Stand-in for the Unity engine: SkinnedMeshRenderer, the renderer of a skinned mesh (draws nothing).
+namespace UnityEngine
+{
+	public class SkinnedMeshRenderer : Renderer
+	{
+		public Mesh sharedMesh { get; set; }
+	}
+}

@@ -1,0 +1,103 @@
+// Stand-in for the Unity engine: WWW, a real HTTP request through .NET (file:// read from disk),
+// done in the background; a coroutine that yields it resumes once it is done.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Net.Http;
+using System.Text;
+using System.Threading.Tasks;
+
+namespace UnityEngine
+{
+	public class WWW : IDisposable
+	{
+		static readonly HttpClient s_Client = new HttpClient();
+
+		string m_Url;
+		Task m_Task;
+		byte[] m_Bytes;
+		string m_Error;
+		Dictionary<string, string> m_Headers = new Dictionary<string, string>();
+
+		public WWW( string url ) : this( url, null, null ) { }
+
+		public WWW( string url, WWWForm form ) : this( url, form.data, form.headers ) { }
+
+		public WWW( string url, byte[] postData ) : this( url, postData, null ) { }
+
+		public WWW( string url, byte[] postData, Hashtable headers )
+		{
+			m_Url = url;
+			m_Task = Task.Run( () => Fetch( postData, headers ) );
+		}
+
+		void Fetch( byte[] postData, Hashtable headers )
+		{
+			try
+			{
+				if( m_Url.StartsWith( "file://", StringComparison.OrdinalIgnoreCase ) )
+				{
+					m_Bytes = File.ReadAllBytes( new Uri( m_Url ).LocalPath );
+					return;
+				}
+				HttpRequestMessage request = new HttpRequestMessage( postData != null ? HttpMethod.Post : HttpMethod.Get, m_Url );
+				if( postData != null ) request.Content = new ByteArrayContent( postData );
+				if( headers != null )
+				{
+					foreach( DictionaryEntry h in headers )
+					{
+						string key = h.Key.ToString(), value = h.Value.ToString();
+						if( !request.Headers.TryAddWithoutValidation( key, value ) && request.Content != null )
+						{
+							request.Content.Headers.Remove( key );
+							request.Content.Headers.TryAddWithoutValidation( key, value );
+						}
+					}
+				}
+				using( HttpResponseMessage response = s_Client.SendAsync( request ).GetAwaiter().GetResult() )
+				{
+					lock( m_Headers )
+					{
+						m_Headers["STATUS"] = "HTTP/" + response.Version + " " + (int)response.StatusCode + " " + response.ReasonPhrase;
+						foreach( KeyValuePair<string, IEnumerable<string>> h in response.Headers ) m_Headers[h.Key.ToUpperInvariant()] = string.Join( ", ", h.Value );
+						foreach( KeyValuePair<string, IEnumerable<string>> h in response.Content.Headers ) m_Headers[h.Key.ToUpperInvariant()] = string.Join( ", ", h.Value );
+					}
+					m_Bytes = response.Content.ReadAsByteArrayAsync().GetAwaiter().GetResult();
+					if( !response.IsSuccessStatusCode ) m_Error = (int)response.StatusCode + " " + response.ReasonPhrase;
+				}
+			}
+			catch( Exception e )
+			{
+				Exception inner = e;
+				while( inner.InnerException != null ) inner = inner.InnerException;
+				m_Error = inner.Message;
+			}
+		}
+
+		public string url { get { return m_Url; } }
+		public bool isDone { get { return m_Task.IsCompleted; } }
+		public float progress { get { return isDone ? 1f : 0f; } }
+		public float uploadProgress { get { return isDone ? 1f : 0f; } }
+		public string error { get { return isDone ? m_Error : null; } }
+		public byte[] bytes { get { return isDone && m_Bytes != null ? m_Bytes : new byte[0]; } }
+		public string text { get { return Encoding.UTF8.GetString( bytes ); } }
+
+		public Dictionary<string, string> responseHeaders
+		{
+			get { lock( m_Headers ) return new Dictionary<string, string>( m_Headers ); }
+		}
+
+		// Engine asset bundles are not written: the download yields none.
+		public AssetBundle assetBundle { get { return null; } }
+
+		public void Dispose() { }
+
+		public static WWW LoadFromCacheOrDownload( string url, int version ) { return new WWW( url ); }
+
+		public static string EscapeURL( string s ) { return System.Web.HttpUtility.UrlEncode( s, Encoding.UTF8 ); }
+		public static string EscapeURL( string s, Encoding e ) { return System.Web.HttpUtility.UrlEncode( s, e ); }
+		public static string UnEscapeURL( string s ) { return System.Web.HttpUtility.UrlDecode( s, Encoding.UTF8 ); }
+		public static string UnEscapeURL( string s, Encoding e ) { return System.Web.HttpUtility.UrlDecode( s, e ); }
+	}
+}
