@@ -3,6 +3,8 @@ using UnityEngine;
 
 public class AutoSpriteBase : SpriteBase
 {
+	public string[] stateNames = new string[0];
+
 	protected int m_curAnim;
 	protected string m_curAnimName;
 	protected int m_curFrame;
@@ -31,6 +33,14 @@ public class AutoSpriteBase : SpriteBase
 		m_curAnimName = name;
 		m_curFrame = frame;
 		m_animating = true;
+	}
+
+	/// <summary>
+	/// The index of the named state, or -1.
+	/// </summary>
+	public int GetStateIndex(string stateName)
+	{
+		return System.Array.IndexOf(stateNames, stateName);
 	}
 
 	public void PauseAnim()

@@ -4,6 +4,8 @@ public interface IUIListObject : IUIObject
 	int Index { get; set; }
 	string Text { get; set; }
 	bool selected { get; set; }
+	SpriteText TextObj { get; }
+	void Unclip();
 	void SetList(UIScrollList list);
 	UIScrollList GetScrollList();
 }

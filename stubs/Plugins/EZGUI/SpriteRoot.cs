@@ -22,6 +22,7 @@ public class SpriteRoot : MonoBehaviour
 	public Color color = Color.white;
 	public ANCHOR_METHOD anchor = ANCHOR_METHOD.MIDDLE_CENTER;
 	public bool isClone;
+	public Vector3 offset;
 
 	protected bool m_hidden;
 	protected bool m_clipped;

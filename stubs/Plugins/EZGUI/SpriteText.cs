@@ -23,6 +23,7 @@ public class SpriteText : MonoBehaviour
 	public float lineSpacing = 1.1f;
 	public Anchor_Pos anchor = Anchor_Pos.Upper_Left;
 	public bool isClone;
+	public bool m_TranslateText;
 
 	protected Mesh mesh;
 	protected bool m_hidden;

@@ -31,6 +31,11 @@ public class UIButton : ControlBase
 		}
 	}
 
+	public void SetControlState(CONTROL_STATE s, bool suppressTransition)
+	{
+		SetControlState(s);
+	}
+
 	public virtual void SetControlState(CONTROL_STATE s)
 	{
 		m_ctrlState = s;

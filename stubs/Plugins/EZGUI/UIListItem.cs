@@ -20,6 +20,11 @@ public class UIListItem : UIButton, IUIListObject
 		set { m_selected = value; }
 	}
 
+	public SpriteText TextObj
+	{
+		get { return spriteText; }
+	}
+
 	public void SetList(UIScrollList list)
 	{
 		m_list = list;

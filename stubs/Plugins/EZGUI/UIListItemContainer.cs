@@ -22,6 +22,11 @@ public class UIListItemContainer : ControlBase, IUIListObject
 		set { m_selected = value; }
 	}
 
+	public SpriteText TextObj
+	{
+		get { return spriteText; }
+	}
+
 	public void SetList(UIScrollList list)
 	{
 		m_list = list;

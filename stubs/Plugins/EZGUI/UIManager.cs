@@ -35,6 +35,40 @@ public class UIManager : MonoBehaviour
 	public bool blockInput
 	{
 		get { return m_lockCount > 0; }
+		set { m_lockCount = value ? Mathf.Max(m_lockCount, 1) : 0; }
+	}
+
+	public IKeyFocusable FocusObject
+	{
+		get { return focusObj; }
+		set { focusObj = value; }
+	}
+
+	/// <summary>
+	/// The first active pointer aimed at the control, if any.
+	/// </summary>
+	public bool GetPointer(IUIObject obj, out POINTER_INFO ptr)
+	{
+		for (int i = 0; i < NUM_POINTERS; ++i)
+		{
+			if (pointers[0, i].active && pointers[0, i].targetObj == obj)
+			{
+				ptr = pointers[0, i];
+				return true;
+			}
+		}
+		ptr = new POINTER_INFO();
+		return false;
+	}
+
+	/// <summary>
+	/// Aims the pointers that are aimed at one control at another.
+	/// </summary>
+	public void Retarget(IUIObject oldObj, IUIObject newObj)
+	{
+		for (int i = 0; i < NUM_POINTERS; ++i)
+			if (pointers[0, i].targetObj == oldObj)
+				pointers[0, i].targetObj = newObj;
 	}
 
 	public void LockInput()

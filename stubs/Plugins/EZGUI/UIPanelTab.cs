@@ -5,12 +5,6 @@ using UnityEngine;
 public class UIPanelTab : UIRadioBtn
 {
 	public UIPanel panel;
-	public AudioSource soundToPlay;
-
-	public int GetStateIndex()
-	{
-		return m_stateIndex;
-	}
 
 	public override bool controlIsEnabled
 	{
@@ -28,12 +22,5 @@ public class UIPanelTab : UIRadioBtn
 			SetState(value ? 0 : 1);
 		if (panel != null)
 			panel.StartTransition(value ? UIPanelManager.SHOW_MODE.OFF_TO_ON : UIPanelManager.SHOW_MODE.ON_TO_OFF_IMMEDIATELY);
-	}
-
-	protected override void Clicked()
-	{
-		if (!m_value && soundToPlay != null)
-			soundToPlay.Play();
-		base.Clicked();
 	}
 }

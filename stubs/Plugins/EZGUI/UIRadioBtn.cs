@@ -6,6 +6,7 @@ using System.Collections.Generic;
 public class UIRadioBtn : ControlBase
 {
 	public int radioGroup;
+	public AudioSource soundToPlay;
 
 	protected bool m_value;
 
@@ -46,6 +47,8 @@ public class UIRadioBtn : ControlBase
 	{
 		if (m_value)
 			return;
+		if (soundToPlay != null)
+			soundToPlay.Play();
 		Value = true;
 		ValueChanged();
 	}

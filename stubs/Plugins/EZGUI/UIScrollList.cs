@@ -259,6 +259,11 @@ public class UIScrollList : MonoBehaviour, IUIObject
 		ScrollToItem(GetItem(index), scrollTime, snapEasing);
 	}
 
+	public void ScrollToItem(IUIListObject item, float scrollTime)
+	{
+		ScrollToItem(item, scrollTime, snapEasing);
+	}
+
 	public void ScrollToItem(int index, float scrollTime, EZAnimation.EASING_TYPE easing)
 	{
 		ScrollToItem(GetItem(index), scrollTime, easing);

@@ -6,6 +6,7 @@ public class UISlider : ControlBase
 {
 	public Vector2 knobSize;
 	public float stopKnobFromEdge;
+	public float defaultValue;
 
 	protected float m_value;
 	protected UIScrollKnob m_knob;
@@ -14,6 +15,12 @@ public class UISlider : ControlBase
 	{
 		get { return m_value; }
 		set { m_value = Mathf.Clamp01(value); }
+	}
+
+	public override void Start()
+	{
+		base.Start();
+		Value = defaultValue;
 	}
 
 	public UIScrollKnob GetKnob()

@@ -5,40 +5,41 @@ using UnityEngine;
 public class UIStateToggleBtn : ControlBase
 {
 	public AudioSource soundToPlay;
-	public AudioSource soundOnClick;
 
-	protected string[] m_stateNames = new string[0];
 	protected int m_curToggleState;
+
+	/// <summary>
+	/// The current toggle state.
+	/// </summary>
+	public int StateNum
+	{
+		get { return m_curToggleState; }
+	}
 
 	/// <summary>
 	/// The number of toggle states: the named ones, and at least two.
 	/// </summary>
-	public int StateNum
+	protected int StateCount
 	{
-		get { return Mathf.Max(2, m_stateNames.Length); }
-	}
-
-	public int GetStateIndex()
-	{
-		return m_curToggleState;
+		get { return Mathf.Max(2, stateNames.Length); }
 	}
 
 	public void SetToggleState(int index)
 	{
-		m_curToggleState = Mathf.Clamp(index, 0, StateNum - 1);
+		m_curToggleState = Mathf.Clamp(index, 0, StateCount - 1);
 		SetState(m_curToggleState);
 	}
 
 	public void SetToggleState(string stateName)
 	{
-		int index = System.Array.IndexOf(m_stateNames, stateName);
+		int index = GetStateIndex(stateName);
 		if (index >= 0)
 			SetToggleState(index);
 	}
 
 	public int ToggleState()
 	{
-		SetToggleState((m_curToggleState + 1) % StateNum);
+		SetToggleState((m_curToggleState + 1) % StateCount);
 		return m_curToggleState;
 	}
 

@@ -21,6 +21,12 @@ public class UITextField : ControlBase, IKeyFocusable
 		commitDelegate = del;
 	}
 
+	public string text
+	{
+		get { return Text; }
+		set { Text = value; }
+	}
+
 	public string Content
 	{
 		get { return Text; }
