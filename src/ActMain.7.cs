@@ -1,5 +1,4 @@
 using UnityEngine;
-using ActionStarter;
 
 public partial class ActMain : MonoBehaviour
 {

@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using RaidCommon;
 using ReportParseResult;
-using Report;
+using static Report;
 using ReportNS;
 using BackyardCommon;
 

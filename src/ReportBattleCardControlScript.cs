@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Report;
+using static Report;
 using ReportParseResult;
 using ReportNS;
 

@@ -3,7 +3,7 @@ using System.Collections;
 
 using System;
 using System.Collections.Generic;
-using ActionStarter;
+using static ActionStarter;
 
 public class ResurrectionScript : MonoBehaviour
 {	

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Report;
 
 namespace AnimLog
 {

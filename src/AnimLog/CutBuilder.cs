@@ -1,7 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using Report;
+using static Report;
 
 namespace AnimLog
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using Report;
 
 namespace AnimLog
 {

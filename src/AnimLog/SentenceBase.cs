@@ -1,5 +1,5 @@
 using System;
-using Report;
+using static Report;
 using UnityEngine;
 
 namespace AnimLog

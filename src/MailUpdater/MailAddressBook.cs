@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using SimMailStarter;
-using SimMailUpdater;
 
 namespace MailUpdater
 {

@@ -1,6 +1,6 @@
 using System;
 using UnityEngine;
-using Report;
+using static Report;
 
 namespace AnimLog.Script
 {
