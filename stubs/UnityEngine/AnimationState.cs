@@ -11,6 +11,8 @@ namespace UnityEngine
 			weight = 1f;
 		}
 
+		public static implicit operator bool( AnimationState exists ) { return exists != null; }
+
 		public string name { get; set; }
 		public AnimationClip clip { get; private set; }
 		public bool enabled { get; set; }

@@ -4,5 +4,6 @@ namespace UnityEngine
 	public class AudioClip : Object
 	{
 		public float length { get; set; }
+		public int frequency { get; set; } = 44100;
 	}
 }

@@ -20,6 +20,13 @@ namespace UnityEngine
 			m_Floats = new Dictionary<string, float>( source.m_Floats );
 		}
 
+		public void CopyPropertiesFromMaterial( Material mat )
+		{
+			m_Colors = new Dictionary<string, Color>( mat.m_Colors );
+			m_Textures = new Dictionary<string, Texture>( mat.m_Textures );
+			m_Floats = new Dictionary<string, float>( mat.m_Floats );
+		}
+
 		public Shader shader { get; set; }
 		public int renderQueue { get; set; }
 

@@ -8,6 +8,8 @@ namespace UnityEngine
 		public bool enableEmission { get; set; } = true;
 		public float startSpeed { get; set; }
 		public float startSize { get; set; }
+		public float startLifetime { get; set; } = 5f;
+		public float startRotation { get; set; }
 		public float playbackSpeed { get; set; } = 1f;
 		public float gravityModifier { get; set; }
 		public bool loop { get; set; }
@@ -24,7 +26,7 @@ namespace UnityEngine
 		internal override void CopyStateTo( Component clone )
 		{
 			ParticleSystem p = (ParticleSystem)clone;
-			p.enableEmission = enableEmission; p.startSpeed = startSpeed; p.startSize = startSize;
+			p.enableEmission = enableEmission; p.startSpeed = startSpeed; p.startSize = startSize; p.startLifetime = startLifetime; p.startRotation = startRotation;
 			p.playbackSpeed = playbackSpeed; p.gravityModifier = gravityModifier; p.loop = loop;
 		}
 	}

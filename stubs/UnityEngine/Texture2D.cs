@@ -19,6 +19,13 @@ namespace UnityEngine
 
 		public Color[] GetPixels() { return (Color[])m_Pixels.Clone(); }
 		public void SetPixels( Color[] colors ) { if( colors.Length == m_Pixels.Length ) m_Pixels = (Color[])colors.Clone(); }
+		public void SetPixels( int x, int y, int blockWidth, int blockHeight, Color[] colors )
+		{
+			for( int j = 0; j < blockHeight; j++ )
+			{
+				for( int i = 0; i < blockWidth; i++ ) SetPixel( x + i, y + j, colors[j * blockWidth + i] );
+			}
+		}
 		public Color GetPixel( int x, int y ) { return m_Pixels[Mathf.Clamp( y, 0, height - 1 ) * width + Mathf.Clamp( x, 0, width - 1 )]; }
 		public void SetPixel( int x, int y, Color color ) { if( x >= 0 && y >= 0 && x < width && y < height ) m_Pixels[y * width + x] = color; }
 		public void Apply() { }
