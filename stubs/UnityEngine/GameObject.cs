@@ -114,7 +114,15 @@ namespace UnityEngine
 		{
 			List<Component> list = new List<Component>();
 			foreach( Component c in m_Components ) if( type.IsInstanceOfType( c ) ) list.Add( c );
-			return list.ToArray();
+			return TypedArray( type, list );
+		}
+
+		// As in Unity, the array's element type is the type asked for, so callers may cast it.
+		static Component[] TypedArray( Type type, List<Component> list )
+		{
+			Component[] result = (Component[])Array.CreateInstance( typeof( Component ).IsAssignableFrom( type ) ? type : typeof( Component ), list.Count );
+			list.CopyTo( result );
+			return result;
 		}
 
 		public T GetComponentInChildren<T>()
@@ -151,7 +159,7 @@ namespace UnityEngine
 		{
 			List<Component> list = new List<Component>();
 			CollectInChildren( type, includeInactive, list );
-			return list.ToArray();
+			return TypedArray( type, list );
 		}
 
 		void CollectInChildren( Type type, bool includeInactive, List<Component> list )

@@ -73,7 +73,10 @@ namespace UnityEngine
 					if( type.IsInstanceOfType( c ) ) list.Add( c );
 				}
 			}
-			return list.ToArray();
+			// As in Unity, the array's element type is the type asked for, so callers may cast it.
+			Object[] result = (Object[])Array.CreateInstance( typeof( Object ).IsAssignableFrom( type ) ? type : typeof( Object ), list.Count );
+			list.CopyTo( result );
+			return result;
 		}
 
 		public static Object[] FindSceneObjectsOfType( Type type ) { return FindObjectsOfType( type ); }

@@ -102,7 +102,7 @@ namespace UnityEngine
 			return new Vector3( Wrap( ex * Mathf.Rad2Deg ), Wrap( ey * Mathf.Rad2Deg ), Wrap( ez * Mathf.Rad2Deg ) );
 		}
 
-		static float Wrap( float a ) { a = a % 360f; if( a < 0f ) a += 360f; return a; }
+		static float Wrap( float a ) { a = a % 360f; if( a < 0f ) a += 360f; return a + 0f; }
 
 		public static Quaternion Inverse( Quaternion q )
 		{
