@@ -678,10 +678,12 @@ namespace UnityEngine
 					index = s_LevelIndex.Count;
 					s_LevelIndex[level.name] = index;
 				}
-				s_LoadedLevelName = level.name;
-				s_LoadedLevel = index;
 				Console.WriteLine( "level: " + level.name );
 				level.operation.m_IsDone = true;
+				// As in Unity, an additive load leaves the loaded level's name alone and sends no OnLevelWasLoaded.
+				if( level.additive ) continue;
+				s_LoadedLevelName = level.name;
+				s_LoadedLevel = index;
 				foreach( GameObject go in AllGameObjects() ) SendMessage( go, "OnLevelWasLoaded", index, SendMessageOptions.DontRequireReceiver );
 			}
 		}
