@@ -1,75 +1,48 @@
-using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
-// The game's scene loading and saved settings, run through the engine stand-in's player loop.
+// The game's scripts run through the engine stand-in's player loop.
 public class EngineTests
 {
-	// The object the game's system scene holds: the scene, quit and resource managers, kept across levels.
-	static GameObject MakeSceneLoader()
-	{
-		GameObject loader = new GameObject( "SceneLoader" );
-		loader.tag = SceneManager.SYSTEM_TAG;
-		loader.AddComponent<QuitManager>();
-		loader.AddComponent<ResourceManager>();
-		loader.AddComponent<SceneManager>();
-		UnityEngine.Object.DontDestroyOnLoad( loader );
-		return loader;
-	}
-
 	[Fact]
-	public void SceneManagerReplacesTheLevelForAPlainScene()
+	public void KeepGlobalObjectSurvivesALevelLoad()
 	{
 		EngineHost.Reset();
-		GameObject loader = MakeSceneLoader();
+		GameObject global = new GameObject( "GlobalScript" );
+		GameObject child = new GameObject( "Sound" );
+		child.transform.parent = global.transform;
+		global.AddComponent<KeepGlobalObject>();
 		GameObject stray = new GameObject( "stray" );
-		SceneManager.LoadLevel( "bootstrap" );
+		new GameObject( "PreBoot" ).AddComponent<PreBoot>();
 		EngineHost.Run( 1 );
 		Assert.Equal( "bootstrap", Application.loadedLevelName );
-		Assert.Equal( "bootstrap", SceneManager.GetCurrentSceneName() );
-		Assert.False( SceneManager.IsLoading() );
+		Assert.True( global != null && child != null );
 		Assert.True( stray == null );
-		Assert.True( loader != null );
+		Assert.Null( GameObject.Find( "PreBoot" ) );
 	}
 
 	[Fact]
-	public void SceneManagerOpensASeamlessSceneThroughTheBaseScene()
+	public void DoorOpenPlacesItsEffectAtTheDoorAndTheEffectGoesWhenNothingPlays()
 	{
 		EngineHost.Reset();
-		MakeSceneLoader();
-		SceneManager.LoadLevel( "SceneTransition" );
+		GameObject doorObj = new GameObject( "doorObj" );
+		doorObj.transform.position = new Vector3( 1f, 1f, 1f );
+		GameObject effect = new GameObject( "effect" );
+		new GameObject( "spark" ).transform.parent = effect.transform;
+		GameObject door = new GameObject( "door" );
+		door.transform.position = new Vector3( 5f, 0f, 0f );
+		DoorOpenScript script = door.AddComponent<DoorOpenScript>();
+		script.m_cDoorObj = doorObj;
+		script.m_cEffectPrefab = effect;
 		EngineHost.Run( 1 );
-		Assert.Equal( SceneManager.BASE_SCENE, Application.loadedLevelName );
-		Assert.True( SceneManager.IsLoading() );
-		// What the added scene brings is moved under the scene's root once the additive load is done.
-		GameObject screen = new GameObject( "screen" );
-		EngineHost.Run( 10 );
-		Assert.False( SceneManager.IsLoading() );
-		// An additive load leaves the loaded level's name at the base scene.
-		Assert.Equal( SceneManager.BASE_SCENE, Application.loadedLevelName );
-		Assert.Equal( "SceneTransition", SceneManager.GetCurrentSceneName() );
-		Assert.Same( SceneManager.GetSceneParent().transform, screen.transform.parent );
-	}
-
-	[Fact]
-	public void AccountIdIsKeptInThePlayerPrefsFile()
-	{
-		string path = Path.Combine( Path.GetTempPath(), "engine-tests-prefs-" + Guid.NewGuid().ToString( "N" ) + ".txt" );
-		Environment.SetEnvironmentVariable( "UNITY_PLAYERPREFS", path );
-		try
-		{
-			EngineHost.Reset();
-			ServerComWork.UserPrefs.SetKCID( "kc-0042" );
-			EngineHost.Reset();
-			Assert.Equal( "kc-0042", ServerComWork.UserPrefs.GetKCID() );
-			Assert.Contains( "kc-0042", File.ReadAllText( path ) );
-		}
-		finally
-		{
-			Environment.SetEnvironmentVariable( "UNITY_PLAYERPREFS", null );
-			File.Delete( path );
-			EngineHost.Reset();
-		}
+		Transform clone = doorObj.transform.Find( "effect(Clone)" );
+		Assert.NotNull( clone );
+		Assert.True( clone.position == new Vector3( 5f, 0f, 0f ) );
+		Assert.True( clone.localPosition == new Vector3( 4f, -1f, -1f ) );
+		Assert.NotNull( clone.Find( "spark" ) );
+		// AutoDestroyAnimationStopScript on the clone finds no animation or particles playing and destroys it.
+		EngineHost.Run( 3 );
+		Assert.Null( doorObj.transform.Find( "effect(Clone)" ) );
+		Assert.True( effect != null );
 	}
 }

@@ -13,7 +13,24 @@ namespace UnityEngine
 		public static int targetFrameRate { get; set; } = -1;
 		public static bool runInBackground { get; set; }
 		public static RuntimePlatform platform { get { return RuntimePlatform.WindowsPlayer; } }
-		public static SystemLanguage systemLanguage { get { return SystemLanguage.Japanese; } }
+		// The language of the machine's culture, as Unity reads the system's.
+		public static SystemLanguage systemLanguage
+		{
+			get
+			{
+				switch( System.Globalization.CultureInfo.CurrentUICulture.TwoLetterISOLanguageName )
+				{
+				case "ja": return SystemLanguage.Japanese;
+				case "en": return SystemLanguage.English;
+				case "fr": return SystemLanguage.French;
+				case "de": return SystemLanguage.German;
+				case "es": return SystemLanguage.Spanish;
+				case "ko": return SystemLanguage.Korean;
+				case "zh": return SystemLanguage.Chinese;
+				default: return SystemLanguage.Unknown;
+				}
+			}
+		}
 		public static string persistentDataPath { get { return Environment.CurrentDirectory; } }
 		public static string temporaryCachePath { get { return System.IO.Path.GetTempPath(); } }
 		public static string dataPath { get { return Environment.CurrentDirectory; } }

@@ -538,7 +538,7 @@ namespace UnityEngine
 		{
 			if( original == null ) throw new ArgumentException( "The Object you want to instantiate is null." );
 			GameObject srcGo = original as GameObject ?? ( original is Component ? ( (Component)original ).gameObject : null );
-			if( srcGo == null ) return CloneAsset( original );
+			if( srcGo == null ) return original.CloneAsset();
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>( ReferenceEqualityComparer.Instance );
 			GameObject copy = CloneHierarchy( srcGo, null, map );
 			copy.name = srcGo.name + "(Clone)";
@@ -584,27 +584,34 @@ namespace UnityEngine
 			return go;
 		}
 
-		static Object CloneAsset( Object original )
-		{
-			Object copy = (Object)Activator.CreateInstance( original.GetType(), true );
-			CopyFields( original, copy, new Dictionary<Object, Object>() );
-			copy.name = original.name + "(Clone)";
-			return copy;
-		}
-
-		// Copies the fields a scene keeps (public or [SerializeField], not [NonSerialized]); references into the
-		// cloned hierarchy point at the clones.
+		// Copies the fields a scene keeps: public or [SerializeField], not [NonSerialized] or readonly, of a type
+		// Unity serializes. References into the cloned hierarchy point at the clones; other fields keep what the
+		// clone's constructor gave them.
 		static void CopyFields( object src, object dst, Dictionary<Object, Object> map )
 		{
 			for( Type t = src.GetType(); t != null && t != typeof( MonoBehaviour ) && t != typeof( Object ); t = t.BaseType )
 			{
 				foreach( FieldInfo f in t.GetFields( BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly ) )
 				{
-					if( ( f.Attributes & FieldAttributes.NotSerialized ) != 0 || f.IsInitOnly ) continue;
-					if( !f.IsPublic && !f.IsDefined( typeof( SerializeField ), true ) ) continue;
-					f.SetValue( dst, CopyValue( f.GetValue( src ), map, 0 ) );
+					if( IsKept( f ) ) f.SetValue( dst, CopyValue( f.GetValue( src ), map, 0 ) );
 				}
 			}
+		}
+
+		static bool IsKept( FieldInfo f )
+		{
+			if( ( f.Attributes & FieldAttributes.NotSerialized ) != 0 || f.IsInitOnly ) return false;
+			if( !f.IsPublic && !f.IsDefined( typeof( SerializeField ), true ) ) return false;
+			return IsKeptType( f.FieldType );
+		}
+
+		static bool IsKeptType( Type t )
+		{
+			if( t.IsPrimitive || t.IsEnum || t == typeof( string ) || typeof( Object ).IsAssignableFrom( t ) ) return true;
+			if( t.IsArray ) return t.GetArrayRank() == 1 && IsKeptType( t.GetElementType() );
+			if( t.IsGenericType ) return t.GetGenericTypeDefinition() == typeof( List<> ) && IsKeptType( t.GetGenericArguments()[0] );
+			if( t.IsValueType && t.Assembly == typeof( Object ).Assembly ) return true;
+			return !t.IsAbstract && !t.IsInterface && ( t.Attributes & TypeAttributes.Serializable ) != 0 && !typeof( Delegate ).IsAssignableFrom( t );
 		}
 
 		static object CopyValue( object value, Dictionary<Object, Object> map, int depth )
@@ -617,28 +624,33 @@ namespace UnityEngine
 				return map.TryGetValue( o, out mapped ) ? mapped : value;
 			}
 			Type t = value.GetType();
-			if( t.IsPrimitive || t.IsEnum || value is string || depth > 8 ) return value;
+			if( t.IsPrimitive || t.IsEnum || value is string || depth > 8 || ( t.IsValueType && t.Assembly == typeof( Object ).Assembly ) ) return value;
 			Array arr = value as Array;
 			if( arr != null )
 			{
 				Array copy = (Array)arr.Clone();
-				for( int i = 0; i < arr.Length && arr.Rank == 1; i++ ) copy.SetValue( CopyValue( arr.GetValue( i ), map, depth + 1 ), i );
+				for( int i = 0; i < arr.Length; i++ ) copy.SetValue( CopyValue( arr.GetValue( i ), map, depth + 1 ), i );
 				return copy;
 			}
-			if( t.IsGenericType && t.GetGenericTypeDefinition() == typeof( List<> ) )
+			IList items = value as IList;
+			if( items != null )
 			{
 				IList list = (IList)Activator.CreateInstance( t );
-				foreach( object item in (IList)value ) list.Add( CopyValue( item, map, depth + 1 ) );
+				foreach( object item in items ) list.Add( CopyValue( item, map, depth + 1 ) );
 				return list;
 			}
-			if( t.IsValueType || ( t.Attributes & TypeAttributes.Serializable ) == 0 || t.IsGenericType ) return value;
-			object obj;
-			try { obj = Activator.CreateInstance( t, true ); }
-			catch( MissingMethodException ) { return value; }
-			foreach( FieldInfo f in t.GetFields( BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic ) )
+			object obj = value;
+			if( !t.IsValueType )
 			{
-				if( ( f.Attributes & FieldAttributes.NotSerialized ) != 0 || f.IsInitOnly ) continue;
-				f.SetValue( obj, CopyValue( f.GetValue( value ), map, depth + 1 ) );
+				try { obj = Activator.CreateInstance( t, true ); }
+				catch( MissingMethodException ) { obj = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject( t ); }
+			}
+			for( Type b = t; b != null && b != typeof( object ); b = b.BaseType )
+			{
+				foreach( FieldInfo f in b.GetFields( BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly ) )
+				{
+					if( IsKept( f ) ) f.SetValue( obj, CopyValue( f.GetValue( value ), map, depth + 1 ) );
+				}
 			}
 			return obj;
 		}

@@ -27,6 +27,13 @@ namespace UnityEngine
 			m_Floats = new Dictionary<string, float>( mat.m_Floats );
 		}
 
+		internal override Object CloneAsset()
+		{
+			Material copy = new Material( this );
+			copy.name = name + "(Clone)";
+			return copy;
+		}
+
 		public Shader shader { get; set; }
 		public int renderQueue { get; set; }
 

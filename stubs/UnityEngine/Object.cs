@@ -22,6 +22,15 @@ namespace UnityEngine
 
 		public int GetInstanceID() { return m_InstanceID; }
 
+		// An asset's copy for Instantiate: its fields as they are, under a new id and a "(Clone)" name.
+		internal virtual Object CloneAsset()
+		{
+			Object copy = (Object)MemberwiseClone();
+			copy.m_InstanceID = s_NextID++;
+			copy.m_Name = m_Name + "(Clone)";
+			return copy;
+		}
+
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 		public override bool Equals( object o ) { return this == ( o as Object ) && ( o == null || o is Object ); }
 		public override int GetHashCode() { return m_InstanceID; }
