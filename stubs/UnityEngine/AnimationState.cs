@@ -17,11 +17,6 @@ namespace UnityEngine
 		public AnimationClip clip { get; private set; }
 		public bool enabled { get; set; }
 		public float time { get; set; }
-		public float normalizedTime
-		{
-			get { return length > 0f ? time / length : 0f; }
-			set { time = value * length; }
-		}
 		public float speed { get; set; }
 		public float weight { get; set; }
 		public int layer { get; set; }

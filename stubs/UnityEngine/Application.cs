@@ -1,17 +1,12 @@
 // Stand-in for the Unity engine: Application, levels, quitting and the player's settings.
-using System;
-
 namespace UnityEngine
 {
 	public static class Application
 	{
 		public static string loadedLevelName { get { return EngineHost.s_LoadedLevelName; } }
-		public static int loadedLevel { get { return EngineHost.s_LoadedLevel; } }
 		public static bool isLoadingLevel { get { return EngineHost.IsLoadingLevel(); } }
 		public static bool isPlaying { get { return true; } }
-		public static bool isEditor { get { return false; } }
 		public static int targetFrameRate { get; set; } = -1;
-		public static bool runInBackground { get; set; }
 		public static RuntimePlatform platform { get { return RuntimePlatform.WindowsPlayer; } }
 		// The language of the machine's culture, as Unity reads the system's.
 		public static SystemLanguage systemLanguage
@@ -31,10 +26,6 @@ namespace UnityEngine
 				}
 			}
 		}
-		public static string persistentDataPath { get { return Environment.CurrentDirectory; } }
-		public static string temporaryCachePath { get { return System.IO.Path.GetTempPath(); } }
-		public static string dataPath { get { return Environment.CurrentDirectory; } }
-		public static string streamingAssetsPath { get { return System.IO.Path.Combine( Environment.CurrentDirectory, "StreamingAssets" ); } }
 
 		public static void LoadLevel( string name ) { EngineHost.LoadLevel( name, false ); }
 		public static void LoadLevelAdditive( string name ) { EngineHost.LoadLevel( name, true ); }

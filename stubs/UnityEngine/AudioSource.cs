@@ -9,7 +9,6 @@ namespace UnityEngine
 		public float volume { get; set; } = 1f;
 		public float pitch { get; set; } = 1f;
 		public bool loop { get; set; }
-		public bool mute { get; set; }
 		public bool playOnAwake { get; set; } = true;
 		public float time { get; set; }
 		public bool isPlaying { get { return m_Playing && clip != null; } }
@@ -25,7 +24,7 @@ namespace UnityEngine
 		{
 			base.CopyStateTo( clone );
 			AudioSource a = (AudioSource)clone;
-			a.clip = clip; a.volume = volume; a.pitch = pitch; a.loop = loop; a.mute = mute; a.playOnAwake = playOnAwake;
+			a.clip = clip; a.volume = volume; a.pitch = pitch; a.loop = loop; a.playOnAwake = playOnAwake;
 		}
 	}
 }

@@ -19,12 +19,5 @@ namespace UnityEngine
 			Vector3 lo = min, hi = max;
 			return point.x >= lo.x && point.x <= hi.x && point.y >= lo.y && point.y <= hi.y && point.z >= lo.z && point.z <= hi.z;
 		}
-
-		public void Encapsulate( Vector3 point )
-		{
-			Vector3 lo = Vector3.Min( min, point ), hi = Vector3.Max( max, point );
-			m_Center = ( lo + hi ) * 0.5f;
-			m_Extents = ( hi - lo ) * 0.5f;
-		}
 	}
 }

@@ -7,7 +7,7 @@ namespace UnityEngine
 		{
 			get
 			{
-				GameObject go = GameObject.FindGameObjectWithTag( "MainCamera" );
+				GameObject go = GameObject.FindWithTag( "MainCamera" );
 				return go != null ? go.GetComponent<Camera>() : null;
 			}
 		}
@@ -20,14 +20,12 @@ namespace UnityEngine
 		public bool isOrthoGraphic { get { return orthographic; } set { orthographic = value; } }
 		public float orthographicSize { get; set; } = 5f;
 		public float depth { get; set; }
-		public int cullingMask { get; set; } = -1;
-		public Color backgroundColor { get; set; }
 		public CameraClearFlags clearFlags { get; set; }
 		public Rect rect { get; set; } = new Rect( 0f, 0f, 1f, 1f );
 		public float aspect { get { return Screen.height != 0 ? (float)Screen.width / Screen.height : 1f; } }
 		public Matrix4x4 projectionMatrix { get; set; } = Matrix4x4.identity;
-		public float pixelWidth { get { return Screen.width * rect.width; } }
-		public float pixelHeight { get { return Screen.height * rect.height; } }
+		float pixelWidth { get { return Screen.width * rect.width; } }
+		float pixelHeight { get { return Screen.height * rect.height; } }
 
 		// Screen point of a world point: the camera's view, then a perspective or orthographic projection onto its pixel rect.
 		public Vector3 WorldToScreenPoint( Vector3 position )
@@ -47,17 +45,6 @@ namespace UnityEngine
 			return transform.TransformPoint( new Vector3( x, y, position.z ) );
 		}
 
-		public Vector3 WorldToViewportPoint( Vector3 position )
-		{
-			Vector3 s = WorldToScreenPoint( position );
-			return new Vector3( ( s.x - Screen.width * rect.x ) / pixelWidth, ( s.y - Screen.height * rect.y ) / pixelHeight, s.z );
-		}
-
-		public Vector3 ViewportToWorldPoint( Vector3 position )
-		{
-			return ScreenToWorldPoint( new Vector3( Screen.width * rect.x + position.x * pixelWidth, Screen.height * rect.y + position.y * pixelHeight, position.z ) );
-		}
-
 		public Ray ScreenPointToRay( Vector3 position )
 		{
 			if( orthographic )
@@ -72,7 +59,7 @@ namespace UnityEngine
 		// Half width and half height of the view at a distance along the camera's forward axis.
 		Vector2 HalfExtents( float distance )
 		{
-			float h = orthographic ? orthographicSize : Mathf.Tan( fieldOfView * 0.5f * Mathf.Deg2Rad ) * distance;
+			float h = orthographic ? orthographicSize : (float)System.Math.Tan( fieldOfView * 0.5f * Mathf.Deg2Rad ) * distance;
 			if( h == 0f ) h = 1E-06f;
 			return new Vector2( h * aspect * ( rect.width / rect.height ), h );
 		}
@@ -83,7 +70,7 @@ namespace UnityEngine
 			Camera c = (Camera)clone;
 			c.fieldOfView = fieldOfView; c.nearClipPlane = nearClipPlane; c.farClipPlane = farClipPlane;
 			c.orthographic = orthographic; c.orthographicSize = orthographicSize; c.depth = depth;
-			c.cullingMask = cullingMask; c.backgroundColor = backgroundColor; c.clearFlags = clearFlags; c.rect = rect;
+			c.clearFlags = clearFlags; c.rect = rect;
 		}
 	}
 }

@@ -30,7 +30,6 @@ namespace UnityEngine
 		public ParticleSystem particleSystem { get { return m_GameObject.particleSystem; } }
 		public GUIText guiText { get { return m_GameObject.guiText; } }
 
-		public bool CompareTag( string tag ) { return m_GameObject.CompareTag( tag ); }
 
 		public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
 		public Component GetComponent( Type type ) { return m_GameObject.GetComponent( type ); }
@@ -49,9 +48,6 @@ namespace UnityEngine
 		public void SendMessage( string methodName, object value ) { m_GameObject.SendMessage( methodName, value, SendMessageOptions.RequireReceiver ); }
 		public void SendMessage( string methodName, object value, SendMessageOptions options ) { m_GameObject.SendMessage( methodName, value, options ); }
 		public void SendMessage( string methodName, SendMessageOptions options ) { m_GameObject.SendMessage( methodName, null, options ); }
-		public void SendMessageUpwards( string methodName ) { m_GameObject.SendMessageUpwards( methodName, null, SendMessageOptions.RequireReceiver ); }
-		public void SendMessageUpwards( string methodName, object value ) { m_GameObject.SendMessageUpwards( methodName, value, SendMessageOptions.RequireReceiver ); }
-		public void SendMessageUpwards( string methodName, object value, SendMessageOptions options ) { m_GameObject.SendMessageUpwards( methodName, value, options ); }
 		public void BroadcastMessage( string methodName ) { m_GameObject.BroadcastMessage( methodName, null, SendMessageOptions.RequireReceiver ); }
 		public void BroadcastMessage( string methodName, object parameter ) { m_GameObject.BroadcastMessage( methodName, parameter, SendMessageOptions.RequireReceiver ); }
 		public void BroadcastMessage( string methodName, object parameter, SendMessageOptions options ) { m_GameObject.BroadcastMessage( methodName, parameter, options ); }

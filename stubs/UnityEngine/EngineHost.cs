@@ -35,7 +35,6 @@ namespace UnityEngine
 		static List<GameObject> s_Objects = new List<GameObject>();
 		static List<MonoBehaviour> s_Behaviours = new List<MonoBehaviour>();
 		static List<Coroutine> s_Coroutines = new List<Coroutine>();
-		static List<Animation> s_Animations = new List<Animation>();
 		static List<Invocation> s_Invokes = new List<Invocation>();
 		static List<PendingDestroy> s_Destroys = new List<PendingDestroy>();
 		static List<PendingLevel> s_Levels = new List<PendingLevel>();
@@ -45,8 +44,6 @@ namespace UnityEngine
 		static double s_LastFrame;
 		internal static bool s_Quit;
 		internal static string s_LoadedLevelName = "";
-		internal static int s_LoadedLevel;
-		internal static float s_LevelLoadTime;
 
 		// Runs frames of the player loop until Application.Quit() is called or maxFrames ran; returns the frames run.
 		public static int Run( int maxFrames )
@@ -74,15 +71,12 @@ namespace UnityEngine
 			s_Objects.Clear();
 			s_Behaviours.Clear();
 			s_Coroutines.Clear();
-			s_Animations.Clear();
 			s_Invokes.Clear();
 			s_Destroys.Clear();
 			s_Levels.Clear();
 			s_LevelIndex.Clear();
 			s_Quit = false;
 			s_LoadedLevelName = "";
-			s_LoadedLevel = 0;
-			s_LevelLoadTime = 0f;
 			Time.s_Time = 0f;
 			Time.s_DeltaTime = 0f;
 			Time.s_UnscaledTime = 0f;
@@ -100,16 +94,16 @@ namespace UnityEngine
 			double wait = s_LastFrame + 1.0 / rate - Time.realtimeSinceStartup;
 			if( Time.s_FrameCount > 0 && wait > 0 ) Thread.Sleep( TimeSpan.FromSeconds( wait ) );
 			double now = Time.realtimeSinceStartup;
-			float unscaled = Time.s_FrameCount == 0 ? 0f : (float)Math.Min( now - s_LastFrame, Time.maximumDeltaTime );
+			float unscaled = Time.s_FrameCount == 0 ? 0f : (float)Math.Min( now - s_LastFrame, Time.s_MaximumDeltaTime );
 			s_LastFrame = now;
 			Time.s_UnscaledTime += unscaled;
 			Time.s_DeltaTime = unscaled * Time.s_TimeScale;
 			Time.s_Time += Time.s_DeltaTime;
 
 			StartPending();
-			while( Time.s_FixedTime + Time.fixedDeltaTime <= Time.s_Time )
+			while( Time.s_FixedTime + Time.s_FixedDeltaTime <= Time.s_Time )
 			{
-				Time.s_FixedTime += Time.fixedDeltaTime;
+				Time.s_FixedTime += Time.s_FixedDeltaTime;
 				foreach( MonoBehaviour mb in LiveBehaviours() ) if( mb.m_Started ) Call( mb, "FixedUpdate" );
 			}
 			foreach( MonoBehaviour mb in LiveBehaviours() )
@@ -118,7 +112,6 @@ namespace UnityEngine
 				else Call( mb, "Update" );
 			}
 			RunInvokes();
-			AdvanceAnimations();
 			StepCoroutines( false );
 			StartPending();
 			foreach( MonoBehaviour mb in LiveBehaviours() ) if( mb.m_Started ) Call( mb, "LateUpdate" );
@@ -481,22 +474,6 @@ namespace UnityEngine
 			}
 		}
 
-		// --- animations ---
-
-		internal static void AnimationPlaying( Animation a )
-		{
-			if( !s_Animations.Contains( a ) ) s_Animations.Add( a );
-		}
-
-		static void AdvanceAnimations()
-		{
-			s_Animations.RemoveAll( a => a.m_Destroyed );
-			foreach( Animation a in s_Animations )
-			{
-				if( a.enabled && a.gameObject.activeInHierarchy ) a.Advance( Time.s_DeltaTime );
-			}
-		}
-
 		// --- Invoke ---
 
 		internal static void ScheduleInvoke( MonoBehaviour owner, string method, float time, float repeat )
@@ -682,7 +659,6 @@ namespace UnityEngine
 						if( go.transform.parent == null && !go.m_DontDestroyOnLoad ) DestroyNow( go );
 					}
 					s_Destroys.RemoveAll( d => d.target.m_Destroyed );
-					s_LevelLoadTime = Time.s_Time;
 				}
 				int index;
 				if( !s_LevelIndex.TryGetValue( level.name, out index ) )
@@ -695,7 +671,6 @@ namespace UnityEngine
 				// As in Unity, an additive load leaves the loaded level's name alone and sends no OnLevelWasLoaded.
 				if( level.additive ) continue;
 				s_LoadedLevelName = level.name;
-				s_LoadedLevel = index;
 				foreach( GameObject go in AllGameObjects() ) SendMessage( go, "OnLevelWasLoaded", index, SendMessageOptions.DontRequireReceiver );
 			}
 		}

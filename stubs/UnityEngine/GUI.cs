@@ -4,8 +4,6 @@ namespace UnityEngine
 	public static class GUI
 	{
 		public static Color color { get; set; } = Color.white;
-		public static Color backgroundColor { get; set; } = Color.white;
-		public static Color contentColor { get; set; } = Color.white;
 		public static bool enabled { get; set; } = true;
 		public static int depth { get; set; }
 		public static Matrix4x4 matrix { get; set; } = Matrix4x4.identity;
@@ -19,8 +17,6 @@ namespace UnityEngine
 		public static void Box( Rect position, string text ) { }
 		public static void Box( Rect position, string text, GUIStyle style ) { }
 		public static bool Toggle( Rect position, bool value, string text ) { return value; }
-		public static string TextField( Rect position, string text ) { return text; }
-		public static void DrawTexture( Rect position, Texture image ) { }
 		public static Vector2 BeginScrollView( Rect position, Vector2 scrollPosition, Rect viewRect ) { return scrollPosition; }
 		public static void EndScrollView() { }
 	}

@@ -12,9 +12,5 @@ namespace UnityEngine
 		public static void EndArea() { }
 		public static Vector2 BeginScrollView( Vector2 scrollPosition, params GUILayoutOption[] options ) { return scrollPosition; }
 		public static void EndScrollView() { }
-		public static void BeginHorizontal( params GUILayoutOption[] options ) { }
-		public static void EndHorizontal() { }
-		public static void BeginVertical( params GUILayoutOption[] options ) { }
-		public static void EndVertical() { }
 	}
 }

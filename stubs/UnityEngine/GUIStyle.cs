@@ -10,13 +10,11 @@ namespace UnityEngine
 			fontSize = other.fontSize;
 			fontStyle = other.fontStyle;
 			alignment = other.alignment;
-			wordWrap = other.wordWrap;
 		}
 
 		public GUIStyleState normal { get; set; } = new GUIStyleState();
 		public int fontSize { get; set; }
 		public FontStyle fontStyle { get; set; }
 		public TextAnchor alignment { get; set; }
-		public bool wordWrap { get; set; }
 	}
 }

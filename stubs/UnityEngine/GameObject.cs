@@ -67,8 +67,6 @@ namespace UnityEngine
 			SetActive( state );
 		}
 
-		public bool CompareTag( string tag ) { return m_Tag == tag; }
-
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Animation animation { get { return GetComponent<Animation>(); } }
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
@@ -187,13 +185,6 @@ namespace UnityEngine
 		public void SendMessage( string methodName, SendMessageOptions options ) { SendMessage( methodName, null, options ); }
 		public void SendMessage( string methodName, object value, SendMessageOptions options ) { EngineHost.SendMessage( this, methodName, value, options ); }
 
-		public void SendMessageUpwards( string methodName ) { SendMessageUpwards( methodName, null, SendMessageOptions.RequireReceiver ); }
-		public void SendMessageUpwards( string methodName, object value ) { SendMessageUpwards( methodName, value, SendMessageOptions.RequireReceiver ); }
-		public void SendMessageUpwards( string methodName, object value, SendMessageOptions options )
-		{
-			for( Transform t = m_Transform; t != null; t = t.parent ) EngineHost.SendMessage( t.gameObject, methodName, value, SendMessageOptions.DontRequireReceiver );
-		}
-
 		public void BroadcastMessage( string methodName ) { BroadcastMessage( methodName, null, SendMessageOptions.RequireReceiver ); }
 		public void BroadcastMessage( string methodName, object parameter ) { BroadcastMessage( methodName, parameter, SendMessageOptions.RequireReceiver ); }
 		public void BroadcastMessage( string methodName, SendMessageOptions options ) { BroadcastMessage( methodName, null, options ); }
@@ -227,25 +218,13 @@ namespace UnityEngine
 			return null;
 		}
 
-		public static GameObject FindWithTag( string tag ) { return FindGameObjectWithTag( tag ); }
-
-		public static GameObject FindGameObjectWithTag( string tag )
+		public static GameObject FindWithTag( string tag )
 		{
 			foreach( GameObject go in EngineHost.AllGameObjects() )
 			{
 				if( go.activeInHierarchy && go.m_Tag == tag ) return go;
 			}
 			return null;
-		}
-
-		public static GameObject[] FindGameObjectsWithTag( string tag )
-		{
-			List<GameObject> list = new List<GameObject>();
-			foreach( GameObject go in EngineHost.AllGameObjects() )
-			{
-				if( go.activeInHierarchy && go.m_Tag == tag ) list.Add( go );
-			}
-			return list.ToArray();
 		}
 
 		internal void CopyStateTo( GameObject clone )

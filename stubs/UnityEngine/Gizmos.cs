@@ -9,6 +9,5 @@ namespace UnityEngine
 		public static void DrawLine( Vector3 from, Vector3 to ) { }
 		public static void DrawWireSphere( Vector3 center, float radius ) { }
 		public static void DrawCube( Vector3 center, Vector3 size ) { }
-		public static void DrawWireCube( Vector3 center, Vector3 size ) { }
 	}
 }

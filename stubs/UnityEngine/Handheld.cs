@@ -6,6 +6,5 @@ namespace UnityEngine
 		public static bool PlayFullScreenMovie( string path ) { return false; }
 		public static bool PlayFullScreenMovie( string path, Color bgColor ) { return false; }
 		public static bool PlayFullScreenMovie( string path, Color bgColor, FullScreenMovieControlMode controlMode ) { return false; }
-		public static void Vibrate() { }
 	}
 }

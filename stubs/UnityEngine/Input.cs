@@ -7,20 +7,16 @@ namespace UnityEngine
 		public static Touch[] touches { get { return new Touch[0]; } }
 		public static bool multiTouchEnabled { get; set; } = true;
 		public static Vector3 mousePosition { get { return Vector3.zero; } }
-		public static bool anyKey { get { return false; } }
-		public static bool anyKeyDown { get { return false; } }
 
 		public static Touch GetTouch( int index ) { throw new System.ArgumentException( "Index out of bounds." ); }
 		public static bool GetKey( KeyCode key ) { return false; }
 		public static bool GetKey( string name ) { return false; }
 		public static bool GetKeyDown( KeyCode key ) { return false; }
 		public static bool GetKeyDown( string name ) { return false; }
-		public static bool GetKeyUp( KeyCode key ) { return false; }
 		public static bool GetMouseButton( int button ) { return false; }
 		public static bool GetMouseButtonDown( int button ) { return false; }
 		public static bool GetMouseButtonUp( int button ) { return false; }
 		public static float GetAxis( string axisName ) { return 0f; }
-		public static bool GetButtonDown( string buttonName ) { return false; }
 		public static void ResetInputAxes() { }
 	}
 }

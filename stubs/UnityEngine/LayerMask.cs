@@ -21,8 +21,6 @@ namespace UnityEngine
 			return s_Names.Count - 1;
 		}
 
-		public static string LayerToName( int layer ) { return layer >= 0 && layer < s_Names.Count ? s_Names[layer] : ""; }
-
 		public static implicit operator int( LayerMask mask ) { return mask.m_Mask; }
 		public static implicit operator LayerMask( int intVal ) { LayerMask m = new LayerMask(); m.m_Mask = intVal; return m; }
 	}

@@ -35,7 +35,6 @@ namespace UnityEngine
 		}
 
 		public Shader shader { get; set; }
-		public int renderQueue { get; set; }
 
 		public Color color
 		{
@@ -57,7 +56,7 @@ namespace UnityEngine
 		}
 
 		public void SetTexture( string propertyName, Texture texture ) { m_Textures[propertyName] = texture; }
-		public Texture GetTexture( string propertyName )
+		Texture GetTexture( string propertyName )
 		{
 			Texture t;
 			return m_Textures.TryGetValue( propertyName, out t ) ? t : null;
@@ -69,8 +68,6 @@ namespace UnityEngine
 			float f;
 			return m_Floats.TryGetValue( propertyName, out f ) ? f : 0f;
 		}
-
-		public bool HasProperty( string propertyName ) { return m_Colors.ContainsKey( propertyName ) || m_Textures.ContainsKey( propertyName ) || m_Floats.ContainsKey( propertyName ); }
 
 		public bool SetPass( int pass ) { return true; }
 	}

@@ -51,8 +51,6 @@ namespace UnityEngine
 		}
 
 		public Vector4 GetColumn( int i ) { return new Vector4( this[0, i], this[1, i], this[2, i], this[3, i] ); }
-		public Vector4 GetRow( int i ) { return new Vector4( this[i, 0], this[i, 1], this[i, 2], this[i, 3] ); }
-		public void SetColumn( int i, Vector4 v ) { this[0, i] = v.x; this[1, i] = v.y; this[2, i] = v.z; this[3, i] = v.w; }
 
 		public void SetTRS( Vector3 pos, Quaternion q, Vector3 s ) { this = TRS( pos, q, s ); }
 
@@ -75,13 +73,6 @@ namespace UnityEngine
 			Matrix4x4 m = new Matrix4x4();
 			m.m00 = v.x; m.m11 = v.y; m.m22 = v.z; m.m33 = 1f;
 			return m;
-		}
-
-		public Vector3 MultiplyPoint( Vector3 v )
-		{
-			float w = m30 * v.x + m31 * v.y + m32 * v.z + m33;
-			Vector3 r = MultiplyPoint3x4( v );
-			return w != 0f && w != 1f ? r / w : r;
 		}
 
 		public Vector3 MultiplyPoint3x4( Vector3 v )

@@ -10,7 +10,6 @@ namespace UnityEngine
 		internal bool m_Started;
 		internal bool m_OnEnableSent;
 
-		public bool useGUILayout { get; set; }
 
 		public Coroutine StartCoroutine( IEnumerator routine ) { return EngineHost.StartCoroutine( this, routine, null ); }
 		public Coroutine StartCoroutine( string methodName ) { return StartCoroutine( methodName, null ); }
@@ -20,18 +19,12 @@ namespace UnityEngine
 			if( routine == null ) return null;
 			return EngineHost.StartCoroutine( this, routine, methodName );
 		}
-		public Coroutine StartCoroutine_Auto( IEnumerator routine ) { return StartCoroutine( routine ); }
 
 		public void StopCoroutine( string methodName ) { EngineHost.StopCoroutines( this, methodName, null ); }
 		public void StopCoroutine( IEnumerator routine ) { EngineHost.StopCoroutines( this, null, routine ); }
-		public void StopAllCoroutines() { EngineHost.StopCoroutines( this, null, null ); }
 
 		public void Invoke( string methodName, float time ) { EngineHost.ScheduleInvoke( this, methodName, time, -1f ); }
 		public void InvokeRepeating( string methodName, float time, float repeatRate ) { EngineHost.ScheduleInvoke( this, methodName, time, repeatRate ); }
-		public void CancelInvoke() { EngineHost.CancelInvoke( this, null ); }
-		public void CancelInvoke( string methodName ) { EngineHost.CancelInvoke( this, methodName ); }
-		public bool IsInvoking() { return EngineHost.IsInvoking( this, null ); }
-		public bool IsInvoking( string methodName ) { return EngineHost.IsInvoking( this, methodName ); }
 
 		public static void print( object message ) { System.Console.WriteLine( message ); }
 	}

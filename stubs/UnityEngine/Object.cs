@@ -20,8 +20,6 @@ namespace UnityEngine
 
 		public HideFlags hideFlags { get; set; }
 
-		public int GetInstanceID() { return m_InstanceID; }
-
 		// An asset's copy for Instantiate: its fields as they are, under a new id and a "(Clone)" name.
 		internal virtual Object CloneAsset()
 		{

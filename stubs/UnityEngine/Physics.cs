@@ -12,6 +12,5 @@ namespace UnityEngine
 		public static bool Raycast( Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance, int layerMask ) { hitInfo = new RaycastHit(); return false; }
 		public static bool SphereCast( Vector3 origin, float radius, Vector3 direction, out RaycastHit hitInfo, float distance ) { hitInfo = new RaycastHit(); return false; }
 		public static bool SphereCast( Vector3 origin, float radius, Vector3 direction, out RaycastHit hitInfo, float distance, int layerMask ) { hitInfo = new RaycastHit(); return false; }
-		public static RaycastHit[] RaycastAll( Ray ray, float distance, int layerMask ) { return new RaycastHit[0]; }
 	}
 }

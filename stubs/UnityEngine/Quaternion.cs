@@ -113,12 +113,6 @@ namespace UnityEngine
 
 		public static float Dot( Quaternion a, Quaternion b ) { return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w; }
 
-		public static float Angle( Quaternion a, Quaternion b )
-		{
-			float dot = Math.Min( Math.Abs( Dot( a, b ) ), 1f );
-			return (float)Math.Acos( dot ) * 2f * Mathf.Rad2Deg;
-		}
-
 		public static Quaternion Slerp( Quaternion a, Quaternion b, float t )
 		{
 			t = Mathf.Clamp01( t );
@@ -141,28 +135,6 @@ namespace UnityEngine
 			t = Mathf.Clamp01( t );
 			if( Dot( a, b ) < 0f ) b = new Quaternion( -b.x, -b.y, -b.z, -b.w );
 			return Normalize( new Quaternion( a.x + ( b.x - a.x ) * t, a.y + ( b.y - a.y ) * t, a.z + ( b.z - a.z ) * t, a.w + ( b.w - a.w ) * t ) );
-		}
-
-		public static Quaternion RotateTowards( Quaternion from, Quaternion to, float maxDegreesDelta )
-		{
-			float angle = Angle( from, to );
-			if( angle == 0f ) return to;
-			return Slerp( from, to, Math.Min( 1f, maxDegreesDelta / angle ) );
-		}
-
-		public static Quaternion FromToRotation( Vector3 fromDirection, Vector3 toDirection )
-		{
-			Vector3 f = fromDirection.normalized, t = toDirection.normalized;
-			float d = Vector3.Dot( f, t );
-			if( d >= 1f - 1E-06f ) return identity;
-			if( d <= -1f + 1E-06f )
-			{
-				Vector3 axis = Vector3.Cross( Vector3.right, f );
-				if( axis.sqrMagnitude < 1E-06f ) axis = Vector3.Cross( Vector3.up, f );
-				return AngleAxis( 180f, axis );
-			}
-			Vector3 c = Vector3.Cross( f, t );
-			return Normalize( new Quaternion( c.x, c.y, c.z, 1f + d ) );
 		}
 
 		static Quaternion Normalize( Quaternion q )

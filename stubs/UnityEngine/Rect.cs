@@ -34,11 +34,9 @@ namespace UnityEngine
 			set { m_Width = value.x; m_Height = value.y; }
 		}
 
-		public static Rect MinMaxRect( float left, float top, float right, float bottom ) { return new Rect( left, top, right - left, bottom - top ); }
 
 		public bool Contains( Vector2 point ) { return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax; }
 		public bool Contains( Vector3 point ) { return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax; }
-		public bool Overlaps( Rect other ) { return other.xMax > xMin && other.xMin < xMax && other.yMax > yMin && other.yMin < yMax; }
 
 		public static bool operator ==( Rect lhs, Rect rhs ) { return lhs.x == rhs.x && lhs.y == rhs.y && lhs.width == rhs.width && lhs.height == rhs.height; }
 		public static bool operator !=( Rect lhs, Rect rhs ) { return !( lhs == rhs ); }

@@ -8,8 +8,6 @@ namespace UnityEngine
 		public bool enabled { get; set; } = true;
 		public bool castShadows { get; set; }
 		public bool receiveShadows { get; set; }
-		public bool isVisible { get { return false; } }
-		public int sortingOrder { get; set; }
 		public Bounds bounds { get { return new Bounds( transform.position, Vector3.zero ); } }
 
 		public Material material
@@ -26,28 +24,16 @@ namespace UnityEngine
 			}
 		}
 
-		public Material sharedMaterial
-		{
-			get { return m_Materials.Length > 0 ? m_Materials[0] : null; }
-			set { material = value; }
-		}
-
 		public Material[] materials
 		{
 			get { return m_Materials; }
 			set { m_Materials = value ?? new Material[0]; }
 		}
 
-		public Material[] sharedMaterials
-		{
-			get { return m_Materials; }
-			set { materials = value; }
-		}
-
 		internal override void CopyStateTo( Component clone )
 		{
 			Renderer r = (Renderer)clone;
-			r.enabled = enabled; r.castShadows = castShadows; r.receiveShadows = receiveShadows; r.sortingOrder = sortingOrder;
+			r.enabled = enabled; r.castShadows = castShadows; r.receiveShadows = receiveShadows;
 			r.m_Materials = (Material[])m_Materials.Clone();
 		}
 	}

@@ -9,7 +9,6 @@ namespace UnityEngine
 		public static Object Load( string path ) { return null; }
 		public static Object Load( string path, Type systemTypeInstance ) { return null; }
 		public static T Load<T>( string path ) where T : Object { return null; }
-		public static Object[] LoadAll( string path ) { return new Object[0]; }
 		public static void UnloadAsset( Object assetToUnload ) { }
 		public static AsyncOperation UnloadUnusedAssets()
 		{

@@ -5,7 +5,6 @@ namespace UnityEngine
 	{
 		public static int globalMaximumLOD { get; set; }
 
-		public int maximumLOD { get; set; }
 
 		public static Shader Find( string name )
 		{

@@ -3,6 +3,5 @@ namespace UnityEngine
 {
 	public class SkinnedMeshRenderer : Renderer
 	{
-		public Mesh sharedMesh { get; set; }
 	}
 }

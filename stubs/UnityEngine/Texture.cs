@@ -7,8 +7,7 @@ namespace UnityEngine
 		public virtual int height { get; set; }
 		public FilterMode filterMode { get; set; }
 		public TextureWrapMode wrapMode { get; set; }
-		public int anisoLevel { get; set; }
 
-		public int GetNativeTextureID() { return GetInstanceID(); }
+		public int GetNativeTextureID() { return GetHashCode(); }
 	}
 }

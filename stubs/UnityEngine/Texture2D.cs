@@ -23,13 +23,14 @@ namespace UnityEngine
 		{
 			for( int j = 0; j < blockHeight; j++ )
 			{
-				for( int i = 0; i < blockWidth; i++ ) SetPixel( x + i, y + j, colors[j * blockWidth + i] );
+				for( int i = 0; i < blockWidth; i++ )
+				{
+					int px = x + i, py = y + j;
+					if( px >= 0 && py >= 0 && px < width && py < height ) m_Pixels[py * width + px] = colors[j * blockWidth + i];
+				}
 			}
 		}
-		public Color GetPixel( int x, int y ) { return m_Pixels[Mathf.Clamp( y, 0, height - 1 ) * width + Mathf.Clamp( x, 0, width - 1 )]; }
-		public void SetPixel( int x, int y, Color color ) { if( x >= 0 && y >= 0 && x < width && y < height ) m_Pixels[y * width + x] = color; }
 		public void Apply() { }
 		public void Apply( bool updateMipmaps ) { }
-		public bool LoadImage( byte[] data ) { return false; }
 	}
 }

@@ -13,12 +13,10 @@ namespace UnityEngine
 
 		public static float time { get { return s_Time; } }
 		public static float deltaTime { get { return s_DeltaTime; } }
-		public static float timeSinceLevelLoad { get { return s_Time - EngineHost.s_LevelLoadTime; } }
 		public static float realtimeSinceStartup { get { return (float)s_Clock.Elapsed.TotalSeconds; } }
 		public static int frameCount { get { return s_FrameCount; } }
-		public static float fixedTime { get { return s_FixedTime; } }
-		public static float fixedDeltaTime { get; set; } = 0.02f;
-		public static float maximumDeltaTime { get; set; } = 0.333333343f;
+		internal const float s_FixedDeltaTime = 0.02f;
+		internal const float s_MaximumDeltaTime = 0.333333343f;
 		public static float timeScale
 		{
 			get { return s_TimeScale; }

@@ -7,12 +7,10 @@ namespace UnityEngine
 		TouchScreenKeyboard( string text ) { this.text = text; }
 
 		public static bool visible { get { return false; } }
-		public static bool hideInput { get; set; }
 
 		public string text { get; set; }
 		public bool active { get; set; }
 		public bool done { get { return true; } }
-		public bool wasCanceled { get { return false; } }
 
 		public static TouchScreenKeyboard Open( string text ) { return new TouchScreenKeyboard( text ); }
 		public static TouchScreenKeyboard Open( string text, TouchScreenKeyboardType keyboardType ) { return new TouchScreenKeyboard( text ); }

@@ -47,9 +47,9 @@ namespace UnityEngine
 			get { return m_Parent == null ? m_LocalScale : Vector3.Scale( m_Parent.lossyScale, m_LocalScale ); }
 		}
 
-		public Vector3 right { get { return rotation * Vector3.right; } set { rotation = Quaternion.FromToRotation( Vector3.right, value ); } }
-		public Vector3 up { get { return rotation * Vector3.up; } set { rotation = Quaternion.FromToRotation( Vector3.up, value ); } }
-		public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation( value ); } }
+		public Vector3 right { get { return rotation * Vector3.right; } }
+		public Vector3 up { get { return rotation * Vector3.up; } }
+		public Vector3 forward { get { return rotation * Vector3.forward; } }
 
 		public Matrix4x4 localToWorldMatrix
 		{
@@ -67,7 +67,6 @@ namespace UnityEngine
 		public Vector3 InverseTransformPoint( Vector3 position ) { return worldToLocalMatrix.MultiplyPoint3x4( position ); }
 		public Vector3 InverseTransformPoint( float x, float y, float z ) { return InverseTransformPoint( new Vector3( x, y, z ) ); }
 		public Vector3 TransformDirection( Vector3 direction ) { return rotation * direction; }
-		public Vector3 InverseTransformDirection( Vector3 direction ) { return Quaternion.Inverse( rotation ) * direction; }
 
 		public void Translate( Vector3 translation ) { Translate( translation, Space.Self ); }
 		public void Translate( Vector3 translation, Space relativeTo )
@@ -93,10 +92,6 @@ namespace UnityEngine
 			if( relativeTo == Space.Self ) m_LocalRotation = m_LocalRotation * Quaternion.AngleAxis( angle, axis );
 			else rotation = Quaternion.AngleAxis( angle, axis ) * rotation;
 		}
-
-		public void LookAt( Transform target ) { LookAt( target.position, Vector3.up ); }
-		public void LookAt( Vector3 worldPosition ) { LookAt( worldPosition, Vector3.up ); }
-		public void LookAt( Vector3 worldPosition, Vector3 worldUp ) { rotation = Quaternion.LookRotation( worldPosition - position, worldUp ); }
 
 		public Transform parent
 		{
@@ -168,17 +163,6 @@ namespace UnityEngine
 		}
 
 		public Transform FindChild( string name ) { return Find( name ); }
-
-		public bool IsChildOf( Transform parent )
-		{
-			for( Transform t = this; t != null; t = t.m_Parent ) if( t == parent ) return true;
-			return false;
-		}
-
-		public void DetachChildren()
-		{
-			foreach( Transform child in new List<Transform>( m_Children ) ) child.parent = null;
-		}
 
 		public IEnumerator GetEnumerator() { return new List<Transform>( m_Children ).GetEnumerator(); }
 

@@ -85,13 +85,6 @@ namespace UnityEngine
 			Vector3 dir = from / fm * (float)Math.Cos( angle ) + rel * (float)Math.Sin( angle );
 			return dir * ( fm + ( tm - fm ) * t );
 		}
-		public static Vector3 MoveTowards( Vector3 current, Vector3 target, float maxDistanceDelta )
-		{
-			Vector3 a = target - current;
-			float m = a.magnitude;
-			if( m <= maxDistanceDelta || m == 0f ) return target;
-			return current + a / m * maxDistanceDelta;
-		}
 		public static Vector3 SmoothDamp( Vector3 current, Vector3 target, ref Vector3 currentVelocity, float smoothTime )
 		{
 			float vx = currentVelocity.x, vy = currentVelocity.y, vz = currentVelocity.z;
@@ -102,17 +95,6 @@ namespace UnityEngine
 			currentVelocity = new Vector3( vx, vy, vz );
 			return r;
 		}
-		public static float Angle( Vector3 from, Vector3 to )
-		{
-			return (float)Math.Acos( Mathf.Clamp( Dot( from.normalized, to.normalized ), -1f, 1f ) ) * Mathf.Rad2Deg;
-		}
-		public static Vector3 Project( Vector3 vector, Vector3 onNormal )
-		{
-			float num = Dot( onNormal, onNormal );
-			if( num < float.Epsilon ) return zero;
-			return onNormal * Dot( vector, onNormal ) / num;
-		}
-		public static Vector3 Reflect( Vector3 inDirection, Vector3 inNormal ) { return -2f * Dot( inNormal, inDirection ) * inNormal + inDirection; }
 		public static Vector3 Min( Vector3 a, Vector3 b ) { return new Vector3( Mathf.Min( a.x, b.x ), Mathf.Min( a.y, b.y ), Mathf.Min( a.z, b.z ) ); }
 		public static Vector3 Max( Vector3 a, Vector3 b ) { return new Vector3( Mathf.Max( a.x, b.x ), Mathf.Max( a.y, b.y ), Mathf.Max( a.z, b.z ) ); }
 

@@ -2,7 +2,6 @@
 // done in the background; a coroutine that yields it resumes once it is done.
 using System;
 using System.Collections;
-using System.Collections.Generic;
 using System.IO;
 using System.Net.Http;
 using System.Text;
@@ -18,7 +17,6 @@ namespace UnityEngine
 		Task m_Task;
 		byte[] m_Bytes;
 		string m_Error;
-		Dictionary<string, string> m_Headers = new Dictionary<string, string>();
 
 		public WWW( string url ) : this( url, null, null ) { }
 
@@ -57,12 +55,6 @@ namespace UnityEngine
 				}
 				using( HttpResponseMessage response = s_Client.SendAsync( request ).GetAwaiter().GetResult() )
 				{
-					lock( m_Headers )
-					{
-						m_Headers["STATUS"] = "HTTP/" + response.Version + " " + (int)response.StatusCode + " " + response.ReasonPhrase;
-						foreach( KeyValuePair<string, IEnumerable<string>> h in response.Headers ) m_Headers[h.Key.ToUpperInvariant()] = string.Join( ", ", h.Value );
-						foreach( KeyValuePair<string, IEnumerable<string>> h in response.Content.Headers ) m_Headers[h.Key.ToUpperInvariant()] = string.Join( ", ", h.Value );
-					}
 					m_Bytes = response.Content.ReadAsByteArrayAsync().GetAwaiter().GetResult();
 					if( !response.IsSuccessStatusCode ) m_Error = (int)response.StatusCode + " " + response.ReasonPhrase;
 				}
@@ -78,15 +70,9 @@ namespace UnityEngine
 		public string url { get { return m_Url; } }
 		public bool isDone { get { return m_Task.IsCompleted; } }
 		public float progress { get { return isDone ? 1f : 0f; } }
-		public float uploadProgress { get { return isDone ? 1f : 0f; } }
 		public string error { get { return isDone ? m_Error : null; } }
 		public byte[] bytes { get { return isDone && m_Bytes != null ? m_Bytes : new byte[0]; } }
 		public string text { get { return Encoding.UTF8.GetString( bytes ); } }
-
-		public Dictionary<string, string> responseHeaders
-		{
-			get { lock( m_Headers ) return new Dictionary<string, string>( m_Headers ); }
-		}
 
 		// Engine asset bundles are not written: the download yields none.
 		public AssetBundle assetBundle { get { return null; } }
