@@ -79,7 +79,6 @@ namespace UnityEngine
 			s_LoadedLevelName = "";
 			Time.s_Time = 0f;
 			Time.s_DeltaTime = 0f;
-			Time.s_UnscaledTime = 0f;
 			Time.s_FixedTime = 0f;
 			Time.s_FrameCount = 0;
 			Time.s_TimeScale = 1f;
@@ -96,7 +95,6 @@ namespace UnityEngine
 			double now = Time.realtimeSinceStartup;
 			float unscaled = Time.s_FrameCount == 0 ? 0f : (float)Math.Min( now - s_LastFrame, Time.s_MaximumDeltaTime );
 			s_LastFrame = now;
-			Time.s_UnscaledTime += unscaled;
 			Time.s_DeltaTime = unscaled * Time.s_TimeScale;
 			Time.s_Time += Time.s_DeltaTime;
 
@@ -104,32 +102,29 @@ namespace UnityEngine
 			while( Time.s_FixedTime + Time.s_FixedDeltaTime <= Time.s_Time )
 			{
 				Time.s_FixedTime += Time.s_FixedDeltaTime;
-				foreach( MonoBehaviour mb in LiveBehaviours() ) if( mb.m_Started ) Call( mb, "FixedUpdate" );
+				foreach( MonoBehaviour mb in LiveBehaviours() ) if( mb.m_Started && IsLive( mb ) ) Call( mb, "FixedUpdate" );
 			}
 			foreach( MonoBehaviour mb in LiveBehaviours() )
 			{
+				if( !IsLive( mb ) ) continue;
 				if( !mb.m_Started ) StartBehaviour( mb );
 				else Call( mb, "Update" );
 			}
 			RunInvokes();
 			StepCoroutines( false );
 			StartPending();
-			foreach( MonoBehaviour mb in LiveBehaviours() ) if( mb.m_Started ) Call( mb, "LateUpdate" );
+			foreach( MonoBehaviour mb in LiveBehaviours() ) if( mb.m_Started && IsLive( mb ) ) Call( mb, "LateUpdate" );
 			StepCoroutines( true );
 			RunDestroys();
 			RunLevelLoads();
 			Time.s_FrameCount++;
 		}
 
-		static List<MonoBehaviour> LiveBehaviours()
-		{
-			List<MonoBehaviour> list = new List<MonoBehaviour>();
-			foreach( MonoBehaviour mb in s_Behaviours )
-			{
-				if( !mb.m_Destroyed && mb.m_Enabled && mb.m_Awoken && mb.gameObject.activeInHierarchy ) list.Add( mb );
-			}
-			return list;
-		}
+		// A script gets its messages while it is enabled on an active object (a script disabled or destroyed
+		// earlier in the same pass is skipped).
+		static bool IsLive( MonoBehaviour mb ) { return !mb.m_Destroyed && mb.m_Enabled && mb.m_Awoken && mb.gameObject.activeInHierarchy; }
+
+		static List<MonoBehaviour> LiveBehaviours() { return s_Behaviours.FindAll( IsLive ); }
 
 		static void StartPending()
 		{
@@ -138,7 +133,7 @@ namespace UnityEngine
 				bool any = false;
 				foreach( MonoBehaviour mb in LiveBehaviours() )
 				{
-					if( mb.m_Started ) continue;
+					if( mb.m_Started || !IsLive( mb ) ) continue;
 					StartBehaviour( mb );
 					any = true;
 				}
@@ -353,6 +348,11 @@ namespace UnityEngine
 			catch( TargetInvocationException e )
 			{
 				Console.Error.WriteLine( e.InnerException );
+				return null;
+			}
+			catch( ArgumentException e )
+			{
+				Console.Error.WriteLine( e );
 				return null;
 			}
 			IEnumerator routine = result as IEnumerator;

@@ -5,7 +5,6 @@ namespace UnityEngine
 	{
 		internal static float s_Time;
 		internal static float s_DeltaTime;
-		internal static float s_UnscaledTime;
 		internal static int s_FrameCount;
 		internal static float s_TimeScale = 1f;
 		internal static float s_FixedTime;
