@@ -54,7 +54,7 @@ namespace UnityEngine
 				Frame();
 				frames++;
 			}
-			if( s_Quit )
+			if( s_Quit && frames > 0 )
 			{
 				foreach( GameObject go in AllGameObjects() ) SendMessage( go, "OnApplicationQuit", null, SendMessageOptions.DontRequireReceiver );
 			}
