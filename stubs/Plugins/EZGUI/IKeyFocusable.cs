@@ -4,7 +4,6 @@ using UnityEngine;
 public interface IKeyFocusable
 {
 	GameObject gameObject { get; }
-	string Content { get; }
 	string SetInputText(string inputText, ref int insertPt);
 	void Commit();
 }

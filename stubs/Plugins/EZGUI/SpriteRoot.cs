@@ -65,11 +65,6 @@ public class SpriteRoot : MonoBehaviour
 		m_hidden = tf;
 	}
 
-	public bool IsHidden()
-	{
-		return m_hidden;
-	}
-
 	public void SetUVs(Rect uv)
 	{
 		m_uvRect = uv;

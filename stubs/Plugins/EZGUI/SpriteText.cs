@@ -20,7 +20,6 @@ public class SpriteText : MonoBehaviour
 	public string text = "";
 	public Color color = Color.white;
 	public float characterSize = 1.0f;
-	public float lineSpacing = 1.1f;
 	public Anchor_Pos anchor = Anchor_Pos.Upper_Left;
 	public bool isClone;
 	public bool m_TranslateText;
@@ -40,9 +39,12 @@ public class SpriteText : MonoBehaviour
 		set { SetColor(value); }
 	}
 
+	/// <summary>
+	/// The height of one line: one character size.
+	/// </summary>
 	public float LineSpan
 	{
-		get { return characterSize * lineSpacing; }
+		get { return characterSize; }
 	}
 
 	public float TotalWidth
@@ -51,10 +53,6 @@ public class SpriteText : MonoBehaviour
 	}
 
 	protected virtual void Awake()
-	{
-	}
-
-	public virtual void Start()
 	{
 	}
 
@@ -100,10 +98,5 @@ public class SpriteText : MonoBehaviour
 	public void Hide(bool tf)
 	{
 		m_hidden = tf;
-	}
-
-	public bool IsHidden()
-	{
-		return m_hidden;
 	}
 }

@@ -129,7 +129,7 @@ public class UIScrollList : MonoBehaviour, IUIObject
 		InsertItem(item, items.Count);
 	}
 
-	public void InsertItem(IUIListObject item, int position)
+	protected void InsertItem(IUIListObject item, int position)
 	{
 		if (item == null)
 			return;

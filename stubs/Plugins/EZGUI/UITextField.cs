@@ -27,11 +27,6 @@ public class UITextField : ControlBase, IKeyFocusable
 		set { Text = value; }
 	}
 
-	public string Content
-	{
-		get { return Text; }
-	}
-
 	/// <summary>
 	/// Takes text typed by the keyboard: the validation delegate may change it, then it is kept
 	/// and the change reported.
