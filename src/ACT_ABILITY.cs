@@ -1,0 +1,7 @@
+public enum ACT_ABILITY : int
+{
+	/// <summary>
+	/// NUM (7) is the length of a slot's ability table.
+	/// </summary>
+	NUM = 7,
+}

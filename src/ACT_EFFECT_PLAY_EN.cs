@@ -1,0 +1,8 @@
+public enum ACT_EFFECT_PLAY_EN : short
+{
+	/// <summary>
+	/// NONE is -1, so the first entry is 0 and indexes the enemy effect table.
+	/// </summary>
+	NONE = -1,
+	MAX,
+}

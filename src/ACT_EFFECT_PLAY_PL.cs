@@ -1,0 +1,17 @@
+public enum ACT_EFFECT_PLAY_PL : short
+{
+	/// <summary>
+	/// NONE is -1, so the first entry is 0. The four weapon-element entries of each set follow one
+	/// another in the order of ACT_BUKI_ENC (FIRE, WATER, THUNDER, WIND).
+	/// </summary>
+	NONE = -1,
+	PLAYER_COMMON_BUKI_FIRE_ATK_AO,
+	PLAYER_COMMON_BUKI_WATER_ATK_AO,
+	PLAYER_COMMON_BUKI_THUNDER_ATK_AO,
+	PLAYER_COMMON_BUKI_WIND_ATK_AO,
+	PLAYER_NINJA_USOKO_BUKI_FIRE_ATK_AO,
+	PLAYER_NINJA_USOKO_BUKI_WATER_ATK_AO,
+	PLAYER_NINJA_USOKO_BUKI_THUNDER_ATK_AO,
+	PLAYER_NINJA_USOKO_BUKI_WIND_ATK_AO,
+	MAX,
+}

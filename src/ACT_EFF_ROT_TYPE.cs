@@ -1,0 +1,4 @@
+public enum ACT_EFF_ROT_TYPE : int
+{
+	NONE = 0,
+}

@@ -1,0 +1,5 @@
+public enum ACT_ENB_AI_LOCK : short
+{
+	NONE = -1,
+	MAX,
+}

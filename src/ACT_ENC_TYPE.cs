@@ -1,0 +1,6 @@
+public enum ACT_ENC_TYPE : short
+{
+	NONE = -1,
+	BAR,
+	MAX,
+}

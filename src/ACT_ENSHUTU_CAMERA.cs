@@ -1,0 +1,4 @@
+public enum ACT_ENSHUTU_CAMERA : sbyte
+{
+	NONE = 0,
+}

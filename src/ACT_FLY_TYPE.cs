@@ -1,0 +1,4 @@
+public enum ACT_FLY_TYPE : sbyte
+{
+	NONE = 0,
+}

@@ -1,0 +1,4 @@
+public enum ACT_FORCE_KEY_ROT : sbyte
+{
+	OFF = 0,
+}

@@ -1,0 +1,4 @@
+public enum ACT_GLIZM_PHASE : int
+{
+	PHASE_1 = 0,
+}

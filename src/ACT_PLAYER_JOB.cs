@@ -1,0 +1,4 @@
+public enum ACT_PLAYER_JOB : int
+{
+	NINJA = 3,
+}

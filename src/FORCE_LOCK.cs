@@ -1,0 +1,8 @@
+public enum FORCE_LOCK : int
+{
+	OFF = 0,
+	ON,
+	STOP,
+	HARD_STOP,
+	FORCE,
+}

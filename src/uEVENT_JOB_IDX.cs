@@ -1,0 +1,4 @@
+public enum uEVENT_JOB_IDX : byte
+{
+	DEAD_ENEMY = 1,
+}
