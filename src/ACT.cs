@@ -106,7 +106,17 @@ public enum ACT_NODE : sbyte {
     /// MAX doubles as the node count (52). New nodes have to go before it, or MAX stops matching
     /// the table size.
     /// </summary>
-    MAX = 52
+    MAX = 52,
+    /// <summary>
+    /// Other names of nodes above, for the places a model names differently: DEF is NONE, the node
+    /// that is not there.
+    /// </summary>
+    DEF = NONE,
+    JIMEN = VECTOR,
+    POS_POS = CENTER,
+    HEAD = KAO,
+    ATAMA = KAO,
+    UP = KAO2,
 }
 
 [Serializable]
@@ -166,7 +176,18 @@ public enum ACT_MOVE : sbyte {
     KABE_LEFT,
     KABE_RIGHT,
     KABE_TOP,
-    KABE_BOTTOM
+    KABE_BOTTOM,
+    ESCAPE,
+    ERR_FRONT,
+    ERR_BACK,
+    ERR_LEFT,
+    ERR_RIGHT,
+    WALLHIT_FORWARD,
+    WALLHIT_BACK,
+    WALLHIT_LEFT,
+    WALLHIT_RIGHT,
+    WALLHIT_LEFTUP,
+    HIT,
 }
 
 [Serializable]

@@ -10,5 +10,9 @@ public enum ACT_AI_HP
 	HP_25,
 	HP_10,
 	HP_END,
-	MAX = HP_END
+	MAX = HP_END,
+	/// <summary>
+	/// LESS01 is another name of HP_75: HP has dropped below the first step.
+	/// </summary>
+	LESS01 = HP_75,
 }

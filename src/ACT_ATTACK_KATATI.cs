@@ -3,6 +3,6 @@ public enum ACT_ATTACK_KATATI : sbyte
 	/// <summary>
 	/// Compared by number with ACT_ATTACK_COLI_TYPE, the type of ActAttackHitData.katati.
 	/// </summary>
-	COLI = ACT_ATTACK_COLI_TYPE.CIRCLE,		// 球
-	ENSYU = ACT_ATTACK_COLI_TYPE.BOX,
+	COLI = (sbyte)ACT_ATTACK_COLI_TYPE.CIRCLE,		// 球
+	ENSYU = (sbyte)ACT_ATTACK_COLI_TYPE.BOX,
 }

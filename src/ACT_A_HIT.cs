@@ -4,5 +4,5 @@ public enum ACT_A_HIT : sbyte
 	/// Compared by number with ActAttackHitData.damage_hit: NOTHING is ACT_DAMAGE_HIT.FORCE_HIT_MUTEKI,
 	/// the hit that ignores invincibility.
 	/// </summary>
-	NOTHING = ACT_DAMAGE_HIT.FORCE_HIT_MUTEKI,
+	NOTHING = (sbyte)ACT_DAMAGE_HIT.FORCE_HIT_MUTEKI,
 }

@@ -38,7 +38,19 @@ public enum ACT_ST_SPECIAL : sbyte                      // ステータス特殊
     ENC_SLEEP,              // 変換効果（付属性眠り＃18210）    no.92
     ENC_BURN,               // 変換効果（付属性火傷＃18180）    no.93
 
-    MAX
+    MAX,
+    /// <summary>
+    /// Other names of the effects above: NUMB is STUN, NOSPEED is SLOW, SELFAID is MUTEKI and ARMOR
+    /// is S_ARMOR. STAGGER, FLINCH and KB follow MAX: they are reactions that a status change data
+    /// names and are compared, never used as an index.
+    /// </summary>
+    NUMB = STUN,
+    NOSPEED = SLOW,
+    SELFAID = MUTEKI,
+    ARMOR = S_ARMOR,
+    STAGGER = MAX + 1,
+    FLINCH,
+    KB,
 }
 
 /// <summary>
@@ -380,6 +392,31 @@ public enum ACT_STATUS_CHANGE : short
 	TITAN_PARA_UP04,				// 巨人用麻痺耐性アップ04
 	TITAN_PARA_UP05,				// 巨人用麻痺耐性アップ05
 
+	SLEEP,							// 睡眠
+	NUMB,							// しびれ
+	C_MIDOKU,						// 猛毒
+	DAMAGE_FIRE,					// 炎ダメージ
+	DAMAGE_G_FIRE,					// 炎ダメージ(大)
+	DAMAGE_ICE,						// 氷ダメージ
+	DAMAGE_G_ICE,					// 氷ダメージ(大)
+	DAMAGE_SUMAKO,
+	DAMAGE_G_SUMAKO,
+	SOUMETSU,						// 掃滅
+	DARUMA,							// だるま
+	CRYSTAL,						// クリスタル
+	COAT,							// コート
+	SILVER,							// シルバー
+	GOLD,							// ゴールド
+	FACE,							// フェイス
+	PL_CLEAR_DEBUFF,				// プレイヤー弱体解除
+	PL_GHOST,						// プレイヤー幽霊
+	LAST_STAND1,					// ラストスタンド1
+	LAST_STAND2,					// ラストスタンド2
+	LAST_STAND3,					// ラストスタンド3
+	DEAD,							// 死亡
+	VANISH,							// 消滅
+	RESURRECTION,					// 蘇生
+
 	/// <summary>
 	/// MAX counts every entry from STATUS_CLEAR on. It moves whenever an entry is added, so any
 	/// array sized by it must grow with it.
@@ -491,6 +528,9 @@ public enum ACT_SKILL_CHANGE_TGT : sbyte
 	BURN,
 	KB,
 	CURSE,
+	ATTACK = DAMAGE,		// 攻撃力
+	MINUS_ST,				// ステータス異常低下
+	ST_3,					// ステータス異常3
 }
 
 /// <summary>
@@ -692,6 +732,7 @@ public enum ACT_SKILL_NUM_TYPE : int
 	/// </summary>
 	PERCENTAGE,
 	SEISUU,
+	RATE_PER_HIT,
 }
 
 /// <summary>
@@ -713,6 +754,11 @@ public enum ACT_SYNC_ATTACK_STATE : sbyte
 	END_WAIT			,	//終了待機
 	END					,	//終了
 	TGT_CHANGE_LOCK		,	//フェイSPスキル発動中のターゲット動作
+	/// <summary>
+	/// OK and EXEC are other names of READY_OK: the wait is over and the attack runs.
+	/// </summary>
+	OK = READY_OK,
+	EXEC = READY_OK,
 }
 
 //巨人用

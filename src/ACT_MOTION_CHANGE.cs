@@ -4,5 +4,5 @@ public enum ACT_MOTION_CHANGE : int
 	/// Indexes a character's status change timers, which follow ACT_ST_SPECIAL: a stopped character
 	/// is not pushed.
 	/// </summary>
-	PUSH = ACT_ST_SPECIAL.STOP,
+	PUSH = (int)ACT_ST_SPECIAL.STOP,
 }

@@ -66,4 +66,14 @@ public enum ACT_MOTION_EN_STATE
 	OKI_UT = 58,
 	YARARE_ATTACK = 59,
 	MAX,
+	/// <summary>
+	/// These states come after MAX (60) so that MAX keeps counting the states of the table above.
+	/// </summary>
+	DAMAGE_SLIP,
+	DAMAGE_G_SLIP,
+	DAMAGE_POISON,
+	DAMAGE_G_POISON,
+	YARARE_F_SLIDE_AO,
+	YARARE_B_SLIDE_UT,
+	OUT,
 }

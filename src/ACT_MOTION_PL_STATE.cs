@@ -232,5 +232,44 @@ public enum ACT_MOTION_PL_STATE
 	/// MAX is one past HEAL01 and equals the count of real states from IDLE, so it can size
 	/// per-state tables.
 	/// </summary>
-	MAX
+	MAX,
+	/// <summary>
+	/// These states come after MAX so that MAX keeps counting the states of the table above; their
+	/// values follow on from it.
+	/// </summary>
+	ATTACK_CHARGE,
+	ATTACK_CHARGE_MAX,
+	ATTACK_CHARGE_END,
+	ATTACK_CHARGE_MAX_END_DOWN,
+	ATTACK_CHARGE2,
+	ATTACK_CHARGE2_MAX,
+	ATTACK_CHARGE2_END,
+	ATTACK_CHARGE2_MAX_END_DOWN,
+	ATTACK_CHARGE3,
+	ATTACK_CHARGE3_MAX,
+	ATTACK_CHARGE3_END,
+	ATTACK_CHARGE3_MAX_END_DOWN,
+	ATTACK_CHARGE4,
+	ATTACK_CHARGE4_MAX,
+	ATTACK_CHARGE4_END,
+	CHARGE_WALK,
+	CHARGE_WALK_ARMOR,
+	CHARGE_JUST,
+	WALK,
+	STAND,
+	GUARD_LP_1,
+	GUARD_LP_2,
+	GUARD_LP_3,
+	DAMAGE_AO,
+	DAMAGE_UT,
+	FUKI_B_AO,
+	FUKI_B_UT,
+	FUKI_END,
+	DOWN_AO,
+	DOWN_UT,
+	YARARE_F_AO_D,
+	YARARE_F_UT_D,
+	YARARE_B_AO_D,
+	YARARE_B_UT_D,
+	DEAD_WAIT,
 }

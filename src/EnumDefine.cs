@@ -305,6 +305,15 @@ public enum ACT_AT_DAMAGE_TYPE : sbyte {
 	DIRECT			        = 3,		/** 直接指定 */
 	PERCENTAGE		        = 4,		/** MHPのパーセンテージ */
 	ICON_COUNT		        = 5,		/** ダメージ用アイコン数 */
+	/// <summary>
+	/// HEAL, LOST_HP and LOST_PERSENT_HP_GOD are other names of KAIHUKU, DIRECT and PERCENTAGE.
+	/// NOGRD_PHYSICAL, physical damage that no guard stops, has no damage icon and so comes after
+	/// ICON_COUNT.
+	/// </summary>
+	HEAL = KAIHUKU,
+	LOST_HP = DIRECT,
+	LOST_PERSENT_HP_GOD = PERCENTAGE,
+	NOGRD_PHYSICAL = 6,
 }
 
 public enum ACT_BLUED_PHASE {
@@ -466,6 +475,11 @@ public enum ACT_CAMERA_SHAKE {
 	SHAKE_5,
 
 	MAX,
+	/// <summary>
+	/// NONE and NUM are other names of SHAKE_NONE and MAX.
+	/// </summary>
+	NONE = SHAKE_NONE,
+	NUM = MAX,
 }
 public enum ACT_CAMERA_TYPE {
 	NORMAL = 0,
@@ -591,6 +605,7 @@ public enum ACT_COMBO_ST_TYPE : sbyte {
 	RENGEKI_ALL,	// 連撃１回目が当たればOK
 	RENGEKI_HIT,	// 連撃全部当たったらOK
 	HIT_COUNT,		// ヒットカウント制
+	RENGEKI_ALL_HIT,	// 連撃１回目と全部が当たればOK
 }
 
 /// <summary>
@@ -600,6 +615,10 @@ public enum ACT_DAMAGE_HIT : sbyte {
 	NORMAL = 0,
 	FORCE_HIT,		// HIT 判定を無視して、あたり判定内に入ったら強制的にダメージを与える
 	FORCE_HIT_MUTEKI,	// HIT 無敵判定無視 ユイジャロット_斬り用
+	/// <summary>
+	/// MUTEKI is another name of FORCE_HIT_MUTEKI.
+	/// </summary>
+	MUTEKI = FORCE_HIT_MUTEKI,
 }
 public enum ACT_DAMAGE_STG : sbyte {
 	STAGE = 0,
@@ -614,6 +633,13 @@ public enum ACT_DAMAGE_TYPE : sbyte {
 	WEEK_CRITICAL,	/** 弱い＋クリティカル */
 	MISS,			/** ミス */
 	KAWARIMI,		/** 身代わり */
+	SPECIAL,		/** 特殊 */
+	BLOW_CRITICAL,	/** 吹っ飛びクリティカル */
+	ENC_CRITICAL,	/** エンチャントクリティカル */
+	GUARD,			/** ガード */
+	GUARD_KEIL,		/** ガード（軽減） */
+	ARMOR_BREAK,		/** アーマーブレイク */
+	EFT_EM_ARMOR_BREAK,	/** アーマーブレイク（エフェクト） */
 }
 
 /// <summary>

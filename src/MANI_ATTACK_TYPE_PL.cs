@@ -16,4 +16,8 @@ public enum MANI_ATTACK_TYPE_PL : int
 	ATTACK_CHARGE_ED_1	=  9,			// charge攻撃終了
 	ATTACK_CHARGE_ED_2	=  10,			// charge攻撃終了
 	ATTACK_CHARGE_ED_3	=  11,			// charge攻撃終了
+	GUARD_START_1		=  12,
+	GUARD_START_2		=  13,
+	GUARD_START_3		=  14,
+	ATTACK_CHARGE_ST	=  15,			// charge攻撃開始
 };
