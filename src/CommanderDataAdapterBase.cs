@@ -1,4 +1,3 @@
-using Commander;
 
 /// <summary>
 /// Wraps one commander record and works out its six formation cells when CommanderData is set.

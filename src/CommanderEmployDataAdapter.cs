@@ -1,4 +1,3 @@
-using Commander;
 
 /// <summary>
 /// Adapter that adds the hire price and the name id sent with the hire request.

@@ -1,4 +1,3 @@
-using Commander;
 using UnityEngine;
 
 

@@ -6,6 +6,13 @@ using UnityEngine;
 /// </summary>
 public class MonsterDataBase {
 	public class Monster {
+		// 0:Common, 1:Rare, 2:Epic, 3:Legend, 4:Rainbow
+		public enum Rarity {
+			RARE = 1,
+			SRARE = 2,
+			LEGEND = 3,
+		}
+
 		public int id;
 		public string name = "none";
 		public int rarity;
@@ -24,6 +31,11 @@ public class MonsterDataBase {
 		public int orb_type;
 	}
 	
+	// size 0:小 1:大
+	public static class Size {
+		public const int NONE = 0;
+	}
+
 	public class Race {
 		public int id;
 		public string name = "none";

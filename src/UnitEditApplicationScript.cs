@@ -7,6 +7,11 @@ public class UnitEditApplicationScript : MonoBehaviour
 {
 	// スタティック
 	private static UnitEditApplicationScript s_Instance = null;
+	// チュートリアルモード(TutorialInfo.Mode).
+	public static class TUTORIAL
+	{
+		public const int SYNTH = 8;
+	}
 	/// <summary>
 	/// Prefab name fragments, indexed by (int)UnitEditCommonDefine.UnitLayout in
 	/// CreateLayoutObject. Adding or reordering a layout needs a matching change here.

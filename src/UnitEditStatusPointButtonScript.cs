@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using SelJobUtil = SelJobUtility.SelJobUtil;
 
 public class UnitEditStatusPointButtonScript : MonoBehaviour
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-using CardDetailCommonDefine = SelCharacterDetailWindow.CardDetailCommonDefine;
 
 /// <summary>
 /// Window where the player spends the monster's remaining status points on growth stats, then

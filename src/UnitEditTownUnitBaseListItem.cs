@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using CardDetailCommonDefine = SelCharacterDetailWindow.CardDetailCommonDefine;
 
 /// <summary>
 /// UnitEditTownUnitBaseListItem.

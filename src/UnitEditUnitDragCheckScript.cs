@@ -1,10 +1,6 @@
 using System;
 using UnityEngine;
-using PointerEvent;
-using SimpleWebRpc;
 using CodeStage.AntiCheat.ObscuredTypes;
-using SRPG;
-using Network;
 
 /// <summary>
 /// お手入れユニット欄のドラッグ移動スクリプト

@@ -1,9 +1,5 @@
 using UnityEngine;
-using PointerEvent;
-using SimpleWebRpc;
 using CodeStage.AntiCheat.ObscuredTypes;
-using SRPG;
-using Network;
 
 /// <summary>
 /// Animates one squad panel. m_Number is its position relative to the top slot: 0 is the top,

@@ -1,11 +1,7 @@
 using System;
 using System.Text;
 using UnityEngine;
-using PointerEvent;
-using SimpleWebRpc;
 using CodeStage.AntiCheat.ObscuredTypes;
-using SRPG;
-using Network;
 
 /// <summary>
 /// The squad info plate shows the name, number, sortie errors and cost, and also holds the

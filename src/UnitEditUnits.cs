@@ -1,11 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using PointerEvent;
-using SimpleWebRpc;
 using CodeStage.AntiCheat.ObscuredTypes;
-using SRPG;
-using Network;
 
 public class UnitEditUnits {
 	//--------------------------------------------------------------

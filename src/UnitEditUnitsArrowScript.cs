@@ -1,9 +1,5 @@
 using UnityEngine;
-using PointerEvent;
-using SimpleWebRpc;
 using CodeStage.AntiCheat.ObscuredTypes;
-using SRPG;
-using Network;
 
 public class UnitEditUnitsArrowScript : MonoBehaviour {
 	//--------------------------------------------------------------

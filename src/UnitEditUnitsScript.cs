@@ -1,9 +1,5 @@
 using UnityEngine;
-using PointerEvent;
-using SimpleWebRpc;
 using CodeStage.AntiCheat.ObscuredTypes;
-using SRPG;
-using Network;
 
 /// <summary>
 /// These fields are wired in the inspector. The large and small arrays are indexed in the same

@@ -21,6 +21,7 @@ namespace UnitEditCommonDefine
 		Edit,
 		Skill,
 		Awake,
+		None,
 	};
 
 	/// <summary>

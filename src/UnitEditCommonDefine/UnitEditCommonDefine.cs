@@ -3,7 +3,6 @@ using UnityEngine;
 
 using System;
 
-using SimpleHandyTools;
 
 namespace UnitEditCommonDefine {
     /// <summary>
