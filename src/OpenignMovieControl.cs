@@ -2,15 +2,6 @@ using UnityEngine;
 using System;
 using System.Xml.Serialization;
 
-// about OpMovieScene
-public enum PAGE_TYPE{
-	FADE_BLACK,
-	FADE_WHITE,
-	TEXT,
-	MOVIE,
-	MAX
-}
-
 /// <summary>
 /// One page of the opening movie. page_type selects whether it is a fade, text or a movie, and
 /// which of the other fields apply.
