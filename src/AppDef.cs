@@ -57,4 +57,62 @@ public class AppDef
 	public static readonly Color32 COLOR_YELLOW = new Color32(255, 216, 0, 255);   //#ffd800 //Yellow
 	public static readonly Color32 COLOR_AQUA = new Color32(71, 242, 238, 255);	//#47f2ee
 
+	/// <summary>
+	/// 入力無効時間(無期限). The lock is lifted by the window that set it.
+	/// </summary>
+	public const float MIN_INFINITE = float.MaxValue;
+
+	//SystemFont
+	public const int SYSTEM_CHARACTER_MARGIN = 2;
+	public const int SYSTEM_CHARACTER_TEX_SIZE = 256;
+
+	//Tutorial
+	public const float TUTORIAL_ARROW_POSY_TILE = 40.0f;
+	public const float TUTORIAL_ARROW_POSY_TAB = 40.0f;
+	public const float TUTORIAL_ARROW_POSZ = -5.0f;
+
+	/// <summary>
+	/// 施設カテゴリ. CityBuild's own categories run FIELD = 4 to SYMBOL = 7.
+	/// </summary>
+	public enum TILE_CATEGORY
+	{
+		BASE = 0,
+		DIGGING = 1,
+	}
+	public const int TILE_CATEGORY_MAX = 8;
+
+	/// <summary>
+	/// 施設タイルID (TownTileTypeDef の値). Second tiers step by 10 as in TownTileTypeDef.
+	/// </summary>
+	public enum TILE_ID
+	{
+		BASE = TownTileTypeDef.EMPTY,
+		HEADQUARTERS = TownTileTypeDef.CASTLE_1,
+		FORT = TownTileTypeDef.CASTLE_2,
+		FORTRESS = TownTileTypeDef.CASTLE_3,
+		WOOD_DIGGING = TownTileTypeDef.A_WOOD_1,
+		STORN_DIGGING = TownTileTypeDef.A_STON_1,
+		IRON_DIGGING = TownTileTypeDef.A_IRON_1,
+		DORMITORY = TownTileTypeDef.WORKERS_HOUSE,
+		RUINED_CASTLE = TownTileTypeDef.TREASURE_HUNTER_GUILD,
+		CAMP = TownTileTypeDef.BONFIRE,
+		TRADE = TownTileTypeDef.MARKET,
+		BARRACKS = TownTileTypeDef.BARRACK_1,
+		BARRACKS_2 = TownTileTypeDef.BARRACK_2,
+		CATAPULT = TownTileTypeDef.BALLISTA,
+		SWORD = TownTileTypeDef.SHRINE_OF_ATTACK,
+		SWORD_2 = TownTileTypeDef.SHRINE_OF_ATTACK + 10,
+		BOWGUN = TownTileTypeDef.SHRINE_OF_DEFENSE,
+		BOWGUN_2 = TownTileTypeDef.SHRINE_OF_DEFENSE + 10,
+		PARTIE = TownTileTypeDef.GUILD_HALL,
+	}
+
+	/// <summary>
+	/// フィールドのタイルID. The bases (拠点) are 6000 to 6400 in TownTileTypeDef.
+	/// </summary>
+	public enum Tile
+	{
+		FORTRESS_01 = 6500,
+	}
+
 }

@@ -1671,6 +1671,12 @@ public class AppGlobal : MonoBehaviour
 	/// <summary>
 	/// デバイスのアスペクト比を取得する
 	/// </summary>
+	public static bool IsTablet()
+	{
+		// 3:2より縦長(4:3等)の画面をタブレットとする.
+		return GetDeviceAspect() < 1.5f;
+	}
+
 	public static float GetDeviceAspect()
 	{
 		// Wider than 3:2 is capped at 1.5, so the ratio below is 1 on wide screens and above 1 on
@@ -2031,6 +2037,14 @@ public class AppGlobal : MonoBehaviour
 	{
 		LOGIN,
 		HISTORY,
+	}
+
+	/// <summary>
+	/// 遷移元シーン. The city is reached from the login side.
+	/// </summary>
+	public static class SceneID
+	{
+		public const EPILOGUE_SEQ_ORIGIN CITY = EPILOGUE_SEQ_ORIGIN.LOGIN;
 	}
 
 	protected int m_isEpiloguePlay = 0;
