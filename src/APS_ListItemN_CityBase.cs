@@ -1,8 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using ServerEvent;
-using ServerEvent.ArenaPointShop;
 
 //------------------------------------------------------------
 // ポイント交換リストアイテム［カードオプジェクト］の子オブジェクト参照スクリプト

@@ -266,7 +266,7 @@ public class AnimLogApplicationScript : MonoBehaviour
 	{
 		int report_id = ReportContextScript.Current == null ? 0 : ReportContextScript.Current.report_id;
 		
-		if (CommonPrefetch.Mode != CommonPrefetch.EXEC_MODE.NONE)
+		if (CommonPrefetch.Mode != CommonPrefetch.EXEC_MODE.IDLE)
 		{
 			yield return StartCoroutine(WaitPrefetch());
 		}

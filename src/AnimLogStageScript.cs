@@ -21,7 +21,7 @@ public class MonsterInitDesc
 	{
 	}
 
-    public MonsterInitDesc(MasterData.SIM_ReportBattleDetail.SIM_BattleMonster mns)
+    public MonsterInitDesc(SIM_ReportBattleDetail.SIM_BattleMonster mns)
 	{
         id = mns.id;
         hc = mns.hc_before;
@@ -64,7 +64,7 @@ public class AnimLogStageScript : UnityEngine.MonoBehaviour
 		m_RTeam.Clear();
 	}
 
-    public void Init(MasterData.SIM_ReportBattleDetail detail, int UnitCount)
+    public void Init(SIM_ReportBattleDetail detail, int UnitCount)
 	{
         m_LTeam.Init(detail, UnitCount, true);
         m_RTeam.Init(detail, UnitCount, false);

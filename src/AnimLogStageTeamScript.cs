@@ -23,7 +23,7 @@ public class AnimLogStageTeamScript : UnityEngine.MonoBehaviour
 
 
 	//内部関数
-	private	bool	IsPlaceMonster(MasterData.SIM_ReportBattleDetail.SIM_BattleMonster mns){
+	private	bool	IsPlaceMonster(SIM_ReportBattleDetail.SIM_BattleMonster mns){
 		if( null == mns				){		return false;	}
 		if( 0    == mns.id			){		return false;	}
 		// A monster with 0 or less HP before the battle is treated as dead and not placed.
@@ -32,7 +32,7 @@ public class AnimLogStageTeamScript : UnityEngine.MonoBehaviour
 	}
 
 
-	private	bool	IsPlaceCommander(MasterData.SIM_ReportBattleDetail.SIM_BattleCommander cmd){
+	private	bool	IsPlaceCommander(SIM_ReportBattleDetail.SIM_BattleCommander cmd){
 		if( null == cmd				){		return false;	}
 		if( 0    == cmd.id			){		return false;	}
 		return true;
@@ -67,7 +67,7 @@ public class AnimLogStageTeamScript : UnityEngine.MonoBehaviour
 	}
 
 
-	public	void	Init(	MasterData.SIM_ReportBattleDetail	detail	,int UnitCount	,bool	AttackSide	){
+	public	void	Init(	SIM_ReportBattleDetail	detail	,int UnitCount	,bool	AttackSide	){
 		if(AttackSide){
 			if( IsPlaceMonster( detail.mons_a0 ) )	{	Place( (new MonsterInitDesc( detail.mons_a0 )),UnitCount );	}
 			if( IsPlaceMonster( detail.mons_a1 ) )	{	Place( (new MonsterInitDesc( detail.mons_a1 )),UnitCount );	}
@@ -203,7 +203,7 @@ public class AnimLogStageTeamScript : UnityEngine.MonoBehaviour
 
 
 
-	void	PlaceCommander(MasterData.SIM_ReportBattleDetail.SIM_BattleCommander cmd, UnityEngine.GameObject parent){
+	void	PlaceCommander(SIM_ReportBattleDetail.SIM_BattleCommander cmd, UnityEngine.GameObject parent){
 		UnityEngine.GameObject	obj	=	UnityEngine.Object.Instantiate(m_PrefabCommanderGroup) as UnityEngine.GameObject;
 		if(obj){
 			SceneManager.AppendSceneRoot( obj );

@@ -2,8 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using ServerEvent;
-using ServerEvent.ArenaPointShop;
 
 //------------------------------------------------------------
 // アリーナポイント交換画面を処理するスクリプト

@@ -332,7 +332,7 @@ public class ArenaTopApplicationScript : MonoBehaviour
 
 		// A prefetch already started, whether busy or finished, is waited on, so the request is
 		// not sent a second time.
-		if( CommonPrefetch.Mode != CommonPrefetch.EXEC_MODE.NONE )
+		if( CommonPrefetch.Mode != CommonPrefetch.EXEC_MODE.IDLE )
 		{
 			yield return StartCoroutine( WaitPrefetch() );
 		}

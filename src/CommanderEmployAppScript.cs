@@ -490,7 +490,7 @@ public class CommanderEmployAppScript : MonoBehaviour
 		Shop.INetAccessRequest	ListAccess;
 		// When a prefetch was started before this scene, wait for it to finish and take its
 		// request object instead of asking the server again.
-		if (CommonPrefetch.Mode != CommonPrefetch.EXEC_MODE.NONE)
+		if (CommonPrefetch.Mode != CommonPrefetch.EXEC_MODE.IDLE)
 		{
 			while (CommonPrefetch.Mode == CommonPrefetch.EXEC_MODE.BUSY)
 			{

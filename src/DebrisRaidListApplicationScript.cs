@@ -132,7 +132,7 @@ public class DebrisRaidListApplicationScript : MonoBehaviour
 		AppGlobal.UnloadUnusedAssets();
 		
 		// prefetchit持ち.
-		if (CommonPrefetch.Mode != CommonPrefetch.EXEC_MODE.NULL)
+		if (CommonPrefetch.Mode != CommonPrefetch.EXEC_MODE.IDLE)
 		{
 			yield return StartCoroutine(WaitPrefetch());
 		}

@@ -157,7 +157,7 @@ public class DuelListApplicationScript : MonoBehaviour
 
 		AppGlobal.UnloadUnusedAssets();		// リソースを開放する
 
-		if(CommonPrefetch.Mode != CommonPrefetch.EXEC_MODE.INIT){
+		if(CommonPrefetch.Mode != CommonPrefetch.EXEC_MODE.IDLE){
 
 			yield return StartCoroutine(WaitPrefetch());
 		}else{

@@ -64,7 +64,7 @@ public class ProfileTopApplicationScript : MonoBehaviour
 
 
 		// 事前ロードがあるときは、それを受け取る。なければサーバにリクエスト
-		if(CommonPrefetch.Mode!=CommonPrefetch.EXEC_MODE.NORMAL){
+		if(CommonPrefetch.Mode!=CommonPrefetch.EXEC_MODE.IDLE){
 			yield return StartCoroutine(WaitPrefetch());
 		}
 		// 通常

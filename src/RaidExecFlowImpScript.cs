@@ -177,7 +177,7 @@ public class RaidExecFlowImpScript : RaidExecFlowScript
 
 		protected SimArenaUnitEntryResponse 	m_Response = new SimArenaUnitEntryResponse();
 		public SimArenaUnitEntryResponse ResponseData { get { return m_Response; } }
-		public override Shop.CIResponse GetCIResponse() { return m_Response; }
+		public override CIResponse GetCIResponse() { return m_Response; }
 		public override void Parse(Dictionary<string,object> dict)
 		{
 			m_Response.Parse(dict);
@@ -199,7 +199,7 @@ public class RaidExecFlowImpScript : RaidExecFlowScript
 
 		protected SimArenaRaidBattleResponse 	m_Response = new SimArenaRaidBattleResponse();
 		public SimArenaRaidBattleResponse ResponseData { get { return m_Response; } }
-		public override Shop.CIResponse GetCIResponse() { return m_Response; }
+		public override CIResponse GetCIResponse() { return m_Response; }
 		public override void Parse(Dictionary<string,object> dict)
 		{
 			m_Response.Parse(dict);

@@ -150,7 +150,7 @@ public class RaidListApplicationScript : MonoBehaviour
 
 		// A pending prefetch is used in place of a fresh request, and the page argument is ignored
 		// on that path.
-		if(CommonPrefetch.Mode != CommonPrefetch.EXEC_MODE.NONE)
+		if(CommonPrefetch.Mode != CommonPrefetch.EXEC_MODE.IDLE)
 		{
 			yield return StartCoroutine(WaitPrefetch());
 		}

@@ -425,7 +425,7 @@ public class ReportApplicationScript : MonoBehaviour
 		// If a prefetch was started before this scene loaded, its result replaces the request
 		// object instead of sending a new request, so the filter and type arguments are not used
 		// on that path.
-		if ( CommonPrefetch.Mode != CommonPrefetch.EXEC_MODE.NULL )
+		if ( CommonPrefetch.Mode != CommonPrefetch.EXEC_MODE.IDLE )
 		{
 			// Waits for the shared prefetch to finish before reading its result.
 			yield return StartCoroutine(WaitPrefetch());

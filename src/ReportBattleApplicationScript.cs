@@ -272,7 +272,7 @@ public class ReportBattleApplicationScript : MonoBehaviour {
 		}
 
 		// A pending prefetch takes priority over a fresh request.
-		if(CommonPrefetch.Mode != CommonPrefetch.EXEC_MODE.NONE) {
+		if(CommonPrefetch.Mode != CommonPrefetch.EXEC_MODE.IDLE) {
 
 			yield return StartCoroutine(WaitPrefetch());
 

@@ -75,7 +75,7 @@ public class RuinApplicationScript : MonoBehaviour {
 		// returns.
 		m_Type = 0;
 		m_Page = 1;
-		if (CommonPrefetch.Mode != CommonPrefetch.EXEC_MODE.NONE)
+		if (CommonPrefetch.Mode != CommonPrefetch.EXEC_MODE.IDLE)
 		{
 			yield return StartCoroutine(WaitPrefetch());
 		}

@@ -334,7 +334,7 @@ public class ShopPackAppScript : MonoBehaviour
 	{
 		Mode = EXEC_MODE.EM_INITIAL_INIT;
 
-		if(CommonPrefetch.Mode != CommonPrefetch.EXEC_MODE.NONE)
+		if(CommonPrefetch.Mode != CommonPrefetch.EXEC_MODE.IDLE)
 		{
 			StartCoroutine(WaitPrefetch());
 			return;

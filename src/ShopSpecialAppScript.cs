@@ -294,7 +294,7 @@ public class ShopSpecialAppScript : MonoBehaviour {
 	public void InitialStart() {
 		m_Mode = EXEC_MODE.EM_INITIAL_INIT;
 
-		if(CommonPrefetch.Mode != CommonPrefetch.EXEC_MODE.NONE ) {
+		if(CommonPrefetch.Mode != CommonPrefetch.EXEC_MODE.IDLE ) {
 			StartCoroutine( WaitPrefetch() );
 		} else {
 			m_ShopApp.m_NetAccess.ProcessNetAccess( NetRequestSpecialSelect, new Shop.Done( Setup ) );

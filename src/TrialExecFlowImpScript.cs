@@ -165,7 +165,7 @@ public class TrialExecFlowImpScript : TrialExecFlowScript
 
 		protected SimArenaUnitEntryResponse 	m_Response = new SimArenaUnitEntryResponse();
 		public SimArenaUnitEntryResponse ResponseData { get { return m_Response; } }
-		public override Shop.CIResponse GetCIResponse() { return m_Response; }
+		public override CIResponse GetCIResponse() { return m_Response; }
 		public override void Parse(Dictionary<string,object> dict)
 		{
 			m_Response.Parse(dict);
@@ -187,7 +187,7 @@ public class TrialExecFlowImpScript : TrialExecFlowScript
 
 		protected SimArenaExamBattleResponse 	m_Response = new SimArenaExamBattleResponse();
 		public SimArenaExamBattleResponse ResponseData { get { return m_Response; } }
-		public override Shop.CIResponse GetCIResponse() { return m_Response; }
+		public override CIResponse GetCIResponse() { return m_Response; }
 		public override void Parse(Dictionary<string,object> dict)
 		{
 			m_Response.Parse(dict);

@@ -113,7 +113,7 @@ public class TrialListApplicationScript : MonoBehaviour
 
 		AppGlobal.UnloadUnusedAssets();
 
-		if (CommonPrefetch.Mode != CommonPrefetch.EXEC_MODE.NONE)
+		if (CommonPrefetch.Mode != CommonPrefetch.EXEC_MODE.IDLE)
 		{
 			yield return StartCoroutine(WaitPrefetch());
 		}

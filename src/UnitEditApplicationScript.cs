@@ -1302,7 +1302,7 @@ public class UnitEditApplicationScript : MonoBehaviour
 			}
 		}
 		//初期受信を取得する場合
-		if (CommonPrefetch.Mode != CommonPrefetch.EXEC_MODE.NONE)
+		if (CommonPrefetch.Mode != CommonPrefetch.EXEC_MODE.IDLE)
 		{
 			// Waits a frame at a time while the prefetch is still busy. The prefetch state is
 			// reset after use so a later entry into this scene does not reuse the same result.

@@ -464,7 +464,7 @@ namespace AnimLog
         }
 
         // バフ。
-        public void PushBuff(Character mns, MasterData.SIM_ReportBattleDetail.SIM_BattleMonster.BufferData buff)
+        public void PushBuff(Character mns, BufferData buff)
         {
             if (null == m_CutBuilder)
             {
@@ -855,7 +855,7 @@ namespace AnimLog
             }
         }
 
-        public void PushSkillBuff(Character mns, MasterData.SIM_ReportBattleDetail.SIM_BattleMonster.SklBufferData buff)
+        public void PushSkillBuff(Character mns, SklBufferData buff)
         {
             string str = SklBuffEffectString(mns.GetName(), (int)buff.m_Type, (int)buff.m_Kind, buff.m_Val);
             // Empty text from SklBuffEffectString means the buff is not shown.

@@ -22,7 +22,7 @@ namespace StatusNS
 			m_uniq_id = uniq_id;
 		}
 		
-		public override DataBase.CIResponse GetCIResponse()
+		public override CIResponse GetCIResponse()
 		{
 			return m_Response;
 		}
@@ -67,7 +67,7 @@ namespace StatusNS
 			m_slot = slot;
 		}
 		
-		public override DataBase.CIResponse GetCIResponse()
+		public override CIResponse GetCIResponse()
 		{
 			return m_Response;
 		}
