@@ -751,7 +751,7 @@ public class FieldMapDetail : MonoBehaviour {
 			string strMessage = res.m_Response.prize_str.Replace( "<BR>", "\n" );
 
 			//入手.
-			if( res.m_Response.ruins_lev == (int)ResponseRuinsCheck.RUINS_LEV.NONE ) {
+			if( res.m_Response.ruins_lev == (int)SimRuinsCheck.Response.RUINS_LEV.NONE ) {
 				m_SimUI.SetResourceData( res.m_Response.resource );
 			}
 

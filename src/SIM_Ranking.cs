@@ -98,6 +98,16 @@ public class SIM_RankingTypePersonalDefeatData
 /// </summary>
 public class SIM_RankingTypeEventData
 {
+	/// <summary>
+	/// 行の種類 (type). 順位枠の絵柄番号と同じ並び
+	/// </summary>
+	public static class TYPE
+	{
+		public const int ALL_SERVER = 0;
+		public const int NATION = 1;
+		public const int COUNTRY = 2;
+	}
+
 	public int rank;
 	public int id;
 	public string name;

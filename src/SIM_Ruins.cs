@@ -8,6 +8,18 @@ public class SIM_RuinsList
 	public class Ruin
 	{
 		/// <summary>
+		/// status の値. 塔アイコンの絵柄は BASIC/ATTACK:0, BROKEN:1, DESTROY:2, SPRING:3
+		/// </summary>
+		public enum STATUS
+		{
+			STATUS_BASIC,
+			STATUS_ATTACK,
+			STATUS_BROKEN,
+			STATUS_DESTROY,
+			STATUS_SPRING,
+		}
+
+		/// <summary>
 		/// ruins_id is a long here, but SIM_RuinsGetPrize stores it as an int.
 		/// </summary>
 		public long ruins_id;

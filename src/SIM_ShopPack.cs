@@ -2,6 +2,20 @@
 /// A shop pack offering up to three draw buttons, g1 to g3, each with the same set of fields.
 /// </summary>
 public class SIM_ShopPack {
+	/// <summary>
+	/// status の値. 2:表示・実行共に不可
+	/// </summary>
+	public static class Status {
+		public const int STATUS_HIDE = 2;
+	}
+
+	/// <summary>
+	/// g1_type から g3_type の値. 3:CP
+	/// </summary>
+	public enum BuyType {
+		BUYTYPE_CP = 3,
+	}
+
 	public int id;					// パックid
 	public int level;				// g1のlvっぽい
 	public int g1_type;				// 1:ポイント ガチャ?				// 				10:スプリガン大神殿 ガチャ	20:バベスフィアン神殿	30:白き神殿の武器防具ガチャ		40:トリーシアの石板ガチャ

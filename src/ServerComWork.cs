@@ -638,6 +638,16 @@ public class ServerConst
 	public const int COMPLETE_CODE				=  0;
 	public const int UNKNOWN_CODE				= -5;
 	public const string UNKNOWN_MESSAGE			= "A connection error occurred"; 
+	public const int RES_SUCCEED				= COMPLETE_CODE;
+
+	/// <summary>
+	/// res_code の値 (CheckResultCode の戻り値と比べるので int 定数)
+	/// </summary>
+	public static class ERROR_CODE
+	{
+		public const int NONE					= COMPLETE_CODE;
+		public const int SUCCESS				= COMPLETE_CODE;
+	}
 
 	public enum RESPONSE_TYPE
 	{

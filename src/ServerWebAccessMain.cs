@@ -16,6 +16,24 @@ public class ServerWebAccessMain : MonoBehaviour {
 
 		MAX,
 	};
+	// マス(フィールドタイル)の種類 (SIM_Field.type). 名前の文字列IDと同じ並び
+	public const int TYPE_SPACE				= 0;	// 空き地
+	public const int TYPE_ROCK				= 1;	// 岩
+	public const int TYPE_USER_FIELD		= 2;	// 拠点
+	public const int TYPE_CLIFF				= 3;	// 崖
+	public const int TYPE_BRIDE				= 4;	// 橋
+	public const int TYPE_USER_BADLAND		= 5;	// 闇野
+	public const int TYPE_USER_FIELD_SP		= 6;	// 特別拠点
+	// 橋のサブ種類 (SIM_Field.sub_type). 名前の文字列IDと同じ並び
+	public const int BRIDE_KIND_DIRECTIONAL_R0	= 0;	// 通常の橋
+	public const int BRIDE_KIND_TROOP_ANTENNA	= 1;	// ツリーフォート兵舎
+	public const int BRIDE_KIND_TREEFORT_BRIDGE	= 2;	// ツリーフォート橋
+	public const int BRIDE_KIND_TREEFORT_BANNER	= 3;	// ツリーフォート旗坂
+	public const int BRIDE_KIND_DIRECTIONAL_R1	= 4;	// 大規模街道
+	// 簡易マップの拠点の種類 (SIM_SimpleMap.Town.type)
+	public const int TYPE_COMPLEX_CASTLE	= 1;	// 城
+	public const int TYPE_COMPLEX_BASE		= 2;	// 砦
+
 	public enum DateStyle
 	{
 		NORMAL = 0,

@@ -903,7 +903,7 @@ public class ShopPackAppScript : MonoBehaviour
 			
 			// Only the first element's prize type is checked. If it is not a monster, no card
 			// window is shown and the shop is reloaded.
-			if(GachaData.element[0].prize_type != (short)SIM_ShopPackGachaExec.PrizeType.MONSTER)
+			if(GachaData.element[0].prize_type != (short)SimShopPackGachaExecResponse.PRIZE_TYPE.PRIZE_TYPE_MONSTER)
 			{
 				CancelButtonActivate(false);
 				Restart();
@@ -1184,7 +1184,7 @@ public class ShopPackAppScript : MonoBehaviour
 	/// </summary>
 	void SellCard()
 	{
-		if(NetRequestPackExec.ResponseData.data.element[0].prize_type == (short)SIM_ShopPackGachaExec.PrizeType.MONSTER){
+		if(NetRequestPackExec.ResponseData.data.element[0].prize_type == (short)SimShopPackGachaExecResponse.PRIZE_TYPE.PRIZE_TYPE_MONSTER){
 			NetRequestDelete.Init(NetRequestPackExec.ResponseData.data.element[0].add_u_id);
 			ShopAppScript.m_NetAccess.ProcessNetAccess(NetRequestDelete, new Shop.Done(DoneSellCard));
 		}else{
@@ -1619,7 +1619,7 @@ public class ShopPackAppScript : MonoBehaviour
         // リソースの数値を更新
         UpdateResource(GachaData);
 
-        if (GachaData.element[0].prize_type != (short)SIM_ShopPackGachaExec.PrizeType.MONSTER) {
+        if (GachaData.element[0].prize_type != (short)SimShopPackGachaExecResponse.PRIZE_TYPE.PRIZE_TYPE_MONSTER) {
             CancelButtonActivate(false);
             m_NeedRestart = true;
             m_FlowCancel = true;

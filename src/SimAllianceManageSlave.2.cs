@@ -2,30 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>
-/// Paged list of vassal alliances; page and page_max come straight from the reply and are not
-/// checked against each other.
-/// </summary>
-public class SIM_AllianceManageSlave
-{
-    public int page;
-    public int page_max;
-    public class Slave
-    {
-        public int idx;
-        public int alliance_id;
-        public string name;
-        public int level;
-        public int member_num;
-        public int material;
-        public int lx;
-        public int ly;
-        public int field_id;
-        public int nation;
-    }
-    public Slave[] slaves;
-}
-
 public class SimAllianceManageSlaveResponse : CIResponse
 {
     public SIM_AllianceManageSlave data;

@@ -366,6 +366,15 @@ public class SIM_ReportList
 	
 	public class SIM_Report
 	{
+		/// <summary>
+		/// レポートタイプ (type). 1:攻撃, 2:防衛
+		/// </summary>
+		public static class ReportType
+		{
+			public const int TYPE_ATTACK_WIN	= 1;
+			public const int TYPE_DEFENSE_LOSE	= 2;
+		}
+
 		public int						report_id;
 		public int						type;			///< レポートタイプ
 		public int						open_flg;		///< 公開フラグ
@@ -666,6 +675,14 @@ public class SimRuinsCheck
 	public class Response : CIResponse
 	{
 		public SIM_RuinsCheck		m_Response = new SIM_RuinsCheck();
+
+		/// <summary>
+		/// ruins_lev が無い返答は -1 (資源だけ入手)
+		/// </summary>
+		public enum RUINS_LEV
+		{
+			NONE = -1,
+		}
 
 		public Response() {}
 
