@@ -2,8 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 
-using ServerResponseCommonValue;
-using ServerResponseCityValue;
 
 //------------------------------------------------------------------------
 //共通 プリフェッチ
