@@ -108,6 +108,18 @@ public class SIM_RankingTypeEventData
 		public const int COUNTRY = 2;
 	}
 
+	/// <summary>
+	/// アリーナ上位ランク報酬 (arena_award_grade). アイコンの絵柄は GOLD から順に 0～3
+	/// </summary>
+	public static class ARENA_AWARD
+	{
+		public const int NONE = 0;
+		public const int GOLD = 1;
+		public const int SILVER = 2;
+		public const int BRONZE = 3;
+		public const int PARTICIPATION = 4;
+	}
+
 	public int rank;
 	public int id;
 	public string name;
