@@ -18,7 +18,7 @@ public class ServerSimpleJSON
 
 
     //コンストラクタ
-    public ServerSimpleJSON( string stJSONString, bool boolAllString)
+    public ServerSimpleJSON( string stJSONString, bool boolAllString = true)
     {
         stBuffer = stJSONString;
         iIndex = 0;

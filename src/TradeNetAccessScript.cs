@@ -69,7 +69,7 @@ public class TradeNetAccessScript : MonoBehaviour
 	{
 		try
 		{
-			ServerSimpleJSON serverSimpleJSON = new ServerSimpleJSON(jstr, isCallFromUnitySide: true);
+			ServerSimpleJSON serverSimpleJSON = new ServerSimpleJSON(jstr, true);
 			Dictionary<string, object> dictionary = serverSimpleJSON.parse();
 			// A non-zero result code returns early and leaves m_data as it was before.
 			if (ServerUtility.CheckResultCode(dictionary, resp) != 0)
