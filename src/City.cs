@@ -12,6 +12,13 @@ public class City : MonoBehaviour
         NG = 0,
         OK = 1,
         OK_USE_CP = 2,
+        CP_SHORTAGE = 3,
+    }
+
+    //! フィールドマップ種別(2:城)
+    public enum FIELD_MAP_TYPE : byte
+    {
+        EVENT = 3,
     }
 
     //! チップ設定タイプ
@@ -40,6 +47,11 @@ public class City : MonoBehaviour
         EM_EXTERNAL_TRANSFER = 13,
         EM_ERROR = 14,
         EM_MAX = 15,
+        // エラー後の戻り先.
+        EM_BUILD = 16,
+        EM_DESTROY = 17,
+        EM_WAIT_ERROR = 18,
+        GOTO_HOME = 19,
     }
 
     //! サブモード

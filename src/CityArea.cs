@@ -226,6 +226,14 @@ public class CityArea : MonoBehaviour
 		m_IsLoaded = true;
 	}
 
+	// 城壁の種類(LoadCastleWallの引数).
+	public static class WALL_TYPE
+	{
+		public const int WT_ODOKUMUSAA = 0;
+		public const int WT_GARAN = 1;
+		public const int WT_TUERUGI = 2;
+	}
+
 	public void LoadCastleWall(int wall_level)
 	{
 		string path = "cty_04" + m_CastleLoadNo + "_0" + (wall_level + 1) + "_wall";

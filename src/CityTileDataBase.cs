@@ -5,6 +5,17 @@ using UnityEngine;
 /// </summary>
 public class CityTileDataBase
 {
+	// タイルID.
+	public const int FORTRESS = 6000;
+	public const int TRAINING_CENTER = 20200;
+
+	// タイルのカテゴリ(Type.category).
+	public enum CATEGORY_TYPE
+	{
+		FORTRESS = 2,
+		WALL = 3,
+	}
+
 	public class Level
 	{
 		public int id;
@@ -25,6 +36,11 @@ public class CityTileDataBase
 	/// </summary>
 	public class Type
 	{
+		public enum CATEGORY
+		{
+			RESOURCE = 1,
+		}
+
 		public int id;
 		public int category;
 		public int size_w;

@@ -1,8 +1,8 @@
 /// <summary>
-/// 主城タイプ (AppGlobal.GetFortressTypeFromTileId の値. 見つからなければ -1)
+/// 砦の種類(AppGlobal.GetFortressTypeFromTileIdの値、-1はなし).
 /// </summary>
 public enum FORTRESS_TYPE
 {
-	NONE			= -1,
-	FORTRESS_01		= 0,
+	NONE = -1,
+	FORTRESS_01 = 0,
 }
