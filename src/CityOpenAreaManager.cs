@@ -201,7 +201,7 @@ public class CityOpenAreaManager : MonoBehaviour
 			this.m_City.FrameUI.m_SimWindow.SetOkButtonMethodToInvoke(null, string.Empty);
 			this.m_City.FrameUI.m_SimWindow.SetCancelButtonMethodToInvoke(null,string.Empty);
 			
-			while(this.m_City.FrameUI.m_SimWindow.EndType == GenericWindow.WindowEndType.NONE)
+			while(this.m_City.FrameUI.m_SimWindow.EndType == SimWindow.END_TYPE.NONE)
 			{ yield return null; }
 			
 			this.m_City.FrameUI.m_SimWindow.Close();

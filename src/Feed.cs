@@ -129,7 +129,7 @@ public class Feed : MonoBehaviour
 			city.FrameUI.m_SimWindow.Open( MLTable.GetString( (ushort)TextData.Global.COMPLETE_THANKS ), GenericWindow.WINDOW_BUTTON_TYPE.WBT_OK, false );
 			city.FrameUI.m_SimWindow.SetOkButtonMethodToInvoke( null, String.Empty );
 			city.FrameUI.m_SimWindow.SetCancelButtonMethodToInvoke( null, String.Empty );
-			while(city.FrameUI.m_SimWindow.EndType == GenericWindow.END_TYPE.NONE)
+			while(city.FrameUI.m_SimWindow.EndType == SimWindow.END_TYPE.NONE)
 			{
 				yield return null;
 			}

@@ -385,5 +385,7 @@ public class GenericWindow : NinePartsWindow
 		BUTTON_DECIDE,		// 「 OK(ボタン) 」の場合
 		BUTTON_CANCEL,		// 「 CANCEL(ボタン) 」の場合
 		BUTTON_CLOSE,		// 「 CLOSE(ボタン) 」の場合
+		OPEN,
+		ANCHOER_RIGHTBOTTOM,
 	}
 }

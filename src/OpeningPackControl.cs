@@ -191,9 +191,8 @@ public class OpeningPackControl : MonoBehaviour
 			BGMManager.Play(BGMManager.RequestID.BGM_010);
 			AppUtil.ForceSetActiveRecursively( m_OKWindow, true );
 
-			// The loop only runs while the status is DESTROY_BEGIN, so if that status is not set
-			// when this check runs, the window is destroyed at once.
-			while (windowScript.Status == DialogBase.TYPE.DESTROY_BEGIN ) {
+			// The loop runs while the window is still open (no button pressed yet).
+			while (windowScript.Status == ShopPackMultipleCardWindowScript.STATUS.NONE ) {
 				yield return null;
 			}
 

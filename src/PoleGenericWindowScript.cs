@@ -6,6 +6,14 @@ public class PoleGenericWindowScript : MonoBehaviour {
 		OK,
 		CANCEL,
 		CLOSE,
+		// 呼び出し側の別名(ウインドウが開いている間).
+		STATUS_NONE = NONE,
+		RUNNING = NONE,
+		BUSY = NONE,
+		INPROGRESS = NONE,
+		NOT_CLOSED = NONE,
+		SELECTING = NONE,
+		WAITING = NONE,
 	}
 
 	public PoleGenericWindowScript.STATUS Status {

@@ -97,6 +97,14 @@ public partial class StatusSkillItemSetSkillListScript : StatusSkillItemSetListS
 		UpdateIconDraggable();
 	}
 
+	// ドラッグアイコンは装備可能で基本スキルでない時だけ有効
+	private void UpdateIconDraggable()
+	{
+		if( m_DragDrop != null ) {
+			m_DragDrop.SetActive( m_SkillList != null && m_SkillList.bEquiPossible && !m_IsBaseSkill );
+		}
+	}
+
 	private void TapContainer()
 	{
 		// The callback gets the list before SelectItem changes the selection.

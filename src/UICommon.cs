@@ -660,6 +660,12 @@ public class UICommon : MonoBehaviour
 		}
 	}
 	
+	// チュートリアル矢印の対象(MenuWindowButtonのボタン番号).
+	public static class ARROW_TARGET
+	{
+		public const byte MENU_OTHER_SCENE_BUTTON = MenuWindowButton.BUTTON_CITY;
+	}
+
 	// チュートリアル矢印を表示/非表示にする.
 	public void SetTutorialArrow( byte button )
 	{

@@ -18,6 +18,13 @@ public class UICommonMainIcon : MonoBehaviour
 		MIK_MAX,
 	};
 
+	public enum BUTTON		// m_Buttonの添字.
+	{
+		PARTY = MAIN_ICON_KIND.MIK_UNIT,
+		CONTENTS = MAIN_ICON_KIND.MIK_DUNGEON,
+		CHARACTER = MAIN_ICON_KIND.MIK_OTHER,
+	};
+
 	/// <summary>
 	/// Sized to MAIN_ICON_DISPLAY_NUM (5), which equals MIK_MAX.
 	/// </summary>

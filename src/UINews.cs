@@ -27,6 +27,8 @@ public class UINews{
 		DEB_ARENA,		//	13:残骸仕掛けてきた
 		BBS_REQ,		//	14:マッチング掲示板通知
 		MAX,
+		GUILD = ALLIANCE,
+		OPTION = SUPPORT,
 	};
 
 	/// <summary>
