@@ -1,6 +1,4 @@
 using UnityEngine;
-using Network;
-using Master;
 
 /// <summary>
 /// 小カード用開発スクリプト

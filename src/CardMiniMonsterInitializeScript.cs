@@ -1,6 +1,4 @@
 using UnityEngine;
-using Network;
-using Master;
 
 /// <summary>
 /// 小カード用スプライト配置スクリプト

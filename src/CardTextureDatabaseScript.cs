@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Network;
 
 /// <summary>
 /// カードイラスト表示用テクスチャを管理するスクリプト

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System.Collections;
-using TownData;
 
 /// <summary>
 /// Plays the opening as a list of scenes, each with a caption that fades in, waits for a time or a

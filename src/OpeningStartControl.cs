@@ -1,5 +1,4 @@
 using UnityEngine;
-using TownData;
 
 /// <summary>
 /// Waits for the opening to finish, tells the server it was played, then goes on to the City scene

@@ -1,5 +1,4 @@
 using UnityEngine;
-using TownData;
 
 /// <summary>
 /// Shows the terms of use fetched from the server; agreeing saves the UUID and marks the terms as

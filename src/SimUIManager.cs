@@ -1,5 +1,4 @@
 using UnityEngine;
-using common;
 
 // SimulationScene用Input管理
 

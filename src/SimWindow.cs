@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using common;
 
 /// <summary>
 /// シミュレーション画面用 ウィンドウ管理

@@ -1,5 +1,4 @@
 using System;
-using omjson;
 using UnityEngine;
 
 public class SupportButtonScript : MonoBehaviour {

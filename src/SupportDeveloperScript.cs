@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using omjson;
 using UnityEngine;
 
 public class SupportDeveloperScript : MonoBehaviour {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using TownData;
 
 /// <summary>
 /// Shows five background pages in order, each for WAIT_TIME seconds with a screen fade, then loads

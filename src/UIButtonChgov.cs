@@ -1,5 +1,4 @@
 using UnityEngine;
-using common;
 
 // 王様オシャベリボタン
 public class UIButtonChgov : MonoBehaviour
