@@ -603,7 +603,7 @@ public class AllianceBBS_ContentAppScript : AllianceAppBaseScript
 		);
 		// The detail window stays open until its status leaves WAIT, and is then destroyed here.
 		// The tap handlers passed to it can change scene before that happens.
-		while (script.Status == AppWindowBase.STATUS.WAIT ) {
+		while (script.Status == AllianceWindowBaseScript.STATUS.WAIT ) {
 			yield return null;
 		}
 		Destroy(windowPrefab);
@@ -619,7 +619,7 @@ public class AllianceBBS_ContentAppScript : AllianceAppBaseScript
 			,TapItemPlayer
 			,TapItemLocation
 		);
-		while (script.Status == AppWindowBase.STATUS.WAIT ) {
+		while (script.Status == AllianceWindowBaseScript.STATUS.WAIT ) {
 			yield return null;
 		}
 		Destroy(windowPrefab);
@@ -635,7 +635,7 @@ public class AllianceBBS_ContentAppScript : AllianceAppBaseScript
 			,TapItemPlayer
 			,TapItemLocation
 		);
-		while (script.Status == AppWindowBase.STATUS.WAIT ) {
+		while (script.Status == AllianceWindowBaseScript.STATUS.WAIT ) {
 			yield return null;
 		}
 		Destroy(windowPrefab);

@@ -13,6 +13,8 @@ public class AllianceWindowBaseScript : MonoBehaviour
         OK,
         CANCEL,
         CLOSE,
+        INIT = NONE,
+        WAIT = NONE,
     }
 
     protected float m_Timer;

@@ -1388,6 +1388,7 @@ public class AppGlobal : MonoBehaviour
 		AllianceJoinBBS,
 		WorldBBS,
 		MAX,
+		Normal = AllianceBBS,
 	}
 
 	/// <summary>

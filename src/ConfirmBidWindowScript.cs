@@ -29,6 +29,7 @@ public class ConfirmBidWindowScript : MonoBehaviour
 		OK,
 		CANCEL,
 		CLOSE,
+		INPUT = NONE,
 	};
 
 	// 結果.

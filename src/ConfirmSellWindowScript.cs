@@ -29,6 +29,7 @@ public class ConfirmSellWindowScript : MonoBehaviour
 		OK,
 		CANCEL,
 		CLOSE,
+		INPUT = NONE,
 	};
 
 	// 結果.

@@ -14,6 +14,7 @@ public class ErrorBidWindowScript : MonoBehaviour
 			OK,
 			CANCEL,
 			CLOSE,
+			INPUT = NONE,
 	};
 	protected STATUS m_Status;
 

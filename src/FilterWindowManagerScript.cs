@@ -99,6 +99,7 @@ public class FilterWindowManagerScript : MonoBehaviour
 			OK,
 			CANCEL,
 			CLOSE,
+			INIT = NONE,
 	};
 	protected STATUS m_Status;
 

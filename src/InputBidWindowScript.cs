@@ -18,6 +18,7 @@ public class InputBidWindowScript : MonoBehaviour
 		OK,
 		CANCEL,
 		CLOSE,
+		INPUT = NONE,
 	};
 
 	// 結果.

@@ -22,6 +22,7 @@ public class InputSellWindowScript : MonoBehaviour
 		OK,
 		CANCEL,
 		CLOSE,
+		INPUT = NONE,
 	};
 
 	// 結果.

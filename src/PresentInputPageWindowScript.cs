@@ -9,6 +9,10 @@ public class PresentInputPageWindowScript : MonoBehaviour
 		OK,
 		CANCEL,
 		CLOSE,
+		BUSY = NONE,
+		PROCESSING = NONE,
+		READY = NONE,
+		CONFIRM = OK,
 	}
 
 	public UITextField m_Ui_EditComment;

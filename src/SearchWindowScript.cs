@@ -21,7 +21,8 @@ public class SearchWindowScript : MonoBehaviour
 			CANCEL,
 			CLOSE,
 			CARD,
-			SKILL
+			SKILL,
+			INIT = NONE,
 	};
 	protected STATUS m_Status;
 

@@ -16,6 +16,7 @@ public class ShopPackCardWindowScript : MonoBehaviour
 		NORMAL,
 		DISABLE,
 		HIDE,
+		SOLD,
 	};
 	
     public UIButton OKButton;

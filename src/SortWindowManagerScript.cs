@@ -96,6 +96,7 @@ public class SortWindowManagerScript : MonoBehaviour
 			OK,
 			CANCEL,
 			CLOSE,
+			INIT = NONE,
 	};
 	protected STATUS m_Status;
 
