@@ -91,7 +91,7 @@ public class AllianceBBSJoinManage_TopBBSScript : AllianceSceneBaseScript
 	{
 		// Only when no prefetch ran or is running is a fresh request built from the stored
 		// alliance and page.
-		if( CommonPrefetch.Mode == CommonPrefetch.EXEC_MODE.NONE )
+		if( CommonPrefetch.Mode == CommonPrefetch.EXEC_MODE.IDLE )
 		{
 			m_BBSRequest.Init( m_alliance_id, m_PageCurrent );
 			yield return StartCoroutine( m_NetAccess.Access( m_BBSRequest ) );

@@ -174,7 +174,7 @@ public class AllianceBBS_ContentAppScript : AllianceAppBaseScript
 		if( bbs_type == AppGlobal.BBSTransition.AllianceJoinBBS )	//提携加盟申請BBS
 		{
 			//	プリフェッチがビジーならプリフェッチ終了まで待機
-			if( CommonPrefetch.Mode != CommonPrefetch.EXEC_MODE.READY )
+			if( CommonPrefetch.Mode != CommonPrefetch.EXEC_MODE.IDLE )
 			{
 				yield return StartCoroutine( WaitPrefetch() );
 				
@@ -198,7 +198,7 @@ public class AllianceBBS_ContentAppScript : AllianceAppBaseScript
 		else if( bbs_type == AppGlobal.BBSTransition.WorldBBS )		//ワールドBBS
 		{
 			//	プリフェッチがビジーならプリフェッチ終了まで待機
-			if( CommonPrefetch.Mode != CommonPrefetch.EXEC_MODE.READY )
+			if( CommonPrefetch.Mode != CommonPrefetch.EXEC_MODE.IDLE )
 			{
 				yield return StartCoroutine( WaitPrefetch() );
 			}
@@ -219,7 +219,7 @@ public class AllianceBBS_ContentAppScript : AllianceAppBaseScript
 		else	//ノーマルBBS
 		{
 			//	プリフェッチがビジーならプリフェッチ終了まで待機
-			if( CommonPrefetch.Mode != CommonPrefetch.EXEC_MODE.READY )
+			if( CommonPrefetch.Mode != CommonPrefetch.EXEC_MODE.IDLE )
 			{
 				yield return StartCoroutine( WaitPrefetch() );
 			}

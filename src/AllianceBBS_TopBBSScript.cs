@@ -116,7 +116,7 @@ public class AllianceBBS_TopBBSScript : AllianceSceneBaseScript
 
 	private IEnumerator CoSetup()
 	{
-		if( CommonPrefetch.Mode == CommonPrefetch.EXEC_MODE.NONE )
+		if( CommonPrefetch.Mode == CommonPrefetch.EXEC_MODE.IDLE )
 		{
 			yield return StartCoroutine( m_NetAccess.Access( m_BBSRequest ) );
 		}

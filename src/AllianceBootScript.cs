@@ -52,7 +52,7 @@ public class AllianceBootScript : MonoBehaviour
 
 		// Uses the prefetch if one was started. Otherwise it goes to the server directly. If
 		// m_NetAccess is unset, the request is never sent.
-		if(CommonPrefetch.Mode != CommonPrefetch.EXEC_MODE.NONE) {
+		if(CommonPrefetch.Mode != CommonPrefetch.EXEC_MODE.IDLE) {
 			yield return StartCoroutine(WaitPrefetch());
 		}
 		else {

@@ -78,7 +78,7 @@ public class AllianceManagePanelAllianceRootScript : AllianceManagePanelSelectBa
 // 初期化
 		m_Mode = EXEC_MODE.EM_INIT;
 // データの受信
-		if( CommonPrefetch.Mode != CommonPrefetch.EXEC_MODE.INIT ){
+		if( CommonPrefetch.Mode != CommonPrefetch.EXEC_MODE.IDLE ){
 			// Any prefetch mode other than INIT means a fetch was started elsewhere, so its result
 			// is used instead of sending a second request.
 			yield return StartCoroutine( WaitPrefetch() );

@@ -167,7 +167,7 @@ public class AllianceMemberAppScript : AllianceSubAppBaseScript
 		
 		FadeManager.SetBlack();
 		// A running or finished prefetch takes precedence over a direct request.
-		if( CommonPrefetch.Mode != CommonPrefetch.EXEC_MODE.NO ){
+		if( CommonPrefetch.Mode != CommonPrefetch.EXEC_MODE.IDLE ){
 			yield return StartCoroutine( WaitPrefetch() );
 		}
 		else

@@ -27,7 +27,7 @@ public class AllianceRebootScript : MonoBehaviour
     /// </summary>
     IEnumerator coStart()
     {
-        if (CommonPrefetch.Mode != CommonPrefetch.EXEC_MODE.NONE)
+        if (CommonPrefetch.Mode != CommonPrefetch.EXEC_MODE.IDLE)
         {
             yield return StartCoroutine(WaitPrefetch());
         }

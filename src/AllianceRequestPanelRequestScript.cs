@@ -377,7 +377,7 @@ public class AllianceRequestPanelRequestScript : AllianceRequestPanelBaseScript
 	{
 		m_Mode = EXEC_MODE.EM_INIT;
 		
-		if( CommonPrefetch.Mode != CommonPrefetch.EXEC_MODE.NONE )
+		if( CommonPrefetch.Mode != CommonPrefetch.EXEC_MODE.IDLE )
 		{
 			StartCoroutine( WaitPrefetch() );
 		}

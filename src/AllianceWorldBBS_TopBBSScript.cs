@@ -145,7 +145,7 @@ public class AllianceWorldBBS_TopBBSScript : AllianceSceneBaseScript
 	// ユーザーデータを取得（インターバル中にプレフェッチ準備する）
 	IEnumerator CoSetup()
 	{
-		if( CommonPrefetch.Mode != CommonPrefetch.EXEC_MODE.NONE )
+		if( CommonPrefetch.Mode != CommonPrefetch.EXEC_MODE.IDLE )
 		{
 			yield return StartCoroutine( WaitPrefetch() );
 		}

@@ -172,7 +172,7 @@ public class AuctionApplicationScript : MonoBehaviour
         if (m_Mode == MODE.TOP) {
 			// Prefetch only covers the TOP list, so it is checked only here; once reset, later TOP
 			// loads take the network branch.
-			if (CommonPrefetch.Mode != CommonPrefetch.EXEC_MODE.NONE) {
+			if (CommonPrefetch.Mode != CommonPrefetch.EXEC_MODE.IDLE) {
 				yield return StartCoroutine(WaitPrefetch());
 			}
 			else if (m_NetAccess) {

@@ -189,7 +189,7 @@ public class PresentApplicationScript : MonoBehaviour {
 
 		// Any prefetch that is not idle is waited on and its result used; otherwise the first page
 		// is fetched here.
-		if (CommonPrefetch.Mode != CommonPrefetch.EXEC_MODE.IDOLE) {
+		if (CommonPrefetch.Mode != CommonPrefetch.EXEC_MODE.IDLE) {
 			yield return StartCoroutine(Prefetch());
 		} else {
 			yield return StartCoroutine(AccessPage(0));

@@ -73,7 +73,7 @@ public class ProfileItemApplicationScript : MonoBehaviour
 		IndicatorView.Start();
 		
 		// プリフェッチ実行中はプリフェッチ終了を待って結果を利用する
-		if (CommonPrefetch.Mode != CommonPrefetch.EXEC_MODE.NONE)
+		if (CommonPrefetch.Mode != CommonPrefetch.EXEC_MODE.IDLE)
 		{
 			// When a prefetch was started for this scene, its result replaces the request object
 			// and no second access is made; Init is not called on this path, so the request keeps

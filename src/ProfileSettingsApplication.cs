@@ -278,7 +278,7 @@ public class ProfileSettingsApplication : MonoBehaviour
 			window = baseObject.GetComponent<PoleGenericWindowScript>();
 			
 			// Waits frame by frame until the window leaves RUNNING.
-			while (window.Status == PoleGenericWindowScript.STATUS.RUNNING)
+			while (window.Status == PoleGenericWindowScript.STATUS.NONE)
 			{
 				yield return null;
 			}

@@ -147,7 +147,7 @@ public class ProfileTerritoryApplicationScript : MonoBehaviour
 		m_Mode		= EXEC_MODE.EM_SERVER_REQUEST;
 		// When a prefetch started by the previous scene is busy or finished, its result takes the
 		// place of a new request, and the page argument is ignored.
-		if(CommonPrefetch.Mode!=CommonPrefetch.EXEC_MODE.STANBY)
+		if(CommonPrefetch.Mode!=CommonPrefetch.EXEC_MODE.IDLE)
 		{
 			yield return(StartCoroutine(WaitPrefetch()));
 		}

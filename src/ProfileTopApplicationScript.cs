@@ -64,7 +64,7 @@ public class ProfileTopApplicationScript : MonoBehaviour
 
 
 		// 事前ロードがあるときは、それを受け取る。なければサーバにリクエスト
-		if(CommonPrefetch.Mode!=CommonPrefetch.EXEC_MODE.NORMAL){
+		if(CommonPrefetch.Mode!=CommonPrefetch.EXEC_MODE.IDLE){
 			yield return StartCoroutine(WaitPrefetch());
 		}
 		// 通常
@@ -402,7 +402,7 @@ public class ProfileTopApplicationScript : MonoBehaviour
 
         script.Init(m_NetUserProfileRequest.ResponseData.m_data.history_books);
 
-        while(script.Status == PoleGenericWindowScript.Window_Control_Mode.NONE &&
+        while(script.Status == PoleGenericWindowScript.STATUS.NONE &&
               script.SelectHistorica == null)
         {
             yield return null;

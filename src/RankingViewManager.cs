@@ -169,7 +169,7 @@ public class RankingViewManager : MonoBehaviour
 
 		// A running or finished prefetch replaces the request here, so the network mode below is
 		// set only when no prefetch exists.
-		if (CommonPrefetch.Mode != CommonPrefetch.EXEC_MODE.NONE)
+		if (CommonPrefetch.Mode != CommonPrefetch.EXEC_MODE.IDLE)
 		{
 			yield return StartCoroutine(WaitPrefetch());
 		}

@@ -62,7 +62,7 @@ public class ShopCollectionApplicationScript : MonoBehaviour {
 
         // When a prefetch has started, its result is awaited; in INIT state the request is sent
         // here instead.
-        if (CommonPrefetch.Mode != CommonPrefetch.EXEC_MODE.INIT)
+        if (CommonPrefetch.Mode != CommonPrefetch.EXEC_MODE.IDLE)
         {
             yield return StartCoroutine(WaitPrefetch());
         }

@@ -334,7 +334,7 @@ public class ShopPackAppScript : MonoBehaviour
 	{
 		Mode = EXEC_MODE.EM_INITIAL_INIT;
 
-		if(CommonPrefetch.Mode != CommonPrefetch.EXEC_MODE.NONE)
+		if(CommonPrefetch.Mode != CommonPrefetch.EXEC_MODE.IDLE)
 		{
 			StartCoroutine(WaitPrefetch());
 			return;
@@ -814,7 +814,7 @@ public class ShopPackAppScript : MonoBehaviour
 		// ガイド
 		if(TutorialStep == TUTORIAL_STEP.PUSH_CONFIRM_OK){
 			GenericWindow wnd = WindowRootObj.GetComponentInChildren<GenericWindow>();
-			wnd.SetTutorialArrow(GenericWindow.SE_KIND.ANCHOER_RIGHTBOTTOM);
+			wnd.SetTutorialArrow(GenericWindow.SE_KIND.BUTTON_DECIDE);
 		}
 		
 		PoleGenericWindowScript window = WindowRootObj.GetComponent<PoleGenericWindowScript>();

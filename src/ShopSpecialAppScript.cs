@@ -208,7 +208,7 @@ public class ShopSpecialAppScript : MonoBehaviour {
 			PoleGenericWindowScript wnd;
 			wnd = m_ShopApp.CallSPInfoWindow( infos[i] );
 
-			while( wnd.Status == PoleGenericWindowScript.EXEC_MODE.EM_BUSY ) {
+			while( wnd.Status == PoleGenericWindowScript.STATUS.NONE ) {
 				yield return null;
 			}
 
@@ -294,7 +294,7 @@ public class ShopSpecialAppScript : MonoBehaviour {
 	public void InitialStart() {
 		m_Mode = EXEC_MODE.EM_INITIAL_INIT;
 
-		if(CommonPrefetch.Mode != CommonPrefetch.EXEC_MODE.NONE ) {
+		if(CommonPrefetch.Mode != CommonPrefetch.EXEC_MODE.IDLE ) {
 			StartCoroutine( WaitPrefetch() );
 		} else {
 			m_ShopApp.m_NetAccess.ProcessNetAccess( NetRequestSpecialSelect, new Shop.Done( Setup ) );

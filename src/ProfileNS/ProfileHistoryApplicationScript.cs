@@ -51,7 +51,7 @@ public class ProfileHistoryApplicationScript : MonoBehaviour
 	IEnumerator CoStart()
 	{
 		FadeManager.SetBlack ();
-		if (CommonPrefetch.Mode != CommonPrefetch.EXEC_MODE.NONE) {
+		if (CommonPrefetch.Mode != CommonPrefetch.EXEC_MODE.IDLE) {
 			yield return StartCoroutine( WaitPrefetch() );
 		} else if (m_NetAccess) {
 			m_NetHistoryBookDetailRequest.Init (ProfileContextScript.s_WorldID, ProfileContextScript.s_SeasonID);
