@@ -171,8 +171,7 @@ public class AuctionLineupCardScript : MonoBehaviour
 		{
 			return;
 		}
-		logic.GachaCommonUtil.CommonCardWindowData commonCard = logic.GachaCommonUtil.CreateCommonCardWindowData(monster);
-		initializer.Initialize(commonCard, monster);
+		initializer.Initialize(monster);
 
 		m_InstancedMonsterCardPrefab.transform.parent		= gameObject.transform;
 		// The card takes the button's local position so the tap area lines up with the card image.
