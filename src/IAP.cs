@@ -53,7 +53,7 @@ public class IAP : MonoBehaviour {
 			}
 		}
 
-		ServerWebRequest req = SimCpGetProductListDetailAndroid.callDelegate(idlist, true, updateProductList);
+		ServerWebRequest req = SimCpGetProductListDetailAndroid.callDelegate(idlist, true, updateProductList, null);
 		ServerWebAccessMain.Request(req);
 
 		// Reset after the request is queued; updateProductList sets it back to true when the
@@ -105,7 +105,7 @@ public struct ProductInfo {
     select_product_id = pid;
 		
 		ServerWebAccessMain.Wakeup();
-		ServerWebRequest req = SimCpStartPurchase.callDelegate(pid, true, updateToken);
+		ServerWebRequest req = SimCpStartPurchase.callDelegate(pid, true, updateToken, null);
 		ServerWebAccessMain.Request(req);
 
     return true;
@@ -221,7 +221,7 @@ public struct ProductInfo {
 		
 		ServerWebAccessMain.Wakeup();
 		string refresh_token = getRefreshToken();
-		ServerWebRequest req2 = SimCpUpdateToken.callDelegate(refresh_token  , true, startPurchase);
+		ServerWebRequest req2 = SimCpUpdateToken.callDelegate(refresh_token  , true, startPurchase, null);
 		ServerWebAccessMain.Request(req2);
 	
 		d.res_code = 0;

@@ -159,7 +159,7 @@ public class IAPObserver : MonoBehaviour {
 
   protected void startGetProduct(ServerWebRequest.ResponseDelegate dlgt) {
       ServerWebAccessMain.Wakeup();
-      ServerWebRequest req = SimCpProductListApple.callDelegate(true, dlgt);
+      ServerWebRequest req = SimCpProductListApple.callDelegate(true, dlgt, null);
       ServerWebAccessMain.Request(req);
       
       IndicatorView.Start();

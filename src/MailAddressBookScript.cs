@@ -372,12 +372,12 @@ public class MailAddressBookScript : MonoBehaviour
 		{
 			if (removeAddressList.Count > 0)
 			{
-				new MailUpdater.MailAddAddressBook(null, null, null, addAddressList);
+				new MailUpdater.MailAddAddressBook(null, null, null, addAddressList, 0);
 				new MailUpdater.MailRemoveAddressBook(onConnectFailure, finish, failure, removeAddressList);
 			}
 			else
 			{
-				new MailUpdater.MailAddAddressBook(onConnectFailure, finish, failure, addAddressList);
+				new MailUpdater.MailAddAddressBook(onConnectFailure, finish, failure, addAddressList, 0);
 			}
 		}
 		else

@@ -439,7 +439,7 @@ public class MailNewWindowScript : MonoBehaviour
                 };
                 // The web text is hidden after the dialog opens and shown again only from the
                 // dialog's close callback.
-                messageWindow.OpenWindow(MailMessageWindowScript.MessageType.AddressLength, action2);
+                messageWindow.OpenWindow(MailMessageWindowScript.MessageType.AddressLength, action2, null);
                 
                 // 耐性を付けるためにここでも
                 m_MessageWebText.Hide();
@@ -486,7 +486,7 @@ public class MailNewWindowScript : MonoBehaviour
     /*! @brief  本文の更新. */
     private void updateText()
     {
-        m_TextWriter.WriteText();
+        m_TextWriter.WriteText(false);
     }
 
     /*! @brief  メッセージ表示用のウインドウを出す.
@@ -565,7 +565,7 @@ public class MailNewWindowScript : MonoBehaviour
                     m_Lock = false;
                 };
                 // The subject warning uses the same message type as the address length warning.
-                messageWindow.OpenWindow(MailMessageWindowScript.MessageType.AddressLength, action2);
+                messageWindow.OpenWindow(MailMessageWindowScript.MessageType.AddressLength, action2, null);
 
                 // 耐性を付けるためにここでも
                 m_MessageWebText.Hide();

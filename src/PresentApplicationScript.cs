@@ -170,7 +170,7 @@ public class PresentApplicationScript : MonoBehaviour {
 		while (CommonPrefetch.Mode == CommonPrefetch.EXEC_MODE.BUSY) {
 			yield return null;
 		}
-		if (CommonPrefetch.LatestError != CommonPrefetch.RESULT.SUCCESS) {
+		if (CommonPrefetch.LatestError != CommonPrefetch.ERROR_MODE.NONE) {
 			TapCity();
 			yield break;
 		}
