@@ -64,4 +64,26 @@ public class AllianceManageAppScript : AllianceSubAppBaseScript
         AppGlobal.SetUserIDForProfile(user_id);
         NextScene("ProfileTop");
     }
+
+    /// <summary>
+    /// The part, fortress and tent lists jump to their field on the map, as ToField does by
+    /// coordinates.
+    /// </summary>
+    public void ToPartInternal(int part_id)
+    {
+        AppGlobal.fieldJumpID = part_id;
+        NextScene("Map");
+    }
+
+    public void ToFortress(int fortress_id)
+    {
+        AppGlobal.fieldJumpID = fortress_id;
+        NextScene("Map");
+    }
+
+    public void ToCalvary(int training_id)
+    {
+        AppGlobal.fieldJumpID = training_id;
+        NextScene("Map");
+    }
 }

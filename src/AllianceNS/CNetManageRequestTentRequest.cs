@@ -1,0 +1,72 @@
+using System.Collections.Generic;
+
+namespace AllianceNS
+{
+	/// <summary>
+	/// アライアンス訓練テント一覧. Page 1 is requested until Init is called.
+	/// </summary>
+	public class CNetManageRequestTentRequest : Shop.INetAccessRequest
+	{
+		public class Response : CIResponse
+		{
+			public SIM_AllianceManageRequestTent data;
+
+			public Response()
+			{
+				res_code = 0;
+				error = string.Empty;
+			}
+
+			public void Parse(Dictionary<string, object> dict)
+			{
+				data			= new SIM_AllianceManageRequestTent();
+				data.page		= System.Convert.ToInt32(dict["page"]);
+				data.page_max	= System.Convert.ToInt32(dict["page_max"]);
+				List<object> array	= dict["tents"] as List<object>;
+				data.tents		= new SIM_AllianceManageRequestTent.Tent[array.Count];
+				for (int i = 0; i < array.Count; ++i)
+				{
+					Dictionary<string, object> dict2	= array[i] as Dictionary<string, object>;
+					data.tents[i]	= new SIM_AllianceManageRequestTent.Tent();
+					data.tents[i].training_id	= System.Convert.ToInt32(dict2["training_id"]);
+				}
+			}
+		}
+
+		protected Response m_Response = new Response();
+		protected int m_Page = 1;
+
+		public Response ResponseData { get { return m_Response; } }
+		public override CIResponse GetCIResponse() { return m_Response; }
+
+		public void Init(int page)
+		{
+			m_Page = page;
+		}
+
+		public override ServerWebRequest CreateRequest(ServerWebRequest.ResponseDelegate dlgt)
+		{
+			UnityEngine.WWWForm form = new UnityEngine.WWWForm();
+			form.AddField("page", m_Page);
+			return new ServerWebRequest(
+				ServerComWork.stBaseURL + "AllianceManageRequestTent.do",
+				form,
+				ServerComWork.hsHeader,
+				dlgt,
+				ServerConst.RESPONSE_TYPE.SimAllianceManage,
+				true,
+				null,
+				false);
+		}
+
+		public override string LoadResponseFile()
+		{
+			return null;
+		}
+
+		public override void Parse(Dictionary<string, object> dict)
+		{
+			m_Response.Parse(dict);
+		}
+	}
+}
