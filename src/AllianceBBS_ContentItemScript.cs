@@ -1,5 +1,4 @@
 using System;
-using SGNetwork;
 using UnityEngine;
 
 [AddComponentMenu("")]

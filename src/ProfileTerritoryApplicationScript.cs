@@ -3,7 +3,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using ProfileNS;
-using Sims;
 
 [AddComponentMenu("")]
 public class ProfileTerritoryApplicationScript : MonoBehaviour

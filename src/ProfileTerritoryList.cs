@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Text;
 using ProfileNS;
-using Sims;
 
 [AddComponentMenu("")]
 public class ProfileTerritoryList : MonoBehaviour
