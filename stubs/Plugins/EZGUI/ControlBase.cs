@@ -11,9 +11,13 @@ public class ControlBase : AutoSpriteBase, IUIObject
 	public POINTER_INFO.INPUT_EVENT whenToInvoke = POINTER_INFO.INPUT_EVENT.TAP;
 	public float delay;
 
+	[SerializeField]
 	protected string m_text = "";
+	[SerializeField]
 	protected bool m_controlIsEnabled = true;
+	[SerializeField]
 	protected int m_stateIndex;
+	[SerializeField]
 	protected bool m_isDraggable;
 	protected bool m_dropHandled;
 	protected EZDragDropHelper dragDropHelper;

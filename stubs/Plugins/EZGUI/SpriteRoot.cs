@@ -24,6 +24,7 @@ public class SpriteRoot : MonoBehaviour
 	public bool isClone;
 	public Vector3 offset;
 
+	[SerializeField]
 	protected bool m_hidden;
 	protected bool m_clipped;
 	protected Rect m_clippingRect;

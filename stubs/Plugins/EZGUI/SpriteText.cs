@@ -25,6 +25,7 @@ public class SpriteText : MonoBehaviour
 	public bool m_TranslateText;
 
 	protected Mesh mesh;
+	[SerializeField]
 	protected bool m_hidden;
 
 	public string Text

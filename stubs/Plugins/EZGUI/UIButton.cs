@@ -14,6 +14,7 @@ public class UIButton : ControlBase
 	public AudioSource soundOnClick;
 	public bool autoResize;
 
+	[SerializeField]
 	protected CONTROL_STATE m_ctrlState = CONTROL_STATE.NORMAL;
 
 	public CONTROL_STATE controlState

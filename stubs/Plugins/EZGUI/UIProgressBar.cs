@@ -3,6 +3,7 @@ using UnityEngine;
 
 public class UIProgressBar : ControlBase
 {
+	[SerializeField]
 	protected float m_value;
 
 	public float Value

@@ -8,6 +8,7 @@ public class UIRadioBtn : ControlBase
 	public int radioGroup;
 	public AudioSource soundToPlay;
 
+	[SerializeField]
 	protected bool m_value;
 
 	public bool Value

@@ -8,6 +8,7 @@ public class UISlider : ControlBase
 	public float stopKnobFromEdge;
 	public float defaultValue;
 
+	[SerializeField]
 	protected float m_value;
 	protected UIScrollKnob m_knob;
 

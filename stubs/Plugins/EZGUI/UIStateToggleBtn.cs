@@ -6,6 +6,7 @@ public class UIStateToggleBtn : ControlBase
 {
 	public AudioSource soundToPlay;
 
+	[SerializeField]
 	protected int m_curToggleState;
 
 	/// <summary>
