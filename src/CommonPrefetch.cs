@@ -264,7 +264,7 @@ public class CommonPrefetch
 				, new DlgtCall( CAllianceBBS_TOPPrefetch.Call )
 				, new DlgtParse( CAllianceBBS_TOPPrefetch.Parse )
 				, new DlgtError( CAllianceBBS_TOPPrefetch.Error )
-				, new DlgtReset( CAllianceBBS_TOPPrefetch.Reset )
+				, new DlgtReset( () => CAllianceBBS_TOPPrefetch.Reset() )
 		);
 
 		// AllianceBBS_Contentシーン
@@ -272,7 +272,7 @@ public class CommonPrefetch
 				, new DlgtCall( CAllianceBBS_ContentPrefetch.Call )
 				, new DlgtParse( CAllianceBBS_ContentPrefetch.Parse )
 				, new DlgtError( CAllianceBBS_ContentPrefetch.Error )
-				, new DlgtReset( CAllianceBBS_ContentPrefetch.Reset )
+				, new DlgtReset( () => CAllianceBBS_ContentPrefetch.Reset() )
 		);
 		
 		// Commanderシーン
