@@ -404,7 +404,7 @@ public class City : MonoBehaviour
         // Update stays off until the server data has been applied; SetServerData sets enabled back
         // to true at its end.
         enabled = false;
-        if (CCityPrefetch.s_Mode != CCityPrefetch.EXEC_MODE.NONE)
+        if (CCityPrefetch.s_Mode != CCityPrefetch.EXEC_MODE.IDLE)
         {
             // A prefetch already started elsewhere is waited on and then reset, so its result is
             // used only once.

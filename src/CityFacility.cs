@@ -710,7 +710,7 @@ public class CityFacility : MonoBehaviour
 			item.m_DisplayBuildEffect = false;
 
 			// 解体中
-			UIInfoTimeFacility uift_task = UIInfoTimeFacility.GetDestroyTask(item.m_Position[0], item.m_Position[1]);
+			SIM_CityTaskDestroy uift_task = UIInfoTimeFacility.GetDestroyTask(item.m_Position[0], item.m_Position[1]);
 			if(uift_task != null)
 			{
 				display_build_effect = true;

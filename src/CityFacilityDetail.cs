@@ -117,19 +117,19 @@ public class CityFacilityDetail : CityFacilityWindowBase
                 if( m_DisplayMode == DISPLAY_MODE.DETAIL_LEVEL )
                 {
                     //レベル指定
-                    request    = SimCityTileDetail.callDelegate( enable : true, del : TileDetail_dlgt, tile_id : m_TileType.id, tile_lv : m_LevelUpLevel );
+                    request    = SimCityTileDetail.callDelegate( isTerminator : true, dlgt : TileDetail_dlgt, tile_id : m_TileType.id, tile_level : m_LevelUpLevel );
                 }
                 else if( m_DisplayMode == DISPLAY_MODE.NEW_BUILD )
                 {
-                    request    = SimCityTileDetail.callDelegate( enable : true, del : TileDetail_dlgt, tile_id : m_TileType.id, tile_lv : 0 );
+                    request    = SimCityTileDetail.callDelegate( isTerminator : true, dlgt : TileDetail_dlgt, tile_id : m_TileType.id, tile_level : 0 );
                 }
                 else if (m_TileType.id == 10000)
                 {
-                    request    = SimCityTileDetail.callDelegate(enable: true, del: TileDetail_dlgt, tile_id : m_TileType.id, tile_lv: 1);
+                    request    = SimCityTileDetail.callDelegate(isTerminator: true, dlgt: TileDetail_dlgt, tile_id : m_TileType.id, tile_level: 1);
                 }
                 else
                 {
-                    request    = SimCityTileDetail.callDelegate( enable : true, del : TileDetail_dlgt, fieldid : AppGlobal.fieldID, x : pos_x, y : pos_y);
+                    request    = SimCityTileDetail.callDelegate( isTerminator : true, dlgt : TileDetail_dlgt, field_id : AppGlobal.fieldID, tx : pos_x, ty : pos_y);
                 }
                 ServerWebAccessMain.Request( request );
                 m_NetAccess = true;

@@ -506,7 +506,7 @@ public class CityMoveChip : MonoBehaviour
 		this.m_MoveFacilityCopy.m_Status = CityFacility.STATUS.STATUS_USE_MOVE_MODE;
 		if (settings.id == 10000)
 		{
-			this.m_Facility.SetRoadPattern(this.m_MoveFacilityCopy, CityFacility.ROAD_CONNECT_DIRECTION.RCD_NONE);
+			this.m_Facility.SetRoadPattern(this.m_MoveFacilityCopy, (byte)CityFacility.ROAD_CONNECT_DIRECTION.RCD_NONE);
 		}
 		Vector3 putPos = pos;
 		int sizeOffset = this.m_MoveChipSize - 1;

@@ -125,8 +125,8 @@ public class SupportWindowScript : MonoBehaviour
 			}
 			m_ScrollList.AddItem(gameObject);
 		}
-		// Writing is queued paused, after all plates have registered their text.
-		m_TextWriter.WriteText(pauseWriting: true);
+		// Writing starts after all plates have registered their text.
+		m_TextWriter.WriteText(listClear: true);
 		updateArrowSlider();
 	}
 

@@ -20,7 +20,7 @@ public class UnitEditCardDraggedScript : MonoBehaviour {
     POINTER_INFO pointerInfo = new POINTER_INFO();
     // Destroys this dragged copy and undoes its link as soon as the pointer leaves it, unless a
     // drag has started.
-    if (UIManager.Exists() && !UIManager.instance.GetPointer(m_Button, ref pointerInfo) && !m_DragMode) {
+    if (UIManager.Exists() && !UIManager.instance.GetPointer(m_Button, out pointerInfo) && !m_DragMode) {
       UnitEditCardLinkScript linkScript = gameObject.GetComponent<UnitEditCardLinkScript>();
       linkScript.Revert();
       Object.Destroy(gameObject);

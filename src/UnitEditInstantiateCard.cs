@@ -229,7 +229,7 @@ public class UnitEditInstantiateCard
 		newGameObject.transform.localScale = new Vector3(1.2f, 1.2f, 1.2f);
 		// The Character layer is applied to the dragged copy and all its children.
 		int characterLayer = LayerMask.NameToLayer("Character");
-		newGameObject.transform.SetLayerRecursively(characterLayer);
+		GameObjectUtility.SetLayerRecursively(newGameObject.transform, characterLayer);
 
 		// The pointer is detached from the list button so that button stops reacting while the
 		// copy is dragged.
@@ -357,7 +357,7 @@ public class UnitEditInstantiateCard
 			GameObject.Destroy(tutorialArrowParam.gameObject);
 		}
 		// Re-applies the card's own layer to every child, including the new sprite.
-		newGameObject.transform.SetLayerRecursively(newGameObject.layer);
+		GameObjectUtility.SetLayerRecursively(newGameObject.transform, newGameObject.layer);
 		
 		return newGameObject;
 	}

@@ -1108,7 +1108,7 @@ public class UnitEditLayoutViewMAScript : UnitEditLayoutBase
 				comp.Init(this.m_MonsterCardPageIndex + 1, this.m_MonsterCardPageNum);
 				while (true) 
 				{
-					if (comp.Status != PresentInputPageWindowScript.STATUS.READY) {
+					if (comp.Status != PresentInputPageWindowScript.STATUS.NONE) {
 						break;
 					}
 					yield return null;
@@ -1119,7 +1119,7 @@ public class UnitEditLayoutViewMAScript : UnitEditLayoutBase
 				switch(status){
 					case PresentInputPageWindowScript.STATUS.CANCEL:
 						break;
-					case PresentInputPageWindowScript.STATUS.CONFIRM:
+					case PresentInputPageWindowScript.STATUS.OK:
 						this.AccessMonsterAwakePresentList(tmpPage);
 						break;
 					case PresentInputPageWindowScript.STATUS.CLOSE:

@@ -24,43 +24,43 @@ public class UnitEditSort
 			switch( sortInfo.Key )
 			{
 			case UnitEditCommonDefine.SortKey.Rarity:
-				comparison = this.CompareRarity;
+				comparison = CompareRarity;
 				break;
 			case UnitEditCommonDefine.SortKey.Race:
-				comparison = this.CompareRace;
+				comparison = CompareRace;
 				break;
 			case UnitEditCommonDefine.SortKey.Cost:
-				comparison = this.CompareCost;
+				comparison = CompareCost;
 				break;
 			case UnitEditCommonDefine.SortKey.Level:
-				comparison = this.CompareLevel;
+				comparison = CompareLevel;
 				break;
 			case UnitEditCommonDefine.SortKey.Attack:
-				comparison = this.CompareAttack;
+				comparison = CompareAttack;
 				break;
 			case UnitEditCommonDefine.SortKey.Defense:
-				comparison = this.CompareDefense;
+				comparison = CompareDefense;
 				break;
 			case UnitEditCommonDefine.SortKey.Intelli:
-				comparison = this.CompareIntelli;
+				comparison = CompareIntelli;
 				break;
 			case UnitEditCommonDefine.SortKey.Agility:
-				comparison = this.CompareAgility;
+				comparison = CompareAgility;
 				break;
 			case UnitEditCommonDefine.SortKey.Siege:
-				comparison = this.CompareSiege;
+				comparison = CompareSiege;
 				break;
 			case UnitEditCommonDefine.SortKey.Range:
-				comparison = this.CompareRange;
+				comparison = CompareRange;
 				break;
 			case UnitEditCommonDefine.SortKey.HeadCount:
-				comparison = this.CompareHeadCount;
+				comparison = CompareHeadCount;
 				break;
 			case UnitEditCommonDefine.SortKey.Stamina:
-				comparison = this.CompareStamina;
+				comparison = CompareStamina;
 				break;
 			case UnitEditCommonDefine.SortKey.Edition:
-				comparison = this.CompareEdition;
+				comparison = CompareEdition;
 				break;
 			default:
 				break;
