@@ -1,11 +1,9 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using RaidCommon;
 using ReportParseResult;
 using static Report;
 using ReportNS;
-using BackyardCommon;
 
 [AddComponentMenu("")]
 public class ReportBattleApplicationScript : MonoBehaviour {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using SMT_TEXT_TAG;
 
  
 

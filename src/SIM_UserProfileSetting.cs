@@ -1,5 +1,4 @@
 using UnityEngine;
-using ml.net;
 
 // Webレスポンスデータ格納クラス
 public class SIM_UserProfileSetting {

@@ -2,7 +2,6 @@
 // アクションクラスチェンジ実行
 using System.Collections.Generic;
 using UnityEngine;
-using MiniJSON;
 
 public class SimActplayJobChangeExec 
 {

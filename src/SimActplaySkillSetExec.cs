@@ -2,7 +2,6 @@
 // スキルセット実行
 using System.Collections.Generic;
 using UnityEngine;
-using MiniJSON;
 
 public class SimActplaySkillSetExec 
 {

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 
 #if OVERWRITE_UNITY_DEBUG
-using Debug = FriendlyConsole;
 #endif
 
 public class SkitDeveloperScript : MonoBehaviour

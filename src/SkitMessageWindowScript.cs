@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 #if OVERWRITE_UNITY_DEBUG
-using Debug = FriendlyConsole;
 #endif
 
 public class SkitMessageWindowScript : MonoBehaviour

@@ -3,7 +3,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Text;
-using XmlRPC;
 
 [AddComponentMenu("")]
 public class TrialListApplicationScript : MonoBehaviour

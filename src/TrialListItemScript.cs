@@ -3,9 +3,6 @@ using System.Text;
 using System.Xml.Serialization;
 using System.Xml.XPath;
 using System.Xml.Schema;
-using XmlRPC;
-using MiniJSON;
-using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
 
 [AddComponentMenu("")]

@@ -1,5 +1,4 @@
 using UnityEngine;
-using CodeStage.AntiCheat.ObscuredTypes;
 
 /// <summary>
 /// Animates one squad panel. m_Number is its position relative to the top slot: 0 is the top,

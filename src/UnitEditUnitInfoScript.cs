@@ -1,7 +1,6 @@
 using System;
 using System.Text;
 using UnityEngine;
-using CodeStage.AntiCheat.ObscuredTypes;
 
 /// <summary>
 /// The squad info plate shows the name, number, sortie errors and cost, and also holds the
