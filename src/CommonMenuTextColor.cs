@@ -1,7 +1,6 @@
 using UnityEngine;
 
 #if OVERWRITE_UNITY_DEBUG
-using Debug = DebugUtil;
 #endif
 
 [AddComponentMenu("Scripts/CommonMenu/TextColor")]
