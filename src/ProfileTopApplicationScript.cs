@@ -402,7 +402,7 @@ public class ProfileTopApplicationScript : MonoBehaviour
 
         script.Init(m_NetUserProfileRequest.ResponseData.m_data.history_books);
 
-        while(script.Status == PoleGenericWindowScript.Window_Control_Mode.NONE &&
+        while(script.Status == PoleGenericWindowScript.STATUS.NONE &&
               script.SelectHistorica == null)
         {
             yield return null;

@@ -208,7 +208,7 @@ public class ShopSpecialAppScript : MonoBehaviour {
 			PoleGenericWindowScript wnd;
 			wnd = m_ShopApp.CallSPInfoWindow( infos[i] );
 
-			while( wnd.Status == PoleGenericWindowScript.EXEC_MODE.EM_BUSY ) {
+			while( wnd.Status == PoleGenericWindowScript.STATUS.NONE ) {
 				yield return null;
 			}
 
