@@ -191,6 +191,51 @@ public class ActDef : MonoBehaviour
 //結果状態用
 	public const int ACT_EVENT_BUF_MAX			= 10 * 1024;		// イベントバッファサイズ
 	public const int ATK_HANYOU_MAX				= 10;
+//数の別名
+	public const int ACT_MAX_PL					= ACT_PLAYER_MAX;
+	public const int ACT_MAX_ENEMY				= ACT_ENEMY_MAX;
+	public const int ACT_MAX_ENEMY_BOSS			= ACT_ENEMY_BOSS_MAX;
+	public const int ACT_ENEMY_MONSTER_MAX		= ACT_ENEMY_MAX;
+	public const int ACT_ENEMY_BOSS_MONSTER_MAX	= ACT_ENEMY_BOSS_MAX;
+	public const int MAX_ENEMY					= ACT_ENEMY_MAX;
+	public const int MAX_BOSS_MDL				= ACT_ENEMY_BOSS_MAX;
+	public const int ACT_MAX_ST_PARAM			= (int)ACT_ST_PARAM.MAX;
+	public const int ACT_BUKI_ENC_MAX			= (int)ACT_BUKI_ENC.MAX;
+	public const int ACT_CHARA_FLY_COUNT_MAX	= 5;
+	/// <summary>
+	/// Per floor: TREBOX_MAX chests and HEAL_STONE_MAX heal stones on each of TOWER_MAX floors.
+	/// </summary>
+	public const int TOWER_MAX					= ACT_KAISOU_MAX;
+	public const int TREBOX_MAX					= ACT_TAKARA_STAGE_MAX;
+	public const int HEAL_STONE_MAX				= ACT_HEAL_STONE_STAGE_MAX;
+	/// <summary>
+	/// A placement holds three stage slots (ActPlacementData.place_stage) and its enemy table as
+	/// many packs as ACT_PLACE_ENEMY_PACK_MAX.
+	/// </summary>
+	public const int MAX_PLACE_STAGE			= 3;
+	public const int MAX_PLACE_EN_DATA			= ACT_PLACE_ENEMY_PACK_MAX;
+//状態
+	public const int ACT_EXIST_ON				= (int)ACT_EXIST.ON;
+	public const int ACT_EXIST_DEAD_WAIT		= (int)ACT_EXIST.DEAD_WAIT;
+	public const int ACT_GAME_OVER_OFF			= 0;
+	public const int ACT_USE_FALSE				= 0;
+	public const int ACT_USE_TRUE				= 1;
+	public const int ACT_DBG_MUTEKI_1			= 1;		// 敵無敵(ダメージなし)
+	public const int ACT_DBG_MUTEKI_2			= 2;		// 敵無敵(ダメージ表示あり)
+	public const byte ACT_EVENT_NUM_NORMAL_ONE	= 1;
+//計算
+	public const float ACT_FPS					= ACT_MOT_FRAME_RATE;	// 秒→フレーム
+	public const float ACT_P_MIN				= 0.001f;	// これより小さい速度は無視
+	public const float ACT_CAL_MODEL_SMALL		= 0.001f;	// これより小さい移動は無視
+	public const int ACT_STATUS_BASE00			= 100;		// 確率(%)の母数
+	public const float ACT_STATUS_BASE01		= 0.01f;	// パラメータ(%)の倍率
+//当たり判定
+	public const int ACT_HIT_TARGET_RADIUS_MAX	= 8;
+	public const int ACT_HIT_CHARACTER_NUM_TO_FLY_NUM	= 2;
+	public const ACT_HIT_TGT ACT_HIT_TYPE_SINGLE			= ACT_HIT_TGT.LONG;
+	public const ACT_HIT_TGT ACT_HIT_TYPE_SINGLE_STEALTH	= ACT_HIT_TGT.SHORT;
+	public const ACT_DAMAGE_HIT ACT_HIT_TYPE_MUTEKI_0		= ACT_DAMAGE_HIT.MUTEKI;
+	public const ACT_ARMOR_TYPE ACT_HIT_TYPE_GENERAL		= ACT_ARMOR_TYPE.NONE;
 
 	//------------------------------
 	// 動的変更不可能パラメータ

@@ -7,11 +7,6 @@ using System.Collections.Generic;
 
 public partial class ActMain : MonoBehaviour {
 
-	/// <summary>
-	/// Tracks whether the local player has caught up to the current floor; only OK lets PLAY test
-	/// for the next-floor door.
-	/// </summary>
-	private static ACT_NEXT_IN_STATE m_next_in_state;
 
 	private static void Exec_PLAY(){
 

@@ -82,7 +82,7 @@ public partial class ActMain : MonoBehaviour
 			if ((sbyte)part.node != -1)
 			{
 				CalcCharacterPushBase(_character1, _character1.m_model.m_kosi_pos, _num_radius1, num_push1, -CActCharaBase.GRAVITY,
-									  _character2, _character2.GetNodePos((int)part.node), part.radius, num_push2, num_grav2);
+									  _character2, _character2.GetNodePos(part.node), part.radius, num_push2, num_grav2);
 			}
 		}
 	}

@@ -57,13 +57,6 @@ public partial class ActMain : MonoBehaviour
 
 	public static bool[]		m_next_in_flag;
 
-	public enum ACT_NEXT_IN_STATE
-	{
-		OK = 0,
-		BOSS_WAIT,
-		PL_WAIT,
-		PL_OK,
-	}
 	private static ACT_NEXT_IN_STATE	m_next_in_state	= ACT_NEXT_IN_STATE.OK;
 
 	private static int[] m_sync_init_ok;
@@ -108,7 +101,6 @@ public partial class ActMain : MonoBehaviour
 	private static Vector3				posErrorDialog;
 	private static System.Action		delegateBackKey;
 
-	public static bool 		isPlaying { get { return m_mode != ACT_MODE.RELEASE; } }
 
 
 	/// <summary>
@@ -891,10 +883,10 @@ public partial class ActMain : MonoBehaviour
 
 				m_camera.m_target_chara_type_lock	= ACT_CHARA_TYPE.ENEMY_BOSS;
 				m_camera.m_target_chara_idx_lock	= 0;
-				m_camera.m_target_chara_lock		= (CActCharacter)(m_boss[0]);
+				m_camera.m_target_chara_lock		= (CActCharaBase)(m_boss[0]);
 				m_camera.m_target_chara_type		= ACT_CHARA_TYPE.ENEMY_BOSS;
 				m_camera.m_target_chara_idx			= 0;
-				m_camera.m_target_chara				= (CActCharacter)(m_boss[0]);
+				m_camera.m_target_chara				= (CActCharaBase)(m_boss[0]);
 				m_camera.m_target_chara_node		= boss_data_work.target_node[0];
 
 				m_player[ActDef.m_self_id].m_last_ch_type	= ACT_CHARA_TYPE.ENEMY_BOSS;
@@ -915,7 +907,7 @@ public partial class ActMain : MonoBehaviour
 			}
 
 			// Floors with a boss intro hide the 2D UI. Init_STAGE_START turns it back on.
-			if(kaisou_data.enshutu == ACT_ENSHUTUUMU.BOSS_ARI){
+			if(kaisou_data.enshutu == ACT_ENSHUTU_CAMERA.BOSS_ARI){
 				m_ui.Set2dOff();
 			}
 		}
@@ -928,7 +920,7 @@ public partial class ActMain : MonoBehaviour
 		if(m_mode_timer > 0.0f){
 			ActTowerData tower_data = ActLoadData.GetActTowerData(m_stage_set.GetTowerID());
 			ActStageData kaisou_data = ActLoadData.GetActStageData(tower_data.stage_id[m_stage_set.m_kaisou]);
-			if(kaisou_data.enshutu == ACT_ENSHUTUUMU.BOSS_ARI){
+			if(kaisou_data.enshutu == ACT_ENSHUTU_CAMERA.BOSS_ARI){
 				ChangeMode(ACT_MODE.BOSS_IN);
 			}else{
 				ChangeMode(ACT_MODE.STAGE_START);	/// 次へ移る

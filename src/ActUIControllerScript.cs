@@ -239,7 +239,7 @@ public class ActUIControllerScript : MonoBehaviour
 					ActDef.m_act_pad.now [i] = true;
 					// ボタンの位置
 					Vector3 pos = m_AttackBtnList [i - 4].transform.position;
-					ACT_CFG_PARAM cfg_prm = ActMain.CTLPRM;
+					ActControlParam cfg_prm = ActMain.CTLPRM;
 					if (cfg_prm != null) {
 						float radius = cfg_prm.BUTTON_RADIUS;
 						float push_pos_def = 0f;
@@ -305,7 +305,7 @@ public class ActUIControllerScript : MonoBehaviour
 
 			// With no CTLPRM the flag is never cleared, so the press stays pending until the
 			// config appears.
-			ACT_CFG_PARAM cfg_prm = ActMain.CTLPRM;
+			ActControlParam cfg_prm = ActMain.CTLPRM;
 			if (cfg_prm != null) {
 				// ボタンのタッチが離れているかどうか
 				if (t_no != -1) {

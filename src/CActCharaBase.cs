@@ -298,7 +298,7 @@ public abstract class CActCharaBase
 		bool flag = false;
 		if (teki_frame >= (float)(hit_data.start_f + ActMain.DBGPRM.HIT_ADD_START_FRAME) && teki_frame <= (float)(hit_data.end_f + ActMain.DBGPRM.HIT_ADD_END_FRAME))
 		{
-			if (hit_data.katati == ACT_ATTACK_KATATI.ENSYU)
+			if ((sbyte)hit_data.katati == (sbyte)ACT_ATTACK_KATATI.ENSYU)
 			{
 				float num = hit_data.radius * at_radius_rate + ActMain.DBGPRM.HIT_ADD_RADIUS;
 				float num2 = my_pos.x - pos_attack_coli.x;
@@ -1923,7 +1923,7 @@ public abstract class CActCharaBase
 		float num13 = 1f;
 		// Killer bonus: a killer_hosei of 20 against the attacker's family gives an attack
 		// multiplier of 1.2.
-		if (calc_at_data.family != ACT_KILLER_FAMILY.NONE)
+		if (calc_at_data.family != ACT_EN_FAMILY.NONE)
 		{
 			num13 += (float)calc_at_data.slot_data.killer_hosei[(int)calc_at_data.family] * 0.01f;
 		}
@@ -1931,7 +1931,7 @@ public abstract class CActCharaBase
 		{
 			out_damage_type = ACT_DAMAGE_TYPE.KAWARIMI;
 		}
-		else if (num10 < num9 || calc_at_data.hit_data.damage_hit == 1 || calc_at_data.hit_data.damage_hit == 2)
+		else if (num10 < num9 || calc_at_data.hit_data.damage_hit == ACT_DAMAGE_HIT.FORCE_HIT || calc_at_data.hit_data.damage_hit == ACT_DAMAGE_HIT.FORCE_HIT_MUTEKI)
 		{
 			float num14 = 0f;
 			float num15 = 0f;
@@ -2806,6 +2806,76 @@ public abstract class CActCharaBase
 	public static int ACT_ENCH_SCALE_OFF = 0;
 
 	public static int ACT_ENCH_SCALE_ON = 1;
+
+	public static int ACT_GAME_OVER_OFF = ActDef.ACT_GAME_OVER_OFF;
+
+	public static int ACT_MAX_PL = ActDef.ACT_MAX_PL;
+
+	public static int ACT_MAX_ENEMY = ActDef.ACT_MAX_ENEMY;
+
+	public static int ACT_MAX_ENEMY_BOSS = ActDef.ACT_MAX_ENEMY_BOSS;
+
+	public static int ACT_ENEMY_MONSTER_MAX = ActDef.ACT_ENEMY_MONSTER_MAX;
+
+	public static int ACT_ENEMY_BOSS_MONSTER_MAX = ActDef.ACT_ENEMY_BOSS_MONSTER_MAX;
+
+	public static int ACT_SKILL_STOCK_MAX = (int)ACT_SKILL_STOCK.MAX;
+
+	public static int ACT_SKILL_WAKU_MAX = (int)ACT_SKILL_WAKU.MAX;
+
+	public static int ACT_FLY_IDX_NONE = -1;
+
+	public static int ACT_MOT_EFF_PLAY_NONE = -1;
+
+	public static int ACT_MOT_EN_YARARE_NONE = -1;
+
+	public static ACT_GUARD_MUKOU ACT_IGNORFE_GUARD = ACT_GUARD_MUKOU.WK;
+
+	/// <summary>
+	/// Codes of an enemy AI's actions that are no attack: nothing, a move (ActEnMove) or the start
+	/// of an extended AI sequence. A move of ACT_MOTION_EN_COMBO_CANCEL is no move.
+	/// </summary>
+	public static int ACT_MOTION_EN_NONE = (int)ACT_MOTION_EN_STATE.NONE;
+
+	public static int ACT_MOTION_EN_COMBO_CANCEL = (int)ACT_MOTION_EN_STATE.NONE;
+
+	public static int ACT_MOTION_EN_RUN = (int)ActEnMove.RUN;
+
+	public static int ACT_MOTION_EN_WALK_FRONT = (int)ActEnMove.WALK_FRONT;
+
+	public static int ACT_MOTION_EN_WALK_BACK = (int)ActEnMove.WALK_BACK;
+
+	public static int ACT_MOTION_EN_WALK_LEFT = (int)ActEnMove.WALK_LEFT;
+
+	public static int ACT_MOTION_EN_WALK_RIGHT = (int)ActEnMove.WALK_RIGHT;
+
+	public static int ACT_AI_EX_ACT_00 = (int)ActEnMove.HP_EXPLAY_00;
+
+	public static int ACT_AI_EX_ACT_01 = (int)ActEnMove.HP_EXPLAY_01;
+
+	public static int ACT_AI_EX_ACT_02 = (int)ActEnMove.HP_EXPLAY_02;
+
+	/// <summary>
+	/// HP rates (HP over max HP) at which an enemy's HP actions start.
+	/// </summary>
+	public static float ACT_ENEMY_HP_100 = 1.0f;
+
+	public static float ACT_ENEMY_HP_75 = 0.75f;
+
+	public static float ACT_ENEMY_HP_50 = 0.5f;
+
+	public static float ACT_ENEMY_HP_25 = 0.25f;
+
+	public static float ACT_ENEMY_HP_10 = 0.1f;
+
+	/// <summary>
+	/// Slots of m_st_change_time, which follows ACT_ST_SPECIAL: while a character is stopped it is
+	/// not pushed out of another.
+	/// </summary>
+	public enum STATE_CHANGE_TIME
+	{
+		COLLI_INSIDE = (int)ACT_ST_SPECIAL.STOP,
+	}
 
 	public GameObject[] m_debug_sphere;
 

@@ -10,6 +10,18 @@ using System.Xml.XPath;
 public class CActEnemy : CActEnemyBase
 {
     /// <summary>
+    /// Slots of m_st_change_time, which follows ACT_ST_SPECIAL.
+    /// </summary>
+    public enum ACT_ST_CHANGE_TYPE
+    {
+        STOP = (int)ACT_ST_SPECIAL.STOP,
+        SIBIRE = (int)ACT_ST_SPECIAL.STUN,       // 痺れ
+        NEMURI = (int)ACT_ST_SPECIAL.SLEEP,      // 眠り
+        SLOW = (int)ACT_ST_SPECIAL.SLOW,
+        MUTEKI = (int)ACT_ST_SPECIAL.MUTEKI,
+        ARMOR = (int)ACT_ST_SPECIAL.S_ARMOR,
+    }
+    /// <summary>
     /// 出現するまでの時間
     /// </summary>
     public float m_wait_time = 0;
@@ -509,7 +521,7 @@ public class CActEnemy : CActEnemyBase
         ActMotionEnemyState mot_en_state = ActLoadData.GetActMotionEnemyState((ACT_MOTION_EN_STATE)m_motion_state);
         FORCE_LOCK force_lock = FORCE_LOCK.OFF;
         // Every motion except a death-priority one is frozen by force_lock while disabled.
-        if (mot_en_state.prio != ACT_MOTION_PRIO.DEAD)
+        if (mot_en_state.prio != ACT_PRIO_EN.DAMAGE)
         {
             force_lock = FORCE_LOCK.ON;
         }
@@ -877,7 +889,7 @@ public class CActEnemy : CActEnemyBase
                 if (m_motion_state != (int)ACT_MOTION_EN_STATE.IDLE)
                 {
                     ActMotionEnemyState mot_pc_warikomi_state = ActLoadData.GetActMotionEnemyState((ACT_MOTION_EN_STATE)m_warikomi_motion_state);
-                    if (mot_pc_warikomi_state.prio <= ACT_MOTION_PRIO.LOW)
+                    if (mot_pc_warikomi_state.prio <= ACT_PRIO_EN.MOVE)
                     {
                         SetForceActMotionState(ACT_MOTION_EN_STATE.IDLE);
                     }
@@ -924,7 +936,7 @@ public class CActEnemy : CActEnemyBase
         // A wall hit during a forward or backward launch turns into a wall slam. The enemy faces
         // the wall, the speed into it is zeroed, and m_stan is set. The stun is applied later in
         // CalcActMotionChangeBefore.
-        if (m_motion_state == (int)CActCharaBase.ACT_MOTION_EN_STATE.FUKI_F_START || m_motion_state == (int)CActCharaBase.ACT_MOTION_EN_STATE.YARARE_F_DOWN_L)
+        if (m_motion_state == (int)ACT_MOTION_EN_STATE.FUKI_F_START || m_motion_state == (int)ACT_MOTION_EN_STATE.YARARE_F_DOWN_L)
         {
             if (move_res == ACT_MOVE.WALLHIT_LEFTUP)
             {
@@ -963,7 +975,7 @@ public class CActEnemy : CActEnemyBase
                 m_stan = 1;
             }
         }
-        else if (m_motion_state == (int)CActCharaBase.ACT_MOTION_EN_STATE.FUKI_B_START || m_motion_state == (int)CActCharaBase.ACT_MOTION_EN_STATE.YARARE_B_DOWN_L)
+        else if (m_motion_state == (int)ACT_MOTION_EN_STATE.FUKI_B_START || m_motion_state == (int)ACT_MOTION_EN_STATE.YARARE_B_DOWN_L)
         {
             if (move_res == ACT_MOVE.WALLHIT_LEFTUP)
             {
@@ -2458,7 +2470,7 @@ public class CActEnemy : CActEnemyBase
                             m_speedv.z = z;
                         }
                     }
-                    if (ev_data.fb_type == ACT_FRONT_BACK_TYPE.BACK)
+                    if (ev_data.fb_type == ACT_FB_TYPE.BACK)
                     {
                         if (m_air != 1 && atkhit_data.damage_b != CActCharaBase.ACT_MOT_EN_YARARE_NONE)
                         {
@@ -3994,7 +4006,7 @@ public class CActEnemy : CActEnemyBase
     {
         // A hit may touch up to radius + 1 targets. Single-target hits are capped at
         // ACT_HIT_TARGET_RADIUS_MAX, others at the player count.
-        int num_hit_count = _attack_hit_data.radius + 1;
+        int num_hit_count = (int)_attack_hit_data.radius + 1;
         if ((_attack_hit_data.hit_target == ActDef.ACT_HIT_TYPE_SINGLE) || (_attack_hit_data.hit_target == ActDef.ACT_HIT_TYPE_SINGLE_STEALTH))
         {
             // 半径を倍にすると面積が4倍になるので、

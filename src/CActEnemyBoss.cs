@@ -513,7 +513,7 @@ public abstract class CActEnemyBoss : CActEnemyBase
     {
         ActMotionEnemyBossState motdata = ActLoadData.GetActMotionEnemyBossState( (ACT_MOTION_ENB_STATE)m_motion_state );
         FORCE_LOCK motion_the_world = FORCE_LOCK.OFF;
-        if( motdata.prio != 5 ) motion_the_world = FORCE_LOCK.ON;
+        if( motdata.prio != ACT_PRIO_EN.DAMAGE ) motion_the_world = FORCE_LOCK.ON;
 
         ExeStatusChange( calc_pl_idx );
 
@@ -674,7 +674,7 @@ public abstract class CActEnemyBoss : CActEnemyBase
                 if( m_motion_state != (int)ACT_MOTION_ENB_STATE.IDLE01 )
                 {
                     ActMotionEnemyBossState nowmotdata = ActLoadData.GetActMotionEnemyBossState( (ACT_MOTION_ENB_STATE)m_motion_state );
-                    if( nowmotdata.prio <= 2 )
+                    if( nowmotdata.prio <= ACT_PRIO_EN.MOVE )
                     {
                         SetForceActMotionState( ACT_MOTION_ENB_STATE.IDLE01 );
                     }
@@ -1091,7 +1091,7 @@ public abstract class CActEnemyBoss : CActEnemyBase
         if( m_sync_attack_state == ACT_SYNC_ATTACK_STATE.READY )
         {
             ActMotionEnemyBossState aemotdata = ActLoadData.GetActMotionEnemyBossState( (ACT_MOTION_ENB_STATE)m_motion_state );
-            if( aemotdata.prio <= 2 )
+            if( aemotdata.prio <= ACT_PRIO_EN.MOVE )
             {
                 ActEventBase ev_base;
                 ev_base = new ActEventBase();
@@ -1934,7 +1934,7 @@ public abstract class CActEnemyBoss : CActEnemyBase
                     {
                         for( int i=0; i<10; ++i )
                         {
-                            ACT_CHANCE chanceid = ChangeStatus2ChanceId( (ACT_ST_PARAM)i );
+                            ACT_CHANCE_BOSS_ID chanceid = ChangeStatus2ChanceId( (ACT_ST_PARAM)i );
                             if( chanceid == endata.chance[ch].chance_id )
                             {
                                 m_chance_boss_damage[ch] += dmg_calc[i];
@@ -1947,7 +1947,7 @@ public abstract class CActEnemyBoss : CActEnemyBase
                     {
                         for( int i=0; i<4; ++i )
                         {
-                            ACT_CHANCE chanceid = ChangeAttribute2ChanceId( (ACT_ATTRIBUTE)i );
+                            ACT_CHANCE_BOSS_ID chanceid = ChangeAttribute2ChanceId( (ACT_ATTRIBUTE)i );
                             if( chanceid == endata.chance[ch].chance_id )
                             {
                                 float attri_val = 0;
@@ -2071,7 +2071,7 @@ public abstract class CActEnemyBoss : CActEnemyBase
 
                         for( int i=0; i<ACT_CHANCE_BOSS_COUNT; ++i )
                         {
-                            if( endata.chance[i].chance_id != ACT_CHANCE.NONE )
+                            if( endata.chance[i].chance_id != ACT_CHANCE_BOSS_ID.NONE )
                             {
                                 if( m_chance_boss_damage[i] >= endata.chance[i].val )
                                 {
@@ -2113,7 +2113,7 @@ public abstract class CActEnemyBoss : CActEnemyBase
             {
                 if( ev_data.damage_type == ACT_DAMAGE_TYPE.CRITICAL || ev_data.damage_type == ACT_DAMAGE_TYPE.SPECIAL )
                 {
-                    if( atkhit.at_damage_type == ACT_ATTACK_ENB_DAMAGE_TYPE.STAGGER_BLOW )
+                    if( atkhit.at_damage_type == ACT_AT_DAMAGE_TYPE.STAGGER_BLOW )
                     {
                         ActDef.SOUND_PlaySE( ACT_SE_ID.SE_251, m_model.m_mdl.transform.position );
                     }
@@ -3103,7 +3103,7 @@ public abstract class CActEnemyBoss : CActEnemyBase
         ActAiEnbData endata = ActLoadData.GetActEnemyBossAiData( (ACT_ENB_AI)m_ai );
         for( int ch=0; ch<ACT_CHANCE_BOSS_COUNT; ++ch )
         {
-            if( endata.chance[ch].chance_id != ACT_CHANCE.NONE &&
+            if( endata.chance[ch].chance_id != ACT_CHANCE_BOSS_ID.NONE &&
                 endata.chance[ch].yarare_mot_state != ACT_MOTION_ENB_STATE.NONE )
             {
                 if( m_motion_state == (int)endata.chance[ch].yarare_mot_state )
@@ -3642,7 +3642,7 @@ public abstract class CActEnemyBoss : CActEnemyBase
         p_mani_move.Init();
 
         ActAiEnbData endata = ActLoadData.GetActEnemyBossAiData( (ACT_ENB_AI)m_ai );
-        if( endata.kyori_ai_type != ACT_ENB_AI_KYORI_TYPE.MOVE || endata.kyori_ai_id == -1 )
+        if( (ACT_ENB_AI_KYORI_TYPE)endata.kyori_ai_type != ACT_ENB_AI_KYORI_TYPE.MOVE || endata.kyori_ai_id == -1 )
         {
             ActDef.DEBUG_BREAK();
             return;
@@ -3813,7 +3813,7 @@ public abstract class CActEnemyBoss : CActEnemyBase
         }
         else if( m_ai_act_end == 0 )
         {
-            if( endata.kyori_ai_type == ACT_ENB_AI_KYORI_TYPE.MOVE )
+            if( (ACT_ENB_AI_KYORI_TYPE)endata.kyori_ai_type == ACT_ENB_AI_KYORI_TYPE.MOVE )
             {
                 ActAiKyoriMoveSetData aimovedata = ActLoadData.GetActEnemyBossAiMoveData( (ACT_ENB_AI_MOVE)(endata.kyori_ai_id) );
                 if( aimovedata.kyori_data[(int)m_ai_kyori_type].action_data[m_ai_act_no].action != -1 )
@@ -3912,7 +3912,7 @@ public abstract class CActEnemyBoss : CActEnemyBase
     {
         p_mani_attack.Init();
         ActAiEnbData endata = ActLoadData.GetActEnemyBossAiData( (ACT_ENB_AI)m_ai );
-        if( endata.kyori_ai_type != ACT_ENB_AI_KYORI_TYPE.LOCK || endata.kyori_ai_id == -1 )
+        if( (ACT_ENB_AI_KYORI_TYPE)endata.kyori_ai_type != ACT_ENB_AI_KYORI_TYPE.LOCK || endata.kyori_ai_id == -1 )
         {
             ActDef.DEBUG_BREAK();
         }
@@ -4105,7 +4105,7 @@ public abstract class CActEnemyBoss : CActEnemyBase
     public int CalcAiKyoriLRAttackIdx( ACT_AI_KYORI_TYPE kyori_type, ACT_AI_LR_TYPE lr_type )
     {
         ActAiEnbData endata = ActLoadData.GetActEnemyBossAiData( (ACT_ENB_AI)m_ai );
-        if( endata.kyori_ai_type != ACT_ENB_AI_KYORI_TYPE.LOCK || endata.kyori_ai_id == -1 )
+        if( (ACT_ENB_AI_KYORI_TYPE)endata.kyori_ai_type != ACT_ENB_AI_KYORI_TYPE.LOCK || endata.kyori_ai_id == -1 )
         {
             ActDef.DEBUG_BREAK();
             return 0;
@@ -4241,7 +4241,7 @@ public abstract class CActEnemyBoss : CActEnemyBase
         }
         float r1 = 0;
         float r2 = 0;
-        if( endata.kyori_ai_type == ACT_ENB_AI_KYORI_TYPE.MOVE )
+        if( (ACT_ENB_AI_KYORI_TYPE)endata.kyori_ai_type == ACT_ENB_AI_KYORI_TYPE.MOVE )
         {
             ActAiKyoriMoveSetData aimovedata = ActLoadData.GetActEnemyBossAiMoveData( (ACT_ENB_AI_MOVE)(endata.kyori_ai_id) );
             r1 = aimovedata.kyori_data[(int)ACT_AI_KYORI_TYPE.CLOSE].kyori * aimovedata.kyori_data[(int)ACT_AI_KYORI_TYPE.CLOSE].kyori;
@@ -4523,7 +4523,7 @@ public abstract class CActEnemyBoss : CActEnemyBase
         ActTowerData twdata = ActLoadData.GetActTowerData( ActMain.m_stage_set.GetTowerID() );
         ActStageData stdata_pre = ActLoadData.GetActStageData( twdata.stage_id[ActMain.m_stage_set.m_kaisou] );
         ActPlacementData pldata = ActLoadData.GetActPlacementData( stdata_pre.placement_id );
-        if( pldata.dead_camera != ACT_ADD_CAMERA_BOSS.NONE )
+        if( pldata.dead_camera != ACT_CAMERA.NONE )
         {
             Vector3 cam_pos = Vector3.zero;
             cam_pos.Set( pldata.dead_x, pldata.dead_y, pldata.dead_z );
@@ -4558,7 +4558,7 @@ public abstract class CActEnemyBoss : CActEnemyBase
         ActStageData stdata_pre = ActLoadData.GetActStageData( twdata.stage_id[ActMain.m_stage_set.m_kaisou] );
         ActPlacementData pldata = ActLoadData.GetActPlacementData( stdata_pre.placement_id );
 
-        if( pldata.leave_camera != ACT_ADD_CAMERA_BOSS.NONE )
+        if( pldata.leave_camera != ACT_CAMERA.NONE )
         {
             Vector3 cam_pos = Vector3.zero;
             cam_pos.Set( pldata.leave_x, pldata.leave_y, pldata.leave_z );
@@ -5160,7 +5160,7 @@ public abstract class CActEnemyBoss : CActEnemyBase
             for( int i = data_ai.chance.Length - 1; i >= 0; i-- )
             {
                 ActAiEnbChanceData data_chance = data_ai.chance[i];
-                if( data_chance.chance_id != ACT_CHANCE.NONE )
+                if( data_chance.chance_id != ACT_CHANCE_BOSS_ID.NONE )
                 {
                     CActCharaBase.AddActMotionStateList( ref _list_motion, data_chance.yarare_mot_state );
                 }
@@ -5408,8 +5408,8 @@ public abstract class CActEnemyBoss : CActEnemyBase
     protected static int AnalysisActAttackHitData_GetHitCount( ActAttackHitData _attack_hit_data )
     {
         int res_hit_count = (int)_attack_hit_data.radius + 1;
-        if( _attack_hit_data.hit_target == ACT_ATTACK_SEARCH_TGT.LONG ||
-           _attack_hit_data.hit_target == ACT_ATTACK_SEARCH_TGT.SHORT )
+        if( _attack_hit_data.hit_target == ACT_HIT_TGT.LONG ||
+           _attack_hit_data.hit_target == ACT_HIT_TGT.SHORT )
         {
             if( res_hit_count > 8 )
             {

@@ -56,7 +56,7 @@ public class CActEnemyBossBlued : CActEnemyBoss
 		ExecAiMove( ref m_mani_move );
 
 		// 攻撃AI
-		if( m_sync_attack_state == ACT_SYNC_ATTACK_STATE.NONE && m_ai_ex_play == ACT_BOSS_AI_EX_PLAY.NONE ) {
+		if( m_sync_attack_state == ACT_SYNC_ATTACK_STATE.NONE && m_ai_ex_play == ACT_EX_PLAY_STATE.NONE ) {
 			// A new attack is only chosen when no synced attack is pending and no boss extra-play
 			// is running, so a queued request is never overwritten.
 			ExecComAiAttackLock( ref m_mani_attack_req );

@@ -70,7 +70,7 @@ public class CActEnemyBossDufac : CActEnemyBoss
 			ActMotionEnemyBossState state = ActLoadData.GetActMotionEnemyBossState( (ACT_MOTION_ENB_STATE)m_motion_state );
 			// Attacks are only picked from low-priority motions (prio 2 or less) and when no
 			// request is already queued.
-			if( state.prio <= 2 && m_mani_attack_req.type == -1 ) {
+			if( state.prio <= ACT_PRIO_EN.MOVE && m_mani_attack_req.type == -1 ) {
 				ExecComAiAttackMove( ref m_mani_attack_req );
 			}
 		}

@@ -149,7 +149,7 @@ public class CActEnemyBossDulla : CActEnemyBoss
 			//　攻撃AIを動かす
 			if( m_sync_attack_state == ACT_SYNC_ATTACK_STATE.NONE ) {
 				ActMotionEnemyBossState state = ActLoadData.GetActMotionEnemyBossState( (ACT_MOTION_ENB_STATE)m_motion_state );
-				if( state.prio <= 2 && m_mani_attack_req.type == -1 ) {
+				if( state.prio <= ACT_PRIO_EN.MOVE && m_mani_attack_req.type == -1 ) {
 					ExecComAiAttackMove( ref m_mani_attack_req );
 					if( m_mani_attack_req.type == (int)ACT_MOTION_ENB_STATE.EMOTION02 || 
 						m_mani_attack_req.type == (int)ACT_MOTION_ENB_STATE.EMOTION03 ||
@@ -185,7 +185,7 @@ public class CActEnemyBossDulla : CActEnemyBoss
 			//　攻撃AIを動かす
 			if( m_sync_attack_state == ACT_SYNC_ATTACK_STATE.NONE ) {
 				ActMotionEnemyBossState state = ActLoadData.GetActMotionEnemyBossState( (ACT_MOTION_ENB_STATE)m_motion_state );
-				if( state.prio <= 2 && m_mani_attack_req.type == -1 ) {
+				if( state.prio <= ACT_PRIO_EN.MOVE && m_mani_attack_req.type == -1 ) {
 					ExecAiAttackOut( ref m_mani_attack_req );
 				}
 			}

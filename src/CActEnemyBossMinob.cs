@@ -25,7 +25,7 @@ public class CActEnemyBossMinob : CActEnemyBoss
 		this.ExecComAiMove(ref this.m_mani_move);
 		if(this.m_sync_attack_state == ACT_SYNC_ATTACK_STATE.NONE){
 			ActMotionEnemyBossState ms = ActLoadData.GetActMotionEnemyBossState((ACT_MOTION_ENB_STATE)this.m_motion_state);
-			if(ms.prio <= 2 && this.m_mani_attack_req.type == -1){
+			if(ms.prio <= ACT_PRIO_EN.MOVE && this.m_mani_attack_req.type == -1){
 				this.ExecComAiAttackMove(ref this.m_mani_attack_req);
 			}
 		}

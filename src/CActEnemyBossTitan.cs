@@ -71,7 +71,7 @@ public class CActEnemyBossTitan : CActEnemyBoss
 		this.ExecAiMove(ref this.m_mani_move);
 		// Attack selection runs only while no synced attack is pending and the extra AI is set to
 		// play.
-		if(this.m_sync_attack_state == ACT_SYNC_ATTACK_STATE.NONE && this.m_ai_ex_play == ACT_AI_PLAY.PLAY){
+		if(this.m_sync_attack_state == ACT_SYNC_ATTACK_STATE.NONE && this.m_ai_ex_play == ACT_EX_PLAY_STATE.PLAY){
 			this.ExecComAiAttackLock(ref this.m_mani_attack_req);
 			this.ExecAiAttack(ref this.m_mani_attack_req);
 		}

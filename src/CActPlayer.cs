@@ -897,7 +897,7 @@ public class CActPlayer : CActCharaBase
 					}
 
 					ActMotionPlayerState	mot_pl_state_chk = ActLoadData.GetActMotionPlayerState((ACT_MOTION_PL_STATE)m_motion_state);
-					if(mot_pl_state_chk.m_enumPriority >= 5)
+					if(mot_pl_state_chk.m_enumPriority >= ACT_PRIO_PL.DAMAGE)
 					{
 						skill_idx = 0;
 					}
@@ -910,11 +910,11 @@ public class CActPlayer : CActCharaBase
 						ACT_SKILL_STOCK				tmp_skill_stock = ACT_SKILL_STOCK.NONE;
 						GetNowSkillInfo(ref tmp_now_skill_waku, ref tmp_now_skill_no, ref tmp_now_pl_skill_id, ref tmp_skill_stock, next_mot_state);
 						ActPlayerSkillData		tmp_act_pl_skill_data = ActLoadData.GetActPlayerSkillData(tmp_now_pl_skill_id);
-						if(tmp_act_pl_skill_data.force_key_rot_flag[tmp_now_skill_no] == 1)
+						if((int)tmp_act_pl_skill_data.force_key_rot_flag[tmp_now_skill_no] == 1)
 						{
 							m_rot_y = mani_attack.pad_rot_y;
 						}
-						else if(tmp_act_pl_skill_data.force_key_rot_flag[tmp_now_skill_no] == 2)
+						else if((int)tmp_act_pl_skill_data.force_key_rot_flag[tmp_now_skill_no] == 2)
 						{
 							if(mani_attack.hanyou[(int)MANI_ATTACK.PAD_ROT_NUTRAL] == 1)
 							{
@@ -1179,7 +1179,7 @@ public class CActPlayer : CActCharaBase
 				ActMotionPlayerState	mot_pl_state = ActLoadData.GetActMotionPlayerState((ACT_MOTION_PL_STATE)m_motion_state);
 				// From a low-priority motion (2 or less) the queued motion is forced. Otherwise it
 				// must win the priority comparison in SetActMotionState.
-				if(mot_pl_state.m_enumPriority <= 2)
+				if(mot_pl_state.m_enumPriority <= ACT_PRIO_PL.MOVE)
 				{
 					SetForceActMotionState((ACT_MOTION_PL_STATE)m_next_motion_state);
 				}
@@ -1201,7 +1201,7 @@ public class CActPlayer : CActCharaBase
 				ActMotionPlayerState	mot_pl_state = ActLoadData.GetActMotionPlayerState((ACT_MOTION_PL_STATE)m_attack_combo1_motion_state);
 				// Outside the attack window, the combo's first motion may still cancel in during
 				// the cancel window. This applies only when its priority is at least 2.
-				if(mot_pl_state.m_enumPriority >= 2)
+				if(mot_pl_state.m_enumPriority >= ACT_PRIO_PL.MOVE)
 				{
 					if(cancel_s == -2 && cancel_e == -3) { SetForceActMotionState((ACT_MOTION_PL_STATE)m_attack_combo1_motion_state); }
 					else if(cancel_s == -2               && cancel_e >= 0 && frm_motion <= cancel_e) { SetForceActMotionState((ACT_MOTION_PL_STATE)m_attack_combo1_motion_state); }
@@ -1215,7 +1215,7 @@ public class CActPlayer : CActCharaBase
 			if(m_motion_state != m_next_motion_state && m_next_motion_state != -1)
 			{
 				ActMotionPlayerState	mot_pl_state = ActLoadData.GetActMotionPlayerState((ACT_MOTION_PL_STATE)m_next_motion_state);
-				if(mot_pl_state.m_enumPriority >= 2)
+				if(mot_pl_state.m_enumPriority >= ACT_PRIO_PL.MOVE)
 				{
 					if(cancel_s == -2 && cancel_e == -3) { SetForceActMotionState((ACT_MOTION_PL_STATE)m_next_motion_state); }
 					else if(cancel_s == -2               && cancel_e >= 0 && frm_motion <= cancel_e) { SetForceActMotionState((ACT_MOTION_PL_STATE)m_next_motion_state); }
@@ -1226,7 +1226,7 @@ public class CActPlayer : CActCharaBase
 			if(m_motion_state != (int)m_can_atk_motion_state && m_can_atk_motion_state != ACT_MOTION_PL_STATE.NONE)
 			{
 				ActMotionPlayerState	mot_pl_state = ActLoadData.GetActMotionPlayerState(m_can_atk_motion_state);
-				if(mot_pl_state.m_enumPriority >= 2)
+				if(mot_pl_state.m_enumPriority >= ACT_PRIO_PL.MOVE)
 				{
 					if(can_atk_s == -2 && can_atk_e == -3) { SetForceActMotionState(m_can_atk_motion_state); }
 					else if(can_atk_s == -2               && can_atk_e >= 0 && frm_motion <= can_atk_e) { SetForceActMotionState(m_can_atk_motion_state); }
@@ -2153,7 +2153,7 @@ public class CActPlayer : CActCharaBase
 
 		// A hit marked NOTHING cancels invincibility from the motion window and self-aid, but the
 		// later checks (dead, boss-death, m_muteki_flag, debug) still apply.
-		if(hit_data != null && hit_data.damage_hit == (int)ACT_A_HIT.NOTHING) { force_muteki_flag = false; }
+		if(hit_data != null && (int)hit_data.damage_hit == (int)ACT_A_HIT.NOTHING) { force_muteki_flag = false; }
 		if(m_hp <= 0) { force_muteki_flag = true; }
 		if(ActMain.m_boss_dead_muteki == true) { force_muteki_flag = true; }
 		if(m_muteki_flag == true) { force_muteki_flag = true; }
@@ -2161,7 +2161,7 @@ public class CActPlayer : CActCharaBase
 
 		// Recovery hits bypass the per-attacker cooldown timer, so heals can land even right after
 		// another hit from the same source.
-		bool					force_muteki_flag_reco = (hit_data != null && hit_data.at_damage_type == (int)ACT_AT_DAMAGE.RECOVER);
+		bool					force_muteki_flag_reco = (hit_data != null && (int)hit_data.at_damage_type == (int)ACT_AT_DAMAGE.RECOVER);
 		if(force_muteki_flag == false)
 		{
 			switch(chara_type)
@@ -2826,7 +2826,7 @@ public class CActPlayer : CActCharaBase
 						}
 
 						int kb_next = 0;
-						if(ev_data.fb_type == ACT_AT_FLAG.BACK)
+						if(ev_data.fb_type == ACT_FB_TYPE.BACK)
 						{
 							kb_next = 0;
 							if(this.m_air == 1)
@@ -2968,7 +2968,7 @@ public class CActPlayer : CActCharaBase
 				if(ev_data.damage_type == ACT_DAMAGE_TYPE.CRITICAL || 
 				   ev_data.damage_type == ACT_DAMAGE_TYPE.ENC_CRITICAL )
 				{
-					if(hit_data.at_damage_type == (int)ACT_AT_DAMAGE.NORMAL) 
+					if((int)hit_data.at_damage_type == (int)ACT_AT_DAMAGE.NORMAL) 
 					{
 						ActDef.SOUND_PlaySE(ACT_SE_ID.SE_251, m_model.m_mdl.transform.position);
 					}

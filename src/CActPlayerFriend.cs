@@ -41,14 +41,14 @@ public class CActPlayerFriend : CActPlayer
 
 		// A friend has no motion stop check and sends nothing; it only replays the last received
 		// move and attack.
-		if (m_st_change_time[ ACT_STATUS_CHANGE.DEAD ] > 0){
-			m_st_change_time[ ACT_STATUS_CHANGE.DEAD ]--;
+		if (m_st_change_time[ (int)ACT_STATUS_CHANGE.DEAD ] > 0){
+			m_st_change_time[ (int)ACT_STATUS_CHANGE.DEAD ]--;
 			ExecDamage();
 			ExecManiMove(m_mani_move,FORCE_LOCK.STOP);
 
 			ExecModel(FORCE_LOCK.STOP);
-		}else if(m_st_change_time[ ACT_STATUS_CHANGE.VANISH ] > 0){
-			m_st_change_time[ ACT_STATUS_CHANGE.VANISH ]--;				// 消失カウント
+		}else if(m_st_change_time[ (int)ACT_STATUS_CHANGE.VANISH ] > 0){
+			m_st_change_time[ (int)ACT_STATUS_CHANGE.VANISH ]--;				// 消失カウント
 			ExecManiMove(m_mani_move, next_lock);
 			// Vanish and revival always lock the model here, unlike the local player, which uses
 			// the motion table's lock.
@@ -57,8 +57,8 @@ public class CActPlayerFriend : CActPlayer
 			if (m_model.IsMotionEnd() && next_state != ACT_MOTION_PL_STATE.NONE){
 				SetForceActMotionState(next_state);
 			}
-		}else if(m_st_change_time[ ACT_STATUS_CHANGE.RESURRECTION ] > 0){
-			m_st_change_time[ ACT_STATUS_CHANGE.RESURRECTION ]--;		// 蘇生カウント
+		}else if(m_st_change_time[ (int)ACT_STATUS_CHANGE.RESURRECTION ] > 0){
+			m_st_change_time[ (int)ACT_STATUS_CHANGE.RESURRECTION ]--;		// 蘇生カウント
 			ExecManiMove(m_mani_move, next_lock);
 			ExecModel(FORCE_LOCK.ON);
 			ExecDamage();

@@ -51,10 +51,10 @@ public class CActPlayerSelf : CActPlayer
 		if (m_mot_stop_time > 0.0f){
 			m_mot_stop_time -= Time.deltaTime;
 			ExecModel(FORCE_LOCK.STOP);
-		}else if(m_st_change_time[ ACT_STATUS_CHANGE.DEAD ] > 0){
+		}else if(m_st_change_time[ (int)ACT_STATUS_CHANGE.DEAD ] > 0){
 			// The counter drops by one per frame, not by elapsed time, so its length depends on
 			// the frame rate.
-			m_st_change_time[ ACT_STATUS_CHANGE.DEAD ]--;
+			m_st_change_time[ (int)ACT_STATUS_CHANGE.DEAD ]--;
 			ExecDamage();
 			// Pad input is ignored here; an idle move is still built and sent so other players see
 			// the character stand.
@@ -62,8 +62,8 @@ public class CActPlayerSelf : CActPlayer
 			ExecEventMove(m_mani_move);
 			ExecManiMove(m_mani_move,FORCE_LOCK.STOP);
 			ExecModel(FORCE_LOCK.STOP);
-		}else if(m_st_change_time[ ACT_STATUS_CHANGE.VANISH ] > 0){
-			m_st_change_time[ ACT_STATUS_CHANGE.VANISH ]--;				// 消失カウント
+		}else if(m_st_change_time[ (int)ACT_STATUS_CHANGE.VANISH ] > 0){
+			m_st_change_time[ (int)ACT_STATUS_CHANGE.VANISH ]--;				// 消失カウント
 			ExecNoKeyMove(ref m_mani_move);
 			ExecEventMove(m_mani_move);
 			ExecManiMove(m_mani_move,next_lock);
@@ -75,8 +75,8 @@ public class CActPlayerSelf : CActPlayer
 			if (m_model.IsMotionEnd() && next_state != ACT_MOTION_PL_STATE.NONE){
 				SetForceActMotionState(next_state);
 			}
-		}else if(m_st_change_time[ ACT_STATUS_CHANGE.RESURRECTION ] > 0){
-			m_st_change_time[ ACT_STATUS_CHANGE.RESURRECTION ]--;		// 蘇生カウント
+		}else if(m_st_change_time[ (int)ACT_STATUS_CHANGE.RESURRECTION ] > 0){
+			m_st_change_time[ (int)ACT_STATUS_CHANGE.RESURRECTION ]--;		// 蘇生カウント
 			ExecNoKeyMove(ref m_mani_move);
 			ExecEventMove(m_mani_move);
 			ExecManiMove(m_mani_move, next_lock);

@@ -406,8 +406,8 @@ public class CActStage
                 {
                   // m_exist 1 and 3 both count as present for placement; 3 is excluded from the
                   // count in GetStageEnemyCount.
-                  if ( ( ( act_enemy.m_exist == 1 ) ||
-                         ( act_enemy.m_exist == 3 )
+                  if ( ( ( (int)act_enemy.m_exist == 1 ) ||
+                         ( (int)act_enemy.m_exist == 3 )
                        ) )
                   {
                     if ( act_enemy.m_place_stage_idx == i )
@@ -499,7 +499,7 @@ public class CActStage
         else if ( ( ActMain.m_enemy[ i ].m_place_stage_idx > 0  ) &&
                   ( ActMain.m_enemy[ i ].m_place_stage_idx < ActDef.MAX_PLACE_STAGE ) &&
                   ( m_en_pack_ok[ ActMain.m_enemy[ i ].m_place_stage_idx ] == 1 ) &&
-                  ( ActMain.m_enemy[ i ].m_exist != 3 )
+                  ( (int)ActMain.m_enemy[ i ].m_exist != 3 )
                 )
         {
           enemy_count++;
@@ -526,8 +526,8 @@ public class CActStage
       CActEnemy act_enemy = ActMain.m_enemy[ i ];
       if ( act_enemy != null)
       {
-        if ( ( ( act_enemy.m_exist == 1 ) ||
-               ( act_enemy.m_exist == 3 )
+        if ( ( ( (int)act_enemy.m_exist == 1 ) ||
+               ( (int)act_enemy.m_exist == 3 )
              ) )
         {
           //待機中状態

@@ -6,6 +6,8 @@ public enum FORCE_LOCK : sbyte
 	OFF = 0x00,
 	ON,
 	STOP,
+	HARD_STOP,
+	FORCE,
 }
 
 public enum FRM : int
