@@ -1,4 +1,6 @@
 public enum ACT_FLY_TYPE : sbyte
 {
-	NONE = 0,
+	SIMPLE = 0,		// 直進
+	MULTI_Y,		// 放物線（高さ）
+	MULTI_XYZ,		// 目標位置へ
 }

@@ -1,4 +1,7 @@
 public enum ACT_PLAYER_JOB : int
 {
-	NINJA = 3,
+	/// <summary>
+	/// The job numbers of ActplayJobDef, which the server gives as actplay_job_id.
+	/// </summary>
+	NINJA = ActplayJobDef.NINJA,
 }

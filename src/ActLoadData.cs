@@ -15,6 +15,14 @@ public class ActLoadData : MonoBehaviour
 	/// データ読み込みメソッドのdelegate.
 	/// </summary>
 	protected delegate void DelegateLoadFile(Stream _stream_data);
+
+	/// <summary>
+	/// Profiler slots (ProfilerScript.GetInstance): NO is the first.
+	/// </summary>
+	public static class PROFILER_ACTIVEMODE
+	{
+		public const int NO = 0;
+	}
 	protected static ActLoadData s_Instance = null;
 	
 	

@@ -4,6 +4,14 @@ using System.Collections.Generic;
 [System.Serializable]
 public class ActTowerData : ActBinaryData
 {
+    /// <summary>
+    /// Towers the lobby names: CAROL_01 is the first tower's first level, the tutorial dungeon.
+    /// </summary>
+    public static class ACTTOWER_ID
+    {
+        public const ACT_TOWER CAROL_01 = ACT_TOWER.TOWER_1_LV1;
+    }
+
     public enum MENU_TYPE : byte
     {
         NONE = 0,

@@ -20,7 +20,7 @@ public class ActUIDungeonRankSelectButton : MonoBehaviour {
 		{ ActTowerData.DUNGEON_RANK.BEGINNERS,	2311 },
 		{ ActTowerData.DUNGEON_RANK.MIDDLE,		2312 },
 		{ ActTowerData.DUNGEON_RANK.UPPER,		2313 },
-		{ ActTowerData.DUNGEON_RANK.X,			2314 },
+		{ ActTowerData.DUNGEON_RANK.EXTREME,			2314 },
 	};
 
 	public void UpdateView( ActUISharedData.DungeonGroupInfo group_info, ActTowerData.DUNGEON_RANK enum_rank ) {

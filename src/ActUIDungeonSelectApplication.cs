@@ -713,7 +713,7 @@ public class ActUIDungeonSelectApplication : CommonMenuBase {
 			foreach(KeyValuePair<ActTowerData.DUNGEON_RANK, ActUISharedData.DungeonInfo> pair_dungeon in _group_info.dicDungeon)
 			{
 				ActTowerData _tower_data = ActLoadData.GetActTowerData(pair_dungeon.Value.numServerStageID);
-				if(_tower_data.id == ActTowerData.DUNGEON_RANK.EASY)
+				if(_tower_data.id == ActTowerData.ACTTOWER_ID.CAROL_01)
 				{
 					return true;
 				}

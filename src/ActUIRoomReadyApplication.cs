@@ -205,7 +205,7 @@ public class ActUIRoomReadyApplication : CommonMenuBase
 	public override IEnumerator CoStart()
 	{
 		// 退避ボタンの表示切り替え
-		if( ActUISharedData.GetInstance().paramNetActMng.m_CreateRoom != NetActMng.CREATE_ROOM.NONE ) {
+		if( ActUISharedData.GetInstance().paramNetActMng.m_CreateRoom != NetActMng.SPE_BOOL.FALSE ) {
 			// When a room is being created, the sortie button is shown with the 2207 label.
 			// Otherwise the button is hidden and the 2208 label is used.
 			textDismissalButton.Text = MLTable.GetString( 2207 );	// 退避
@@ -273,7 +273,7 @@ public class ActUIRoomReadyApplication : CommonMenuBase
 		ActUIUseNetActMng script_net_act_mng = GetComponent<ActUIUseNetActMng>();
 		if( script_net_act_mng != null ) {
 			// 参加待ち状態で入室したら出撃情報をリクエスト
-			if( ActUISharedData.GetInstance().paramNetActMng.m_CreateRoom == NetActMng.CREATE_ROOM.NONE ) {
+			if( ActUISharedData.GetInstance().paramNetActMng.m_CreateRoom == NetActMng.SPE_BOOL.FALSE ) {
 				// A member who joins requests regulation through the reserved sortie. The room
 				// creator requests it from TapSortie instead.
 				script_net_act_mng.ReserveSortie( RequestRegulation );
@@ -400,7 +400,7 @@ public class ActUIRoomReadyApplication : CommonMenuBase
 		if( ActUISharedData.GetInstance().numTutorialStep == 12017 ||
 			ActUISharedData.GetInstance().numTutorialStep == 12018 ) {
 			// 部屋を作る状態であれば
-			if( ActUISharedData.GetInstance().paramNetActMng.m_CreateRoom != NetActMng.CREATE_ROOM.NONE ) {
+			if( ActUISharedData.GetInstance().paramNetActMng.m_CreateRoom != NetActMng.SPE_BOOL.FALSE ) {
 				// The arrow is shown only at tutorial steps 12017 or 12018, while creating a room,
 				// and when the active group contains the CAROL_01 tower.
 				ActUISharedData.DungeonGroupInfo group_info = ActUISharedData.GetInstance().GetDungeonGroupInfoActive();

@@ -806,7 +806,7 @@ public class CActFlyManager
 
 		// 飛び進むｽﾋﾟｰﾄﾞ
 		switch ( (int)at_fly.fly_type ) {
-			case (int)ActAttackFlyData.FLY_TYPE.SIMPLE: {
+			case (int)ACT_FLY_TYPE.SIMPLE: {
 							//[ 初期入力 ]
 							//横平面の速度ベクトル speed_x , speed_z
 							m_fly_data[ idx ].speed.x	= ( speed_s * sin ) + ( speed_r * cos );
@@ -814,7 +814,7 @@ public class CActFlyManager
 							m_fly_data[ idx ].speed.z	= ( speed_s * cos ) - ( speed_r * sin );
 						}
 						break;
-			case (int)ActAttackFlyData.FLY_TYPE.MULTI_Y: {
+			case (int)ACT_FLY_TYPE.MULTI_Y: {
 							//[ 初期入力 ]
 							//水平に飛ぶ speed_s
 							//垂直の速度ベクトル  (放物線軌道計算)
@@ -831,7 +831,7 @@ public class CActFlyManager
 							m_fly_data[ idx ].speed.z	= speed_s * cos;
 
 						}break;
-			case (int)ActAttackFlyData.FLY_TYPE.MULTI_XYZ: {
+			case (int)ACT_FLY_TYPE.MULTI_XYZ: {
 							//[ 初期入力 ]
 							//水平に飛ぶ speed_s
 							//引数速度_s、引数存在向かう位置

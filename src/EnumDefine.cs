@@ -952,8 +952,9 @@ public enum ACT_EFFECT : short {
 	BS_ELECTRIFICATION_L = 255,
 	BS_ELECTRICHARGE = 256,
 	BS_TITANAURA = 257,
+	EFK_26 = 258,		// 宝箱オープン
 	/// <summary>
-	/// MAX has no number of its own, so it becomes 258, one past the last effect. Append new
+	/// MAX has no number of its own, so it becomes 259, one past the last effect. Append new
 	/// effects just above it with the next number.
 	/// </summary>
 	MAX
