@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.InteropServices;
-using phs;
 
 public class CActEventMgr
 {
