@@ -7,6 +7,11 @@ public class UnitEditApplicationScript : MonoBehaviour
 {
 	// スタティック
 	private static UnitEditApplicationScript s_Instance = null;
+	// チュートリアルモード(TutorialInfo.Mode).
+	public static class TUTORIAL
+	{
+		public const int SYNTH = 8;
+	}
 	/// <summary>
 	/// Prefab name fragments, indexed by (int)UnitEditCommonDefine.UnitLayout in
 	/// CreateLayoutObject. Adding or reordering a layout needs a matching change here.
@@ -1302,7 +1307,7 @@ public class UnitEditApplicationScript : MonoBehaviour
 			}
 		}
 		//初期受信を取得する場合
-		if (CommonPrefetch.Mode != CommonPrefetch.EXEC_MODE.NONE)
+		if (CommonPrefetch.Mode != CommonPrefetch.EXEC_MODE.IDLE)
 		{
 			// Waits a frame at a time while the prefetch is still busy. The prefetch state is
 			// reset after use so a later entry into this scene does not reuse the same result.

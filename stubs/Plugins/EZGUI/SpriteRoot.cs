@@ -22,7 +22,9 @@ public class SpriteRoot : MonoBehaviour
 	public Color color = Color.white;
 	public ANCHOR_METHOD anchor = ANCHOR_METHOD.MIDDLE_CENTER;
 	public bool isClone;
+	public Vector3 offset;
 
+	[SerializeField]
 	protected bool m_hidden;
 	protected bool m_clipped;
 	protected Rect m_clippingRect;
@@ -62,11 +64,6 @@ public class SpriteRoot : MonoBehaviour
 	public virtual void Hide(bool tf)
 	{
 		m_hidden = tf;
-	}
-
-	public bool IsHidden()
-	{
-		return m_hidden;
 	}
 
 	public void SetUVs(Rect uv)

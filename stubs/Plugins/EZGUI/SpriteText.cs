@@ -20,11 +20,12 @@ public class SpriteText : MonoBehaviour
 	public string text = "";
 	public Color color = Color.white;
 	public float characterSize = 1.0f;
-	public float lineSpacing = 1.1f;
 	public Anchor_Pos anchor = Anchor_Pos.Upper_Left;
 	public bool isClone;
+	public bool m_TranslateText;
 
 	protected Mesh mesh;
+	[SerializeField]
 	protected bool m_hidden;
 
 	public string Text
@@ -39,9 +40,12 @@ public class SpriteText : MonoBehaviour
 		set { SetColor(value); }
 	}
 
+	/// <summary>
+	/// The height of one line: one character size.
+	/// </summary>
 	public float LineSpan
 	{
-		get { return characterSize * lineSpacing; }
+		get { return characterSize; }
 	}
 
 	public float TotalWidth
@@ -50,10 +54,6 @@ public class SpriteText : MonoBehaviour
 	}
 
 	protected virtual void Awake()
-	{
-	}
-
-	public virtual void Start()
 	{
 	}
 
@@ -99,10 +99,5 @@ public class SpriteText : MonoBehaviour
 	public void Hide(bool tf)
 	{
 		m_hidden = tf;
-	}
-
-	public bool IsHidden()
-	{
-		return m_hidden;
 	}
 }

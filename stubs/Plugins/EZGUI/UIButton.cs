@@ -14,6 +14,7 @@ public class UIButton : ControlBase
 	public AudioSource soundOnClick;
 	public bool autoResize;
 
+	[SerializeField]
 	protected CONTROL_STATE m_ctrlState = CONTROL_STATE.NORMAL;
 
 	public CONTROL_STATE controlState
@@ -29,6 +30,11 @@ public class UIButton : ControlBase
 			m_controlIsEnabled = value;
 			SetControlState(value ? CONTROL_STATE.NORMAL : CONTROL_STATE.DISABLED);
 		}
+	}
+
+	public void SetControlState(CONTROL_STATE s, bool suppressTransition)
+	{
+		SetControlState(s);
 	}
 
 	public virtual void SetControlState(CONTROL_STATE s)

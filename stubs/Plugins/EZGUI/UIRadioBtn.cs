@@ -6,7 +6,9 @@ using System.Collections.Generic;
 public class UIRadioBtn : ControlBase
 {
 	public int radioGroup;
+	public AudioSource soundToPlay;
 
+	[SerializeField]
 	protected bool m_value;
 
 	public bool Value
@@ -46,6 +48,8 @@ public class UIRadioBtn : ControlBase
 	{
 		if (m_value)
 			return;
+		if (soundToPlay != null)
+			soundToPlay.Play();
 		Value = true;
 		ValueChanged();
 	}

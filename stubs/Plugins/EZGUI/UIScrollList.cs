@@ -129,7 +129,7 @@ public class UIScrollList : MonoBehaviour, IUIObject
 		InsertItem(item, items.Count);
 	}
 
-	public void InsertItem(IUIListObject item, int position)
+	protected void InsertItem(IUIListObject item, int position)
 	{
 		if (item == null)
 			return;
@@ -257,6 +257,11 @@ public class UIScrollList : MonoBehaviour, IUIObject
 	public void ScrollToItem(int index, float scrollTime)
 	{
 		ScrollToItem(GetItem(index), scrollTime, snapEasing);
+	}
+
+	public void ScrollToItem(IUIListObject item, float scrollTime)
+	{
+		ScrollToItem(item, scrollTime, snapEasing);
 	}
 
 	public void ScrollToItem(int index, float scrollTime, EZAnimation.EASING_TYPE easing)

@@ -21,9 +21,10 @@ public class UITextField : ControlBase, IKeyFocusable
 		commitDelegate = del;
 	}
 
-	public string Content
+	public string text
 	{
 		get { return Text; }
+		set { Text = value; }
 	}
 
 	/// <summary>
