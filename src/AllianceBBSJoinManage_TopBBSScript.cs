@@ -164,7 +164,7 @@ public class AllianceBBSJoinManage_TopBBSScript : AllianceSceneBaseScript
 	/// </summary>
 	private IEnumerator CoTerminateSharing( int alliance_id, int join_alliance_id, string join_alliance_name )
 	{
-		GameObject prefabWindow = ResourceManager.Load("SIM/Alliance/AllianceBBS/Prefabs/Window_ConfirmationJoinRelease");
+		GameObject prefabWindow = ResourceManager.Load("SIM/Alliance/AllianceBBS/Prefabs/Window_ConfirmationJoinRelease") as GameObject;
 		GameObject instance = Instantiate( prefabWindow ) as GameObject;
 		if( instance == null ) yield break;
 

@@ -40,7 +40,7 @@ public class AllianceMemberAppScript : AllianceSubAppBaseScript
 			window.transform.position = new Vector3( 0f,0f,-3f );
 			AllianceMemberTerritorySelectWindowScript script = window.GetComponent<AllianceMemberTerritorySelectWindowScript>();
 			// Waits until the window closes or a choice is made, whichever comes first.
-			while ( script.Status == AllianceWindowBaseScript.STATUS.INIT && script.SelectStatus == AllianceMemberTerritorySelectWindowScript.SELECT_STATUS.NONE )
+			while ( script.Status == PoleGenericWindowScript.STATUS.NONE && script.SelectStatus == AllianceMemberTerritorySelectWindowScript.SELECT_STATUS.NONE )
 			{
 				yield return null;
 			}

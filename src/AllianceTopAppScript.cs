@@ -231,7 +231,7 @@ public class AllianceTopAppScript : AllianceTopAppBaseScript {
 								AllianceRegionSelectWindowScript script = window.GetComponent<AllianceRegionSelectWindowScript>();
 								// Ends either when the window reports a status or when a region is
 								// tapped, whichever comes first.
-								while(script.Status == AllianceWindowBaseScript.STATUS.NONE && script.SelectItem == null){
+								while(script.Status == PoleGenericWindowScript.STATUS.NONE && script.SelectItem == null){
 										yield return null;
 								}
 								retSelect = script.SelectItem;
@@ -249,7 +249,7 @@ public class AllianceTopAppScript : AllianceTopAppBaseScript {
 						{
 								AllianceNationSelectWindowScript script = window.GetComponent<AllianceNationSelectWindowScript>();
 								script.Initialize(retSelect);
-								while(script.Status == AllianceWindowBaseScript.STATUS.NONE){
+								while(script.Status == PoleGenericWindowScript.STATUS.NONE){
 										yield return null;
 								}
 								SIM_AllianceNationList.SIM_AllianceNationListItem ret = script.Result;
@@ -275,7 +275,7 @@ public class AllianceTopAppScript : AllianceTopAppBaseScript {
 				// Message 563 is shown, and after it is dismissed the player goes straight to
 				// region selection.
 				genericWindow.m_Text = MLTable.GetString(563);
-				while(window.Status == AllianceWindowBaseScript.STATUS.NONE){
+				while(window.Status == PoleGenericWindowScript.STATUS.NONE){
 						yield return null;
 				}
 				Destroy(gObj);

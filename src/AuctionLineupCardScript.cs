@@ -95,7 +95,7 @@ public class AuctionLineupCardScript : MonoBehaviour
 			// 入札情報表示SELL
 			case AuctionApplicationScript.MODE.SELL:
 				// 特訓指定＆編成中設定のテキスト表示
-				if(m_MonsterData.uniqData.state != SMMonsterUniqData.STATE.NONE && m_MonsterData.uniqData.state != SMMonsterUniqData.STATE.SALE)
+				if(m_MonsterData.uniqData.state != (int)UnitEditCommonDefine.MonsterState.Wait && m_MonsterData.uniqData.state != (int)UnitEditCommonDefine.MonsterState.Auction)
 				{
 					m_IsSetUnit = true;
 				}
@@ -184,7 +184,7 @@ public class AuctionLineupCardScript : MonoBehaviour
 		int edition = monster.edition != null? monster.edition.type : 0;
 
 		// 名前
-		m_CardNameText.Text = AppGlobal.GetMonsterAwakeName((uint)data.name, awake_level, edition);
+		m_CardNameText.Text = AppGlobal.GetMonsterAwakeName(data.name, awake_level, edition);
 		// 種族
 		m_RaseID = data.race;
 		// レア度

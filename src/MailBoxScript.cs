@@ -112,7 +112,7 @@ public class MailBoxScript : MonoBehaviour
 		string	toAddress	= string.Empty;
 		// Another screen may have left a recipient. If so, the compose window opens at once with
 		// that address filled in.
-		AppGlobal.GetMailTarget( out toAddress );
+		AppGlobal.GetMailTarget( ref toAddress );
 		if ( toAddress != string.Empty )
 		{
 			instantiateMailNewWindow( toAddress );
@@ -475,7 +475,7 @@ public class MailBoxScript : MonoBehaviour
 	private void TapAuction()
 	{
 		// ボタン状態
-		m_AddAddressButton.SetControlState(UIButton.CONTROL_STATE.DISABLE);
+		m_AddAddressButton.SetControlState(UIButton.CONTROL_STATE.DISABLED);
 
 		// オークションボックス開く
 		System.Action<Dictionary<string, object>>	callBack	=	(dict)=>{
