@@ -18,6 +18,12 @@ public class AssetBundleTest : LoadAssetSequence
 	protected const string TAG = "[#00ff00ff]";
 
 	protected const float DFONT_SIZE = 20.0f;
+
+	// Calls are removed at compile time, like the logging of UnityEngine.Debug.
+	[System.Diagnostics.Conditional("OVERWRITE_UNITY_DEBUG")]
+	protected static void ASSERT_MESSAGE( bool condition, string message )
+	{
+	}
 	public UIScrollList m_scrList;
 	protected State m_stateMy;
 	protected string m_selectBundle;

@@ -26,11 +26,11 @@ public class DebrisRaidEnemyInfoBasicScript : MonoBehaviour
 		// also fails, the current illustration is left unchanged.
 		if( m_CardIllust )
 		{
-			int id = commander.t_id;
+			int t_id = commander.t_id;
 			Texture2D tex = null;
 
 			//Card image
-			string pass  = string.Format( "Cards/Frame/Textures/c{0}", id );
+			string pass  = string.Format( "Cards/Frame/Textures/c{0}", t_id );
 			Object asset = ResourceManager.Load( pass, typeof(Texture2D) );
 			if( asset == null ){
 				asset = ResourceManager.Load( "Cards/Frame/Textures/c20000100", typeof(Texture2D) );

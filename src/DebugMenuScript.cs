@@ -149,7 +149,7 @@ public class DebugMenuScript : MonoBehaviour
 			// For a job not listed both bounds stay NONE and no skill buttons are drawn.
 			ACT_PL_SKILL act_PL_SKILL = ACT_PL_SKILL.NONE;
 			ACT_PL_SKILL act_PL_SKILL2 = ACT_PL_SKILL.NONE;
-			switch (ActMain.m_player[ActDef.m_self_id].m_job)
+			switch ((ACT_PL_JOB)ActMain.m_player[ActDef.m_self_id].m_job)
 			{
 			case ACT_PL_JOB.WARRI_01:
 				act_PL_SKILL = ACT_PL_SKILL.WARRI_01_ATTACK01;

@@ -268,7 +268,7 @@ public class DuelListApplicationScript : MonoBehaviour
 		}
 
 		// リストの変更時間
-		string reload = m_NetDuelList.ResponseData.data.reload_tm;
+		long reload = m_NetDuelList.ResponseData.data.reload_tm;
 		long seconds = ServerWebAccessMain.GetSecondsRemaining(reload);
 
 		// The early return keeps text updates and button toggles to once per second, not every

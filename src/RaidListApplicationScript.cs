@@ -397,7 +397,7 @@ public class RaidListApplicationScript : MonoBehaviour
 		SetGenericWindowText( window, message );
 
         PoleGenericWindowScript poling = window.GetComponent<PoleGenericWindowScript>();
-		while( poling.Status == PoleGenericWindowScript.EStatus.POLING ) 
+		while( poling.Status == PoleGenericWindowScript.STATUS.NONE ) 
         {
 			yield return null;
 		}
@@ -591,7 +591,7 @@ public class RaidListApplicationScript : MonoBehaviour
 			
 			PoleGenericWindowScript poling = targetWindow.GetComponent<PoleGenericWindowScript>();
 
-			while( poling.Status == PoleGenericWindowScript.EStatus.POLING ) 
+			while( poling.Status == PoleGenericWindowScript.STATUS.NONE ) 
 			{
 				yield return null;
 			}

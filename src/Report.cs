@@ -305,4 +305,54 @@ public static class Report
 		BALLISTA				,		//	前線砦陥落
 	}
 
+	/// <summary>
+	/// Kinds of a skill buff's effect; the numbers are the slots of the message tables in
+	/// AnimLog.SentenceContext, nine of them.
+	/// </summary>
+	public enum BTL_SKL_BUF_KIND
+	{
+		RECOVER		= 1	,
+		WAIT		= 6	,
+		EFFECTIVE	= 7	,
+		COUNT		= 8	,
+		MAX			= 9	,
+	}
+
+	/// <summary>
+	/// Attack types of the log: the hit reactions and shots follow the card attack type (0 to 14),
+	/// the skill ranges the effect type of M-DMG.
+	/// </summary>
+	public static class ATTACK_RANGE_DIV
+	{
+		public const int TYPE_HIT_SLASH			= 0;
+		public const int TYPE_HIT_PUNCH			= 1;
+		public const int TYPE_HIT_THRUST		= 2;
+		public const int TYPE_HIT_BITE			= 3;
+		public const int TYPE_HIT_ARROW			= 4;
+		public const int TYPE_HIT_MAGIC			= 5;
+		public const int TYPE_HIT_MAGIC_SMALL	= 6;
+		public const int TYPE_HIT_FLAME			= 7;
+		public const int TYPE_HIT_FLAME_SMALL	= 8;
+		public const int TYPE_HIT_ICE			= 9;
+		public const int TYPE_HIT_ICE_SMALL		= 10;
+		public const int TYPE_HIT_ROCK			= 11;
+		public const int TYPE_HIT_ROCK_SMALL	= 12;
+		public const int TYPE_HIT_WIND			= 13;
+		public const int TYPE_HIT_WIND_SMALL	= 14;
+
+		public const int TYPE_SHOT_ARROW		= 4;
+		public const int TYPE_SHOT_MAGIC		= 6;
+		public const int TYPE_SHOT_FLAME		= 8;
+		public const int TYPE_SHOT_ICE			= 10;
+		public const int TYPE_SHOT_ROCK			= 12;
+		public const int TYPE_SHOT_WIND			= 14;
+
+		public const int TYPE_SKILL_ONE			= 1;
+		public const int TYPE_SKILL_LINE		= 2;
+		public const int TYPE_SKILL_LINE_SQVL	= 3;
+		public const int TYPE_SKILL_PIERCE		= 4;
+		public const int TYPE_SKILL_BOMB_ALL	= 5;
+		public const int TYPE_SKILL_BOMB_CROSS	= 6;
+	}
+
 }

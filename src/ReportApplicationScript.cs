@@ -15,6 +15,13 @@ public class ReportApplicationScript : MonoBehaviour
 		MAX
 	}
 
+	// 一覧の種類
+	public enum LIST_TYPE
+	{
+		PERSONAL = ReportNS.CNetUserListRequest.NORMAL,
+		ALLIANCE = ReportNS.CNetUserListRequest.ALLIANCE,
+	}
+
 	protected MODE m_Mode = MODE.NORMAL;
 
 	public GameObject m_NormalList = null;

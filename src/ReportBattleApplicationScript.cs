@@ -501,7 +501,7 @@ public class ReportBattleApplicationScript : MonoBehaviour {
 	// 戦闘情報
 	void	ToggleBattleInfos(bool show) {
 
-		SetShowMode(show ? SHOWMODE.UNITINFO : SHOWMODE.SIMPLE);
+		SetShowMode(show ? SHOWMODE.UNITINFO : SHOWMODE.RESULT);
 	}
 
 	void	SetBattleInfoBack() {
@@ -536,7 +536,7 @@ public class ReportBattleApplicationScript : MonoBehaviour {
 
 		CardControl.SetShowMode(mode);
 
-		if(mode == SHOWMODE.SIMPLE) {
+		if(mode == SHOWMODE.RESULT) {
 
 			ClearBattleInfoBack();
 			BattleInfoButton.SetToggleState("OFF");

@@ -12,6 +12,8 @@ public static class ReportContextScript {
 	public static SIM_ReportBattleDetail m_Detail = null;
 	public static bool m_TutorialMode = false;
 	public static bool m_HasDebris = false;
+	// tutorial_mode of the report list that opens the tutorial window
+	public const int REPORT_TUTORIAL = 1;
 
 	public static void SetAllianceMode(bool mode)
 	{

@@ -55,7 +55,7 @@ namespace AnimLog
 
 			// Position 999 is a commander slot, named by the static string for its side.
 			if ( m_Pos == 999 ){
-				if ( m_Side == Report.BTL_SIDE_KIND.ATK ){
+				if ( m_Side == Report.BTL_SIDE_KIND.ATTACK ){
 					return m_CmdAttack;
 				}else{
 					return m_CmdDefense;

@@ -703,7 +703,7 @@ namespace AnimLog
             // type is clamped to 0..MAX-1 before it indexes str_id, so out-of-range report values
             // cannot go past the table.
             type = System.Math.Max(type, 0);
-            type = System.Math.Min(type, (int)(Report.BTL_SKL_BUF_TYPE.MAX -1));
+            type = System.Math.Min(type, (int)(Report.BTL_SKL_BUF_TYPE.TYPE_MAX -1));
 
 
             // "【アヌビス】の["

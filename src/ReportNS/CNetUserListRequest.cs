@@ -24,6 +24,22 @@ namespace ReportNS
 			TRIAL = 4,
 			DEBRIS_RAID = 5,
 		}
+		// 一覧の種類 (type)
+		public const int NORMAL = 0;
+		public const int ALLIANCE = 1;
+		public const int ATTACK = 2;
+		public const int DEFENSE = 3;
+		public const int NORMAL_OTHERS = 4;
+		public const int ARENA_DUEL = 5;
+		public const int DUEL = 6;
+		public const int RAID = 7;
+		public const int DEBRIS_RAID = 8;
+		public const int TRIAL = 9;
+		// 名前・座標検索フィルタの種類
+		public const int TYPE_NONE = 0;
+		public const int TYPE_ATTACK = 1;
+		public const int TYPE_DIFENCE = 2;
+		public const int TYPE_BOTH = 3;
 		protected int m_type;
 		protected int m_filter_name_type;
 		protected string m_filter_name;

@@ -6,7 +6,7 @@ namespace AnimLog.Action {
 		// ---------------------------------------------------------
 		// A C T I O N
 		// ---------------------------------------------------------
-		public abstract class BaseAction {
+		public abstract class BaseAction : UnityEngine.Object {
 				public AnimLogComponentsScript m_Components;
 				public float m_PlaybackRate;
 				public abstract void Clear();

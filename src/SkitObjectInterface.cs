@@ -1,0 +1,6 @@
+/// <summary>
+/// Marks the objects placed on the skit stage.
+/// </summary>
+public interface SkitObjectInterface
+{
+}
