@@ -1,0 +1,342 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading.Tasks;
+using UnityEngine;
+using Xunit;
+
+public class BattleTests
+{
+	// Fills the text table the way a loaded language table would.
+	class Texts : MLTable
+	{
+		public static void Set( ushort id, string text ) { m_table[ id ] = text; }
+		public static void Reset() { m_table.Clear(); }
+	}
+
+	static SIM_ReportBattleDetail Detail( string script, string result )
+	{
+		SIM_ReportBattleDetail detail = new SIM_ReportBattleDetail();
+		detail.comm_a = new SIM_ReportBattleDetail.SIM_BattleCommander();
+		detail.comm_a.name = "Alba";
+		detail.comm_d = new SIM_ReportBattleDetail.SIM_BattleCommander();
+		detail.comm_d.name = "Dorn";
+		detail.battle_script = script;
+		detail.result = result;
+		return detail;
+	}
+
+	static void Start()
+	{
+		EngineHost.Reset();
+		new GameObject( "AppGlobal" ).AddComponent<AppGlobal>();
+		ReportContextScript.Current = null;
+		ReportContextScript.m_Detail = null;
+		Texts.Reset();
+	}
+
+	// Answers each request with the reply named by its path, on this machine, and points the
+	// game's base URL there; the paths asked for are kept in order.
+	sealed class Server : System.IDisposable
+	{
+		HttpListener m_Listener = new HttpListener();
+		public List<string> Paths = new List<string>();
+		public List<string> Bodies = new List<string>();
+
+		public Server( Dictionary<string, string> replies )
+		{
+			TcpListener probe = new TcpListener( IPAddress.Loopback, 0 );
+			probe.Start();
+			int port = ( (IPEndPoint)probe.LocalEndpoint ).Port;
+			probe.Stop();
+			m_Listener.Prefixes.Add( "http://127.0.0.1:" + port + "/" );
+			m_Listener.Start();
+			ServerComWork.stBaseURL = "http://127.0.0.1:" + port + "/sv/";
+			Task.Run( () => {
+				while( m_Listener.IsListening )
+				{
+					HttpListenerContext ctx;
+					try { ctx = m_Listener.GetContext(); } catch { return; }
+					string name = Path.GetFileName( ctx.Request.Url.AbsolutePath );
+					lock( Paths )
+					{
+						Paths.Add( name );
+						Bodies.Add( new StreamReader( ctx.Request.InputStream ).ReadToEnd() );
+					}
+					byte[] reply = Encoding.UTF8.GetBytes( replies.ContainsKey( name ) ? replies[ name ] : "{\"res_code\":1}" );
+					ctx.Response.OutputStream.Write( reply, 0, reply.Length );
+					ctx.Response.Close();
+				}
+			} );
+		}
+
+		public void Dispose() { m_Listener.Close(); }
+	}
+
+	static ShopNetAccessScript Net()
+	{
+		Start();
+		PlayerPrefs.SetInt( ServerComWork.UserPreferences.m_keyLanguage, 0 );
+		GameObject go = new GameObject( "Net" );
+		go.AddComponent<ServerWebAccessScript>();
+		go.AddComponent<ServerWebAccessMain>();
+		ShopNetAccessScript net = go.AddComponent<ShopNetAccessScript>();
+		EngineHost.Run( 1 );
+		return net;
+	}
+
+	static void Access( ShopNetAccessScript net, Shop.INetAccessRequest request )
+	{
+		bool done = false;
+		net.ProcessNetAccess( request, () => done = true );
+		for( int i = 0; i < 2000 && !done; i++ ) EngineHost.Run( 1 );
+		Assert.True( done );
+	}
+
+	const string PLAYER = "{\"user_id\":3,\"alliance_id\":0,\"lx\":1,\"ly\":2,\"leader\":0,\"user_name\":\"U\",\"field_name\":\"F\",\"nation\":1}";
+
+	static string ReportJson( int id, int type, int result )
+	{
+		return "{\"report_id\":" + id + ",\"type\":" + type + ",\"sub_type\":0,\"battle\":{\"battle_result\":" + result
+			+ ",\"battle_type\":1,\"attack\":" + PLAYER + ",\"defense\":" + PLAYER + "}}";
+	}
+
+	[Fact]
+	public void BattleReportTextIsParsedAndAShortLineSkipped()
+	{
+		Start();
+		Texts.Set( 3294, "Battle begins" );
+		Texts.Set( 3255, "[COMMANDER_01] orders [COMMAND_01]" );
+		Texts.Set( 3287, "[MONSTER_01] falls" );
+		Texts.Set( 3297, "Turn [VALUE_01]" );
+
+		List<ReportParseBattle.ParseResult> lines = new ReportParseBattle.Parser().Parse( Detail(
+			"TURN 0 0\nC-SKL 1 1 7\nM-KILL 5 1\nM-KILL 5 1 2\nTURN 0 2\n", "" ) );
+
+		// TURN 0, C-SKL, the second M-KILL, then the banner of turn 2 framed by blank lines.
+		Assert.Equal( 6, lines.Count );
+		Assert.Equal( "Battle begins", lines[0].message );
+		Assert.Equal( Color.yellow, lines[0].col );
+		Assert.Equal( "Dorn orders ", lines[1].message );
+		Assert.Equal( Color.red, lines[1].col );
+		Assert.Equal( " falls", lines[2].message );
+		Assert.Equal( 5, lines[2].monster.m_ID );
+		Assert.Equal( "Turn 2", lines[4].message );
+		Assert.Equal( 0, lines[4].layerLevel );
+	}
+
+	[Fact]
+	public void AnimationLogIsParsedIntoCuts()
+	{
+		Start();
+		Texts.Set( 3287, "[MONSTER_01] falls" );
+		Texts.Set( 3296, "Spoils" );
+		AnimLog.Script.Scene scene = new AnimLog.Script.Scene();
+
+		Assert.True( new AnimLog.Parser().Parse( Detail( "M-SMN 5 0 1\nM-KILL 7 1\nM-KILL 7 1 8\nBTL_END 0\n", "STRING won\n" ), scene ) );
+
+		List<AnimLog.Script.Message> messages = new List<AnimLog.Script.Message>();
+		int dies = 0, results = 0;
+		foreach( AnimLog.Script.Cut cut in scene.m_Cuts )
+		{
+			foreach( AnimLog.Script.BaseAction action in cut.m_Actions )
+			{
+				if( action is AnimLog.Script.Message ) messages.Add( (AnimLog.Script.Message)action );
+				if( action is AnimLog.Script.Die ) dies++;
+				if( action is AnimLog.Script.CaptionResult ) results++;
+			}
+		}
+		// The short M-KILL adds nothing; the full one dies once, in red for the other side.
+		Assert.Equal( 1, dies );
+		Assert.Equal( 1, results );
+		AnimLog.Script.Message fall = messages.Find( m => m.m_String != null && m.m_String.EndsWith( " falls" ) );
+		Assert.NotNull( fall );
+		Assert.Equal( Color.red, fall.m_Color );
+		Assert.Contains( messages, m => m.m_String == "Spoils" );
+		Assert.Contains( messages, m => m.m_String == "won " );
+	}
+
+	[Fact]
+	public void ReportListIsRead()
+	{
+		ShopNetAccessScript net = Net();
+		using( Server server = new Server( new Dictionary<string, string> {
+			{ "ArenaReportList.do", "{\"res_code\":0,\"report_num\":2,\"page\":1,\"page_max\":4,\"type\":6,\"no_read_num_duel\":1,\"reports\":["
+				+ ReportJson( 11, 15, 1 ) + "," + ReportJson( 12, 16, 0 ) + "]}" } } ) )
+		{
+			ReportNS.CNetUserListRequest request = new ReportNS.CNetUserListRequest();
+			request.Mode = ReportNS.CNetUserListRequest.MODE.DUEL;
+			request.Init( ReportNS.CNetUserListRequest.DUEL, 1 );
+			Access( net, request );
+
+			Assert.Equal( new[] { "ArenaReportList.do" }, server.Paths.ToArray() );
+			Assert.StartsWith( "type=6&page=1", server.Bodies[0] );
+			Assert.False( request.IsError() );
+			SIM_ReportList list = request.ResponseData.data;
+			Assert.Equal( 4, list.page_max );
+			Assert.Equal( 1, list.no_read_num_duel );
+			Assert.Equal( new[] { 11, 12 }, System.Array.ConvertAll( list.reports, r => r.report_id ) );
+			// Type 15 is a report of the attacking side, 16 of the defending one.
+			Assert.Equal( global::Report.BTL_SIDE_KIND.ATTACK, global::Report.GetPlayerSide( list.reports[0].type ) );
+			Assert.Equal( global::Report.BTL_SIDE_KIND.DEFENSE, global::Report.GetPlayerSide( list.reports[1].type ) );
+		}
+	}
+
+	static void RunFlow( MonoBehaviour owner, string flow, params object[] args )
+	{
+		System.Reflection.MethodInfo method = owner.GetType().GetMethod( flow, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic );
+		owner.StartCoroutine( (System.Collections.IEnumerator)method.Invoke( owner, args ) );
+	}
+
+	[Fact]
+	public void ArenaDuelIsEnteredAndItsResultRead()
+	{
+		ShopNetAccessScript net = Net();
+		using( Server server = new Server( new Dictionary<string, string> {
+			{ "ArenaBattle.do", "{\"res_code\":0,\"report\":" + ReportJson( 31, 15, 1 ) + "}" } } ) )
+		{
+			// The list screen itself is not started: its rows and texts come from a scene.
+			DuelListApplicationScript list = new GameObject( "DuelList" ).AddComponent<DuelListApplicationScript>();
+			list.enabled = false;
+			list.m_NetAccess = net;
+			DuelListItemScript row = new GameObject( "Row" ).AddComponent<DuelListItemScript>();
+			row.enabled = false;
+			row.DuelMonster = new SIM_ArenaDuelList.SIM_DuelMonster();
+			row.DuelMonster.user_id = 77;
+
+			RunFlow( list, "FlowDuelExec", row, false );
+			for( int i = 0; i < 2000 && ReportContextScript.Current == null; i++ ) EngineHost.Run( 1 );
+
+			Assert.Equal( "ArenaBattle.do", server.Paths[0] );
+			Assert.StartsWith( "to_user_id=77&cp_flag=0", server.Bodies[0] );
+			Assert.Equal( 31, ReportContextScript.Current.report_id );
+			Assert.Equal( ReportNS.CNetUserListRequest.ARENA_DUEL, ReportContextScript.Type );
+			Assert.Equal( global::Report.BTL_END_RESULT.WIN, ReportContextScript.GetPlayerResult() );
+			Assert.Equal( AppGlobal.ArenaTransition.Duel, AppGlobal.GetArenaTransition() );
+		}
+	}
+
+	[Fact]
+	public void RaidIsEnteredWithItsUnitFirst()
+	{
+		ShopNetAccessScript net = Net();
+		using( Server server = new Server( new Dictionary<string, string> {
+			{ "ArenaUnitEntry.do", "{\"res_code\":0}" },
+			{ "RaidArenaBattle.do", "{\"res_code\":0,\"report\":" + ReportJson( 41, 15, 0 ) + "}" } } ) )
+		{
+			RaidExecFlowImpScript flow = new GameObject( "RaidFlow" ).AddComponent<RaidExecFlowImpScript>();
+			flow.m_NetAccess = net;
+			RaidExecFlowScript.RESULT result = RaidExecFlowScript.RESULT.NONE;
+			// No attempt left: Begin opens no confirm window (its prefab comes from the scene).
+			flow.Begin( new SIM_ArenaRaidList(), 900, 3, 2, r => result = r );
+			RunFlow( flow, "FlowRaidExec", false );
+			for( int i = 0; i < 2000 && result == RaidExecFlowScript.RESULT.NONE; i++ ) EngineHost.Run( 1 );
+
+			Assert.Equal( RaidExecFlowScript.RESULT.DONE, result );
+			Assert.Equal( new[] { "ArenaUnitEntry.do", "RaidArenaBattle.do" }, server.Paths.ToArray() );
+			Assert.StartsWith( "field_id=3&unit_no=2&regulation_id=100", server.Bodies[0] );
+			Assert.StartsWith( "uniq_id=900&cp_flag=0", server.Bodies[1] );
+			Assert.Equal( 41, ReportContextScript.Current.report_id );
+			Assert.Equal( ReportNS.CNetUserListRequest.RAID, ReportContextScript.Type );
+			Assert.Equal( global::Report.BTL_END_RESULT.LOSE, ReportContextScript.GetPlayerResult() );
+		}
+	}
+
+	[Fact]
+	public void RaidIsNotStartedWhenItsUnitIsRefused()
+	{
+		ShopNetAccessScript net = Net();
+		using( Server server = new Server( new Dictionary<string, string> {
+			{ "ArenaUnitEntry.do", "{\"res_code\":7,\"error_msg\":\"busy\"}" } } ) )
+		{
+			RaidExecFlowImpScript flow = new GameObject( "RaidFlow" ).AddComponent<RaidExecFlowImpScript>();
+			flow.m_NetAccess = net;
+			RaidExecFlowScript.RESULT result = RaidExecFlowScript.RESULT.NONE;
+			flow.Begin( new SIM_ArenaRaidList(), 900, 3, 2, r => result = r );
+			RunFlow( flow, "FlowRaidExec", true );
+			for( int i = 0; i < 2000 && result == RaidExecFlowScript.RESULT.NONE; i++ ) EngineHost.Run( 1 );
+
+			Assert.Equal( RaidExecFlowScript.RESULT.NETWORK_ERROR, result );
+			Assert.Equal( new[] { "ArenaUnitEntry.do" }, server.Paths.ToArray() );
+			Assert.Null( ReportContextScript.Current );
+		}
+	}
+
+	[Fact]
+	public void TrialListIsRead()
+	{
+		ShopNetAccessScript net = Net();
+		using( Server server = new Server( new Dictionary<string, string> {
+			{ "ExamDuelList.do", "{\"res_code\":0,\"is_regist\":1,\"reload_tm\":0,\"page\":2,\"page_max\":2,\"remain\":3,\"cp\":0,\"cp_cost\":5,"
+				+ "\"cp_remain\":0,\"rank\":4,\"recover_tm\":\"12:00\",\"server_tm\":0,\"exam_monsters\":[{\"uniq_id\":8,\"commander_id\":2,"
+				+ "\"commander_name\":\"Exam\",\"level\":9,\"type\":0,\"result\":1,\"prize\":[\"gold\",\"gem\"],\"exam_name\":\"First\",\"text\":\"t\",\"advice\":\"a\"}]}" } } ) )
+		{
+			TrialListApplicationScript.CNetArenaTrialList request = new TrialListApplicationScript.CNetArenaTrialList();
+			request.page = 2;
+			Access( net, request );
+
+			Assert.False( request.IsError() );
+			Assert.Equal( 2, request.ResponseData.data.page );
+			Assert.Equal( 3, request.ResponseData.data.remain );
+			Assert.Equal( "First", request.ResponseData.data.exam_monsters[0].exam_name );
+			Assert.Equal( new[] { "gold", "gem" }, request.ResponseData.data.exam_monsters[0].prize );
+		}
+	}
+
+	[Fact]
+	public void RuinCaptureListIsRead()
+	{
+		Net();
+		using( Server server = new Server( new Dictionary<string, string> {
+			{ "RuinsList.do", "{\"res_code\":0,\"type\":0,\"page\":1,\"page_max\":3,\"num_all\":5,\"num_user\":2,\"num_alliance\":3,\"ruins_list\":[]}" } } ) )
+		{
+			GameObject go = new GameObject( "Ruin" );
+			go.SetActive( false );
+			RuinApplicationScript ruin = go.AddComponent<RuinApplicationScript>();
+			ruin.m_NoRuinsText = new GameObject( "NoRuins" ).AddComponent<SpriteText>();
+			ruin.m_PageNumber = new GameObject( "Page" ).AddComponent<SpriteText>();
+			ruin.m_TabAll = new GameObject( "All" ).AddComponent<UIRadioBtn>();
+			ruin.m_ScrollList = new GameObject( "List" ).AddComponent<UIScrollList>();
+			ruin.m_ArrowSlider = new GameObject( "Arrow" );
+			go.SetActive( true );
+			for( int i = 0; i < 2000 && ruin.m_PageNumber.Text != "1/3"; i++ ) EngineHost.Run( 1 );
+
+			Assert.Equal( new[] { "RuinsList.do" }, server.Paths.ToArray() );
+			Assert.Equal( "1/3", ruin.m_PageNumber.Text );
+			Assert.Equal( " (5)", ruin.m_TabAll.Text );
+			Assert.True( ruin.m_NoRuinsText.gameObject.activeSelf );
+		}
+	}
+
+	[Fact]
+	public void SkitScriptIsParsedAndItsSentencesRun()
+	{
+		Start();
+		SIM_SkitData data = new SIM_SkitData();
+		data.skits = new SIM_SkitData.Skit[] {
+			new SIM_SkitData.Skit { id = 1, body = "MSG 1 2 0 5 10" },
+			new SIM_SkitData.Skit { id = 2, body = "WAIT 3<BR>WAIT<BR>WAIT 1 2<BR>WAIT 2<BR>END" },
+		};
+		SkitContext context = new SkitContext();
+		new SkitParser().Parse( context, 2, data );
+		Assert.Single( context.CutList );
+
+		GameObject go = new GameObject( "Stage" );
+		SkitStageScript stage = go.AddComponent<SkitStageScript>();
+		stage.m_WindowRootTransform = go.transform;
+		EngineHost.Run( 1 );
+		SkitCut cut = context.CutList[0];
+		cut.Setup( stage );
+		float start = Time.time;
+		int frames = 0;
+		while( !cut.Execute() && frames < 600 )
+		{
+			EngineHost.Run( 1 );
+			frames++;
+		}
+		// The two well-formed waits run one after the other: 0.3 s, then 0.2 s.
+		Assert.InRange( Time.time - start, 0.5f, 1.5f );
+	}
+}
