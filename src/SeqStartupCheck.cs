@@ -28,10 +28,10 @@ public class SeqStartupCheck
         
         WWWForm form = getForm( lang, ccode );
         
-        // showStartCheck is set only for this request.
+        // isThroughError is set only for this request.
         ServerWebRequest sw_req = new ServerWebRequest( url, form, ServerComWork.hsHeader,
             dlgt, ServerConst.RESPONSE_TYPE.SeqStartupCheck,
-            isTerminator: isTerminator, edlgt: edlgt, showStartCheck: true);
+            isTerminator: isTerminator, edlgt: edlgt, isThroughError: true);
         return sw_req;
     }
 
