@@ -11,6 +11,13 @@ public class Login : LoginSequencer
 		INPUT_NAME,
 	};
 
+	// ログイン応答のstart_seq.
+	public static class LOGIN_START_SEQUENCE
+	{
+		public const int WAIT_LIST_LV10 = (int)MLStartSeq.StSeq.CREATE_HOME;
+		public const int WAIT_LIST_BC = (int)MLStartSeq.StSeq.CREATE_CASTLE;
+	}
+
 	protected UITextField m_nameText;
 	protected SubState m_subState;
 

@@ -1868,7 +1868,7 @@ public class UnitEditApplicationScript : MonoBehaviour
 		string message,
 		Action<UnitEditCommonDefine.UserData> okAction,
 		Action<UnitEditCommonDefine.UserData> cancelAction,
-		UnitEditCommonDefine.UserData userData
+		UnitEditCommonDefine.UserData userData = null
 	) {
 		s_Instance.openOkCancelWindow(message, okAction, cancelAction, userData);
 	}
@@ -1897,8 +1897,8 @@ public class UnitEditApplicationScript : MonoBehaviour
 
 	public static void OpenOkWindow(
 		UnitEditCommonDefine.MessageType messageType,
-		Action action,
-		UnitEditCommonDefine.Wildcard wildcard
+		Action action = null,
+		UnitEditCommonDefine.Wildcard wildcard = null
 	) {
 		s_Instance.openOkWindow(messageType, action, wildcard);
 	}
