@@ -1,0 +1,143 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Runtime.Serialization.Formatters.Binary;
+using System.Text;
+using UnityEngine;
+using Xunit;
+
+public class ActionTests
+{
+	// Hands tables to ActLoadData's loaders, which the game otherwise feeds from its resources.
+	class ActLoadDataProbe : ActLoadData
+	{
+		public void Use() { s_Instance = this; }
+		public static void Drop() { s_Instance = null; }
+		public static void Stage( Stream s ) { LoadStageData( s ); }
+		public static void Enemy( Stream s ) { LoadEnemyData( s ); }
+		public static void Tower( Stream s ) { LoadTowerData( s ); }
+		public static void EnemyAi( Stream s ) { LoadEnemyAiData( s ); }
+	}
+
+	static ActLoadDataProbe NewTables()
+	{
+		EngineHost.Reset();
+		ActLoadDataProbe tables = new GameObject( "ActLoadData" ).AddComponent<ActLoadDataProbe>();
+		tables.Use();
+		return tables;
+	}
+
+	static Stream Text( string s ) { return new MemoryStream( Encoding.UTF8.GetBytes( s ) ); }
+
+	// A table in the game's text format, written by the game's own writer.
+	static Stream Written( params ActBinaryData[] records )
+	{
+		string path = Path.GetTempFileName();
+		TextWriter tw = new TextWriter( path );
+		tw.WriteString( "table" );
+		tw.WriteInt32( records.Length );
+		foreach( ActBinaryData r in records ) r.TextWrite( tw );
+		tw.Close();
+		byte[] bytes = File.ReadAllBytes( path );
+		File.Delete( path );
+		return new MemoryStream( bytes );
+	}
+
+	[Fact]
+	public void StageTablesLoadFromTheTextAndBinaryFormats()
+	{
+		NewTables();
+		try {
+			// placement 5, cameras 1 and 0, offsets, door effect 7, opening BOSS_ARI, bgm 0, one heal stone
+			ActLoadDataProbe.Stage( Text( "act_stage_data,1,5,1,0,1.5,2,-3,90,7,1,0,1,1,0.5,0,2," ) );
+			ActStageData stage = ActLoadData.GetActStageData( (ACT_STAGE)0 );
+			Assert.Equal( (ACT_PLACEMENT)5, stage.placement_id );
+			Assert.Equal( -3f, stage.cam_ofs_z );
+			Assert.Equal( ACT_ENSHUTU_CAMERA.BOSS_ARI, stage.enshutu );
+			Assert.Single( stage.heal_stone );
+			Assert.Equal( 2f, stage.heal_stone[0].z );
+
+			MemoryStream bin = new MemoryStream();
+#pragma warning disable SYSLIB0011
+			new BinaryFormatter().Serialize( bin, new ActEnemyData[] {
+				new ActEnemyData( ACT_EN_FAMILY.NONE, (ACT_MDL_ID)0, 2, 1.25f, 3f, 1f, 0.5f, 0.75f, 1f, 0f, 1f, 1f, 1f ) } );
+#pragma warning restore SYSLIB0011
+			bin.Position = 0;
+			ActLoadDataProbe.Enemy( bin );
+			ActEnemyData enemy = ActLoadData.GetActEnemyData( (ACT_EN_JOB)0 );
+			Assert.Equal( 1.25f, enemy.scale );
+			Assert.Equal( 0.75f, enemy.hit_r );
+			Assert.Null( ActLoadData.GetActEnemyData( ACT_EN_JOB.NONE ) );
+		} finally {
+			ActLoadDataProbe.Drop();
+		}
+	}
+
+	[Fact]
+	public void TheDungeonListGivesTheLobbyItsRoomAndDungeonRequests()
+	{
+		NewTables();
+		try {
+			ActLoadDataProbe.Tower( Written( new ActTowerData( ACT_TOWER.TOWER_1_LV1, true, ActTowerData.MENU_TYPE.NORMAL,
+				ActTowerData.DUNGEON_RANK.BEGINNERS, ACT_EFFECT_LIMIT.NONE, ACT_EFFECT_LIMIT.NONE, "name", "info", 1, 0, 101000,
+				"icon", "scene", new ACT_STAGE[] { (ACT_STAGE)0 } ) ) );
+			ActUISharedData shared = ActUISharedData.GetInstance();
+			shared.MakeDataFromJSON_DungeonList( new List<object> { new Dictionary<string, object> {
+				{ "dungeon_id", 101000 }, { "is_join", 1 }, { "category", 0 }, { "actplay_ticket", 1 },
+				{ "difficulty", 3 }, { "status", 1 } } } );
+			shared.SetSelectServerStageID( 101000 );
+
+			ActUIDungeonSelectApplication app = new GameObject( "DungeonSelect" ).AddComponent<ActUIDungeonSelectApplication>();
+			WWWForm all = new WWWForm();
+			app.SetServerMessage( "ActplayRoomSelect.do", all, 0 );
+			Assert.Equal( "is_access_from_lobby=0", Encoding.UTF8.GetString( all.data ) );
+			WWWForm one = new WWWForm();
+			app.SetServerMessage( "ActplayRoomSelect.do", one, 1 );
+			Assert.Equal( "is_access_from_lobby=0&stage_id=101000", Encoding.UTF8.GetString( one.data ) );
+		} finally {
+			ActLoadDataProbe.Drop();
+		}
+	}
+
+	[Fact]
+	public void AnEnemyAiChoosesItsMoveByDistanceAndWeight()
+	{
+		NewTables();
+		try {
+			ActMain.DBGPRM = new GameObject( "Debug" ).AddComponent<ActDebugParam>();
+			CActEventMgr.Create();
+			// Close band up to 3 units, middle up to 10; in the middle band only action 2 has weight.
+			ActAiMoveData[] close = Moves( 100, 0, 0 );
+			ActAiMoveData[] middle = Moves( 0, 0, 100 );
+			ActAiEnData ai = new ActAiEnData( 0, 1, new ActParamData(), 0, new short[0], new short[0],
+				new ActAiKyoriMoveData[] { new ActAiKyoriMoveData( 3f, close ), new ActAiKyoriMoveData( 10f, middle ), new ActAiKyoriMoveData( 99f, close ) },
+				new ACT_EN_AI_EX[0], new short[] { -1, -1, -1, -1, -1, -1 }, new short[0], new ActAiEnYarareData[0] );
+			ActLoadDataProbe.EnemyAi( Written( ai ) );
+
+			ActMain.m_player = new CActPlayer[ActDef.ACT_PLAYER_MAX];
+			ActMain.m_player[0] = new CActPlayer( 0 );
+			ActMain.m_player[0].m_model.m_vec_pos = new Vector3( 6f, 0f, 0f );
+			CActEnemy enemy = new CActEnemy( 0 );
+			enemy.m_ai = 0;
+			enemy.m_hp = enemy.m_param.hp = 100;
+			enemy.ExecAiThink();
+
+			Assert.Equal( ACT_AI_KYORI_TYPE.MIDDLE, enemy.m_ai_kyori_type );
+			Assert.Equal( 2, enemy.m_ai_act_no );
+			Assert.Equal( 30f, enemy.m_ai_think_timer );
+		} finally {
+			ActLoadDataProbe.Drop();
+			ActMain.m_player = null;
+			ActMain.DBGPRM = null;
+		}
+	}
+
+	static ActAiMoveData[] Moves( params int[] weights )
+	{
+		ActAiMoveData[] moves = new ActAiMoveData[CActCharaBase.ACT_AI_ACT_COUNT_MAX];
+		for( int i = 0; i < moves.Length; i++ ) {
+			sbyte w = (sbyte)( i < weights.Length ? weights[i] : 0 );
+			moves[i] = new ActAiMoveData( 30, ACT_AI_TGT_TYPE.IKARI, (short)ActEnMove.WALK_FRONT, (short)( i + 1 ), w );
+		}
+		return moves;
+	}
+}
