@@ -35,7 +35,6 @@ namespace UnityEngine
 		static List<GameObject> s_Objects = new List<GameObject>();
 		static List<MonoBehaviour> s_Behaviours = new List<MonoBehaviour>();
 		static List<Coroutine> s_Coroutines = new List<Coroutine>();
-		static List<Animation> s_Animations = new List<Animation>();
 		static List<Invocation> s_Invokes = new List<Invocation>();
 		static List<PendingDestroy> s_Destroys = new List<PendingDestroy>();
 		static List<PendingLevel> s_Levels = new List<PendingLevel>();
@@ -45,8 +44,6 @@ namespace UnityEngine
 		static double s_LastFrame;
 		internal static bool s_Quit;
 		internal static string s_LoadedLevelName = "";
-		internal static int s_LoadedLevel;
-		internal static float s_LevelLoadTime;
 
 		// Runs frames of the player loop until Application.Quit() is called or maxFrames ran; returns the frames run.
 		public static int Run( int maxFrames )
@@ -74,15 +71,12 @@ namespace UnityEngine
 			s_Objects.Clear();
 			s_Behaviours.Clear();
 			s_Coroutines.Clear();
-			s_Animations.Clear();
 			s_Invokes.Clear();
 			s_Destroys.Clear();
 			s_Levels.Clear();
 			s_LevelIndex.Clear();
 			s_Quit = false;
 			s_LoadedLevelName = "";
-			s_LoadedLevel = 0;
-			s_LevelLoadTime = 0f;
 			Time.s_Time = 0f;
 			Time.s_DeltaTime = 0f;
 			Time.s_UnscaledTime = 0f;
@@ -100,16 +94,16 @@ namespace UnityEngine
 			double wait = s_LastFrame + 1.0 / rate - Time.realtimeSinceStartup;
 			if( Time.s_FrameCount > 0 && wait > 0 ) Thread.Sleep( TimeSpan.FromSeconds( wait ) );
 			double now = Time.realtimeSinceStartup;
-			float unscaled = Time.s_FrameCount == 0 ? 0f : (float)Math.Min( now - s_LastFrame, Time.maximumDeltaTime );
+			float unscaled = Time.s_FrameCount == 0 ? 0f : (float)Math.Min( now - s_LastFrame, Time.s_MaximumDeltaTime );
 			s_LastFrame = now;
 			Time.s_UnscaledTime += unscaled;
 			Time.s_DeltaTime = unscaled * Time.s_TimeScale;
 			Time.s_Time += Time.s_DeltaTime;
 
 			StartPending();
-			while( Time.s_FixedTime + Time.fixedDeltaTime <= Time.s_Time )
+			while( Time.s_FixedTime + Time.s_FixedDeltaTime <= Time.s_Time )
 			{
-				Time.s_FixedTime += Time.fixedDeltaTime;
+				Time.s_FixedTime += Time.s_FixedDeltaTime;
 				foreach( MonoBehaviour mb in LiveBehaviours() ) if( mb.m_Started ) Call( mb, "FixedUpdate" );
 			}
 			foreach( MonoBehaviour mb in LiveBehaviours() )
@@ -118,7 +112,6 @@ namespace UnityEngine
 				else Call( mb, "Update" );
 			}
 			RunInvokes();
-			AdvanceAnimations();
 			StepCoroutines( false );
 			StartPending();
 			foreach( MonoBehaviour mb in LiveBehaviours() ) if( mb.m_Started ) Call( mb, "LateUpdate" );
@@ -481,22 +474,6 @@ namespace UnityEngine
 			}
 		}
 
-		// --- animations ---
-
-		internal static void AnimationPlaying( Animation a )
-		{
-			if( !s_Animations.Contains( a ) ) s_Animations.Add( a );
-		}
-
-		static void AdvanceAnimations()
-		{
-			s_Animations.RemoveAll( a => a.m_Destroyed );
-			foreach( Animation a in s_Animations )
-			{
-				if( a.enabled && a.gameObject.activeInHierarchy ) a.Advance( Time.s_DeltaTime );
-			}
-		}
-
 		// --- Invoke ---
 
 		internal static void ScheduleInvoke( MonoBehaviour owner, string method, float time, float repeat )
@@ -538,7 +515,7 @@ namespace UnityEngine
 		{
 			if( original == null ) throw new ArgumentException( "The Object you want to instantiate is null." );
 			GameObject srcGo = original as GameObject ?? ( original is Component ? ( (Component)original ).gameObject : null );
-			if( srcGo == null ) return CloneAsset( original );
+			if( srcGo == null ) return original.CloneAsset();
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>( ReferenceEqualityComparer.Instance );
 			GameObject copy = CloneHierarchy( srcGo, null, map );
 			copy.name = srcGo.name + "(Clone)";
@@ -584,27 +561,34 @@ namespace UnityEngine
 			return go;
 		}
 
-		static Object CloneAsset( Object original )
-		{
-			Object copy = (Object)Activator.CreateInstance( original.GetType(), true );
-			CopyFields( original, copy, new Dictionary<Object, Object>() );
-			copy.name = original.name + "(Clone)";
-			return copy;
-		}
-
-		// Copies the fields a scene keeps (public or [SerializeField], not [NonSerialized]); references into the
-		// cloned hierarchy point at the clones.
+		// Copies the fields a scene keeps: public or [SerializeField], not [NonSerialized] or readonly, of a type
+		// Unity serializes. References into the cloned hierarchy point at the clones; other fields keep what the
+		// clone's constructor gave them.
 		static void CopyFields( object src, object dst, Dictionary<Object, Object> map )
 		{
 			for( Type t = src.GetType(); t != null && t != typeof( MonoBehaviour ) && t != typeof( Object ); t = t.BaseType )
 			{
 				foreach( FieldInfo f in t.GetFields( BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly ) )
 				{
-					if( ( f.Attributes & FieldAttributes.NotSerialized ) != 0 || f.IsInitOnly ) continue;
-					if( !f.IsPublic && !f.IsDefined( typeof( SerializeField ), true ) ) continue;
-					f.SetValue( dst, CopyValue( f.GetValue( src ), map, 0 ) );
+					if( IsKept( f ) ) f.SetValue( dst, CopyValue( f.GetValue( src ), map, 0 ) );
 				}
 			}
+		}
+
+		static bool IsKept( FieldInfo f )
+		{
+			if( ( f.Attributes & FieldAttributes.NotSerialized ) != 0 || f.IsInitOnly ) return false;
+			if( !f.IsPublic && !f.IsDefined( typeof( SerializeField ), true ) ) return false;
+			return IsKeptType( f.FieldType );
+		}
+
+		static bool IsKeptType( Type t )
+		{
+			if( t.IsPrimitive || t.IsEnum || t == typeof( string ) || typeof( Object ).IsAssignableFrom( t ) ) return true;
+			if( t.IsArray ) return t.GetArrayRank() == 1 && IsKeptType( t.GetElementType() );
+			if( t.IsGenericType ) return t.GetGenericTypeDefinition() == typeof( List<> ) && IsKeptType( t.GetGenericArguments()[0] );
+			if( t.IsValueType && t.Assembly == typeof( Object ).Assembly ) return true;
+			return !t.IsAbstract && !t.IsInterface && ( t.Attributes & TypeAttributes.Serializable ) != 0 && !typeof( Delegate ).IsAssignableFrom( t );
 		}
 
 		static object CopyValue( object value, Dictionary<Object, Object> map, int depth )
@@ -617,28 +601,33 @@ namespace UnityEngine
 				return map.TryGetValue( o, out mapped ) ? mapped : value;
 			}
 			Type t = value.GetType();
-			if( t.IsPrimitive || t.IsEnum || value is string || depth > 8 ) return value;
+			if( t.IsPrimitive || t.IsEnum || value is string || depth > 8 || ( t.IsValueType && t.Assembly == typeof( Object ).Assembly ) ) return value;
 			Array arr = value as Array;
 			if( arr != null )
 			{
 				Array copy = (Array)arr.Clone();
-				for( int i = 0; i < arr.Length && arr.Rank == 1; i++ ) copy.SetValue( CopyValue( arr.GetValue( i ), map, depth + 1 ), i );
+				for( int i = 0; i < arr.Length; i++ ) copy.SetValue( CopyValue( arr.GetValue( i ), map, depth + 1 ), i );
 				return copy;
 			}
-			if( t.IsGenericType && t.GetGenericTypeDefinition() == typeof( List<> ) )
+			IList items = value as IList;
+			if( items != null )
 			{
 				IList list = (IList)Activator.CreateInstance( t );
-				foreach( object item in (IList)value ) list.Add( CopyValue( item, map, depth + 1 ) );
+				foreach( object item in items ) list.Add( CopyValue( item, map, depth + 1 ) );
 				return list;
 			}
-			if( t.IsValueType || ( t.Attributes & TypeAttributes.Serializable ) == 0 || t.IsGenericType ) return value;
-			object obj;
-			try { obj = Activator.CreateInstance( t, true ); }
-			catch( MissingMethodException ) { return value; }
-			foreach( FieldInfo f in t.GetFields( BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic ) )
+			object obj = value;
+			if( !t.IsValueType )
 			{
-				if( ( f.Attributes & FieldAttributes.NotSerialized ) != 0 || f.IsInitOnly ) continue;
-				f.SetValue( obj, CopyValue( f.GetValue( value ), map, depth + 1 ) );
+				try { obj = Activator.CreateInstance( t, true ); }
+				catch( MissingMethodException ) { obj = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject( t ); }
+			}
+			for( Type b = t; b != null && b != typeof( object ); b = b.BaseType )
+			{
+				foreach( FieldInfo f in b.GetFields( BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly ) )
+				{
+					if( IsKept( f ) ) f.SetValue( obj, CopyValue( f.GetValue( value ), map, depth + 1 ) );
+				}
 			}
 			return obj;
 		}
@@ -670,7 +659,6 @@ namespace UnityEngine
 						if( go.transform.parent == null && !go.m_DontDestroyOnLoad ) DestroyNow( go );
 					}
 					s_Destroys.RemoveAll( d => d.target.m_Destroyed );
-					s_LevelLoadTime = Time.s_Time;
 				}
 				int index;
 				if( !s_LevelIndex.TryGetValue( level.name, out index ) )
@@ -683,7 +671,6 @@ namespace UnityEngine
 				// As in Unity, an additive load leaves the loaded level's name alone and sends no OnLevelWasLoaded.
 				if( level.additive ) continue;
 				s_LoadedLevelName = level.name;
-				s_LoadedLevel = index;
 				foreach( GameObject go in AllGameObjects() ) SendMessage( go, "OnLevelWasLoaded", index, SendMessageOptions.DontRequireReceiver );
 			}
 		}
