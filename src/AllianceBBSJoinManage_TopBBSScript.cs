@@ -91,7 +91,7 @@ public class AllianceBBSJoinManage_TopBBSScript : AllianceSceneBaseScript
 	{
 		// Only when no prefetch ran or is running is a fresh request built from the stored
 		// alliance and page.
-		if( CommonPrefetch.Mode == CommonPrefetch.EXEC_MODE.NONE )
+		if( CommonPrefetch.Mode == CommonPrefetch.EXEC_MODE.IDLE )
 		{
 			m_BBSRequest.Init( m_alliance_id, m_PageCurrent );
 			yield return StartCoroutine( m_NetAccess.Access( m_BBSRequest ) );
@@ -164,7 +164,7 @@ public class AllianceBBSJoinManage_TopBBSScript : AllianceSceneBaseScript
 	/// </summary>
 	private IEnumerator CoTerminateSharing( int alliance_id, int join_alliance_id, string join_alliance_name )
 	{
-		GameObject prefabWindow = ResourceManager.Load("SIM/Alliance/AllianceBBS/Prefabs/Window_ConfirmationJoinRelease");
+		GameObject prefabWindow = ResourceManager.Load("SIM/Alliance/AllianceBBS/Prefabs/Window_ConfirmationJoinRelease") as GameObject;
 		GameObject instance = Instantiate( prefabWindow ) as GameObject;
 		if( instance == null ) yield break;
 

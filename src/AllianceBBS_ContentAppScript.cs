@@ -174,7 +174,7 @@ public class AllianceBBS_ContentAppScript : AllianceAppBaseScript
 		if( bbs_type == AppGlobal.BBSTransition.AllianceJoinBBS )	//提携加盟申請BBS
 		{
 			//	プリフェッチがビジーならプリフェッチ終了まで待機
-			if( CommonPrefetch.Mode != CommonPrefetch.EXEC_MODE.READY )
+			if( CommonPrefetch.Mode != CommonPrefetch.EXEC_MODE.IDLE )
 			{
 				yield return StartCoroutine( WaitPrefetch() );
 				
@@ -198,7 +198,7 @@ public class AllianceBBS_ContentAppScript : AllianceAppBaseScript
 		else if( bbs_type == AppGlobal.BBSTransition.WorldBBS )		//ワールドBBS
 		{
 			//	プリフェッチがビジーならプリフェッチ終了まで待機
-			if( CommonPrefetch.Mode != CommonPrefetch.EXEC_MODE.READY )
+			if( CommonPrefetch.Mode != CommonPrefetch.EXEC_MODE.IDLE )
 			{
 				yield return StartCoroutine( WaitPrefetch() );
 			}
@@ -219,7 +219,7 @@ public class AllianceBBS_ContentAppScript : AllianceAppBaseScript
 		else	//ノーマルBBS
 		{
 			//	プリフェッチがビジーならプリフェッチ終了まで待機
-			if( CommonPrefetch.Mode != CommonPrefetch.EXEC_MODE.READY )
+			if( CommonPrefetch.Mode != CommonPrefetch.EXEC_MODE.IDLE )
 			{
 				yield return StartCoroutine( WaitPrefetch() );
 			}
@@ -603,7 +603,7 @@ public class AllianceBBS_ContentAppScript : AllianceAppBaseScript
 		);
 		// The detail window stays open until its status leaves WAIT, and is then destroyed here.
 		// The tap handlers passed to it can change scene before that happens.
-		while (script.Status == AppWindowBase.STATUS.WAIT ) {
+		while (script.Status == AllianceWindowBaseScript.STATUS.WAIT ) {
 			yield return null;
 		}
 		Destroy(windowPrefab);
@@ -619,7 +619,7 @@ public class AllianceBBS_ContentAppScript : AllianceAppBaseScript
 			,TapItemPlayer
 			,TapItemLocation
 		);
-		while (script.Status == AppWindowBase.STATUS.WAIT ) {
+		while (script.Status == AllianceWindowBaseScript.STATUS.WAIT ) {
 			yield return null;
 		}
 		Destroy(windowPrefab);
@@ -635,7 +635,7 @@ public class AllianceBBS_ContentAppScript : AllianceAppBaseScript
 			,TapItemPlayer
 			,TapItemLocation
 		);
-		while (script.Status == AppWindowBase.STATUS.WAIT ) {
+		while (script.Status == AllianceWindowBaseScript.STATUS.WAIT ) {
 			yield return null;
 		}
 		Destroy(windowPrefab);

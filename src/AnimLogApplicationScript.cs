@@ -189,7 +189,7 @@ public class AnimLogApplicationScript : MonoBehaviour
 
 	bool IsArenaMode()
 	{
-		if( m_Mode == AppGlobal.ArenaTransition.Normal ) return false;
+		if( m_Mode == AppGlobal.ArenaTransition.None ) return false;
 		else													 return true;
 	}
 
@@ -266,7 +266,7 @@ public class AnimLogApplicationScript : MonoBehaviour
 	{
 		int report_id = ReportContextScript.Current == null ? 0 : ReportContextScript.Current.report_id;
 		
-		if (CommonPrefetch.Mode != CommonPrefetch.EXEC_MODE.NONE)
+		if (CommonPrefetch.Mode != CommonPrefetch.EXEC_MODE.IDLE)
 		{
 			yield return StartCoroutine(WaitPrefetch());
 		}
@@ -343,7 +343,7 @@ public class AnimLogApplicationScript : MonoBehaviour
 		 ***********************************************************/
 		m_Mode = AppGlobal.GetArenaTransition();
 		
-		if( m_Mode != AppGlobal.ArenaTransition.Normal )
+		if( m_Mode != AppGlobal.ArenaTransition.None )
 		{
 			m_BtnsNormal.SetActive( false );
 			m_BtnsArena.SetActive( true );

@@ -155,7 +155,7 @@ public class RaidExecFlowImpScript : RaidExecFlowScript
 		// earlier battle is not shown with this report.
 		ReportContextScript.m_Detail = null; // キャッシュクリア
 		ReportContextScript.Current = this.m_NetBattle.ResponseData.data.report;
-		ReportContextScript.Type = ReportContextScript.TYPE.RAID;
+		ReportContextScript.Type = ReportNS.CNetUserListRequest.RAID;
 		ReportContextScript.Page = 1;
 		// Must come after the report context is filled, since Completion may call the delegate and
 		// destroy this object.
@@ -177,7 +177,7 @@ public class RaidExecFlowImpScript : RaidExecFlowScript
 
 		protected SimArenaUnitEntryResponse 	m_Response = new SimArenaUnitEntryResponse();
 		public SimArenaUnitEntryResponse ResponseData { get { return m_Response; } }
-		public override Shop.CIResponse GetCIResponse() { return m_Response; }
+		public override CIResponse GetCIResponse() { return m_Response; }
 		public override void Parse(Dictionary<string,object> dict)
 		{
 			m_Response.Parse(dict);
@@ -199,7 +199,7 @@ public class RaidExecFlowImpScript : RaidExecFlowScript
 
 		protected SimArenaRaidBattleResponse 	m_Response = new SimArenaRaidBattleResponse();
 		public SimArenaRaidBattleResponse ResponseData { get { return m_Response; } }
-		public override Shop.CIResponse GetCIResponse() { return m_Response; }
+		public override CIResponse GetCIResponse() { return m_Response; }
 		public override void Parse(Dictionary<string,object> dict)
 		{
 			m_Response.Parse(dict);

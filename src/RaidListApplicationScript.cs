@@ -150,7 +150,7 @@ public class RaidListApplicationScript : MonoBehaviour
 
 		// A pending prefetch is used in place of a fresh request, and the page argument is ignored
 		// on that path.
-		if(CommonPrefetch.Mode != CommonPrefetch.EXEC_MODE.NONE)
+		if(CommonPrefetch.Mode != CommonPrefetch.EXEC_MODE.IDLE)
 		{
 			yield return StartCoroutine(WaitPrefetch());
 		}
@@ -397,7 +397,7 @@ public class RaidListApplicationScript : MonoBehaviour
 		SetGenericWindowText( window, message );
 
         PoleGenericWindowScript poling = window.GetComponent<PoleGenericWindowScript>();
-		while( poling.Status == PoleGenericWindowScript.EStatus.POLING ) 
+		while( poling.Status == PoleGenericWindowScript.STATUS.NONE ) 
         {
 			yield return null;
 		}
@@ -591,7 +591,7 @@ public class RaidListApplicationScript : MonoBehaviour
 			
 			PoleGenericWindowScript poling = targetWindow.GetComponent<PoleGenericWindowScript>();
 
-			while( poling.Status == PoleGenericWindowScript.EStatus.POLING ) 
+			while( poling.Status == PoleGenericWindowScript.STATUS.NONE ) 
 			{
 				yield return null;
 			}

@@ -3,7 +3,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Text;
-using XmlRPC;
 
 [AddComponentMenu("")]
 public class TrialListApplicationScript : MonoBehaviour
@@ -113,7 +112,7 @@ public class TrialListApplicationScript : MonoBehaviour
 
 		AppGlobal.UnloadUnusedAssets();
 
-		if (CommonPrefetch.Mode != CommonPrefetch.EXEC_MODE.NONE)
+		if (CommonPrefetch.Mode != CommonPrefetch.EXEC_MODE.IDLE)
 		{
 			yield return StartCoroutine(WaitPrefetch());
 		}

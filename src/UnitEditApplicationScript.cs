@@ -7,6 +7,11 @@ public class UnitEditApplicationScript : MonoBehaviour
 {
 	// スタティック
 	private static UnitEditApplicationScript s_Instance = null;
+	// チュートリアルモード(TutorialInfo.Mode).
+	public static class TUTORIAL
+	{
+		public const int SYNTH = 8;
+	}
 	/// <summary>
 	/// Prefab name fragments, indexed by (int)UnitEditCommonDefine.UnitLayout in
 	/// CreateLayoutObject. Adding or reordering a layout needs a matching change here.
@@ -1302,7 +1307,7 @@ public class UnitEditApplicationScript : MonoBehaviour
 			}
 		}
 		//初期受信を取得する場合
-		if (CommonPrefetch.Mode != CommonPrefetch.EXEC_MODE.NONE)
+		if (CommonPrefetch.Mode != CommonPrefetch.EXEC_MODE.IDLE)
 		{
 			// Waits a frame at a time while the prefetch is still busy. The prefetch state is
 			// reset after use so a later entry into this scene does not reuse the same result.
@@ -1863,7 +1868,7 @@ public class UnitEditApplicationScript : MonoBehaviour
 		string message,
 		Action<UnitEditCommonDefine.UserData> okAction,
 		Action<UnitEditCommonDefine.UserData> cancelAction,
-		UnitEditCommonDefine.UserData userData
+		UnitEditCommonDefine.UserData userData = null
 	) {
 		s_Instance.openOkCancelWindow(message, okAction, cancelAction, userData);
 	}
@@ -1892,8 +1897,8 @@ public class UnitEditApplicationScript : MonoBehaviour
 
 	public static void OpenOkWindow(
 		UnitEditCommonDefine.MessageType messageType,
-		Action action,
-		UnitEditCommonDefine.Wildcard wildcard
+		Action action = null,
+		UnitEditCommonDefine.Wildcard wildcard = null
 	) {
 		s_Instance.openOkWindow(messageType, action, wildcard);
 	}

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using HTMLForUnity;
 
 public class UnitEditLayoutViewMAScript : UnitEditLayoutBase
 {
@@ -1109,7 +1108,7 @@ public class UnitEditLayoutViewMAScript : UnitEditLayoutBase
 				comp.Init(this.m_MonsterCardPageIndex + 1, this.m_MonsterCardPageNum);
 				while (true) 
 				{
-					if (comp.Status != PresentInputPageWindowScript.STATUS.READY) {
+					if (comp.Status != PresentInputPageWindowScript.STATUS.NONE) {
 						break;
 					}
 					yield return null;
@@ -1120,7 +1119,7 @@ public class UnitEditLayoutViewMAScript : UnitEditLayoutBase
 				switch(status){
 					case PresentInputPageWindowScript.STATUS.CANCEL:
 						break;
-					case PresentInputPageWindowScript.STATUS.CONFIRM:
+					case PresentInputPageWindowScript.STATUS.OK:
 						this.AccessMonsterAwakePresentList(tmpPage);
 						break;
 					case PresentInputPageWindowScript.STATUS.CLOSE:

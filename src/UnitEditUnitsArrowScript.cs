@@ -1,9 +1,4 @@
 using UnityEngine;
-using PointerEvent;
-using SimpleWebRpc;
-using CodeStage.AntiCheat.ObscuredTypes;
-using SRPG;
-using Network;
 
 public class UnitEditUnitsArrowScript : MonoBehaviour {
 	//--------------------------------------------------------------

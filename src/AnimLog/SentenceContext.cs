@@ -464,7 +464,7 @@ namespace AnimLog
         }
 
         // バフ。
-        public void PushBuff(Character mns, MasterData.SIM_ReportBattleDetail.SIM_BattleMonster.BufferData buff)
+        public void PushBuff(Character mns, BufferData buff)
         {
             if (null == m_CutBuilder)
             {
@@ -703,7 +703,7 @@ namespace AnimLog
             // type is clamped to 0..MAX-1 before it indexes str_id, so out-of-range report values
             // cannot go past the table.
             type = System.Math.Max(type, 0);
-            type = System.Math.Min(type, (int)(Report.BTL_SKL_BUF_TYPE.MAX -1));
+            type = System.Math.Min(type, (int)(Report.BTL_SKL_BUF_TYPE.TYPE_MAX -1));
 
 
             // "【アヌビス】の["
@@ -855,7 +855,7 @@ namespace AnimLog
             }
         }
 
-        public void PushSkillBuff(Character mns, MasterData.SIM_ReportBattleDetail.SIM_BattleMonster.SklBufferData buff)
+        public void PushSkillBuff(Character mns, SklBufferData buff)
         {
             string str = SklBuffEffectString(mns.GetName(), (int)buff.m_Type, (int)buff.m_Kind, buff.m_Val);
             // Empty text from SklBuffEffectString means the buff is not shown.
