@@ -1,5 +1,11 @@
 using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+using UnityEngine;
 using Xunit;
 
 public class HomeTests
@@ -112,8 +118,8 @@ public class HomeTests
 
 	static void NewAppGlobal()
 	{
-		UnityEngine.EngineHost.Reset();
-		new UnityEngine.GameObject( "AppGlobal" ).AddComponent<AppGlobal>();
+		EngineHost.Reset();
+		new GameObject( "AppGlobal" ).AddComponent<AppGlobal>();
 	}
 
 	[Fact]
@@ -159,5 +165,133 @@ public class HomeTests
 		Assert.Equal( "commander_id=1001&name_id=7", Form( req ) );
 		net.Parse( new Dictionary<string, object> { { "resource", null } } );
 		Assert.Equal( 0, net.ResponseData.res_code );
+	}
+
+	[Fact]
+	public void FieldMapTileIsReadByItsFieldId()
+	{
+		// The move window turns the typed tile into a field id and the map asks for that field.
+		int field_id = ServerUtility.GetMapFieldId( 3, -4 );
+		Assert.Equal( 3, ServerUtility.MapFieldId2Lx( field_id ) );
+		Assert.Equal( -4, ServerUtility.MapFieldId2Ly( field_id ) );
+		ServerComWork.stBaseURL = "http://127.0.0.1/sim/";
+		ServerWebRequest req = SimFieldMapDetail.callDelegate( true, r => null, field_id );
+		Assert.Equal( "http://127.0.0.1/sim/FieldMapDetail.do", req.stURL );
+		Assert.Equal( "field_id=" + field_id, Form( req ) );
+	}
+
+	// Starts the game's server access, answers its one request from a local listener with reply
+	// and runs frames until done; returns the request's path and body.
+	static string[] ServeOnce( string reply, System.Action send, System.Func<bool> done )
+	{
+		PlayerPrefs.SetInt( ServerComWork.UserPreferences.m_keyLanguage, 0 );
+		GameObject go = new GameObject( "ServerWebAccess" );
+		go.AddComponent<ServerWebAccessScript>();
+		go.AddComponent<ServerWebAccessMain>();
+		EngineHost.Run( 1 );
+
+		TcpListener probe = new TcpListener( IPAddress.Loopback, 0 );
+		probe.Start();
+		int port = ( (IPEndPoint)probe.LocalEndpoint ).Port;
+		probe.Stop();
+		using( HttpListener listener = new HttpListener() )
+		{
+			listener.Prefixes.Add( "http://127.0.0.1:" + port + "/" );
+			listener.Start();
+			ServerComWork.stBaseURL = "http://127.0.0.1:" + port + "/sim/";
+			ServerComWork.stAuthURL = "http://127.0.0.1:" + port + "/auth/";
+			string[] got = new string[2];
+			Task serve = Task.Run( () => {
+				HttpListenerContext ctx = listener.GetContext();
+				got[0] = ctx.Request.Url.AbsolutePath;
+				got[1] = new StreamReader( ctx.Request.InputStream ).ReadToEnd();
+				byte[] bytes = Encoding.UTF8.GetBytes( reply );
+				ctx.Response.OutputStream.Write( bytes, 0, bytes.Length );
+				ctx.Response.Close();
+			} );
+			send();
+			for( int i = 0; i < 1000 && !done(); i++ )
+			{
+				EngineHost.Run( 1 );
+				Thread.Sleep( 5 );
+			}
+			serve.Wait( 5000 );
+			return got;
+		}
+	}
+
+	[Fact]
+	public void SupportIsSentAndItsSuccessReported()
+	{
+		EngineHost.Reset();
+		bool sent = false;
+		string[] got = ServeOnce( "{\"res_code\":0}", () => new SupportUpdater( () => sent = true, 4321 ), () => sent );
+		Assert.Equal( "/sim/Support.do", got[0] );
+		Assert.StartsWith( "user_uniq_id=4321", got[1] );
+		Assert.True( sent );
+	}
+
+	[Fact]
+	public void TitleSignsInWithTheStoredCredentials()
+	{
+		NewAppGlobal();
+		ServerComWork.UserPrefs.SetKCID( "kc_user" );
+		ServerComWork.UserPrefs.SetPassword( "secret" );
+		ServerComWork.UserPrefs.SetWorldID( 3 );
+		// Kept inactive: the title scene's camera and art are not there, so only the start button's path runs.
+		GameObject title = new GameObject( "Title" );
+		title.SetActive( false );
+		TitleControl control = title.AddComponent<TitleControl>();
+		control.m_webView = new GameObject( "WebView" ).AddComponent<WebViewObject>();
+		System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+		System.Reflection.FieldInfo state = typeof( TitleControl ).GetField( "m_state", flags );
+
+		string[] got = ServeOnce( "{\"res_code\":0,\"sim_fqdn\":\"sim.local\",\"act_fqdn\":\"act.local\",\"act_port\":\"9100\","
+			+ "\"is_new_user\":0,\"user_id\":42,\"exist_user_name\":1}",
+			() => typeof( TitleControl ).GetMethod( "StartButton_cb", flags ).Invoke( control, null ),
+			() => (TITLE_STATE)state.GetValue( control ) == TITLE_STATE.LOGIN_REQ );
+		Assert.Equal( "/auth/common/Auth.do", got[0] );
+		Assert.StartsWith( "world_id=3&kc_id=kc_user&password=secret&language=", got[1] );
+		Assert.Equal( TITLE_STATE.LOGIN_REQ, (TITLE_STATE)state.GetValue( control ) );
+	}
+
+	[Fact]
+	public void UnitEditMovesTheCardItIdentifies()
+	{
+		SIM_Monster monster = new SIM_Monster();
+		monster.uniqData = new SIM_Monster.UniqData();
+		monster.uniqData.u_id = 5005;
+		UnitEditCommonDefine.UnitEditUniqId moved = new UnitEditCommonDefine.UnitEditUniqId( monster );
+		Assert.True( moved == new UnitEditCommonDefine.UnitEditUniqId( 5005 ) );
+		Assert.False( moved == new UnitEditCommonDefine.UnitEditUniqId( 5006 ) );
+		// An id with neither a card id nor a present id matches nothing, not even its own kind.
+		Assert.False( new UnitEditCommonDefine.UnitEditUniqId( (SIM_Monster)null ) == new UnitEditCommonDefine.UnitEditUniqId( (SIM_Monster)null ) );
+
+		ServerComWork.stBaseURL = "http://127.0.0.1/sim/";
+		ServerWebRequest req = SimUnitEditUpdater.MonsterUnitSet.CallDelegate( true, r => null, null, 2882401, 1,
+			(int)UnitEditCommonDefine.SquareIndex.BackCenter, moved.u_id );
+		Assert.Equal( "http://127.0.0.1/sim/MonsterUnitSet.do", req.stURL );
+		Assert.Equal( "field_id=2882401&unit_idx=1&position=4&monster_id=5005", Form( req ) );
+	}
+
+	[Fact]
+	public void ItemIsEquippedAndSkillsAreSetBySlot()
+	{
+		ServerComWork.stBaseURL = "http://127.0.0.1/sim/";
+		StatusNS.CNetActplayItemEquipSetRequest equip = new StatusNS.CNetActplayItemEquipSetRequest();
+		equip.Init( 2, 880 );
+		ServerWebRequest req = equip.CreateRequest( r => null );
+		Assert.Equal( "http://127.0.0.1/sim/ActplayItemEquipSet.do", req.stURL );
+		Assert.Equal( "uniq_id=880&slot=2", Form( req ) );
+
+		StatusNS.CNetSkillItemSetExecRequest skills = new StatusNS.CNetSkillItemSetExecRequest();
+		skills.Init();
+		skills.Set( 1, 1, 301 );
+		skills.Set( 6, 2, 9001 );
+		skills.Set( 7, 1, 999 );	// out of the six slots: ignored
+		req = skills.CreateRequest( r => null );
+		Assert.Equal( "http://127.0.0.1/sim/ActplaySkillSetExec.do", req.stURL );
+		Assert.Equal( "skill_1_type=1&skill_1_id=301&skill_2_type=0&skill_2_id=0&skill_3_type=0&skill_3_id=0"
+			+ "&skill_4_type=0&skill_4_id=0&skill_5_type=0&skill_5_id=0&skill_6_type=2&skill_6_id=9001", Form( req ) );
 	}
 }
