@@ -294,4 +294,22 @@ public class HomeTests
 		Assert.Equal( "skill_1_type=1&skill_1_id=301&skill_2_type=0&skill_2_id=0&skill_3_type=0&skill_3_id=0"
 			+ "&skill_4_type=0&skill_4_id=0&skill_5_type=0&skill_5_id=0&skill_6_type=2&skill_6_id=9001", Form( req ) );
 	}
+
+	[Fact]
+	public void GachaDrawResultListsEachPrize()
+	{
+		string monster = "{\"m_id\":20000100,\"attack_m1000\":1,\"defense_m1000\":2,\"intelli_m1000\":3,\"agility_m1000\":4,\"siege_m1000\":5,"
+			+ "\"up_attack_m1000\":0,\"up_defense_m1000\":0,\"up_intelli_m1000\":0,\"up_agility_m1000\":0,\"up_siege_m1000\":0,\"skills\":[]}";
+		StSeqResponse_OPENING_PACK resp = new StSeqResponse_OPENING_PACK();
+		StartSequenceReq.Parse_OPENING_PACK( "{\"res_code\":0,\"prize_id\":20000100,\"add_u_id\":9000000001,\"prize_type\":100,\"monster\":" + monster
+			+ ",\"array\":[{\"prize_type\":100,\"prize_id\":20000100,\"add_u_id\":77,\"monster\":" + monster + "},"
+			+ "{\"prize_type\":200,\"prize_id\":501,\"add_u_id\":0}]}", resp );
+		Assert.Equal( 0, resp.res_code );
+		Assert.Equal( 9000000001L, resp.m_data.add_u_id );
+		Assert.Equal( 20000100, resp.m_data.monster.m_id );
+		Assert.Equal( 2, resp.m_data.array.Length );
+		Assert.Equal( 20000100, resp.m_data.array[0].monster.m_id );
+		Assert.Equal( 501, resp.m_data.array[1].prize_id );
+		Assert.Null( resp.m_data.array[1].monster );
+	}
 }
