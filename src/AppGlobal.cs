@@ -223,6 +223,7 @@ public class AppGlobal : MonoBehaviour
 		REGIST_ACCOUNT,		// アカウント情報登録
 		REGIST_NAME,		// プレイヤー登録
 		LOGIN,				// ログイン
+		NONE = REGIST_ACCOUNT,	// 未登録 (WorldSelectApplication): a new account, as REGIST_ACCOUNT.
 	}
 	static public START_SEQ_AUTH_TYPE 	start_seq_auth_type = START_SEQ_AUTH_TYPE.REGIST_ACCOUNT;
 	
@@ -281,6 +282,7 @@ public class AppGlobal : MonoBehaviour
 		Raid,
 		Trial,
 		DebrisRaid,
+		Normal = None,		// AnimLogApplicationScript's name for None.
 	}
 	protected ArenaTransition				m_ArenaTransition					= ArenaTransition.None;
 
@@ -1093,9 +1095,9 @@ public class AppGlobal : MonoBehaviour
 	}
 
 	/// <summary>
-	/// 指定レベルに上げるための資源が足りているか.
+	/// 指定レベルに上げるための資源が足りているか (新規建設はレベル1).
 	/// </summary>
-	public static bool IsBuildEnoughResources(int tile_id, int tile_level)
+	public static bool IsBuildEnoughResources(int tile_id, int tile_level = 1)
 	{
 		// This dereferences the lookup result directly, so a tile id and level pair with no entry
 		// throws.
@@ -1634,6 +1636,7 @@ public class AppGlobal : MonoBehaviour
 	public enum EMPLOY_MODE
 	{
 		COMMANDER_TRANSFER		= 0,
+		COMMANDER_GET			= COMMANDER_TRANSFER,	// CommanderEmployAppScript's name for the transfer list.
 		COMMANDER_EMPLOY,
 		EXECUTIVE_EMPLOY,
 		MAX,

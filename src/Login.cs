@@ -11,6 +11,15 @@ public class Login : LoginSequencer
 		INPUT_NAME,
 	};
 
+	/// <summary>
+	/// start_seq の値: StartSequenceReq.GetLoginNextScene sends these to the same scenes.
+	/// </summary>
+	public class LOGIN_START_SEQUENCE
+	{
+		public const int WAIT_LIST_LV10	= (int)MLStartSeq.StSeq.CREATE_HOME;
+		public const int WAIT_LIST_BC	= (int)MLStartSeq.StSeq.CREATE_CASTLE;
+	}
+
 	protected UITextField m_nameText;
 	protected SubState m_subState;
 

@@ -47,7 +47,7 @@ public class MLTable
 
 	private static readonly string TABLE_PATH = "MLTable/";
 
-	protected static Dictionary<ushort, string>	m_table		= new Dictionary<ushort, string>();
+	protected static Dictionary<int, string>		m_table		= new Dictionary<int, string>();
 	protected static bool						m_loaded	= false;
 	protected static Language					m_language	= Language.English;
 
@@ -82,8 +82,8 @@ public class MLTable
 		}
 		foreach( string line in asset.text.Split( '\n' ) ) {
 			int tab = line.IndexOf( '\t' );
-			ushort id;
-			if( tab > 0 && ushort.TryParse( line.Substring( 0, tab ), out id ) ) {
+			int id;
+			if( tab > 0 && int.TryParse( line.Substring( 0, tab ), out id ) ) {
 				m_table[ id ] = line.Substring( tab + 1 ).TrimEnd( '\r' );
 			}
 		}
@@ -101,7 +101,7 @@ public class MLTable
 	/// <summary>
 	/// 文字列取得.
 	/// </summary>
-	public static string GetString( ushort id )
+	public static string GetString( int id )
 	{
 		string str;
 		if( m_table.TryGetValue( id, out str ) ) {
