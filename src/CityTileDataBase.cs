@@ -6,13 +6,13 @@ using UnityEngine;
 public class CityTileDataBase
 {
 	// タイルID.
-	public const int FORTRESS = 6000;
-	public const int TRAINING_CENTER = 20200;
+	public const int FORTRESS = (int)AppDef.Tile.FORTRESS_01;
+	public const int TRAINING_CENTER = TownTileTypeDef.MILITARY_ACADEMY_1;
 
 	// タイルのカテゴリ(Type.category).
 	public enum CATEGORY_TYPE
 	{
-		FORTRESS = 2,
+		FORTRESS = AppDef.TILE_CATEGORY.BASE,
 		WALL = 3,
 	}
 
