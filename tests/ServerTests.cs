@@ -45,6 +45,7 @@ public class ServerTests
 		EngineHost.Reset();
 		PlayerPrefs.SetInt( ServerComWork.UserPreferences.m_keyLanguage, 0 );
 		GameObject go = new GameObject( "ServerWebAccess" );
+		go.AddComponent<QuitManager>();
 		go.AddComponent<ServerWebAccessScript>();
 		go.AddComponent<ServerWebAccessMain>();
 		EngineHost.Run( 1 );
