@@ -271,6 +271,7 @@ public struct ActEvent_SYNC_INIT_ALL
 	/// <summary>
 	/// An array is a reference even inside a struct, so copies of the event share it.
 	/// </summary>
+	[System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.ByValArray, SizeConst = ActDef.ACT_PLAYER_MAX)]
 	public ACT_PL_JOB[] job;
 };
 

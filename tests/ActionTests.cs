@@ -56,6 +56,8 @@ public class ActionTests
 			Assert.Single( stage.heal_stone );
 			Assert.Equal( 2f, stage.heal_stone[0].z );
 
+			// The game's binary tables need the serializer that .NET keeps switched off.
+			System.AppContext.SetSwitch( "System.Runtime.Serialization.EnableUnsafeBinaryFormatterSerialization", true );
 			MemoryStream bin = new MemoryStream();
 #pragma warning disable SYSLIB0011
 			new BinaryFormatter().Serialize( bin, new ActEnemyData[] {
@@ -77,9 +79,14 @@ public class ActionTests
 	{
 		NewTables();
 		try {
-			ActLoadDataProbe.Tower( Written( new ActTowerData( ACT_TOWER.TOWER_1_LV1, true, ActTowerData.MENU_TYPE.NORMAL,
-				ActTowerData.DUNGEON_RANK.BEGINNERS, ACT_EFFECT_LIMIT.NONE, ACT_EFFECT_LIMIT.NONE, "name", "info", 1, 0, 101000,
-				"icon", "scene", new ACT_STAGE[] { (ACT_STAGE)0 } ) ) );
+			// One row per tower; only the first is on the dungeon menu.
+			ActTowerData[] towers = new ActTowerData[(int)ACT_TOWER.MAX];
+			for( int i = 0; i < towers.Length; i++ ) {
+				towers[i] = new ActTowerData( (ACT_TOWER)i, true, i == 0 ? ActTowerData.MENU_TYPE.NORMAL : ActTowerData.MENU_TYPE.NONE,
+					ActTowerData.DUNGEON_RANK.BEGINNERS, ACT_EFFECT_LIMIT.NONE, ACT_EFFECT_LIMIT.NONE, "name", "info", 1, 0, 101000 + i,
+					"icon", "scene", new ACT_STAGE[] { (ACT_STAGE)0 } );
+			}
+			ActLoadDataProbe.Tower( Written( towers ) );
 			ActUISharedData shared = ActUISharedData.GetInstance();
 			shared.MakeDataFromJSON_DungeonList( new List<object> { new Dictionary<string, object> {
 				{ "dungeon_id", 101000 }, { "is_join", 1 }, { "category", 0 }, { "actplay_ticket", 1 },
@@ -119,6 +126,7 @@ public class ActionTests
 			CActEnemy enemy = new CActEnemy( 0 );
 			enemy.m_ai = 0;
 			enemy.m_hp = enemy.m_param.hp = 100;
+			enemy.SetTargetPlayerID( 0, true );
 			enemy.ExecAiThink();
 
 			Assert.Equal( ACT_AI_KYORI_TYPE.MIDDLE, enemy.m_ai_kyori_type );
