@@ -139,6 +139,62 @@ public class ActionTests
 		}
 	}
 
+	[Fact]
+	public void APlayersHitDamagesAnEnemyAndBuildsUpItsPoison()
+	{
+		EngineHost.Reset();
+		try {
+			ActMain.DBGPRM = new GameObject( "Debug" ).AddComponent<ActDebugParam>();
+			ActMain.m_player = new CActPlayer[ActDef.ACT_PLAYER_MAX];
+			CActPlayer player = ActMain.m_player[0] = new CActPlayer( 0 );
+			player.m_param.physical_at = 100;
+			player.ExecStatus();
+			player.SetBuff();
+			CActEnemy enemy = new CActEnemy( 0 );
+			enemy.m_param.physical_df = 50;
+			enemy.m_slot_data.st_param.durability[(int)ACT_ST_PARAM.POISON] = 40;
+			enemy.ExecStatus();
+			enemy.SetBuff();
+
+			ActAttackHitData hit = new ActAttackHitData();
+			hit.front_damage = 1f;
+			hit.at_damage_type = ACT_AT_DAMAGE_TYPE.PHYSICAL;
+			hit.attri = ACT_ATTRIBUTE.NONE;
+			hit.status1 = ACT_ST_PARAM.POISON;
+			hit.status_val1 = 100;
+			hit.status2 = ACT_ST_PARAM.NONE;
+			ActDamageCalcAtData at = new ActDamageCalcAtData();
+			at.param = player.m_param;
+			at.buff_data = player.m_buff;
+			at.slot_data = player.m_slot_data;
+			at.hit_data = hit;
+			at.bust_rate = 1f;
+			at.fb_type = ACT_FB_TYPE.FRONT;
+			at.hit_chara_type = ACT_CHARA_TYPE.PLAYER;
+			at.family = ACT_EN_FAMILY.NONE;
+			ActDamageCalcDfData df = new ActDamageCalcDfData();
+			df.param = enemy.m_param;
+			df.buff_data = enemy.m_buff;
+			df.slot_data = enemy.m_slot_data;
+
+			ACT_DAMAGE_TYPE type = ACT_DAMAGE_TYPE.MISS;
+			int damage = 0, spread = 0;
+			enemy.CalcDamagePoint( ref type, ref damage, ref spread, at, df );
+			Assert.Equal( ACT_DAMAGE_TYPE.NORMAL, type );
+			Assert.Equal( 55, damage );				// attack 100 less 0.9 of defence 50
+			Assert.InRange( spread, -4, 5 );
+
+			// Durability 40 lets 60 of each 100 poison through; the second hit passes 100.
+			int val = CActCharaBase.CalcAttackStParamVal( enemy.m_chara_type, ACT_ST_PARAM.POISON, ACT_CHARA_TYPE.PLAYER, 0, hit );
+			Assert.Equal( 0, enemy.CalcStParam( ACT_ST_PARAM.POISON, val, false, false ) );
+			Assert.Equal( 60, enemy.SetStParam( ACT_ST_PARAM.NONE, ACT_ST_PARAM.POISON, val ) );
+			Assert.Equal( 1, enemy.CalcStParam( ACT_ST_PARAM.POISON, val, false, false ) );
+		} finally {
+			ActMain.m_player = null;
+			ActMain.DBGPRM = null;
+		}
+	}
+
 	static ActAiMoveData[] Moves( params int[] weights )
 	{
 		ActAiMoveData[] moves = new ActAiMoveData[CActCharaBase.ACT_AI_ACT_COUNT_MAX];
