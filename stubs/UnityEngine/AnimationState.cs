@@ -11,15 +11,12 @@ namespace UnityEngine
 			weight = 1f;
 		}
 
+		public static implicit operator bool( AnimationState exists ) { return exists != null; }
+
 		public string name { get; set; }
 		public AnimationClip clip { get; private set; }
 		public bool enabled { get; set; }
 		public float time { get; set; }
-		public float normalizedTime
-		{
-			get { return length > 0f ? time / length : 0f; }
-			set { time = value * length; }
-		}
 		public float speed { get; set; }
 		public float weight { get; set; }
 		public int layer { get; set; }

@@ -67,8 +67,6 @@ namespace UnityEngine
 			SetActive( state );
 		}
 
-		public bool CompareTag( string tag ) { return m_Tag == tag; }
-
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Animation animation { get { return GetComponent<Animation>(); } }
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
@@ -114,7 +112,15 @@ namespace UnityEngine
 		{
 			List<Component> list = new List<Component>();
 			foreach( Component c in m_Components ) if( type.IsInstanceOfType( c ) ) list.Add( c );
-			return list.ToArray();
+			return TypedArray( type, list );
+		}
+
+		// As in Unity, the array's element type is the type asked for, so callers may cast it.
+		static Component[] TypedArray( Type type, List<Component> list )
+		{
+			Component[] result = (Component[])Array.CreateInstance( typeof( Component ).IsAssignableFrom( type ) ? type : typeof( Component ), list.Count );
+			list.CopyTo( result );
+			return result;
 		}
 
 		public T GetComponentInChildren<T>()
@@ -151,7 +157,7 @@ namespace UnityEngine
 		{
 			List<Component> list = new List<Component>();
 			CollectInChildren( type, includeInactive, list );
-			return list.ToArray();
+			return TypedArray( type, list );
 		}
 
 		void CollectInChildren( Type type, bool includeInactive, List<Component> list )
@@ -178,13 +184,6 @@ namespace UnityEngine
 		public void SendMessage( string methodName, object value ) { SendMessage( methodName, value, SendMessageOptions.RequireReceiver ); }
 		public void SendMessage( string methodName, SendMessageOptions options ) { SendMessage( methodName, null, options ); }
 		public void SendMessage( string methodName, object value, SendMessageOptions options ) { EngineHost.SendMessage( this, methodName, value, options ); }
-
-		public void SendMessageUpwards( string methodName ) { SendMessageUpwards( methodName, null, SendMessageOptions.RequireReceiver ); }
-		public void SendMessageUpwards( string methodName, object value ) { SendMessageUpwards( methodName, value, SendMessageOptions.RequireReceiver ); }
-		public void SendMessageUpwards( string methodName, object value, SendMessageOptions options )
-		{
-			for( Transform t = m_Transform; t != null; t = t.parent ) EngineHost.SendMessage( t.gameObject, methodName, value, SendMessageOptions.DontRequireReceiver );
-		}
 
 		public void BroadcastMessage( string methodName ) { BroadcastMessage( methodName, null, SendMessageOptions.RequireReceiver ); }
 		public void BroadcastMessage( string methodName, object parameter ) { BroadcastMessage( methodName, parameter, SendMessageOptions.RequireReceiver ); }
@@ -219,25 +218,13 @@ namespace UnityEngine
 			return null;
 		}
 
-		public static GameObject FindWithTag( string tag ) { return FindGameObjectWithTag( tag ); }
-
-		public static GameObject FindGameObjectWithTag( string tag )
+		public static GameObject FindWithTag( string tag )
 		{
 			foreach( GameObject go in EngineHost.AllGameObjects() )
 			{
 				if( go.activeInHierarchy && go.m_Tag == tag ) return go;
 			}
 			return null;
-		}
-
-		public static GameObject[] FindGameObjectsWithTag( string tag )
-		{
-			List<GameObject> list = new List<GameObject>();
-			foreach( GameObject go in EngineHost.AllGameObjects() )
-			{
-				if( go.activeInHierarchy && go.m_Tag == tag ) list.Add( go );
-			}
-			return list.ToArray();
 		}
 
 		internal void CopyStateTo( GameObject clone )

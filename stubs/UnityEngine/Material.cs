@@ -20,8 +20,21 @@ namespace UnityEngine
 			m_Floats = new Dictionary<string, float>( source.m_Floats );
 		}
 
+		public void CopyPropertiesFromMaterial( Material mat )
+		{
+			m_Colors = new Dictionary<string, Color>( mat.m_Colors );
+			m_Textures = new Dictionary<string, Texture>( mat.m_Textures );
+			m_Floats = new Dictionary<string, float>( mat.m_Floats );
+		}
+
+		internal override Object CloneAsset()
+		{
+			Material copy = new Material( this );
+			copy.name = name + "(Clone)";
+			return copy;
+		}
+
 		public Shader shader { get; set; }
-		public int renderQueue { get; set; }
 
 		public Color color
 		{
@@ -43,7 +56,7 @@ namespace UnityEngine
 		}
 
 		public void SetTexture( string propertyName, Texture texture ) { m_Textures[propertyName] = texture; }
-		public Texture GetTexture( string propertyName )
+		Texture GetTexture( string propertyName )
 		{
 			Texture t;
 			return m_Textures.TryGetValue( propertyName, out t ) ? t : null;
@@ -55,8 +68,6 @@ namespace UnityEngine
 			float f;
 			return m_Floats.TryGetValue( propertyName, out f ) ? f : 0f;
 		}
-
-		public bool HasProperty( string propertyName ) { return m_Colors.ContainsKey( propertyName ) || m_Textures.ContainsKey( propertyName ) || m_Floats.ContainsKey( propertyName ); }
 
 		public bool SetPass( int pass ) { return true; }
 	}

@@ -20,7 +20,14 @@ namespace UnityEngine
 
 		public HideFlags hideFlags { get; set; }
 
-		public int GetInstanceID() { return m_InstanceID; }
+		// An asset's copy for Instantiate: its fields as they are, under a new id and a "(Clone)" name.
+		internal virtual Object CloneAsset()
+		{
+			Object copy = (Object)MemberwiseClone();
+			copy.m_InstanceID = s_NextID++;
+			copy.m_Name = m_Name + "(Clone)";
+			return copy;
+		}
 
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 		public override bool Equals( object o ) { return this == ( o as Object ) && ( o == null || o is Object ); }
@@ -73,7 +80,10 @@ namespace UnityEngine
 					if( type.IsInstanceOfType( c ) ) list.Add( c );
 				}
 			}
-			return list.ToArray();
+			// As in Unity, the array's element type is the type asked for, so callers may cast it.
+			Object[] result = (Object[])Array.CreateInstance( typeof( Object ).IsAssignableFrom( type ) ? type : typeof( Object ), list.Count );
+			list.CopyTo( result );
+			return result;
 		}
 
 		public static Object[] FindSceneObjectsOfType( Type type ) { return FindObjectsOfType( type ); }
