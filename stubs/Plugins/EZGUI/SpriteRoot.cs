@@ -24,6 +24,7 @@ public class SpriteRoot : MonoBehaviour
 	public bool isClone;
 	public Vector3 offset;
 
+	[SerializeField]
 	protected bool m_hidden;
 	protected bool m_clipped;
 	protected Rect m_clippingRect;
@@ -63,11 +64,6 @@ public class SpriteRoot : MonoBehaviour
 	public virtual void Hide(bool tf)
 	{
 		m_hidden = tf;
-	}
-
-	public bool IsHidden()
-	{
-		return m_hidden;
 	}
 
 	public void SetUVs(Rect uv)
