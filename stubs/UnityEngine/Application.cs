@@ -1,23 +1,31 @@
 // Stand-in for the Unity engine: Application, levels, quitting and the player's settings.
-using System;
-
 namespace UnityEngine
 {
 	public static class Application
 	{
 		public static string loadedLevelName { get { return EngineHost.s_LoadedLevelName; } }
-		public static int loadedLevel { get { return EngineHost.s_LoadedLevel; } }
 		public static bool isLoadingLevel { get { return EngineHost.IsLoadingLevel(); } }
 		public static bool isPlaying { get { return true; } }
-		public static bool isEditor { get { return false; } }
 		public static int targetFrameRate { get; set; } = -1;
-		public static bool runInBackground { get; set; }
 		public static RuntimePlatform platform { get { return RuntimePlatform.WindowsPlayer; } }
-		public static SystemLanguage systemLanguage { get { return SystemLanguage.Japanese; } }
-		public static string persistentDataPath { get { return Environment.CurrentDirectory; } }
-		public static string temporaryCachePath { get { return System.IO.Path.GetTempPath(); } }
-		public static string dataPath { get { return Environment.CurrentDirectory; } }
-		public static string streamingAssetsPath { get { return System.IO.Path.Combine( Environment.CurrentDirectory, "StreamingAssets" ); } }
+		// The language of the machine's culture, as Unity reads the system's.
+		public static SystemLanguage systemLanguage
+		{
+			get
+			{
+				switch( System.Globalization.CultureInfo.CurrentUICulture.TwoLetterISOLanguageName )
+				{
+				case "ja": return SystemLanguage.Japanese;
+				case "en": return SystemLanguage.English;
+				case "fr": return SystemLanguage.French;
+				case "de": return SystemLanguage.German;
+				case "es": return SystemLanguage.Spanish;
+				case "ko": return SystemLanguage.Korean;
+				case "zh": return SystemLanguage.Chinese;
+				default: return SystemLanguage.Unknown;
+				}
+			}
+		}
 
 		public static void LoadLevel( string name ) { EngineHost.LoadLevel( name, false ); }
 		public static void LoadLevelAdditive( string name ) { EngineHost.LoadLevel( name, true ); }
