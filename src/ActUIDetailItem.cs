@@ -28,7 +28,7 @@ public class ActUIDetailItem : MonoBehaviour {
 	public GameObject				objectDetailTop;
 	
 	// 表示更新
-	public void UpdateView(int _num_item_id, string _string_name, bool _is_hide_detail){
+	public void UpdateView(int _num_item_id, string _string_name, bool _is_hide_detail = false){
 		scriptCard.SetTexture(_num_item_id);
 		textName.Text = _string_name;
 		ActUIDefaultItem.GameDefItemRarity	enum_rarity = ActUIDefaultItem.GetItemRarityID(_num_item_id);
