@@ -105,37 +105,97 @@ public class ActionTests
 		}
 	}
 
+	// An enemy whose AI thinks against player 0, six units away: close band up to 3 units, middle
+	// up to 10; in the middle band only action 2 has weight.
+	static CActEnemy ThinkingEnemy( short[] hp_act, int hp )
+	{
+		NewTables();
+		ActMain.DBGPRM = new GameObject( "Debug" ).AddComponent<ActDebugParam>();
+		CActEventMgr.Create();
+		ActAiMoveData[] close = Moves( 100, 0, 0 );
+		ActAiMoveData[] middle = Moves( 0, 0, 100 );
+		ActAiEnData ai = new ActAiEnData( 0, 1, new ActParamData(), 0, new short[0], new short[0],
+			new ActAiKyoriMoveData[] { new ActAiKyoriMoveData( 3f, close ), new ActAiKyoriMoveData( 10f, middle ), new ActAiKyoriMoveData( 99f, close ) },
+			new ACT_EN_AI_EX[0], hp_act, new short[0], new ActAiEnYarareData[0] );
+		ActLoadDataProbe.EnemyAi( Written( ai ) );
+
+		ActMain.m_player = new CActPlayer[ActDef.ACT_PLAYER_MAX];
+		ActMain.m_player[0] = new CActPlayer( 0 );
+		ActMain.m_player[0].m_model.m_vec_pos = new Vector3( 6f, 0f, 0f );
+		CActEnemy enemy = new CActEnemy( 0 );
+		enemy.m_ai = 0;
+		enemy.m_param.hp = 100;
+		enemy.m_hp = hp;
+		enemy.SetTargetPlayerID( 0, true );
+		return enemy;
+	}
+
+	static void EndThinking()
+	{
+		ActLoadDataProbe.Drop();
+		ActMain.m_player = null;
+		ActMain.m_enemy = null;
+		ActMain.m_game_over = null;
+		ActMain.DBGPRM = null;
+	}
+
+	static readonly short[] NoHpActions = { -1, -1, -1, -1, -1, -1 };
+
 	[Fact]
 	public void AnEnemyAiChoosesItsMoveByDistanceAndWeight()
 	{
-		NewTables();
 		try {
-			ActMain.DBGPRM = new GameObject( "Debug" ).AddComponent<ActDebugParam>();
-			CActEventMgr.Create();
-			// Close band up to 3 units, middle up to 10; in the middle band only action 2 has weight.
-			ActAiMoveData[] close = Moves( 100, 0, 0 );
-			ActAiMoveData[] middle = Moves( 0, 0, 100 );
-			ActAiEnData ai = new ActAiEnData( 0, 1, new ActParamData(), 0, new short[0], new short[0],
-				new ActAiKyoriMoveData[] { new ActAiKyoriMoveData( 3f, close ), new ActAiKyoriMoveData( 10f, middle ), new ActAiKyoriMoveData( 99f, close ) },
-				new ACT_EN_AI_EX[0], new short[] { -1, -1, -1, -1, -1, -1 }, new short[0], new ActAiEnYarareData[0] );
-			ActLoadDataProbe.EnemyAi( Written( ai ) );
-
-			ActMain.m_player = new CActPlayer[ActDef.ACT_PLAYER_MAX];
-			ActMain.m_player[0] = new CActPlayer( 0 );
-			ActMain.m_player[0].m_model.m_vec_pos = new Vector3( 6f, 0f, 0f );
-			CActEnemy enemy = new CActEnemy( 0 );
-			enemy.m_ai = 0;
-			enemy.m_hp = enemy.m_param.hp = 100;
-			enemy.SetTargetPlayerID( 0, true );
+			CActEnemy enemy = ThinkingEnemy( NoHpActions, 100 );
 			enemy.ExecAiThink();
 
 			Assert.Equal( ACT_AI_KYORI_TYPE.MIDDLE, enemy.m_ai_kyori_type );
 			Assert.Equal( 2, enemy.m_ai_act_no );
 			Assert.Equal( 30f, enemy.m_ai_think_timer );
+			Assert.Equal( 0, enemy.m_ai_hp_action );
 		} finally {
-			ActLoadDataProbe.Drop();
-			ActMain.m_player = null;
-			ActMain.DBGPRM = null;
+			EndThinking();
+		}
+	}
+
+	[Fact]
+	public void AnEnemyBelowHalfHpTakesItsHpActionFirst()
+	{
+		try {
+			CActEnemy enemy = ThinkingEnemy( new short[] { -1, -1, -1, 4, -1, -1 }, 40 );
+			enemy.ExecAiThink();
+
+			Assert.Equal( 1, enemy.m_ai_hp_action );
+			Assert.Equal( (int)ACT_AI_HP.HP_50, enemy.m_ai_act_no );
+			Assert.Equal( ACT_AI_KYORI_TYPE.CLOSE, enemy.m_ai_kyori_type );
+		} finally {
+			EndThinking();
+		}
+	}
+
+	[Fact]
+	public void TheAiChoiceReachesTheOtherPlayersCopyOfTheEnemy()
+	{
+		try {
+			CActEnemy enemy = ThinkingEnemy( NoHpActions, 100 );
+			enemy.ExecAiThink();
+
+			// What this client sent arrives at another: the same enemy there takes the choice over.
+			ActMain.m_game_over = new int[ActDef.ACT_PLAYER_MAX];
+			ActMain.m_player[0].m_exist = ACT_EXIST.ON;
+			CActEnemy copy = new CActEnemy( 0 );
+			copy.m_exist = ACT_EXIST.ON;
+			copy.m_state = ACT_ENEMY_STATE.NOW;
+			ActMain.m_enemy = new CActEnemy[ActDef.ACT_ENEMY_MAX];
+			ActMain.m_enemy[0] = copy;
+			System.Array.Copy( CActEventMgr.m_event_buf, CActEventMgr.m_event_buf_recv, CActEventMgr.m_event_buf_idx );
+			CActEventMgr.m_event_buf_recv_idx = CActEventMgr.m_event_buf_idx;
+			CActEventMgr.ExecEvent();
+
+			Assert.Equal( ACT_AI_KYORI_TYPE.MIDDLE, copy.m_ai_kyori_type );
+			Assert.Equal( 2, copy.m_ai_act_no );
+			Assert.Equal( 30f, copy.m_ai_think_timer );
+		} finally {
+			EndThinking();
 		}
 	}
 
