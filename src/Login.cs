@@ -11,6 +11,13 @@ public class Login : LoginSequencer
 		INPUT_NAME,
 	};
 
+<<<<<<< HEAD
+	// ログイン応答のstart_seq.
+	public static class LOGIN_START_SEQUENCE
+	{
+		public const int WAIT_LIST_LV10 = (int)MLStartSeq.StSeq.CREATE_HOME;
+		public const int WAIT_LIST_BC = (int)MLStartSeq.StSeq.CREATE_CASTLE;
+=======
 	/// <summary>
 	/// start_seq の値: StartSequenceReq.GetLoginNextScene sends these to the same scenes.
 	/// </summary>
@@ -18,6 +25,7 @@ public class Login : LoginSequencer
 	{
 		public const int WAIT_LIST_LV10	= (int)MLStartSeq.StSeq.CREATE_HOME;
 		public const int WAIT_LIST_BC	= (int)MLStartSeq.StSeq.CREATE_CASTLE;
+>>>>>>> mlsys
 	}
 
 	protected UITextField m_nameText;
