@@ -6,7 +6,7 @@ public static class AccountFormatChecker
 	/// </summary>
 	public static bool IsInvalidKCID(string kc_id)
 	{
-		if (!System.Text.RegularExpressions.Regex.IsMatch(kc_id, @"^[a-zA-Z0-9\_\-\.]+$"))
+		if (!System.Text.RegularExpressions.Regex.IsMatch(kc_id, @"^[a-zA-Z0-9_\-\.]+$"))
 			return true;
 		
 		return false;

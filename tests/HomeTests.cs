@@ -89,7 +89,7 @@ public class HomeTests
 	public void ChosenJobIsSent()
 	{
 		ServerComWork.stBaseURL = "http://127.0.0.1/sim/";
-		JobRebirthNS.CNetJobSelectRequest net = new JobRebirthNS.CNetJobSelectRequest();
+		JobSelectNS.CNetJobSelectRequest net = new JobSelectNS.CNetJobSelectRequest();
 		net.Init( 3 );
 		ServerWebRequest req = net.CreateRequest( r => null );
 		Assert.Equal( "http://127.0.0.1/sim/JobSelect.do", req.stURL );
@@ -188,6 +188,7 @@ public class HomeTests
 		GameObject go = new GameObject( "ServerWebAccess" );
 		go.AddComponent<ServerWebAccessScript>();
 		go.AddComponent<ServerWebAccessMain>();
+		go.AddComponent<QuitManager>();
 		EngineHost.Run( 1 );
 
 		TcpListener probe = new TcpListener( IPAddress.Loopback, 0 );
@@ -242,8 +243,12 @@ public class HomeTests
 		GameObject title = new GameObject( "Title" );
 		title.SetActive( false );
 		TitleControl control = title.AddComponent<TitleControl>();
-		control.m_webView = new GameObject( "WebView" ).AddComponent<WebViewObject>();
+		GameObject web = new GameObject( "WebView" );
+		web.SetActive( false );
+		control.m_webView = web.AddComponent<WebViewObject>();
 		System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+		// The page view is native; a closed one stands in for it.
+		typeof( WebViewObject ).GetField( "m_webView", flags ).SetValue( control.m_webView, new ClosedWebView() );
 		System.Reflection.FieldInfo state = typeof( TitleControl ).GetField( "m_state", flags );
 
 		string[] got = ServeOnce( "{\"res_code\":0,\"sim_fqdn\":\"sim.local\",\"act_fqdn\":\"act.local\",\"act_port\":\"9100\","
@@ -311,5 +316,28 @@ public class HomeTests
 		Assert.Equal( 20000100, resp.m_data.array[0].monster.m_id );
 		Assert.Equal( 501, resp.m_data.array[1].prize_id );
 		Assert.Null( resp.m_data.array[1].monster );
+	}
+
+	// A native page view that shows nothing (the title's web view is native).
+	class ClosedWebView : WebView
+	{
+		protected override bool create( string gameObjectName ) { return true; }
+		public override void _Destroy() {}
+		public override void SetMargins( float left, float top, float right, float bottom ) {}
+		public override void SetRect( float xx, float yy, float width, float height ) {}
+		public override void Show() {}
+		public override void Hide() {}
+		public override bool IsShow() { return false; }
+		public override void LoadURL( string url ) {}
+		public override void StopLoading() {}
+		public override void AddCookieDictionary( string value, string key ) {}
+		public override void LoadURLWithCookie( string url ) {}
+		public override void AddTargetDictionary( string key, string value ) {}
+		public override void LoadHTMLString( string htmlstring, string baseURL ) {}
+		public override void RunJavaScript( string js ) {}
+		public override void FadeIn( float time ) {}
+		public override void FadeOut( float time ) {}
+		public override void CallUpdate() {}
+		public override void CallOnGUI() {}
 	}
 }
