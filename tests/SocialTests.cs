@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Text;
+using UnityEngine;
 using Xunit;
 
 public class SocialTests
@@ -215,5 +216,40 @@ public class SocialTests
 		string form;
 		Assert.Equal( "GachaExec.do", Post( exec, out form ) );
 		Assert.Equal( "id=7&idx=1", form );
+	}
+
+	[Fact]
+	public void AllianceWindowKeepsCallersWaitingUntilItsTapHasPlayedOut()
+	{
+		EngineHost.Reset();
+		new GameObject( "QuitManager" ).AddComponent<QuitManager>();
+		AllianceWindowBaseScript wnd = new GameObject( "Window" ).AddComponent<AllianceWindowBaseScript>();
+		EngineHost.Run( 1 );
+		wnd.SendMessage( "TapOK" );
+		wnd.SendMessage( "TapCancel" );
+		EngineHost.Run( 3 );
+		Assert.Equal( AllianceWindowBaseScript.STATUS.INIT, wnd.Status );
+		EngineHost.Run( 30 );
+		Assert.Equal( AllianceWindowBaseScript.STATUS.OK, wnd.Status );
+	}
+
+	[Fact]
+	public void PresentPageEntryStaysWithinThePages()
+	{
+		EngineHost.Reset();
+		new GameObject( "QuitManager" ).AddComponent<QuitManager>();
+		GameObject go = new GameObject( "PageWindow" );
+		PresentInputPageWindowScript wnd = go.AddComponent<PresentInputPageWindowScript>();
+		wnd.m_Ui_EditComment = go.AddComponent<UITextField>();
+		wnd.Init( 2, 5 );
+		wnd.m_Ui_EditComment.Text = "99";
+		Assert.Equal( 5, wnd.GetPage() );
+		wnd.m_Ui_EditComment.Text = "-3";
+		Assert.Equal( 1, wnd.GetPage() );
+		wnd.m_Ui_EditComment.Text = "x";
+		Assert.Equal( 1, wnd.GetPage() );
+		Assert.Equal( PresentInputPageWindowScript.STATUS.BUSY, wnd.Status );
+		wnd.SendMessage( "TapOK" );
+		Assert.Equal( PresentInputPageWindowScript.STATUS.CONFIRM, wnd.Status );
 	}
 }
