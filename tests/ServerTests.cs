@@ -61,7 +61,7 @@ public class ServerTests
 			// ServerComWork's setting points the game's base URL at this machine.
 			ServerComWork.stBaseURL = "http://127.0.0.1:" + port + "/socialsv/";
 			string path = null, body = null;
-			Task serve = Task.Run( () => {
+			Task.Run( () => {
 				HttpListenerContext ctx = listener.GetContext();
 				path = ctx.Request.Url.AbsolutePath;
 				body = new StreamReader( ctx.Request.InputStream ).ReadToEnd();
@@ -84,7 +84,6 @@ public class ServerTests
 				EngineHost.Run( 1 );
 				Thread.Sleep( 5 );
 			}
-			serve.Wait( 5000 );
 
 			Assert.Equal( "/socialsv/AllianceManageSlave.do", path );
 			Assert.StartsWith( "alliance_id=5&page=2&_tm_=", body );
