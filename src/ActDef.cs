@@ -235,7 +235,7 @@ public class ActDef : MonoBehaviour
 	public const ACT_HIT_TGT ACT_HIT_TYPE_SINGLE			= ACT_HIT_TGT.LONG;
 	public const ACT_HIT_TGT ACT_HIT_TYPE_SINGLE_STEALTH	= ACT_HIT_TGT.SHORT;
 	public const ACT_DAMAGE_HIT ACT_HIT_TYPE_MUTEKI_0		= ACT_DAMAGE_HIT.MUTEKI;
-	public const ACT_ARMOR_TYPE ACT_HIT_TYPE_GENERAL		= ACT_ARMOR_TYPE.NONE;
+	public const ACT_ARMOR_TYPE ACT_HIT_TYPE_GENERAL		= ACT_ARMOR_TYPE.BREAK_GUARD;	// 汎用アーマー
 
 	//------------------------------
 	// 動的変更不可能パラメータ
