@@ -326,4 +326,25 @@ public class BattleTests
 		// The two well-formed waits run one after the other: 0.3 s, then 0.2 s.
 		Assert.InRange( Time.time - start, 0.45f, 1.5f );
 	}
+
+	[Fact]
+	public void FrontPlacementWinsOverBackInTheLog()
+	{
+		Assert.True( global::Report.IsBackPos( (int)BTL_PAR_POS.BACK_CENTER ) );
+		Assert.False( global::Report.IsBackPos( (int)( BTL_PAR_POS.BACK_CENTER | BTL_PAR_POS.FORWORD_OFFENCE ) ) );
+		Assert.False( global::Report.IsBackPos( 0 ) );
+	}
+
+	[Fact]
+	public void DefenceReportsCountTheAttackerWinOnResultZero()
+	{
+		ReportContextScript.Current = new SIM_ReportList.SIM_Report();
+		ReportContextScript.Current.battle = new SIM_ReportList.SIM_Report.SIM_Battle();
+		ReportContextScript.Current.type = 2;
+		Assert.Equal( global::Report.BTL_END_RESULT.WIN, ReportContextScript.ResultAttackSide() );
+		Assert.Equal( global::Report.BTL_END_RESULT.LOSE, ReportContextScript.GetPlayerResult() );
+		ReportContextScript.Current.battle.battle_draw = 1;
+		Assert.Equal( global::Report.BTL_END_RESULT.DRAW, ReportContextScript.ResultAttackSide() );
+		ReportContextScript.Current = null;
+	}
 }
