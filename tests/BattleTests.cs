@@ -220,6 +220,57 @@ public class BattleTests
 		}
 	}
 
+	static T Part<T>( string name ) where T : Component
+	{
+		return new GameObject( name ).AddComponent<T>();
+	}
+
+	[Fact]
+	public void RaidEnemyInfoIsRead()
+	{
+		ShopNetAccessScript net = Net();
+		Texts.Set( 1239, "Lv [Lv_01]" );
+		Texts.Set( 2074, "HP [VALUE_01]/[VALUE_02]" );
+		Texts.Set( 2090, "Alliance target" );
+		Texts.Set( 2092, "Yours [VALUE_01]" );
+		Texts.Set( 2093, "All [VALUE_01]" );
+		using( Server server = new Server( new Dictionary<string, string> {
+			{ "RaidArenaDuelList.do", "{\"res_code\":0,\"is_regist\":1,\"reload_tm\":0,\"page\":1,\"page_max\":1,\"remain\":2,\"cp\":0,\"cp_cost\":5,"
+				+ "\"cp_remain\":0,\"raid_point\":0,\"raid_point_total\":0,\"recover_tm\":\"\",\"server_tm\":0,\"raid_monsters\":[{\"uniq_id\":900,"
+				+ "\"boss_id\":4,\"boss_name\":\"Wyrm\",\"level\":30,\"type\":1,\"is_debris\":1,\"atk_num\":2,\"atk_num_all\":9,\"monster_num\":50,"
+				+ "\"monster_total\":200,\"discovery_user\":\"Finder\",\"feature\":\"\",\"contribute_title\":\"\",\"time_limit\":0}]}" } } ) )
+		{
+			RaidListApplicationScript.CNetArenaRaidList request = new RaidListApplicationScript.CNetArenaRaidList();
+			request.page = 1;
+			Access( net, request );
+			Assert.Equal( new[] { "RaidArenaDuelList.do" }, server.Paths.ToArray() );
+
+			// The panel's parts as its prefab holds them.
+			RaidEnemyInfoBasicScript info = Part<RaidEnemyInfoBasicScript>( "Info" );
+			info.m_ImageDebris = new GameObject( "Debris" );
+			info.m_ImageDebris.SetActive( false );
+			info.m_Level = Part<SpriteText>( "Level" );
+			info.m_EnemyName = Part<SystemText_Active2Script>( "Name" );
+			info.m_DiscovererName = Part<SystemText_Active2Script>( "Finder" );
+			info.m_MosnterHP = Part<SpriteText>( "HP" );
+			info.m_Target = Part<SpriteText>( "Target" );
+			info.m_GaugeHP = Part<StatusExpGaugeScript>( "Gauge" );
+			info.m_AttackPerson = Part<SpriteText>( "Person" );
+			info.m_AttackAlliance = Part<SpriteText>( "Alliance" );
+			info.Initialize( request.ResponseData.data.raid_monsters[0] );
+
+			Assert.Equal( "Lv 30", info.m_Level.Text );
+			Assert.Equal( "Wyrm", info.m_EnemyName.Text );
+			Assert.Equal( "Finder", info.m_DiscovererName.Text );
+			Assert.Equal( "HP 50/200", info.m_MosnterHP.Text );
+			Assert.Equal( "Alliance target", info.m_Target.Text );
+			Assert.Equal( "Yours 2", info.m_AttackPerson.Text );
+			Assert.Equal( "All 9", info.m_AttackAlliance.Text );
+			Assert.True( info.m_ImageDebris.activeSelf );
+			Assert.Equal( 0.25f, info.m_GaugeHP.transform.localScale.x, 3 );
+		}
+	}
+
 	[Fact]
 	public void RaidIsEnteredWithItsUnitFirst()
 	{
