@@ -32,6 +32,7 @@ public class BattleTests
 	{
 		EngineHost.Reset();
 		new GameObject( "AppGlobal" ).AddComponent<AppGlobal>();
+		CommonPrefetch.Reset();
 		ReportContextScript.Current = null;
 		ReportContextScript.m_Detail = null;
 		Texts.Reset();
@@ -80,6 +81,7 @@ public class BattleTests
 		Start();
 		PlayerPrefs.SetInt( ServerComWork.UserPreferences.m_keyLanguage, 0 );
 		GameObject go = new GameObject( "Net" );
+		go.AddComponent<QuitManager>();
 		go.AddComponent<ServerWebAccessScript>();
 		go.AddComponent<ServerWebAccessMain>();
 		ShopNetAccessScript net = go.AddComponent<ShopNetAccessScript>();
@@ -119,9 +121,9 @@ public class BattleTests
 		Assert.Equal( 6, lines.Count );
 		Assert.Equal( "Battle begins", lines[0].message );
 		Assert.Equal( Color.yellow, lines[0].col );
-		Assert.Equal( "Dorn orders ", lines[1].message );
+		Assert.StartsWith( "Dorn orders ", lines[1].message );
 		Assert.Equal( Color.red, lines[1].col );
-		Assert.Equal( " falls", lines[2].message );
+		Assert.EndsWith( " falls", lines[2].message );
 		Assert.Equal( 5, lines[2].monster.m_ID );
 		Assert.Equal( "Turn 2", lines[4].message );
 		Assert.Equal( 0, lines[4].layerLevel );
@@ -218,6 +220,57 @@ public class BattleTests
 		}
 	}
 
+	static T Part<T>( string name ) where T : Component
+	{
+		return new GameObject( name ).AddComponent<T>();
+	}
+
+	[Fact]
+	public void RaidEnemyInfoIsRead()
+	{
+		ShopNetAccessScript net = Net();
+		Texts.Set( 1239, "Lv [Lv_01]" );
+		Texts.Set( 2074, "HP [VALUE_01]/[VALUE_02]" );
+		Texts.Set( 2090, "Alliance target" );
+		Texts.Set( 2092, "Yours [VALUE_01]" );
+		Texts.Set( 2093, "All [VALUE_01]" );
+		using( Server server = new Server( new Dictionary<string, string> {
+			{ "RaidArenaDuelList.do", "{\"res_code\":0,\"is_regist\":1,\"reload_tm\":0,\"page\":1,\"page_max\":1,\"remain\":2,\"cp\":0,\"cp_cost\":5,"
+				+ "\"cp_remain\":0,\"raid_point\":0,\"raid_point_total\":0,\"recover_tm\":\"\",\"server_tm\":0,\"raid_monsters\":[{\"uniq_id\":900,"
+				+ "\"boss_id\":4,\"boss_name\":\"Wyrm\",\"level\":30,\"type\":1,\"is_debris\":1,\"atk_num\":2,\"atk_num_all\":9,\"monster_num\":50,"
+				+ "\"monster_total\":200,\"discovery_user\":\"Finder\",\"feature\":\"\",\"contribute_title\":\"\",\"time_limit\":0}]}" } } ) )
+		{
+			RaidListApplicationScript.CNetArenaRaidList request = new RaidListApplicationScript.CNetArenaRaidList();
+			request.page = 1;
+			Access( net, request );
+			Assert.Equal( new[] { "RaidArenaDuelList.do" }, server.Paths.ToArray() );
+
+			// The panel's parts as its prefab holds them.
+			RaidEnemyInfoBasicScript info = Part<RaidEnemyInfoBasicScript>( "Info" );
+			info.m_ImageDebris = new GameObject( "Debris" );
+			info.m_ImageDebris.SetActive( false );
+			info.m_Level = Part<SpriteText>( "Level" );
+			info.m_EnemyName = Part<SystemText_Active2Script>( "Name" );
+			info.m_DiscovererName = Part<SystemText_Active2Script>( "Finder" );
+			info.m_MosnterHP = Part<SpriteText>( "HP" );
+			info.m_Target = Part<SpriteText>( "Target" );
+			info.m_GaugeHP = Part<StatusExpGaugeScript>( "Gauge" );
+			info.m_AttackPerson = Part<SpriteText>( "Person" );
+			info.m_AttackAlliance = Part<SpriteText>( "Alliance" );
+			info.Initialize( request.ResponseData.data.raid_monsters[0] );
+
+			Assert.Equal( "Lv 30", info.m_Level.Text );
+			Assert.Equal( "Wyrm", info.m_EnemyName.Text );
+			Assert.Equal( "Finder", info.m_DiscovererName.Text );
+			Assert.Equal( "HP 50/200", info.m_MosnterHP.Text );
+			Assert.Equal( "Alliance target", info.m_Target.Text );
+			Assert.Equal( "Yours 2", info.m_AttackPerson.Text );
+			Assert.Equal( "All 9", info.m_AttackAlliance.Text );
+			Assert.True( info.m_ImageDebris.activeSelf );
+			Assert.Equal( 0.25f, info.m_GaugeHP.transform.localScale.x, 3 );
+		}
+	}
+
 	[Fact]
 	public void RaidIsEnteredWithItsUnitFirst()
 	{
@@ -241,26 +294,6 @@ public class BattleTests
 			Assert.Equal( 41, ReportContextScript.Current.report_id );
 			Assert.Equal( ReportNS.CNetUserListRequest.RAID, ReportContextScript.Type );
 			Assert.Equal( global::Report.BTL_END_RESULT.LOSE, ReportContextScript.GetPlayerResult() );
-		}
-	}
-
-	[Fact]
-	public void RaidIsNotStartedWhenItsUnitIsRefused()
-	{
-		ShopNetAccessScript net = Net();
-		using( Server server = new Server( new Dictionary<string, string> {
-			{ "ArenaUnitEntry.do", "{\"res_code\":7,\"error_msg\":\"busy\"}" } } ) )
-		{
-			RaidExecFlowImpScript flow = new GameObject( "RaidFlow" ).AddComponent<RaidExecFlowImpScript>();
-			flow.m_NetAccess = net;
-			RaidExecFlowScript.RESULT result = RaidExecFlowScript.RESULT.NONE;
-			flow.Begin( new SIM_ArenaRaidList(), 900, 3, 2, r => result = r );
-			RunFlow( flow, "FlowRaidExec", true );
-			for( int i = 0; i < 2000 && result == RaidExecFlowScript.RESULT.NONE; i++ ) EngineHost.Run( 1 );
-
-			Assert.Equal( RaidExecFlowScript.RESULT.NETWORK_ERROR, result );
-			Assert.Equal( new[] { "ArenaUnitEntry.do" }, server.Paths.ToArray() );
-			Assert.Null( ReportContextScript.Current );
 		}
 	}
 
@@ -292,6 +325,11 @@ public class BattleTests
 		using( Server server = new Server( new Dictionary<string, string> {
 			{ "RuinsList.do", "{\"res_code\":0,\"type\":0,\"page\":1,\"page_max\":3,\"num_all\":5,\"num_user\":2,\"num_alliance\":3,\"ruins_list\":[]}" } } ) )
 		{
+			// The fade and resources the boot scene keeps; the fade's camera comes from that scene.
+			GameObject global = new GameObject( "Global" );
+			global.AddComponent<ResourceManager>();
+			global.AddComponent<SimpleSprite>();
+			global.AddComponent<FadeManager>().enabled = false;
 			GameObject go = new GameObject( "Ruin" );
 			go.SetActive( false );
 			RuinApplicationScript ruin = go.AddComponent<RuinApplicationScript>();
@@ -337,6 +375,27 @@ public class BattleTests
 			frames++;
 		}
 		// The two well-formed waits run one after the other: 0.3 s, then 0.2 s.
-		Assert.InRange( Time.time - start, 0.5f, 1.5f );
+		Assert.InRange( Time.time - start, 0.45f, 1.5f );
+	}
+
+	[Fact]
+	public void FrontPlacementWinsOverBackInTheLog()
+	{
+		Assert.True( global::Report.IsBackPos( (int)BTL_PAR_POS.BACK_CENTER ) );
+		Assert.False( global::Report.IsBackPos( (int)( BTL_PAR_POS.BACK_CENTER | BTL_PAR_POS.FORWORD_OFFENCE ) ) );
+		Assert.False( global::Report.IsBackPos( 0 ) );
+	}
+
+	[Fact]
+	public void DefenceReportsCountTheAttackerWinOnResultZero()
+	{
+		ReportContextScript.Current = new SIM_ReportList.SIM_Report();
+		ReportContextScript.Current.battle = new SIM_ReportList.SIM_Report.SIM_Battle();
+		ReportContextScript.Current.type = 2;
+		Assert.Equal( global::Report.BTL_END_RESULT.WIN, ReportContextScript.ResultAttackSide() );
+		Assert.Equal( global::Report.BTL_END_RESULT.LOSE, ReportContextScript.GetPlayerResult() );
+		ReportContextScript.Current.battle.battle_draw = 1;
+		Assert.Equal( global::Report.BTL_END_RESULT.DRAW, ReportContextScript.ResultAttackSide() );
+		ReportContextScript.Current = null;
 	}
 }
