@@ -11,13 +11,6 @@ public class Login : LoginSequencer
 		INPUT_NAME,
 	};
 
-<<<<<<< HEAD
-	// ログイン応答のstart_seq.
-	public static class LOGIN_START_SEQUENCE
-	{
-		public const int WAIT_LIST_LV10 = (int)MLStartSeq.StSeq.CREATE_HOME;
-		public const int WAIT_LIST_BC = (int)MLStartSeq.StSeq.CREATE_CASTLE;
-=======
 	/// <summary>
 	/// start_seq の値: StartSequenceReq.GetLoginNextScene sends these to the same scenes.
 	/// </summary>
@@ -25,7 +18,6 @@ public class Login : LoginSequencer
 	{
 		public const int WAIT_LIST_LV10	= (int)MLStartSeq.StSeq.CREATE_HOME;
 		public const int WAIT_LIST_BC	= (int)MLStartSeq.StSeq.CREATE_CASTLE;
->>>>>>> mlsys
 	}
 
 	protected UITextField m_nameText;
