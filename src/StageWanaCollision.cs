@@ -33,7 +33,7 @@ public class StageWanaCollision : MonoBehaviour
 			other.Equals( ActMain.m_player[ActDef.m_self_id].m_model.m_chara_controller ) ){
 
 			// Any type other than ACT_YUKA_DOKU is treated as MAGUMA.
-			if( yuka_type == ACT_YUKA_TYPE.ACT_YUKA_DOKU ){
+			if( yuka_type == ACT_YUKA_TYPE.DOKU ){
 				at_id = ACT_ATTACK_EN.STG_GMK_DOKU;
 			}else{
 				at_id = ACT_ATTACK_EN.STG_GMK_MAGUMA;
