@@ -56,6 +56,8 @@ public class ActionTests
 			Assert.Single( stage.heal_stone );
 			Assert.Equal( 2f, stage.heal_stone[0].z );
 
+			// The game's binary tables need the serializer that .NET keeps switched off.
+			System.AppContext.SetSwitch( "System.Runtime.Serialization.EnableUnsafeBinaryFormatterSerialization", true );
 			MemoryStream bin = new MemoryStream();
 #pragma warning disable SYSLIB0011
 			new BinaryFormatter().Serialize( bin, new ActEnemyData[] {
@@ -77,9 +79,14 @@ public class ActionTests
 	{
 		NewTables();
 		try {
-			ActLoadDataProbe.Tower( Written( new ActTowerData( ACT_TOWER.TOWER_1_LV1, true, ActTowerData.MENU_TYPE.NORMAL,
-				ActTowerData.DUNGEON_RANK.BEGINNERS, ACT_EFFECT_LIMIT.NONE, ACT_EFFECT_LIMIT.NONE, "name", "info", 1, 0, 101000,
-				"icon", "scene", new ACT_STAGE[] { (ACT_STAGE)0 } ) ) );
+			// One row per tower; only the first is on the dungeon menu.
+			ActTowerData[] towers = new ActTowerData[(int)ACT_TOWER.MAX];
+			for( int i = 0; i < towers.Length; i++ ) {
+				towers[i] = new ActTowerData( (ACT_TOWER)i, true, i == 0 ? ActTowerData.MENU_TYPE.NORMAL : ActTowerData.MENU_TYPE.NONE,
+					ActTowerData.DUNGEON_RANK.BEGINNERS, ACT_EFFECT_LIMIT.NONE, ACT_EFFECT_LIMIT.NONE, "name", "info", 1, 0, 101000 + i,
+					"icon", "scene", new ACT_STAGE[] { (ACT_STAGE)0 } );
+			}
+			ActLoadDataProbe.Tower( Written( towers ) );
 			ActUISharedData shared = ActUISharedData.GetInstance();
 			shared.MakeDataFromJSON_DungeonList( new List<object> { new Dictionary<string, object> {
 				{ "dungeon_id", 101000 }, { "is_join", 1 }, { "category", 0 }, { "actplay_ticket", 1 },
@@ -98,34 +105,151 @@ public class ActionTests
 		}
 	}
 
+	// An enemy whose AI thinks against player 0, six units away: close band up to 3 units, middle
+	// up to 10; in the middle band only action 2 has weight.
+	static CActEnemy ThinkingEnemy( short[] hp_act, int hp )
+	{
+		NewTables();
+		ActMain.DBGPRM = new GameObject( "Debug" ).AddComponent<ActDebugParam>();
+		CActEventMgr.Create();
+		ActAiMoveData[] close = Moves( 100, 0, 0 );
+		ActAiMoveData[] middle = Moves( 0, 0, 100 );
+		ActAiEnData ai = new ActAiEnData( 0, 1, new ActParamData(), 0, new short[0], new short[0],
+			new ActAiKyoriMoveData[] { new ActAiKyoriMoveData( 3f, close ), new ActAiKyoriMoveData( 10f, middle ), new ActAiKyoriMoveData( 99f, close ) },
+			new ACT_EN_AI_EX[0], hp_act, new short[0], new ActAiEnYarareData[0] );
+		ActLoadDataProbe.EnemyAi( Written( ai ) );
+
+		ActMain.m_player = new CActPlayer[ActDef.ACT_PLAYER_MAX];
+		ActMain.m_player[0] = new CActPlayer( 0 );
+		ActMain.m_player[0].m_model.m_vec_pos = new Vector3( 6f, 0f, 0f );
+		CActEnemy enemy = new CActEnemy( 0 );
+		enemy.m_ai = 0;
+		enemy.m_param.hp = 100;
+		enemy.m_hp = hp;
+		enemy.SetTargetPlayerID( 0, true );
+		return enemy;
+	}
+
+	static void EndThinking()
+	{
+		ActLoadDataProbe.Drop();
+		ActMain.m_player = null;
+		ActMain.m_enemy = null;
+		ActMain.m_game_over = null;
+		ActMain.DBGPRM = null;
+	}
+
+	static readonly short[] NoHpActions = { -1, -1, -1, -1, -1, -1 };
+
 	[Fact]
 	public void AnEnemyAiChoosesItsMoveByDistanceAndWeight()
 	{
-		NewTables();
 		try {
-			ActMain.DBGPRM = new GameObject( "Debug" ).AddComponent<ActDebugParam>();
-			CActEventMgr.Create();
-			// Close band up to 3 units, middle up to 10; in the middle band only action 2 has weight.
-			ActAiMoveData[] close = Moves( 100, 0, 0 );
-			ActAiMoveData[] middle = Moves( 0, 0, 100 );
-			ActAiEnData ai = new ActAiEnData( 0, 1, new ActParamData(), 0, new short[0], new short[0],
-				new ActAiKyoriMoveData[] { new ActAiKyoriMoveData( 3f, close ), new ActAiKyoriMoveData( 10f, middle ), new ActAiKyoriMoveData( 99f, close ) },
-				new ACT_EN_AI_EX[0], new short[] { -1, -1, -1, -1, -1, -1 }, new short[0], new ActAiEnYarareData[0] );
-			ActLoadDataProbe.EnemyAi( Written( ai ) );
-
-			ActMain.m_player = new CActPlayer[ActDef.ACT_PLAYER_MAX];
-			ActMain.m_player[0] = new CActPlayer( 0 );
-			ActMain.m_player[0].m_model.m_vec_pos = new Vector3( 6f, 0f, 0f );
-			CActEnemy enemy = new CActEnemy( 0 );
-			enemy.m_ai = 0;
-			enemy.m_hp = enemy.m_param.hp = 100;
+			CActEnemy enemy = ThinkingEnemy( NoHpActions, 100 );
 			enemy.ExecAiThink();
 
 			Assert.Equal( ACT_AI_KYORI_TYPE.MIDDLE, enemy.m_ai_kyori_type );
 			Assert.Equal( 2, enemy.m_ai_act_no );
 			Assert.Equal( 30f, enemy.m_ai_think_timer );
+			Assert.Equal( 0, enemy.m_ai_hp_action );
 		} finally {
-			ActLoadDataProbe.Drop();
+			EndThinking();
+		}
+	}
+
+	[Fact]
+	public void AnEnemyBelowHalfHpTakesItsHpActionFirst()
+	{
+		try {
+			CActEnemy enemy = ThinkingEnemy( new short[] { -1, -1, -1, 4, -1, -1 }, 40 );
+			enemy.ExecAiThink();
+
+			Assert.Equal( 1, enemy.m_ai_hp_action );
+			Assert.Equal( (int)ACT_AI_HP.HP_50, enemy.m_ai_act_no );
+			Assert.Equal( ACT_AI_KYORI_TYPE.CLOSE, enemy.m_ai_kyori_type );
+		} finally {
+			EndThinking();
+		}
+	}
+
+	[Fact]
+	public void TheAiChoiceReachesTheOtherPlayersCopyOfTheEnemy()
+	{
+		try {
+			CActEnemy enemy = ThinkingEnemy( NoHpActions, 100 );
+			enemy.ExecAiThink();
+
+			// What this client sent arrives at another: the same enemy there takes the choice over.
+			ActMain.m_game_over = new int[ActDef.ACT_PLAYER_MAX];
+			ActMain.m_player[0].m_exist = ACT_EXIST.ON;
+			CActEnemy copy = new CActEnemy( 0 );
+			copy.m_exist = ACT_EXIST.ON;
+			copy.m_state = ACT_ENEMY_STATE.NOW;
+			ActMain.m_enemy = new CActEnemy[ActDef.ACT_ENEMY_MAX];
+			ActMain.m_enemy[0] = copy;
+			System.Array.Copy( CActEventMgr.m_event_buf, CActEventMgr.m_event_buf_recv, CActEventMgr.m_event_buf_idx );
+			CActEventMgr.m_event_buf_recv_idx = CActEventMgr.m_event_buf_idx;
+			CActEventMgr.ExecEvent();
+
+			Assert.Equal( ACT_AI_KYORI_TYPE.MIDDLE, copy.m_ai_kyori_type );
+			Assert.Equal( 2, copy.m_ai_act_no );
+			Assert.Equal( 30f, copy.m_ai_think_timer );
+		} finally {
+			EndThinking();
+		}
+	}
+
+	[Fact]
+	public void APlayersHitDamagesAnEnemyAndBuildsUpItsPoison()
+	{
+		EngineHost.Reset();
+		try {
+			ActMain.DBGPRM = new GameObject( "Debug" ).AddComponent<ActDebugParam>();
+			ActMain.m_player = new CActPlayer[ActDef.ACT_PLAYER_MAX];
+			CActPlayer player = ActMain.m_player[0] = new CActPlayer( 0 );
+			player.m_param.physical_at = 100;
+			player.ExecStatus();
+			player.SetBuff();
+			CActEnemy enemy = new CActEnemy( 0 );
+			enemy.m_param.physical_df = 50;
+			enemy.m_slot_data.st_param.durability[(int)ACT_ST_PARAM.POISON] = 40;
+			enemy.ExecStatus();
+			enemy.SetBuff();
+
+			ActAttackHitData hit = new ActAttackHitData();
+			hit.front_damage = 1f;
+			hit.at_damage_type = ACT_AT_DAMAGE_TYPE.PHYSICAL;
+			hit.attri = ACT_ATTRIBUTE.NONE;
+			hit.status1 = ACT_ST_PARAM.POISON;
+			hit.status_val1 = 100;
+			hit.status2 = ACT_ST_PARAM.NONE;
+			ActDamageCalcAtData at = new ActDamageCalcAtData();
+			at.param = player.m_param;
+			at.buff_data = player.m_buff;
+			at.slot_data = player.m_slot_data;
+			at.hit_data = hit;
+			at.bust_rate = 1f;
+			at.fb_type = ACT_FB_TYPE.FRONT;
+			at.hit_chara_type = ACT_CHARA_TYPE.PLAYER;
+			at.family = ACT_EN_FAMILY.NONE;
+			ActDamageCalcDfData df = new ActDamageCalcDfData();
+			df.param = enemy.m_param;
+			df.buff_data = enemy.m_buff;
+			df.slot_data = enemy.m_slot_data;
+
+			ACT_DAMAGE_TYPE type = ACT_DAMAGE_TYPE.MISS;
+			int damage = 0, spread = 0;
+			enemy.CalcDamagePoint( ref type, ref damage, ref spread, at, df );
+			Assert.Equal( ACT_DAMAGE_TYPE.NORMAL, type );
+			Assert.Equal( 55, damage );				// attack 100 less 0.9 of defence 50
+			Assert.InRange( spread, -4, 5 );
+
+			// Durability 40 lets 60 of each 100 poison through; the second hit passes 100.
+			int val = CActCharaBase.CalcAttackStParamVal( enemy.m_chara_type, ACT_ST_PARAM.POISON, ACT_CHARA_TYPE.PLAYER, 0, hit );
+			Assert.Equal( 0, enemy.CalcStParam( ACT_ST_PARAM.POISON, val, false, false ) );
+			Assert.Equal( 60, enemy.SetStParam( ACT_ST_PARAM.NONE, ACT_ST_PARAM.POISON, val ) );
+			Assert.Equal( 1, enemy.CalcStParam( ACT_ST_PARAM.POISON, val, false, false ) );
+		} finally {
 			ActMain.m_player = null;
 			ActMain.DBGPRM = null;
 		}
