@@ -87,7 +87,7 @@ public class UnitEditLayoutViewUUScript : UnitEditLayoutBase
         // WriteText runs once per frame even when both plates changed, so the text is rebuilt once
         // rather than twice.
         if( write ) {
-            m_TextWriter.WriteText();
+            m_TextWriter.WriteText( false );
         }
 
         // 重ねた場合のみ、他方のユニットを入れ替えする
