@@ -1,5 +1,7 @@
 // Stand-in for the Unity engine: AndroidJavaObject, a Java object on Android. This is no Android player:
-// calls reach no Java side and return the type's default.
+// calls reach no Java side and return the type's default. A Java object read from a field is a blank
+// one of these, so the store behind it (the activity) answers unpaid: canMakePayments is false and no
+// purchase ever completes.
 using System;
 
 namespace UnityEngine
@@ -13,7 +15,11 @@ namespace UnityEngine
 		public void CallStatic( string methodName, params object[] args ) { }
 		public ReturnType CallStatic<ReturnType>( string methodName, params object[] args ) { return default( ReturnType ); }
 		public FieldType Get<FieldType>( string fieldName ) { return default( FieldType ); }
-		public FieldType GetStatic<FieldType>( string fieldName ) { return default( FieldType ); }
+		public FieldType GetStatic<FieldType>( string fieldName )
+		{
+			if( typeof( FieldType ) == typeof( AndroidJavaObject ) ) return (FieldType)(object)new AndroidJavaObject( fieldName );
+			return default( FieldType );
+		}
 		public void Dispose() { }
 	}
 }
