@@ -306,15 +306,15 @@ public static class Report
 	}
 
 	/// <summary>
-	/// Kinds of a skill buff's effect; the numbers are the slots of the message tables in
-	/// AnimLog.SentenceContext, nine of them.
+	/// Kinds of a skill buff's effect, nine of them: the report's text log (ReportParseBattle's
+	/// M-SKL-BUFF) gives kind 1 and 6 their own texts and shows nothing for 7 and 8.
 	/// </summary>
 	public enum BTL_SKL_BUF_KIND
 	{
 		RECOVER		= 1	,
-		WAIT		= 6	,
+		COUNT		= 6	,
 		EFFECTIVE	= 7	,
-		COUNT		= 8	,
+		WAIT		= 8	,
 		MAX			= 9	,
 	}
 

@@ -398,4 +398,24 @@ public class BattleTests
 		Assert.Equal( global::Report.BTL_END_RESULT.DRAW, ReportContextScript.ResultAttackSide() );
 		ReportContextScript.Current = null;
 	}
+
+	[Fact]
+	public void SkillBuffOfAnUnknownKindShowsNothing()
+	{
+		Start();
+		Texts.Set( 3390, "power" );
+		Texts.Set( 3412, "[MONSTER_01] [KIND_01] [VALUE_01]" );
+		Texts.Set( 3418, "[VALUE_01]%" );
+		AnimLog.Script.Scene scene = new AnimLog.Script.Scene();
+
+		Assert.True( new AnimLog.Parser().Parse( Detail( "M-SKL-BUFF 5 1 2 1 2 25\nM-SKL-BUFF 5 1 2 12 2 0\n", "" ), scene ) );
+
+		List<string> shown = new List<string>();
+		foreach( AnimLog.Script.Cut cut in scene.m_Cuts )
+			foreach( AnimLog.Script.BaseAction action in cut.m_Actions )
+				if( action is AnimLog.Script.Message && ( (AnimLog.Script.Message)action ).m_String.Contains( "power" ) ) shown.Add( ( (AnimLog.Script.Message)action ).m_String );
+		// Kind 1 recovers by tenths; kind 12 counts as the last kind, which is not shown.
+		Assert.Single( shown );
+		Assert.EndsWith( "power 2.5%", shown[0] );
+	}
 }

@@ -760,10 +760,9 @@ namespace AnimLog
                 };
             string str = MLTable.GetString(str_id[type]);
 
-            // These results are discarded, so kind is not clamped; a kind outside the nine entries
-            // of the tables below throws.
-            System.Math.Max(kind, 0);
-            System.Math.Min(kind, (int)(Report.BTL_SKL_BUF_KIND.MAX - 1));
+            // kind is clamped to the nine entries of the tables below.
+            kind = System.Math.Max(kind, 0);
+            kind = System.Math.Min(kind, (int)(Report.BTL_SKL_BUF_KIND.MAX - 1));
 
             // EFFECTIVE and WAIT kinds produce an empty string, which PushSkillBuff treats as
             // "show nothing".
