@@ -32,7 +32,6 @@ public class BattleTests
 	{
 		EngineHost.Reset();
 		new GameObject( "AppGlobal" ).AddComponent<AppGlobal>();
-		CommonPrefetch.Reset();
 		ReportContextScript.Current = null;
 		ReportContextScript.m_Detail = null;
 		Texts.Reset();
@@ -79,6 +78,7 @@ public class BattleTests
 	static ShopNetAccessScript Net()
 	{
 		Start();
+		CommonPrefetch.Reset();
 		PlayerPrefs.SetInt( ServerComWork.UserPreferences.m_keyLanguage, 0 );
 		GameObject go = new GameObject( "Net" );
 		go.AddComponent<QuitManager>();
