@@ -1,0 +1,68 @@
+using UnityEngine;
+using Xunit;
+
+public class SystemTests
+{
+	// The global prefab ("System/Prefab/GlobalScript") is not written, so the tests put its managers
+	// on one object the way the prefab holds them: kept across levels, tagged GlobalScript.
+	static GameObject Globals()
+	{
+		EngineHost.Reset();
+		GameObject go = new GameObject( "GlobalScript" );
+		go.tag = "GlobalScript";
+		go.AddComponent<KeepGlobalObject>();
+		go.AddComponent<SimpleSprite>();
+		go.AddComponent<FadeManager>().m_fadeCamera = go.AddComponent<Camera>();
+		go.AddComponent<ResourceManager>();
+		go.AddComponent<SEManager>();
+		go.AddComponent<BGMManager>();
+		go.AddComponent<QuitManager>();
+		go.AddComponent<SceneManager>();
+		return go;
+	}
+
+	[Fact]
+	public void BootSequenceAsksSceneManagerForStartupCheck()
+	{
+		Globals();
+		new GameObject( "BootSequence" ).AddComponent<BootSequence>();
+		EngineHost.Run( 60 );
+		Assert.Equal( "StartupCheck", SceneManager.GetCurrentSceneName() );
+		Assert.Equal( "StartupCheck", Application.loadedLevelName );
+	}
+
+	[Fact]
+	public void SeamlessSceneOpensUnderItsRootAndAnotherReplacesTheLevel()
+	{
+		GameObject global = Globals();
+		EngineHost.Run( 1 );
+		SceneManager.LoadLevel( "City" );
+		EngineHost.Run( 60 );
+		Assert.False( SceneManager.IsLoading() );
+		Assert.Equal( "City", SceneManager.GetSceneParent().name );
+		Assert.Null( global.transform.parent );
+
+		SceneManager.LoadLevel( "title" );
+		EngineHost.Run( 60 );
+		Assert.Equal( "title", Application.loadedLevelName );
+		Assert.Null( SceneManager.GetSceneParent() );
+	}
+
+	[Fact]
+	public void SoundWithoutItsPrefabsPlaysNothingAndStops()
+	{
+		Globals();
+		EngineHost.Run( 1 );
+		Assert.False( BGMManager.Play( BGMManager.RequestID.BGM_010 ) );
+		BGMManager.Stop();
+		Assert.Null( SEManager.GetSEInstance( "SE_00_SELECT" ) );
+	}
+
+	[Fact]
+	public void MissingResourceLoadsAsNull()
+	{
+		Globals();
+		Assert.Null( ResourceManager.Load( "SIM/UI/NoSuchPrefab", typeof(GameObject) ) );
+		Assert.Null( ResourceManager.Load( "Cards/L/c200/NoSuchCard" ) );
+	}
+}
