@@ -65,4 +65,33 @@ public class SystemTests
 		Assert.Null( ResourceManager.Load( "SIM/UI/NoSuchPrefab", typeof(GameObject) ) );
 		Assert.Null( ResourceManager.Load( "Cards/L/c200/NoSuchCard" ) );
 	}
+
+	[Fact]
+	public void BackKeyRunsTheBackDelegateAndOtherwiseGoesBackAScene()
+	{
+		GameObject global = Globals();
+		global.AddComponent<ServerWebAccessMain>();
+		GameObject dialog = new GameObject( "ErrorDialog" );
+		dialog.transform.parent = global.transform;
+		dialog.SetActive( false );
+		dialog.AddComponent<ErrorDialog>().m_windowObj = dialog.AddComponent<GenericWindow>().gameObject;
+		dialog.SetActive( true );
+		EngineHost.Run( 1 );
+
+		bool called = false;
+		QuitManager.RegisterBackDelegate( () => called = true );
+		EngineHost.PressKey( "escape" );
+		EngineHost.Run( 1 );
+		Assert.True( called );
+
+		// A scene change drops the delegate and stacks the scene left, where the back key returns.
+		SceneManager.LoadLevel( "City" );
+		EngineHost.Run( 60 );
+		SceneManager.LoadLevel( "GachaTop" );
+		EngineHost.Run( 60 );
+		Assert.Equal( "GachaTop", SceneManager.GetCurrentSceneName() );
+		EngineHost.PressKey( "escape" );
+		EngineHost.Run( 60 );
+		Assert.Equal( "City", SceneManager.GetCurrentSceneName() );
+	}
 }

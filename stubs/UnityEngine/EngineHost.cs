@@ -42,6 +42,7 @@ namespace UnityEngine
 		static Dictionary<string, MethodInfo> s_Methods = new Dictionary<string, MethodInfo>();
 		static Dictionary<string, Type> s_Types = new Dictionary<string, Type>();
 		static double s_LastFrame;
+		static List<string> s_PressedKeys = new List<string>();
 		internal static bool s_Quit;
 		internal static string s_LoadedLevelName = "";
 
@@ -61,6 +62,12 @@ namespace UnityEngine
 			return frames;
 		}
 
+		// Presses a key (by its input name, e.g. "escape") for the next frame: GetKeyDown sees it during that frame.
+		public static void PressKey( string name )
+		{
+			s_PressedKeys.Add( name );
+		}
+
 		// Destroys every object at once and clears scheduled work, coroutines, the level name, time and the quit flag.
 		public static void Reset()
 		{
@@ -75,6 +82,8 @@ namespace UnityEngine
 			s_Destroys.Clear();
 			s_Levels.Clear();
 			s_LevelIndex.Clear();
+			s_PressedKeys.Clear();
+			Input.s_KeysDown.Clear();
 			s_Quit = false;
 			s_LoadedLevelName = "";
 			Time.s_Time = 0f;
@@ -98,6 +107,9 @@ namespace UnityEngine
 			Time.s_DeltaTime = unscaled * Time.s_TimeScale;
 			Time.s_Time += Time.s_DeltaTime;
 
+			Input.s_KeysDown.Clear();
+			Input.s_KeysDown.UnionWith( s_PressedKeys );
+			s_PressedKeys.Clear();
 			StartPending();
 			while( Time.s_FixedTime + Time.s_FixedDeltaTime <= Time.s_Time )
 			{

@@ -1,8 +1,11 @@
-// Stand-in for the Unity engine: Input, touches, keys and the mouse. No device is read: nothing is pressed.
+// Stand-in for the Unity engine: Input, touches, keys and the mouse. No device is read: nothing is pressed,
+// but for a key that the host presses for one frame (EngineHost.PressKey).
 namespace UnityEngine
 {
 	public static class Input
 	{
+		internal static System.Collections.Generic.HashSet<string> s_KeysDown = new System.Collections.Generic.HashSet<string>();
+
 		public static int touchCount { get { return 0; } }
 		public static Touch[] touches { get { return new Touch[0]; } }
 		public static bool multiTouchEnabled { get; set; } = true;
@@ -11,8 +14,8 @@ namespace UnityEngine
 		public static Touch GetTouch( int index ) { throw new System.ArgumentException( "Index out of bounds." ); }
 		public static bool GetKey( KeyCode key ) { return false; }
 		public static bool GetKey( string name ) { return false; }
-		public static bool GetKeyDown( KeyCode key ) { return false; }
-		public static bool GetKeyDown( string name ) { return false; }
+		public static bool GetKeyDown( KeyCode key ) { return s_KeysDown.Contains( key.ToString().ToLowerInvariant() ); }
+		public static bool GetKeyDown( string name ) { return s_KeysDown.Contains( name ); }
 		public static bool GetMouseButton( int button ) { return false; }
 		public static bool GetMouseButtonDown( int button ) { return false; }
 		public static bool GetMouseButtonUp( int button ) { return false; }
