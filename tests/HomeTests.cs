@@ -239,6 +239,8 @@ public class HomeTests
 		ServerComWork.UserPrefs.SetKCID( "kc_user" );
 		ServerComWork.UserPrefs.SetPassword( "secret" );
 		ServerComWork.UserPrefs.SetWorldID( 3 );
+		// The boot scene's ad handler, which the sign-in tells of the login.
+		new GameObject( "Noah" ).AddComponent<LormeniaNoahHandler>();
 		// Kept inactive: the title scene's camera and art are not there, so only the start button's path runs.
 		GameObject title = new GameObject( "Title" );
 		title.SetActive( false );
