@@ -47,11 +47,11 @@ public class City : MonoBehaviour
         EM_EXTERNAL_TRANSFER = 13,
         EM_ERROR = 14,
         EM_MAX = 15,
-        // エラー後の戻り先.
-        EM_BUILD = 16,
-        EM_DESTROY = 17,
-        EM_WAIT_ERROR = 18,
-        GOTO_HOME = 19,
+        // エラー後の戻り先(Updateに専用の処理は無く、通常モードに戻る).
+        EM_BUILD = EM_NORMAL,
+        EM_DESTROY = EM_NORMAL,
+        EM_WAIT_ERROR = EM_NORMAL,
+        GOTO_HOME = EM_NORMAL,
     }
 
     //! サブモード
