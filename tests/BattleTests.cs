@@ -1,9 +1,5 @@
 using System.Collections.Generic;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
-using System.Text;
-using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -37,42 +33,13 @@ public class BattleTests
 		Texts.Reset();
 	}
 
-	// Answers each request with the reply named by its path, on this machine, and points the
-	// game's base URL there; the paths asked for are kept in order.
-	sealed class Server : System.IDisposable
+	// Answers each request with the reply named by its file name, on this machine, and points the
+	// game's base URL there.
+	static LocalServer Serve( Dictionary<string, string> replies )
 	{
-		HttpListener m_Listener = new HttpListener();
-		public List<string> Paths = new List<string>();
-		public List<string> Bodies = new List<string>();
-
-		public Server( Dictionary<string, string> replies )
-		{
-			TcpListener probe = new TcpListener( IPAddress.Loopback, 0 );
-			probe.Start();
-			int port = ( (IPEndPoint)probe.LocalEndpoint ).Port;
-			probe.Stop();
-			m_Listener.Prefixes.Add( "http://127.0.0.1:" + port + "/" );
-			m_Listener.Start();
-			ServerComWork.stBaseURL = "http://127.0.0.1:" + port + "/sv/";
-			Task.Run( () => {
-				while( m_Listener.IsListening )
-				{
-					HttpListenerContext ctx;
-					try { ctx = m_Listener.GetContext(); } catch { return; }
-					string name = Path.GetFileName( ctx.Request.Url.AbsolutePath );
-					lock( Paths )
-					{
-						Paths.Add( name );
-						Bodies.Add( new StreamReader( ctx.Request.InputStream ).ReadToEnd() );
-					}
-					byte[] reply = Encoding.UTF8.GetBytes( replies.ContainsKey( name ) ? replies[ name ] : "{\"res_code\":1}" );
-					ctx.Response.OutputStream.Write( reply, 0, reply.Length );
-					ctx.Response.Close();
-				}
-			} );
-		}
-
-		public void Dispose() { m_Listener.Close(); }
+		LocalServer server = new LocalServer( path => replies.ContainsKey( Path.GetFileName( path ) ) ? replies[ Path.GetFileName( path ) ] : "{\"res_code\":1}" );
+		ServerComWork.stBaseURL = server.Url + "sv/";
+		return server;
 	}
 
 	static ShopNetAccessScript Net()
@@ -164,7 +131,7 @@ public class BattleTests
 	public void ReportListIsRead()
 	{
 		ShopNetAccessScript net = Net();
-		using( Server server = new Server( new Dictionary<string, string> {
+		using( LocalServer server = Serve( new Dictionary<string, string> {
 			{ "ArenaReportList.do", "{\"res_code\":0,\"report_num\":2,\"page\":1,\"page_max\":4,\"type\":6,\"no_read_num_duel\":1,\"reports\":["
 				+ ReportJson( 11, 15, 1 ) + "," + ReportJson( 12, 16, 0 ) + "]}" } } ) )
 		{
@@ -173,7 +140,7 @@ public class BattleTests
 			request.Init( ReportNS.CNetUserListRequest.DUEL, 1 );
 			Access( net, request );
 
-			Assert.Equal( new[] { "ArenaReportList.do" }, server.Paths.ToArray() );
+			Assert.Equal( new[] { "/sv/ArenaReportList.do" }, server.Paths.ToArray() );
 			Assert.StartsWith( "type=6&page=1", server.Bodies[0] );
 			Assert.False( request.IsError() );
 			SIM_ReportList list = request.ResponseData.data;
@@ -196,7 +163,7 @@ public class BattleTests
 	public void ArenaDuelIsEnteredAndItsResultRead()
 	{
 		ShopNetAccessScript net = Net();
-		using( Server server = new Server( new Dictionary<string, string> {
+		using( LocalServer server = Serve( new Dictionary<string, string> {
 			{ "ArenaBattle.do", "{\"res_code\":0,\"report\":" + ReportJson( 31, 15, 1 ) + "}" } } ) )
 		{
 			// The list screen itself is not started: its rows and texts come from a scene.
@@ -211,7 +178,7 @@ public class BattleTests
 			RunFlow( list, "FlowDuelExec", row, false );
 			for( int i = 0; i < 2000 && ReportContextScript.Current == null; i++ ) EngineHost.Run( 1 );
 
-			Assert.Equal( "ArenaBattle.do", server.Paths[0] );
+			Assert.Equal( "/sv/ArenaBattle.do", server.Paths[0] );
 			Assert.StartsWith( "to_user_id=77&cp_flag=0", server.Bodies[0] );
 			Assert.Equal( 31, ReportContextScript.Current.report_id );
 			Assert.Equal( ReportNS.CNetUserListRequest.ARENA_DUEL, ReportContextScript.Type );
@@ -234,7 +201,7 @@ public class BattleTests
 		Texts.Set( 2090, "Alliance target" );
 		Texts.Set( 2092, "Yours [VALUE_01]" );
 		Texts.Set( 2093, "All [VALUE_01]" );
-		using( Server server = new Server( new Dictionary<string, string> {
+		using( LocalServer server = Serve( new Dictionary<string, string> {
 			{ "RaidArenaDuelList.do", "{\"res_code\":0,\"is_regist\":1,\"reload_tm\":0,\"page\":1,\"page_max\":1,\"remain\":2,\"cp\":0,\"cp_cost\":5,"
 				+ "\"cp_remain\":0,\"raid_point\":0,\"raid_point_total\":0,\"recover_tm\":\"\",\"server_tm\":0,\"raid_monsters\":[{\"uniq_id\":900,"
 				+ "\"boss_id\":4,\"boss_name\":\"Wyrm\",\"level\":30,\"type\":1,\"is_debris\":1,\"atk_num\":2,\"atk_num_all\":9,\"monster_num\":50,"
@@ -243,7 +210,7 @@ public class BattleTests
 			RaidListApplicationScript.CNetArenaRaidList request = new RaidListApplicationScript.CNetArenaRaidList();
 			request.page = 1;
 			Access( net, request );
-			Assert.Equal( new[] { "RaidArenaDuelList.do" }, server.Paths.ToArray() );
+			Assert.Equal( new[] { "/sv/RaidArenaDuelList.do" }, server.Paths.ToArray() );
 
 			// The panel's parts as its prefab holds them.
 			RaidEnemyInfoBasicScript info = Part<RaidEnemyInfoBasicScript>( "Info" );
@@ -275,7 +242,7 @@ public class BattleTests
 	public void RaidIsEnteredWithItsUnitFirst()
 	{
 		ShopNetAccessScript net = Net();
-		using( Server server = new Server( new Dictionary<string, string> {
+		using( LocalServer server = Serve( new Dictionary<string, string> {
 			{ "ArenaUnitEntry.do", "{\"res_code\":0}" },
 			{ "RaidArenaBattle.do", "{\"res_code\":0,\"report\":" + ReportJson( 41, 15, 0 ) + "}" } } ) )
 		{
@@ -288,7 +255,7 @@ public class BattleTests
 			for( int i = 0; i < 2000 && result == RaidExecFlowScript.RESULT.NONE; i++ ) EngineHost.Run( 1 );
 
 			Assert.Equal( RaidExecFlowScript.RESULT.DONE, result );
-			Assert.Equal( new[] { "ArenaUnitEntry.do", "RaidArenaBattle.do" }, server.Paths.ToArray() );
+			Assert.Equal( new[] { "/sv/ArenaUnitEntry.do", "/sv/RaidArenaBattle.do" }, server.Paths.ToArray() );
 			Assert.StartsWith( "field_id=3&unit_no=2&regulation_id=100", server.Bodies[0] );
 			Assert.StartsWith( "uniq_id=900&cp_flag=0", server.Bodies[1] );
 			Assert.Equal( 41, ReportContextScript.Current.report_id );
@@ -301,7 +268,7 @@ public class BattleTests
 	public void TrialListIsRead()
 	{
 		ShopNetAccessScript net = Net();
-		using( Server server = new Server( new Dictionary<string, string> {
+		using( LocalServer server = Serve( new Dictionary<string, string> {
 			{ "ExamDuelList.do", "{\"res_code\":0,\"is_regist\":1,\"reload_tm\":0,\"page\":2,\"page_max\":2,\"remain\":3,\"cp\":0,\"cp_cost\":5,"
 				+ "\"cp_remain\":0,\"rank\":4,\"recover_tm\":\"12:00\",\"server_tm\":0,\"exam_monsters\":[{\"uniq_id\":8,\"commander_id\":2,"
 				+ "\"commander_name\":\"Exam\",\"level\":9,\"type\":0,\"result\":1,\"prize\":[\"gold\",\"gem\"],\"exam_name\":\"First\",\"text\":\"t\",\"advice\":\"a\"}]}" } } ) )
@@ -322,7 +289,7 @@ public class BattleTests
 	public void RuinCaptureListIsRead()
 	{
 		Net();
-		using( Server server = new Server( new Dictionary<string, string> {
+		using( LocalServer server = Serve( new Dictionary<string, string> {
 			{ "RuinsList.do", "{\"res_code\":0,\"type\":0,\"page\":1,\"page_max\":3,\"num_all\":5,\"num_user\":2,\"num_alliance\":3,\"ruins_list\":[]}" } } ) )
 		{
 			// The fade and resources the boot scene keeps; the fade's camera comes from that scene.
@@ -341,7 +308,7 @@ public class BattleTests
 			go.SetActive( true );
 			for( int i = 0; i < 2000 && ruin.m_PageNumber.Text != "1/3"; i++ ) EngineHost.Run( 1 );
 
-			Assert.Equal( new[] { "RuinsList.do" }, server.Paths.ToArray() );
+			Assert.Equal( new[] { "/sv/RuinsList.do" }, server.Paths.ToArray() );
 			Assert.Equal( "1/3", ruin.m_PageNumber.Text );
 			Assert.Equal( " (5)", ruin.m_TabAll.Text );
 			Assert.True( ruin.m_NoRuinsText.gameObject.activeSelf );

@@ -1,10 +1,5 @@
 using System.Collections.Generic;
-using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using System.Text;
-using System.Threading;
-using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -191,33 +186,13 @@ public class HomeTests
 		go.AddComponent<QuitManager>();
 		EngineHost.Run( 1 );
 
-		TcpListener probe = new TcpListener( IPAddress.Loopback, 0 );
-		probe.Start();
-		int port = ( (IPEndPoint)probe.LocalEndpoint ).Port;
-		probe.Stop();
-		using( HttpListener listener = new HttpListener() )
+		using( LocalServer server = new LocalServer( reply ) )
 		{
-			listener.Prefixes.Add( "http://127.0.0.1:" + port + "/" );
-			listener.Start();
-			ServerComWork.stBaseURL = "http://127.0.0.1:" + port + "/sim/";
-			ServerComWork.stAuthURL = "http://127.0.0.1:" + port + "/auth/";
-			string[] got = new string[2];
-			Task serve = Task.Run( () => {
-				HttpListenerContext ctx = listener.GetContext();
-				got[0] = ctx.Request.Url.AbsolutePath;
-				got[1] = new StreamReader( ctx.Request.InputStream ).ReadToEnd();
-				byte[] bytes = Encoding.UTF8.GetBytes( reply );
-				ctx.Response.OutputStream.Write( bytes, 0, bytes.Length );
-				ctx.Response.Close();
-			} );
+			ServerComWork.stBaseURL = server.Url + "sim/";
+			ServerComWork.stAuthURL = server.Url + "auth/";
 			send();
-			for( int i = 0; i < 1000 && !done(); i++ )
-			{
-				EngineHost.Run( 1 );
-				Thread.Sleep( 5 );
-			}
-			serve.Wait( 5000 );
-			return got;
+			LocalServer.RunUntil( done );
+			return new string[] { server.Paths[0], server.Bodies[0] };
 		}
 	}
 

@@ -1,8 +1,4 @@
 using System.Net;
-using System.Net.Sockets;
-using System.Text;
-using System.Threading;
-using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -16,31 +12,13 @@ public class PluginsTests
 		new GameObject( "ServerWebAccess" ).AddComponent<ServerWebAccessScript>();
 		EngineHost.Run( 1 );
 
-		TcpListener probe = new TcpListener( IPAddress.Loopback, 0 );
-		probe.Start();
-		int port = ( (IPEndPoint)probe.LocalEndpoint ).Port;
-		probe.Stop();
-		using( HttpListener listener = new HttpListener() )
+		using( LocalServer server = new LocalServer( body ) )
 		{
-			listener.Prefixes.Add( "http://127.0.0.1:" + port + "/" );
-			listener.Start();
-			Task serve = Task.Run( () => {
-				HttpListenerContext ctx = listener.GetContext();
-				ctx.Response.StatusCode = status;
-				ctx.Response.AppendCookie( new Cookie( "SID", "s" + port ) );
-				byte[] reply = Encoding.UTF8.GetBytes( body );
-				ctx.Response.OutputStream.Write( reply, 0, reply.Length );
-				ctx.Response.Close();
-			} );
-
-			ServerWebRequest req = new ServerWebRequest( "http://127.0.0.1:" + port + "/Test.do", new WWWForm(), new System.Collections.Hashtable(), null, ServerConst.RESPONSE_TYPE.UNKNOWN, true );
+			server.Status = status;
+			server.Cookie = new Cookie( "SID", "s" + new System.Uri( server.Url ).Port );
+			ServerWebRequest req = new ServerWebRequest( server.Url + "Test.do", new WWWForm(), new System.Collections.Hashtable(), null, ServerConst.RESPONSE_TYPE.UNKNOWN, true );
 			ServerWebAccessScript.Receive( req );
-			for( int i = 0; i < 1000 && !req.isDone && req.error == null; i++ )
-			{
-				EngineHost.Run( 1 );
-				Thread.Sleep( 5 );
-			}
-			serve.Wait( 5000 );
+			LocalServer.RunUntil( () => req.isDone || req.error != null );
 			return req;
 		}
 	}

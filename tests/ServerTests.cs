@@ -1,9 +1,3 @@
-using System.IO;
-using System.Net;
-using System.Net.Sockets;
-using System.Text;
-using System.Threading;
-using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -50,26 +44,11 @@ public class ServerTests
 		go.AddComponent<ServerWebAccessMain>();
 		EngineHost.Run( 1 );
 
-		TcpListener probe = new TcpListener( IPAddress.Loopback, 0 );
-		probe.Start();
-		int port = ( (IPEndPoint)probe.LocalEndpoint ).Port;
-		probe.Stop();
-		using( HttpListener listener = new HttpListener() )
+		using( LocalServer server = new LocalServer( "{\"res_code\":0,\"page\":2,\"page_max\":3,\"slaves\":[{\"idx\":1,\"alliance_id\":5,"
+			+ "\"name\":\"North\",\"level\":4,\"member_num\":9,\"material\":300,\"lx\":10,\"ly\":-3,\"field_id\":77,\"nation\":2}]}" ) )
 		{
-			listener.Prefixes.Add( "http://127.0.0.1:" + port + "/" );
-			listener.Start();
 			// ServerComWork's setting points the game's base URL at this machine.
-			ServerComWork.stBaseURL = "http://127.0.0.1:" + port + "/socialsv/";
-			string path = null, body = null;
-			Task.Run( () => {
-				HttpListenerContext ctx = listener.GetContext();
-				path = ctx.Request.Url.AbsolutePath;
-				body = new StreamReader( ctx.Request.InputStream ).ReadToEnd();
-				byte[] reply = Encoding.UTF8.GetBytes( "{\"res_code\":0,\"page\":2,\"page_max\":3,\"slaves\":[{\"idx\":1,\"alliance_id\":5,"
-					+ "\"name\":\"North\",\"level\":4,\"member_num\":9,\"material\":300,\"lx\":10,\"ly\":-3,\"field_id\":77,\"nation\":2}]}" );
-				ctx.Response.OutputStream.Write( reply, 0, reply.Length );
-				ctx.Response.Close();
-			} );
+			ServerComWork.stBaseURL = server.Url + "socialsv/";
 
 			SimAllianceManageSlaveResponse resp = null;
 			ServerWebRequest req = SimAllianceManageSlave.callDelegate( true, r => {
@@ -79,14 +58,10 @@ public class ServerTests
 			}, 5, 2 );
 			Assert.True( ServerWebAccessMain.Wakeup() );
 			ServerWebAccessMain.Request( req );
-			for( int i = 0; i < 1000 && resp == null; i++ )
-			{
-				EngineHost.Run( 1 );
-				Thread.Sleep( 5 );
-			}
+			LocalServer.RunUntil( () => resp != null );
 
-			Assert.Equal( "/socialsv/AllianceManageSlave.do", path );
-			Assert.StartsWith( "alliance_id=5&page=2&_tm_=", body );
+			Assert.Equal( "/socialsv/AllianceManageSlave.do", server.Paths[0] );
+			Assert.StartsWith( "alliance_id=5&page=2&_tm_=", server.Bodies[0] );
 			Assert.NotNull( resp );
 			Assert.Equal( 2, resp.data.page );
 			Assert.Equal( "North", resp.data.slaves[0].name );
