@@ -46,12 +46,7 @@ public class BattleTests
 	{
 		Start();
 		CommonPrefetch.Reset();
-		PlayerPrefs.SetInt( ServerComWork.UserPreferences.m_keyLanguage, 0 );
-		GameObject go = new GameObject( "Net" );
-		go.AddComponent<QuitManager>();
-		go.AddComponent<ServerWebAccessScript>();
-		go.AddComponent<ServerWebAccessMain>();
-		ShopNetAccessScript net = go.AddComponent<ShopNetAccessScript>();
+		ShopNetAccessScript net = LocalServer.StartAccess().AddComponent<ShopNetAccessScript>();
 		EngineHost.Run( 1 );
 		return net;
 	}

@@ -179,13 +179,7 @@ public class HomeTests
 	// and runs frames until done; returns the request's path and body.
 	static string[] ServeOnce( string reply, System.Action send, System.Func<bool> done )
 	{
-		PlayerPrefs.SetInt( ServerComWork.UserPreferences.m_keyLanguage, 0 );
-		GameObject go = new GameObject( "ServerWebAccess" );
-		go.AddComponent<ServerWebAccessScript>();
-		go.AddComponent<ServerWebAccessMain>();
-		go.AddComponent<QuitManager>();
-		EngineHost.Run( 1 );
-
+		LocalServer.StartAccess();
 		using( LocalServer server = new LocalServer( reply ) )
 		{
 			ServerComWork.stBaseURL = server.Url + "sim/";

@@ -59,5 +59,17 @@ sealed class LocalServer : System.IDisposable
 		}
 	}
 
+	// The game's server access as its global object holds it: the back key, HTTP and the request queue.
+	public static GameObject StartAccess()
+	{
+		PlayerPrefs.SetInt( ServerComWork.UserPreferences.m_keyLanguage, 0 );
+		GameObject go = new GameObject( "ServerWebAccess" );
+		go.AddComponent<QuitManager>();
+		go.AddComponent<ServerWebAccessScript>();
+		go.AddComponent<ServerWebAccessMain>();
+		EngineHost.Run( 1 );
+		return go;
+	}
+
 	public void Dispose() { m_Listener.Close(); }
 }

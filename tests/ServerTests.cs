@@ -37,12 +37,7 @@ public class ServerTests
 	public void RequestIsQueuedPostedAndItsReplyHandedBack()
 	{
 		EngineHost.Reset();
-		PlayerPrefs.SetInt( ServerComWork.UserPreferences.m_keyLanguage, 0 );
-		GameObject go = new GameObject( "ServerWebAccess" );
-		go.AddComponent<QuitManager>();
-		go.AddComponent<ServerWebAccessScript>();
-		go.AddComponent<ServerWebAccessMain>();
-		EngineHost.Run( 1 );
+		LocalServer.StartAccess();
 
 		using( LocalServer server = new LocalServer( "{\"res_code\":0,\"page\":2,\"page_max\":3,\"slaves\":[{\"idx\":1,\"alliance_id\":5,"
 			+ "\"name\":\"North\",\"level\":4,\"member_num\":9,\"material\":300,\"lx\":10,\"ly\":-3,\"field_id\":77,\"nation\":2}]}" ) )
