@@ -7,7 +7,6 @@ namespace UnityEngine
 		public static bool isLoadingLevel { get { return EngineHost.IsLoadingLevel(); } }
 		public static bool isPlaying { get { return true; } }
 		public static int targetFrameRate { get; set; } = -1;
-		public static RuntimePlatform platform { get { return RuntimePlatform.WindowsPlayer; } }
 		// The language of the machine's culture, as Unity reads the system's.
 		public static SystemLanguage systemLanguage
 		{
@@ -29,7 +28,6 @@ namespace UnityEngine
 
 		public static void LoadLevel( string name ) { EngineHost.LoadLevel( name, false ); }
 		public static void LoadLevelAdditive( string name ) { EngineHost.LoadLevel( name, true ); }
-		public static AsyncOperation LoadLevelAsync( string levelName ) { return EngineHost.LoadLevel( levelName, false ); }
 		public static AsyncOperation LoadLevelAdditiveAsync( string levelName ) { return EngineHost.LoadLevel( levelName, true ); }
 
 		public static void Quit() { EngineHost.s_Quit = true; }

@@ -40,18 +40,9 @@ namespace UnityEngine
 		public T[] GetComponentsInChildren<T>( bool includeInactive ) { return m_GameObject.GetComponentsInChildren<T>( includeInactive ); }
 		public Component[] GetComponentsInChildren( Type type ) { return m_GameObject.GetComponentsInChildren( type ); }
 		public Component[] GetComponentsInChildren( Type type, bool includeInactive ) { return m_GameObject.GetComponentsInChildren( type, includeInactive ); }
-		public T GetComponentInParent<T>() { return m_GameObject.GetComponentInParent<T>(); }
-		public T[] GetComponents<T>() { return m_GameObject.GetComponents<T>(); }
-		public Component[] GetComponents( Type type ) { return m_GameObject.GetComponents( type ); }
 
 		public void SendMessage( string methodName ) { m_GameObject.SendMessage( methodName, null, SendMessageOptions.RequireReceiver ); }
 		public void SendMessage( string methodName, object value ) { m_GameObject.SendMessage( methodName, value, SendMessageOptions.RequireReceiver ); }
-		public void SendMessage( string methodName, object value, SendMessageOptions options ) { m_GameObject.SendMessage( methodName, value, options ); }
-		public void SendMessage( string methodName, SendMessageOptions options ) { m_GameObject.SendMessage( methodName, null, options ); }
-		public void BroadcastMessage( string methodName ) { m_GameObject.BroadcastMessage( methodName, null, SendMessageOptions.RequireReceiver ); }
-		public void BroadcastMessage( string methodName, object parameter ) { m_GameObject.BroadcastMessage( methodName, parameter, SendMessageOptions.RequireReceiver ); }
-		public void BroadcastMessage( string methodName, object parameter, SendMessageOptions options ) { m_GameObject.BroadcastMessage( methodName, parameter, options ); }
-		public void BroadcastMessage( string methodName, SendMessageOptions options ) { m_GameObject.BroadcastMessage( methodName, null, options ); }
 
 		// Copies the engine state of a component onto its clone (Instantiate); scripts copy their fields instead.
 		internal virtual void CopyStateTo( Component clone ) { }

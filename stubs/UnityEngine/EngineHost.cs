@@ -503,11 +503,6 @@ namespace UnityEngine
 			s_Invokes.RemoveAll( i => i.owner == owner && ( method == null || i.method == method ) );
 		}
 
-		internal static bool IsInvoking( MonoBehaviour owner, string method )
-		{
-			return s_Invokes.Exists( i => i.owner == owner && ( method == null || i.method == method ) );
-		}
-
 		static void RunInvokes()
 		{
 			foreach( Invocation inv in new List<Invocation>( s_Invokes ) )

@@ -13,10 +13,6 @@ namespace UnityEngine
 
 	public enum TextureFormat
 	{
-		Alpha8 = 1,
-		ARGB4444 = 2,
-		RGB24 = 3,
-		RGBA32 = 4,
 		ARGB32 = 5,
 	}
 
@@ -24,7 +20,6 @@ namespace UnityEngine
 	{
 		Point = 0,
 		Bilinear = 1,
-		Trilinear = 2,
 	}
 
 	public enum TextureWrapMode
@@ -46,35 +41,21 @@ namespace UnityEngine
 		LowerRight = 8,
 	}
 
-	public enum TextAlignment
-	{
-		Left = 0,
-		Center = 1,
-		Right = 2,
-	}
-
 	public enum FontStyle
 	{
 		Normal = 0,
 		Bold = 1,
 		Italic = 2,
-		BoldAndItalic = 3,
 	}
 
 	public enum CameraClearFlags
 	{
-		Skybox = 1,
-		SolidColor = 2,
-		Depth = 3,
 		Nothing = 4,
 	}
 
 	public enum FullScreenMovieControlMode
 	{
 		Full = 0,
-		Minimal = 1,
-		CancelOnInput = 2,
-		Hidden = 3,
 	}
 
 	public enum TouchPhase
@@ -93,18 +74,7 @@ namespace UnityEngine
 		NumbersAndPunctuation = 2,
 		URL = 3,
 		NumberPad = 4,
-		PhonePad = 5,
-		NamePhonePad = 6,
 		EmailAddress = 7,
-	}
-
-	public enum RuntimePlatform
-	{
-		OSXPlayer = 1,
-		WindowsPlayer = 2,
-		IPhonePlayer = 8,
-		Android = 11,
-		LinuxPlayer = 13,
 	}
 
 	public enum SystemLanguage

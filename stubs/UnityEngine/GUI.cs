@@ -6,7 +6,6 @@ namespace UnityEngine
 		public static Color color { get; set; } = Color.white;
 		public static bool enabled { get; set; } = true;
 		public static int depth { get; set; }
-		public static Matrix4x4 matrix { get; set; } = Matrix4x4.identity;
 
 		public static bool Button( Rect position, string text ) { return false; }
 		public static bool Button( Rect position, string text, GUIStyle style ) { return false; }

@@ -101,20 +101,6 @@ namespace UnityEngine
 			return null;
 		}
 
-		public T[] GetComponents<T>()
-		{
-			List<T> list = new List<T>();
-			foreach( Component c in m_Components ) if( c is T ) list.Add( (T)(object)c );
-			return list.ToArray();
-		}
-
-		public Component[] GetComponents( Type type )
-		{
-			List<Component> list = new List<Component>();
-			foreach( Component c in m_Components ) if( type.IsInstanceOfType( c ) ) list.Add( c );
-			return TypedArray( type, list );
-		}
-
 		// As in Unity, the array's element type is the type asked for, so callers may cast it.
 		static Component[] TypedArray( Type type, List<Component> list )
 		{
@@ -169,31 +155,9 @@ namespace UnityEngine
 			foreach( Transform child in m_Transform ) child.gameObject.CollectInChildren( type, includeInactive, list );
 		}
 
-		public T GetComponentInParent<T>()
-		{
-			for( Transform t = m_Transform; t != null; t = t.parent )
-			{
-				if( !t.gameObject.activeInHierarchy ) continue;
-				T c = t.gameObject.GetComponent<T>();
-				if( c != null ) return c;
-			}
-			return default( T );
-		}
-
 		public void SendMessage( string methodName ) { SendMessage( methodName, null, SendMessageOptions.RequireReceiver ); }
 		public void SendMessage( string methodName, object value ) { SendMessage( methodName, value, SendMessageOptions.RequireReceiver ); }
-		public void SendMessage( string methodName, SendMessageOptions options ) { SendMessage( methodName, null, options ); }
 		public void SendMessage( string methodName, object value, SendMessageOptions options ) { EngineHost.SendMessage( this, methodName, value, options ); }
-
-		public void BroadcastMessage( string methodName ) { BroadcastMessage( methodName, null, SendMessageOptions.RequireReceiver ); }
-		public void BroadcastMessage( string methodName, object parameter ) { BroadcastMessage( methodName, parameter, SendMessageOptions.RequireReceiver ); }
-		public void BroadcastMessage( string methodName, SendMessageOptions options ) { BroadcastMessage( methodName, null, options ); }
-		public void BroadcastMessage( string methodName, object parameter, SendMessageOptions options )
-		{
-			if( !activeInHierarchy ) return;
-			EngineHost.SendMessage( this, methodName, parameter, SendMessageOptions.DontRequireReceiver );
-			foreach( Transform child in m_Transform ) child.gameObject.BroadcastMessage( methodName, parameter, options );
-		}
 
 		public static GameObject Find( string name )
 		{

@@ -24,7 +24,6 @@ namespace UnityEngine
 		public void StopCoroutine( IEnumerator routine ) { EngineHost.StopCoroutines( this, null, routine ); }
 
 		public void Invoke( string methodName, float time ) { EngineHost.ScheduleInvoke( this, methodName, time, -1f ); }
-		public void InvokeRepeating( string methodName, float time, float repeatRate ) { EngineHost.ScheduleInvoke( this, methodName, time, repeatRate ); }
 
 		public static void print( object message ) { System.Console.WriteLine( message ); }
 	}

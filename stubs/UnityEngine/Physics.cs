@@ -3,7 +3,6 @@ namespace UnityEngine
 {
 	public static class Physics
 	{
-		public static Vector3 gravity { get; set; } = new Vector3( 0f, -9.81f, 0f );
 
 		public static bool Raycast( Ray ray, out RaycastHit hitInfo ) { hitInfo = new RaycastHit(); return false; }
 		public static bool Raycast( Ray ray, out RaycastHit hitInfo, float distance ) { hitInfo = new RaycastHit(); return false; }

@@ -5,7 +5,6 @@ namespace UnityEngine
 	{
 		public static int width { get; set; } = 960;
 		public static int height { get; set; } = 640;
-		public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
 
 	}
 }

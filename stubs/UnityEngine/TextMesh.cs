@@ -11,14 +11,13 @@ namespace UnityEngine
 		public float lineSpacing { get; set; } = 1f;
 		public bool richText { get; set; } = true;
 		public TextAnchor anchor { get; set; }
-		public TextAlignment alignment { get; set; }
 		public Color color { get; set; } = Color.white;
 
 		internal override void CopyStateTo( Component clone )
 		{
 			TextMesh t = (TextMesh)clone;
 			t.text = text; t.font = font; t.fontSize = fontSize; t.fontStyle = fontStyle; t.characterSize = characterSize;
-			t.lineSpacing = lineSpacing; t.richText = richText; t.anchor = anchor; t.alignment = alignment; t.color = color;
+			t.lineSpacing = lineSpacing; t.richText = richText; t.anchor = anchor; t.color = color;
 		}
 	}
 }

@@ -13,13 +13,7 @@ namespace UnityEngine
 		public static float time { get { return s_Time; } }
 		public static float deltaTime { get { return s_DeltaTime; } }
 		public static float realtimeSinceStartup { get { return (float)s_Clock.Elapsed.TotalSeconds; } }
-		public static int frameCount { get { return s_FrameCount; } }
 		internal const float s_FixedDeltaTime = 0.02f;
 		internal const float s_MaximumDeltaTime = 0.333333343f;
-		public static float timeScale
-		{
-			get { return s_TimeScale; }
-			set { s_TimeScale = value; }
-		}
 	}
 }

@@ -68,30 +68,12 @@ namespace UnityEngine
 		public Vector3 InverseTransformPoint( float x, float y, float z ) { return InverseTransformPoint( new Vector3( x, y, z ) ); }
 		public Vector3 TransformDirection( Vector3 direction ) { return rotation * direction; }
 
-		public void Translate( Vector3 translation ) { Translate( translation, Space.Self ); }
-		public void Translate( Vector3 translation, Space relativeTo )
-		{
-			if( relativeTo == Space.World ) position += translation;
-			else position += TransformDirection( translation );
-		}
-		public void Translate( float x, float y, float z ) { Translate( new Vector3( x, y, z ), Space.Self ); }
-		public void Translate( float x, float y, float z, Space relativeTo ) { Translate( new Vector3( x, y, z ), relativeTo ); }
+		public void Translate( Vector3 translation ) { position += TransformDirection( translation ); }
+		public void Translate( float x, float y, float z ) { Translate( new Vector3( x, y, z ) ); }
 
-		public void Rotate( Vector3 eulerAngles ) { Rotate( eulerAngles, Space.Self ); }
-		public void Rotate( Vector3 eulerAngles, Space relativeTo )
-		{
-			Quaternion q = Quaternion.Euler( eulerAngles );
-			if( relativeTo == Space.Self ) m_LocalRotation = m_LocalRotation * q;
-			else rotation = q * rotation;
-		}
-		public void Rotate( float xAngle, float yAngle, float zAngle ) { Rotate( new Vector3( xAngle, yAngle, zAngle ), Space.Self ); }
-		public void Rotate( float xAngle, float yAngle, float zAngle, Space relativeTo ) { Rotate( new Vector3( xAngle, yAngle, zAngle ), relativeTo ); }
-		public void Rotate( Vector3 axis, float angle ) { Rotate( axis, angle, Space.Self ); }
-		public void Rotate( Vector3 axis, float angle, Space relativeTo )
-		{
-			if( relativeTo == Space.Self ) m_LocalRotation = m_LocalRotation * Quaternion.AngleAxis( angle, axis );
-			else rotation = Quaternion.AngleAxis( angle, axis ) * rotation;
-		}
+		public void Rotate( Vector3 eulerAngles ) { m_LocalRotation = m_LocalRotation * Quaternion.Euler( eulerAngles ); }
+		public void Rotate( float xAngle, float yAngle, float zAngle ) { Rotate( new Vector3( xAngle, yAngle, zAngle ) ); }
+		public void Rotate( Vector3 axis, float angle ) { m_LocalRotation = m_LocalRotation * Quaternion.AngleAxis( angle, axis ); }
 
 		public Transform parent
 		{
