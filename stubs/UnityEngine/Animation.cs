@@ -10,7 +10,6 @@ namespace UnityEngine
 		List<AnimationState> m_States = new List<AnimationState>();
 
 		public AnimationClip clip { get; set; }
-		public WrapMode wrapMode { get; set; }
 
 		public AnimationState this[string name]
 		{
@@ -31,7 +30,6 @@ namespace UnityEngine
 		}
 
 		public bool Play() { return clip != null && Play( clip.name ); }
-		public bool Play( PlayMode mode ) { return Play(); }
 		public bool Play( string animation ) { return Play( animation, PlayMode.StopSameLayer ); }
 		public bool Play( string animation, PlayMode mode )
 		{
@@ -51,12 +49,6 @@ namespace UnityEngine
 			foreach( AnimationState s in m_States ) { s.enabled = false; s.time = 0f; }
 		}
 
-		public void Stop( string name )
-		{
-			AnimationState s = this[name];
-			if( s != null ) { s.enabled = false; s.time = 0f; }
-		}
-
 		public void Sample() { }
 
 		public IEnumerator GetEnumerator() { return new List<AnimationState>( m_States ).GetEnumerator(); }
@@ -66,7 +58,6 @@ namespace UnityEngine
 			base.CopyStateTo( clone );
 			Animation a = (Animation)clone;
 			a.clip = clip;
-			a.wrapMode = wrapMode;
 		}
 	}
 }

@@ -8,7 +8,6 @@ namespace UnityEngine
 			this.name = name;
 			this.clip = clip;
 			speed = 1f;
-			weight = 1f;
 		}
 
 		public static implicit operator bool( AnimationState exists ) { return exists != null; }
@@ -18,10 +17,8 @@ namespace UnityEngine
 		public bool enabled { get; set; }
 		public float time { get; set; }
 		public float speed { get; set; }
-		public float weight { get; set; }
 		public int layer { get; set; }
 		public float length { get { return clip != null ? clip.length : 0f; } }
-		public WrapMode wrapMode { get; set; }
 		public AnimationBlendMode blendMode { get; set; }
 	}
 }

@@ -31,6 +31,5 @@ namespace UnityEngine
 		public static AsyncOperation LoadLevelAdditiveAsync( string levelName ) { return EngineHost.LoadLevel( levelName, true ); }
 
 		public static void Quit() { EngineHost.s_Quit = true; }
-		public static void OpenURL( string url ) { }
 	}
 }

@@ -7,10 +7,7 @@ namespace UnityEngine
 
 		public AudioClip clip { get; set; }
 		public float volume { get; set; } = 1f;
-		public float pitch { get; set; } = 1f;
-		public bool loop { get; set; }
 		public bool playOnAwake { get; set; } = true;
-		public float time { get; set; }
 		public bool isPlaying { get { return m_Playing && clip != null; } }
 
 		public void Play() { m_Playing = true; }
@@ -18,13 +15,12 @@ namespace UnityEngine
 		public void Stop() { m_Playing = false; }
 		public void Pause() { m_Playing = false; }
 		public void PlayOneShot( AudioClip clip ) { }
-		public void PlayOneShot( AudioClip clip, float volumeScale ) { }
 
 		internal override void CopyStateTo( Component clone )
 		{
 			base.CopyStateTo( clone );
 			AudioSource a = (AudioSource)clone;
-			a.clip = clip; a.volume = volume; a.pitch = pitch; a.loop = loop; a.playOnAwake = playOnAwake;
+			a.clip = clip; a.volume = volume; a.playOnAwake = playOnAwake;
 		}
 	}
 }

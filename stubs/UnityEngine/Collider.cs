@@ -5,7 +5,6 @@ namespace UnityEngine
 	{
 		public bool enabled { get; set; } = true;
 		public bool isTrigger { get; set; }
-		public Bounds bounds { get { return new Bounds( transform.position, Vector3.zero ); } }
 
 		internal override void CopyStateTo( Component clone )
 		{

@@ -12,8 +12,6 @@ namespace UnityEngine
 		public static Vector3 mousePosition { get { return Vector3.zero; } }
 
 		public static Touch GetTouch( int index ) { throw new System.ArgumentException( "Index out of bounds." ); }
-		public static bool GetKey( KeyCode key ) { return false; }
-		public static bool GetKey( string name ) { return false; }
 		public static bool GetKeyDown( KeyCode key ) { return s_KeysDown.Contains( key.ToString().ToLowerInvariant() ); }
 		public static bool GetKeyDown( string name ) { return s_KeysDown.Contains( name ); }
 		public static bool GetMouseButton( int button ) { return false; }

@@ -7,7 +7,6 @@ namespace UnityEngine
 	{
 		Dictionary<string, Color> m_Colors = new Dictionary<string, Color>();
 		Dictionary<string, Texture> m_Textures = new Dictionary<string, Texture>();
-		Dictionary<string, float> m_Floats = new Dictionary<string, float>();
 
 		public Material( Shader shader ) { this.shader = shader; }
 
@@ -17,14 +16,12 @@ namespace UnityEngine
 			name = source.name;
 			m_Colors = new Dictionary<string, Color>( source.m_Colors );
 			m_Textures = new Dictionary<string, Texture>( source.m_Textures );
-			m_Floats = new Dictionary<string, float>( source.m_Floats );
 		}
 
 		public void CopyPropertiesFromMaterial( Material mat )
 		{
 			m_Colors = new Dictionary<string, Color>( mat.m_Colors );
 			m_Textures = new Dictionary<string, Texture>( mat.m_Textures );
-			m_Floats = new Dictionary<string, float>( mat.m_Floats );
 		}
 
 		internal override Object CloneAsset()
@@ -60,13 +57,6 @@ namespace UnityEngine
 		{
 			Texture t;
 			return m_Textures.TryGetValue( propertyName, out t ) ? t : null;
-		}
-
-		public void SetFloat( string propertyName, float value ) { m_Floats[propertyName] = value; }
-		public float GetFloat( string propertyName )
-		{
-			float f;
-			return m_Floats.TryGetValue( propertyName, out f ) ? f : 0f;
 		}
 
 		public bool SetPass( int pass ) { return true; }

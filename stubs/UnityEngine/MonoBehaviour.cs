@@ -21,7 +21,6 @@ namespace UnityEngine
 		}
 
 		public void StopCoroutine( string methodName ) { EngineHost.StopCoroutines( this, methodName, null ); }
-		public void StopCoroutine( IEnumerator routine ) { EngineHost.StopCoroutines( this, null, routine ); }
 
 		public void Invoke( string methodName, float time ) { EngineHost.ScheduleInvoke( this, methodName, time, -1f ); }
 

@@ -51,9 +51,7 @@ namespace UnityEngine
 		public static void Destroy( Object obj ) { Destroy( obj, 0f ); }
 		public static void Destroy( Object obj, float t ) { EngineHost.ScheduleDestroy( obj, t ); }
 		public static void DestroyObject( Object obj ) { Destroy( obj, 0f ); }
-		public static void DestroyObject( Object obj, float t ) { Destroy( obj, t ); }
 		public static void DestroyImmediate( Object obj ) { EngineHost.DestroyNow( obj ); }
-		public static void DestroyImmediate( Object obj, bool allowDestroyingAssets ) { EngineHost.DestroyNow( obj ); }
 
 		public static void DontDestroyOnLoad( Object target )
 		{

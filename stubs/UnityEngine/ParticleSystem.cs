@@ -12,22 +12,19 @@ namespace UnityEngine
 		public float startRotation { get; set; }
 		public float playbackSpeed { get; set; } = 1f;
 		public float gravityModifier { get; set; }
-		public bool loop { get; set; }
 		public bool isPlaying { get { return m_Playing; } }
 
 		public void Play() { m_Playing = true; }
-		public void Play( bool withChildren ) { m_Playing = true; }
 		public void Stop() { m_Playing = false; }
 		public void Stop( bool withChildren ) { m_Playing = false; }
 		public void Clear() { }
 		public bool IsAlive() { return false; }
-		public bool IsAlive( bool withChildren ) { return false; }
 
 		internal override void CopyStateTo( Component clone )
 		{
 			ParticleSystem p = (ParticleSystem)clone;
 			p.enableEmission = enableEmission; p.startSpeed = startSpeed; p.startSize = startSize; p.startLifetime = startLifetime; p.startRotation = startRotation;
-			p.playbackSpeed = playbackSpeed; p.gravityModifier = gravityModifier; p.loop = loop;
+			p.playbackSpeed = playbackSpeed; p.gravityModifier = gravityModifier;
 		}
 	}
 }

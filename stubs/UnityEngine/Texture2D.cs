@@ -11,14 +11,11 @@ namespace UnityEngine
 		{
 			base.width = width;
 			base.height = height;
-			this.format = format;
 			m_Pixels = new Color[width * height];
 		}
 
-		public TextureFormat format { get; private set; }
 
 		public Color[] GetPixels() { return (Color[])m_Pixels.Clone(); }
-		public void SetPixels( Color[] colors ) { if( colors.Length == m_Pixels.Length ) m_Pixels = (Color[])colors.Clone(); }
 		public void SetPixels( int x, int y, int blockWidth, int blockHeight, Color[] colors )
 		{
 			for( int j = 0; j < blockHeight; j++ )
@@ -30,7 +27,6 @@ namespace UnityEngine
 				}
 			}
 		}
-		public void Apply() { }
 		public void Apply( bool updateMipmaps ) { }
 	}
 }

@@ -12,10 +12,6 @@ namespace UnityEngine
 		public bool active { get; set; }
 		public bool done { get { return true; } }
 
-		public static TouchScreenKeyboard Open( string text ) { return new TouchScreenKeyboard( text ); }
-		public static TouchScreenKeyboard Open( string text, TouchScreenKeyboardType keyboardType ) { return new TouchScreenKeyboard( text ); }
-		public static TouchScreenKeyboard Open( string text, TouchScreenKeyboardType keyboardType, bool autocorrection ) { return new TouchScreenKeyboard( text ); }
 		public static TouchScreenKeyboard Open( string text, TouchScreenKeyboardType keyboardType, bool autocorrection, bool multiline ) { return new TouchScreenKeyboard( text ); }
-		public static TouchScreenKeyboard Open( string text, TouchScreenKeyboardType keyboardType, bool autocorrection, bool multiline, bool secure ) { return new TouchScreenKeyboard( text ); }
 	}
 }
