@@ -24,25 +24,17 @@ namespace UnityEngine
 
 		public Renderer renderer { get { return m_GameObject.renderer; } }
 		public Animation animation { get { return m_GameObject.animation; } }
-		public AudioSource audio { get { return m_GameObject.audio; } }
 		public Camera camera { get { return m_GameObject.camera; } }
 		public Collider collider { get { return m_GameObject.collider; } }
-		public ParticleSystem particleSystem { get { return m_GameObject.particleSystem; } }
-		public GUIText guiText { get { return m_GameObject.guiText; } }
 
 
 		public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
 		public Component GetComponent( Type type ) { return m_GameObject.GetComponent( type ); }
-		public Component GetComponent( string type ) { return m_GameObject.GetComponent( type ); }
 		public T GetComponentInChildren<T>() { return m_GameObject.GetComponentInChildren<T>(); }
-		public Component GetComponentInChildren( Type type ) { return m_GameObject.GetComponentInChildren( type ); }
 		public T[] GetComponentsInChildren<T>() { return m_GameObject.GetComponentsInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>( bool includeInactive ) { return m_GameObject.GetComponentsInChildren<T>( includeInactive ); }
-		public Component[] GetComponentsInChildren( Type type ) { return m_GameObject.GetComponentsInChildren( type ); }
-		public Component[] GetComponentsInChildren( Type type, bool includeInactive ) { return m_GameObject.GetComponentsInChildren( type, includeInactive ); }
 
 		public void SendMessage( string methodName ) { m_GameObject.SendMessage( methodName, null, SendMessageOptions.RequireReceiver ); }
-		public void SendMessage( string methodName, object value ) { m_GameObject.SendMessage( methodName, value, SendMessageOptions.RequireReceiver ); }
 
 		// Copies the engine state of a component onto its clone (Instantiate); scripts copy their fields instead.
 		internal virtual void CopyStateTo( Component clone ) { }

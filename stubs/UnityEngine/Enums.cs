@@ -3,9 +3,7 @@ namespace UnityEngine
 {
 	public enum HideFlags
 	{
-		None = 0,
 		HideInHierarchy = 1,
-		HideInInspector = 2,
 		DontSave = 4,
 		NotEditable = 8,
 		HideAndDontSave = 13,
@@ -18,34 +16,22 @@ namespace UnityEngine
 
 	public enum FilterMode
 	{
-		Point = 0,
 		Bilinear = 1,
 	}
 
 	public enum TextureWrapMode
 	{
-		Repeat = 0,
 		Clamp = 1,
 	}
 
 	public enum TextAnchor
 	{
 		UpperLeft = 0,
-		UpperCenter = 1,
-		UpperRight = 2,
-		MiddleLeft = 3,
-		MiddleCenter = 4,
-		MiddleRight = 5,
-		LowerLeft = 6,
-		LowerCenter = 7,
-		LowerRight = 8,
 	}
 
 	public enum FontStyle
 	{
-		Normal = 0,
 		Bold = 1,
-		Italic = 2,
 	}
 
 	public enum CameraClearFlags
@@ -69,10 +55,8 @@ namespace UnityEngine
 
 	public enum TouchScreenKeyboardType
 	{
-		Default = 0,
 		ASCIICapable = 1,
 		NumbersAndPunctuation = 2,
-		URL = 3,
 		NumberPad = 4,
 		EmailAddress = 7,
 	}
@@ -91,7 +75,6 @@ namespace UnityEngine
 
 	public enum KeyCode
 	{
-		None = 0,
 		B = 98,
 		L = 108,
 		M = 109,

@@ -6,7 +6,6 @@ namespace UnityEngine
 		public static GUILayoutOption Width( float width ) { return new GUILayoutOption(); }
 		public static GUILayoutOption Height( float height ) { return new GUILayoutOption(); }
 		public static void Label( string text, params GUILayoutOption[] options ) { }
-		public static void Label( string text, GUIStyle style, params GUILayoutOption[] options ) { }
 		public static bool Button( string text, params GUILayoutOption[] options ) { return false; }
 		public static void BeginArea( Rect screenRect ) { }
 		public static void EndArea() { }

@@ -6,16 +6,12 @@ namespace UnityEngine
 		public string text { get; set; } = "";
 		public Vector2 pixelOffset { get; set; }
 		public TextAnchor anchor { get; set; }
-		public Font font { get; set; }
-		public int fontSize { get; set; }
-		public Material material { get; set; }
-		public Color color { get; set; } = Color.white;
 
 		internal override void CopyStateTo( Component clone )
 		{
 			base.CopyStateTo( clone );
 			GUIText g = (GUIText)clone;
-			g.text = text; g.pixelOffset = pixelOffset; g.anchor = anchor; g.font = font; g.fontSize = fontSize; g.color = color;
+			g.text = text; g.pixelOffset = pixelOffset; g.anchor = anchor;
 		}
 	}
 }

@@ -47,24 +47,12 @@ namespace UnityEngine
 			}
 		}
 
-		public bool active
-		{
-			get { return activeInHierarchy; }
-			set { SetActive( value ); }
-		}
-
 		public void SetActive( bool value )
 		{
 			if( m_ActiveSelf == value ) return;
 			bool was = activeInHierarchy;
 			m_ActiveSelf = value;
 			if( was != activeInHierarchy ) EngineHost.ActiveChanged( this );
-		}
-
-		public void SetActiveRecursively( bool state )
-		{
-			foreach( Transform child in m_Transform ) child.gameObject.SetActiveRecursively( state );
-			SetActive( state );
 		}
 
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
@@ -92,12 +80,6 @@ namespace UnityEngine
 		public Component GetComponent( Type type )
 		{
 			foreach( Component c in m_Components ) if( type.IsInstanceOfType( c ) ) return c;
-			return null;
-		}
-
-		public Component GetComponent( string type )
-		{
-			foreach( Component c in m_Components ) if( c.GetType().Name == type ) return c;
 			return null;
 		}
 
@@ -138,7 +120,6 @@ namespace UnityEngine
 			return list.ToArray();
 		}
 
-		public Component[] GetComponentsInChildren( Type type ) { return GetComponentsInChildren( type, false ); }
 		public Component[] GetComponentsInChildren( Type type, bool includeInactive )
 		{
 			List<Component> list = new List<Component>();
@@ -155,8 +136,6 @@ namespace UnityEngine
 			foreach( Transform child in m_Transform ) child.gameObject.CollectInChildren( type, includeInactive, list );
 		}
 
-		public void SendMessage( string methodName ) { SendMessage( methodName, null, SendMessageOptions.RequireReceiver ); }
-		public void SendMessage( string methodName, object value ) { SendMessage( methodName, value, SendMessageOptions.RequireReceiver ); }
 		public void SendMessage( string methodName, object value, SendMessageOptions options ) { EngineHost.SendMessage( this, methodName, value, options ); }
 
 		public static GameObject Find( string name )

@@ -7,9 +7,7 @@ namespace UnityEngine
 	{
 		static readonly List<string> s_Names = new List<string>( new string[] { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "" } );
 
-		int m_Mask;
 
-		public int value { get { return m_Mask; } set { m_Mask = value; } }
 
 		// A layer name the project settings would number gets the next free user layer (8..31) the first time it is asked for.
 		public static int NameToLayer( string layerName )
@@ -21,7 +19,5 @@ namespace UnityEngine
 			return s_Names.Count - 1;
 		}
 
-		public static implicit operator int( LayerMask mask ) { return mask.m_Mask; }
-		public static implicit operator LayerMask( int intVal ) { LayerMask m = new LayerMask(); m.m_Mask = intVal; return m; }
 	}
 }

@@ -8,7 +8,6 @@ namespace UnityEngine
 	{
 		public static Object Load( string path ) { return null; }
 		public static Object Load( string path, Type systemTypeInstance ) { return null; }
-		public static T Load<T>( string path ) where T : Object { return null; }
 		public static void UnloadAsset( Object assetToUnload ) { }
 		public static AsyncOperation UnloadUnusedAssets()
 		{

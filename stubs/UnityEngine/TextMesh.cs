@@ -5,19 +5,16 @@ namespace UnityEngine
 	{
 		public string text { get; set; } = "";
 		public Font font { get; set; }
-		public int fontSize { get; set; }
 		public FontStyle fontStyle { get; set; }
 		public float characterSize { get; set; } = 1f;
 		public float lineSpacing { get; set; } = 1f;
 		public bool richText { get; set; } = true;
-		public TextAnchor anchor { get; set; }
-		public Color color { get; set; } = Color.white;
 
 		internal override void CopyStateTo( Component clone )
 		{
 			TextMesh t = (TextMesh)clone;
-			t.text = text; t.font = font; t.fontSize = fontSize; t.fontStyle = fontStyle; t.characterSize = characterSize;
-			t.lineSpacing = lineSpacing; t.richText = richText; t.anchor = anchor; t.color = color;
+			t.text = text; t.font = font; t.fontStyle = fontStyle; t.characterSize = characterSize;
+			t.lineSpacing = lineSpacing; t.richText = richText;
 		}
 	}
 }
