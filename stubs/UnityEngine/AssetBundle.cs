@@ -3,7 +3,6 @@ namespace UnityEngine
 {
 	public class AssetBundle : Object
 	{
-		public Object Load( string name ) { return null; }
 		public Object Load( string name, System.Type type ) { return null; }
 		public void Unload( bool unloadAllLoadedObjects ) { m_Destroyed = true; }
 	}

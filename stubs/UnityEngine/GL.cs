@@ -13,6 +13,5 @@ namespace UnityEngine
 		public static void End() { }
 		public static void Color( Color c ) { }
 		public static void Vertex3( float x, float y, float z ) { }
-		public static void Vertex( Vector3 v ) { }
 	}
 }

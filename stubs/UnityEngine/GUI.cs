@@ -3,7 +3,6 @@ namespace UnityEngine
 {
 	public static class GUI
 	{
-
 		public static bool Button( Rect position, string text ) { return false; }
 		public static void Label( Rect position, string text ) { }
 		public static void Label( Rect position, string text, GUIStyle style ) { }

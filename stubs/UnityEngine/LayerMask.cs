@@ -7,8 +7,6 @@ namespace UnityEngine
 	{
 		static readonly List<string> s_Names = new List<string>( new string[] { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "" } );
 
-
-
 		// A layer name the project settings would number gets the next free user layer (8..31) the first time it is asked for.
 		public static int NameToLayer( string layerName )
 		{
@@ -18,6 +16,5 @@ namespace UnityEngine
 			s_Names.Add( layerName );
 			return s_Names.Count - 1;
 		}
-
 	}
 }

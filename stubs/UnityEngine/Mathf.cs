@@ -17,43 +17,10 @@ namespace UnityEngine
 		public static float Sqrt( float f ) { return (float)Math.Sqrt( f ); }
 		public static float Abs( float f ) { return Math.Abs( f ); }
 		public static int Abs( int i ) { return Math.Abs( i ); }
-		public static float Min( float a, float b ) { return a < b ? a : b; }
 		public static int Min( int a, int b ) { return a < b ? a : b; }
-		public static float Min( params float[] values )
-		{
-			if( values.Length == 0 ) return 0f;
-			float m = values[0];
-			for( int i = 1; i < values.Length; i++ ) if( values[i] < m ) m = values[i];
-			return m;
-		}
-		public static int Min( params int[] values )
-		{
-			if( values.Length == 0 ) return 0;
-			int m = values[0];
-			for( int i = 1; i < values.Length; i++ ) if( values[i] < m ) m = values[i];
-			return m;
-		}
 		public static float Max( float a, float b ) { return a > b ? a : b; }
 		public static int Max( int a, int b ) { return a > b ? a : b; }
-		public static float Max( params float[] values )
-		{
-			if( values.Length == 0 ) return 0f;
-			float m = values[0];
-			for( int i = 1; i < values.Length; i++ ) if( values[i] > m ) m = values[i];
-			return m;
-		}
-		public static int Max( params int[] values )
-		{
-			if( values.Length == 0 ) return 0;
-			int m = values[0];
-			for( int i = 1; i < values.Length; i++ ) if( values[i] > m ) m = values[i];
-			return m;
-		}
-		public static float Exp( float p ) { return (float)Math.Exp( p ); }
-		public static float Log( float f ) { return (float)Math.Log( f ); }
-		public static float Log( float f, float p ) { return (float)Math.Log( f, p ); }
 		public static float Floor( float f ) { return (float)Math.Floor( f ); }
-		public static float Sign( float f ) { return f >= 0f ? 1f : -1f; }
 		public static float Clamp( float value, float min, float max )
 		{
 			if( value < min ) value = min;
@@ -68,15 +35,6 @@ namespace UnityEngine
 		}
 		public static float Clamp01( float value ) { return Clamp( value, 0f, 1f ); }
 		public static float Lerp( float a, float b, float t ) { return a + ( b - a ) * Clamp01( t ); }
-		public static float Repeat( float t, float length ) { return t - Floor( t / length ) * length; }
-		public static float SmoothDamp( float current, float target, ref float currentVelocity, float smoothTime )
-		{
-			return SmoothDamp( current, target, ref currentVelocity, smoothTime, Infinity, Time.deltaTime );
-		}
-		public static float SmoothDamp( float current, float target, ref float currentVelocity, float smoothTime, float maxSpeed )
-		{
-			return SmoothDamp( current, target, ref currentVelocity, smoothTime, maxSpeed, Time.deltaTime );
-		}
 		public static float SmoothDamp( float current, float target, ref float currentVelocity, float smoothTime, float maxSpeed, float deltaTime )
 		{
 			smoothTime = Max( 0.0001f, smoothTime );

@@ -10,7 +10,6 @@ namespace UnityEngine
 		internal bool m_Started;
 		internal bool m_OnEnableSent;
 
-
 		public Coroutine StartCoroutine( IEnumerator routine ) { return EngineHost.StartCoroutine( this, routine, null ); }
 		public Coroutine StartCoroutine( string methodName ) { return StartCoroutine( methodName, null ); }
 		public Coroutine StartCoroutine( string methodName, object value )

@@ -3,13 +3,9 @@ namespace UnityEngine
 {
 	public static class Physics
 	{
-
 		public static bool Raycast( Ray ray, out RaycastHit hitInfo ) { hitInfo = new RaycastHit(); return false; }
-		public static bool Raycast( Ray ray, out RaycastHit hitInfo, float distance ) { hitInfo = new RaycastHit(); return false; }
 		public static bool Raycast( Ray ray, out RaycastHit hitInfo, float distance, int layerMask ) { hitInfo = new RaycastHit(); return false; }
 		public static bool Raycast( Ray ray, float distance, int layerMask ) { return false; }
-		public static bool Raycast( Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance, int layerMask ) { hitInfo = new RaycastHit(); return false; }
-		public static bool SphereCast( Vector3 origin, float radius, Vector3 direction, out RaycastHit hitInfo, float distance ) { hitInfo = new RaycastHit(); return false; }
 		public static bool SphereCast( Vector3 origin, float radius, Vector3 direction, out RaycastHit hitInfo, float distance, int layerMask ) { hitInfo = new RaycastHit(); return false; }
 	}
 }

@@ -130,13 +130,6 @@ namespace UnityEngine
 			return Normalize( new Quaternion( a.x * k0 + b.x * k1, a.y * k0 + b.y * k1, a.z * k0 + b.z * k1, a.w * k0 + b.w * k1 ) );
 		}
 
-		public static Quaternion Lerp( Quaternion a, Quaternion b, float t )
-		{
-			t = Mathf.Clamp01( t );
-			if( Dot( a, b ) < 0f ) b = new Quaternion( -b.x, -b.y, -b.z, -b.w );
-			return Normalize( new Quaternion( a.x + ( b.x - a.x ) * t, a.y + ( b.y - a.y ) * t, a.z + ( b.z - a.z ) * t, a.w + ( b.w - a.w ) * t ) );
-		}
-
 		static Quaternion Normalize( Quaternion q )
 		{
 			float n = (float)Math.Sqrt( Dot( q, q ) );

@@ -9,7 +9,6 @@ namespace UnityEngine
 		float m_Height;
 
 		public Rect( float left, float top, float width, float height ) { m_XMin = left; m_YMin = top; m_Width = width; m_Height = height; }
-		public Rect( Rect source ) { m_XMin = source.m_XMin; m_YMin = source.m_YMin; m_Width = source.m_Width; m_Height = source.m_Height; }
 
 		public float x { get { return m_XMin; } set { m_XMin = value; } }
 		public float y { get { return m_YMin; } set { m_YMin = value; } }
@@ -19,24 +18,6 @@ namespace UnityEngine
 		public float yMin { get { return m_YMin; } set { float old = yMax; m_YMin = value; m_Height = old - m_YMin; } }
 		public float xMax { get { return m_Width + m_XMin; } set { m_Width = value - m_XMin; } }
 		public float yMax { get { return m_Height + m_YMin; } set { m_Height = value - m_YMin; } }
-		public float left { get { return m_XMin; } }
-		public float right { get { return m_XMin + m_Width; } }
-		public float top { get { return m_YMin; } }
-		public float bottom { get { return m_YMin + m_Height; } }
-		public Vector2 center
-		{
-			get { return new Vector2( x + m_Width / 2f, y + m_Height / 2f ); }
-			set { m_XMin = value.x - m_Width / 2f; m_YMin = value.y - m_Height / 2f; }
-		}
-		public Vector2 size
-		{
-			get { return new Vector2( m_Width, m_Height ); }
-			set { m_Width = value.x; m_Height = value.y; }
-		}
-
-
-		public bool Contains( Vector2 point ) { return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax; }
-		public bool Contains( Vector3 point ) { return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax; }
 
 		public static bool operator ==( Rect lhs, Rect rhs ) { return lhs.x == rhs.x && lhs.y == rhs.y && lhs.width == rhs.width && lhs.height == rhs.height; }
 		public static bool operator !=( Rect lhs, Rect rhs ) { return !( lhs == rhs ); }

@@ -14,7 +14,6 @@ namespace UnityEngine
 			m_Pixels = new Color[width * height];
 		}
 
-
 		public Color[] GetPixels() { return (Color[])m_Pixels.Clone(); }
 		public void SetPixels( int x, int y, int blockWidth, int blockHeight, Color[] colors )
 		{

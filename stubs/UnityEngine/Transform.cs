@@ -47,8 +47,6 @@ namespace UnityEngine
 			get { return m_Parent == null ? m_LocalScale : Vector3.Scale( m_Parent.lossyScale, m_LocalScale ); }
 		}
 
-		public Vector3 right { get { return rotation * Vector3.right; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
 
 		public Matrix4x4 localToWorldMatrix
@@ -63,17 +61,12 @@ namespace UnityEngine
 		public Matrix4x4 worldToLocalMatrix { get { return localToWorldMatrix.inverse; } }
 
 		public Vector3 TransformPoint( Vector3 position ) { return localToWorldMatrix.MultiplyPoint3x4( position ); }
-		public Vector3 TransformPoint( float x, float y, float z ) { return TransformPoint( new Vector3( x, y, z ) ); }
 		public Vector3 InverseTransformPoint( Vector3 position ) { return worldToLocalMatrix.MultiplyPoint3x4( position ); }
-		public Vector3 InverseTransformPoint( float x, float y, float z ) { return InverseTransformPoint( new Vector3( x, y, z ) ); }
-		public Vector3 TransformDirection( Vector3 direction ) { return rotation * direction; }
 
-		public void Translate( Vector3 translation ) { position += TransformDirection( translation ); }
+		public void Translate( Vector3 translation ) { position += rotation * translation; }
 		public void Translate( float x, float y, float z ) { Translate( new Vector3( x, y, z ) ); }
 
-		public void Rotate( Vector3 eulerAngles ) { m_LocalRotation = m_LocalRotation * Quaternion.Euler( eulerAngles ); }
-		public void Rotate( float xAngle, float yAngle, float zAngle ) { Rotate( new Vector3( xAngle, yAngle, zAngle ) ); }
-		public void Rotate( Vector3 axis, float angle ) { m_LocalRotation = m_LocalRotation * Quaternion.AngleAxis( angle, axis ); }
+		public void Rotate( float xAngle, float yAngle, float zAngle ) { m_LocalRotation = m_LocalRotation * Quaternion.Euler( new Vector3( xAngle, yAngle, zAngle ) ); }
 
 		public Transform parent
 		{

@@ -17,9 +17,6 @@ namespace UnityEngine
 		}
 
 		public static Vector2 zero { get { return new Vector2( 0f, 0f ); } }
-		public static Vector2 one { get { return new Vector2( 1f, 1f ); } }
-		public static Vector2 up { get { return new Vector2( 0f, 1f ); } }
-		public static Vector2 right { get { return new Vector2( 1f, 0f ); } }
 
 		public float magnitude { get { return (float)Math.Sqrt( x * x + y * y ); } }
 		public float sqrMagnitude { get { return x * x + y * y; } }
@@ -33,26 +30,12 @@ namespace UnityEngine
 			}
 		}
 
-		public void Set( float new_x, float new_y ) { x = new_x; y = new_y; }
-		public void Normalize() { this = normalized; }
-		public void Scale( Vector2 scale ) { x *= scale.x; y *= scale.y; }
-
 		public static float Distance( Vector2 a, Vector2 b ) { return ( a - b ).magnitude; }
-		public static float Dot( Vector2 a, Vector2 b ) { return a.x * b.x + a.y * b.y; }
-		public static Vector2 Lerp( Vector2 a, Vector2 b, float t )
-		{
-			t = Mathf.Clamp01( t );
-			return new Vector2( a.x + ( b.x - a.x ) * t, a.y + ( b.y - a.y ) * t );
-		}
 		public static Vector2 Scale( Vector2 a, Vector2 b ) { return new Vector2( a.x * b.x, a.y * b.y ); }
-		public static Vector2 Min( Vector2 a, Vector2 b ) { return new Vector2( Mathf.Min( a.x, b.x ), Mathf.Min( a.y, b.y ) ); }
-		public static Vector2 Max( Vector2 a, Vector2 b ) { return new Vector2( Mathf.Max( a.x, b.x ), Mathf.Max( a.y, b.y ) ); }
 
 		public static Vector2 operator +( Vector2 a, Vector2 b ) { return new Vector2( a.x + b.x, a.y + b.y ); }
 		public static Vector2 operator -( Vector2 a, Vector2 b ) { return new Vector2( a.x - b.x, a.y - b.y ); }
-		public static Vector2 operator -( Vector2 a ) { return new Vector2( -a.x, -a.y ); }
 		public static Vector2 operator *( Vector2 a, float d ) { return new Vector2( a.x * d, a.y * d ); }
-		public static Vector2 operator *( float d, Vector2 a ) { return new Vector2( a.x * d, a.y * d ); }
 		public static Vector2 operator /( Vector2 a, float d ) { return new Vector2( a.x / d, a.y / d ); }
 		public static bool operator ==( Vector2 lhs, Vector2 rhs ) { return ( lhs - rhs ).sqrMagnitude < 9.99999944E-11f; }
 		public static bool operator !=( Vector2 lhs, Vector2 rhs ) { return !( lhs == rhs ); }
@@ -67,6 +50,5 @@ namespace UnityEngine
 		}
 		public override int GetHashCode() { return x.GetHashCode() ^ ( y.GetHashCode() << 2 ); }
 		public override string ToString() { return string.Format( "({0:F1}, {1:F1})", x, y ); }
-		public string ToString( string format ) { return string.Format( "({0}, {1})", x.ToString( format ), y.ToString( format ) ); }
 	}
 }

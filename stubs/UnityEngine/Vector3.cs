@@ -11,38 +11,12 @@ namespace UnityEngine
 		public float z;
 
 		public Vector3( float x, float y, float z ) { this.x = x; this.y = y; this.z = z; }
-		public Vector3( float x, float y ) { this.x = x; this.y = y; z = 0f; }
-
-		public float this[int index]
-		{
-			get
-			{
-				switch( index )
-				{
-				case 0: return x;
-				case 1: return y;
-				case 2: return z;
-				default: throw new IndexOutOfRangeException( "Invalid Vector3 index!" );
-				}
-			}
-			set
-			{
-				switch( index )
-				{
-				case 0: x = value; break;
-				case 1: y = value; break;
-				case 2: z = value; break;
-				default: throw new IndexOutOfRangeException( "Invalid Vector3 index!" );
-				}
-			}
-		}
 
 		public static Vector3 zero { get { return new Vector3( 0f, 0f, 0f ); } }
 		public static Vector3 one { get { return new Vector3( 1f, 1f, 1f ); } }
 		public static Vector3 forward { get { return new Vector3( 0f, 0f, 1f ); } }
 		public static Vector3 up { get { return new Vector3( 0f, 1f, 0f ); } }
 		public static Vector3 down { get { return new Vector3( 0f, -1f, 0f ); } }
-		public static Vector3 left { get { return new Vector3( -1f, 0f, 0f ); } }
 		public static Vector3 right { get { return new Vector3( 1f, 0f, 0f ); } }
 
 		public float magnitude { get { return (float)Math.Sqrt( x * x + y * y + z * z ); } }
@@ -51,7 +25,6 @@ namespace UnityEngine
 
 		public void Set( float new_x, float new_y, float new_z ) { x = new_x; y = new_y; z = new_z; }
 		public void Normalize() { this = Normalize( this ); }
-		public void Scale( Vector3 scale ) { x *= scale.x; y *= scale.y; z *= scale.z; }
 
 		public static Vector3 Normalize( Vector3 value )
 		{
@@ -67,35 +40,8 @@ namespace UnityEngine
 		{
 			return new Vector3( lhs.y * rhs.z - lhs.z * rhs.y, lhs.z * rhs.x - lhs.x * rhs.z, lhs.x * rhs.y - lhs.y * rhs.x );
 		}
+
 		public static Vector3 Scale( Vector3 a, Vector3 b ) { return new Vector3( a.x * b.x, a.y * b.y, a.z * b.z ); }
-		public static Vector3 Lerp( Vector3 from, Vector3 to, float t )
-		{
-			t = Mathf.Clamp01( t );
-			return new Vector3( from.x + ( to.x - from.x ) * t, from.y + ( to.y - from.y ) * t, from.z + ( to.z - from.z ) * t );
-		}
-		public static Vector3 Slerp( Vector3 from, Vector3 to, float t )
-		{
-			t = Mathf.Clamp01( t );
-			float fm = from.magnitude, tm = to.magnitude;
-			if( fm < kEpsilon || tm < kEpsilon ) return Lerp( from, to, t );
-			float dot = Mathf.Clamp( Dot( from / fm, to / tm ), -1f, 1f );
-			float angle = (float)Math.Acos( dot ) * t;
-			Vector3 rel = Normalize( to / tm - from / fm * dot );
-			Vector3 dir = from / fm * (float)Math.Cos( angle ) + rel * (float)Math.Sin( angle );
-			return dir * ( fm + ( tm - fm ) * t );
-		}
-		public static Vector3 SmoothDamp( Vector3 current, Vector3 target, ref Vector3 currentVelocity, float smoothTime )
-		{
-			float vx = currentVelocity.x, vy = currentVelocity.y, vz = currentVelocity.z;
-			Vector3 r = new Vector3(
-				Mathf.SmoothDamp( current.x, target.x, ref vx, smoothTime ),
-				Mathf.SmoothDamp( current.y, target.y, ref vy, smoothTime ),
-				Mathf.SmoothDamp( current.z, target.z, ref vz, smoothTime ) );
-			currentVelocity = new Vector3( vx, vy, vz );
-			return r;
-		}
-		public static Vector3 Min( Vector3 a, Vector3 b ) { return new Vector3( Mathf.Min( a.x, b.x ), Mathf.Min( a.y, b.y ), Mathf.Min( a.z, b.z ) ); }
-		public static Vector3 Max( Vector3 a, Vector3 b ) { return new Vector3( Mathf.Max( a.x, b.x ), Mathf.Max( a.y, b.y ), Mathf.Max( a.z, b.z ) ); }
 
 		public static Vector3 operator +( Vector3 a, Vector3 b ) { return new Vector3( a.x + b.x, a.y + b.y, a.z + b.z ); }
 		public static Vector3 operator -( Vector3 a, Vector3 b ) { return new Vector3( a.x - b.x, a.y - b.y, a.z - b.z ); }
@@ -114,6 +60,5 @@ namespace UnityEngine
 		}
 		public override int GetHashCode() { return x.GetHashCode() ^ ( y.GetHashCode() << 2 ) ^ ( z.GetHashCode() >> 2 ); }
 		public override string ToString() { return string.Format( "({0:F1}, {1:F1}, {2:F1})", x, y, z ); }
-		public string ToString( string format ) { return string.Format( "({0}, {1}, {2})", x.ToString( format ), y.ToString( format ), z.ToString( format ) ); }
 	}
 }

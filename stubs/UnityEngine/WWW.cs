@@ -20,10 +20,6 @@ namespace UnityEngine
 
 		public WWW( string url ) : this( url, null, null ) { }
 
-		public WWW( string url, WWWForm form ) : this( url, form.data, form.headers ) { }
-
-		public WWW( string url, byte[] postData ) : this( url, postData, null ) { }
-
 		public WWW( string url, byte[] postData, Hashtable headers )
 		{
 			m_Url = url;
@@ -67,7 +63,6 @@ namespace UnityEngine
 			}
 		}
 
-		public string url { get { return m_Url; } }
 		public bool isDone { get { return m_Task.IsCompleted; } }
 		public float progress { get { return isDone ? 1f : 0f; } }
 		public string error { get { return isDone ? m_Error : null; } }
@@ -82,8 +77,6 @@ namespace UnityEngine
 		public static WWW LoadFromCacheOrDownload( string url, int version ) { return new WWW( url ); }
 
 		public static string EscapeURL( string s ) { return System.Web.HttpUtility.UrlEncode( s, Encoding.UTF8 ); }
-		public static string EscapeURL( string s, Encoding e ) { return System.Web.HttpUtility.UrlEncode( s, e ); }
 		public static string UnEscapeURL( string s ) { return System.Web.HttpUtility.UrlDecode( s, Encoding.UTF8 ); }
-		public static string UnEscapeURL( string s, Encoding e ) { return System.Web.HttpUtility.UrlDecode( s, e ); }
 	}
 }

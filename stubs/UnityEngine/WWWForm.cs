@@ -20,16 +20,6 @@ namespace UnityEngine
 
 		public void AddField( string fieldName, int i ) { AddField( fieldName, i.ToString() ); }
 
-		public Hashtable headers
-		{
-			get
-			{
-				Hashtable h = new Hashtable();
-				h["Content-Type"] = "application/x-www-form-urlencoded";
-				return h;
-			}
-		}
-
 		public byte[] data
 		{
 			get
