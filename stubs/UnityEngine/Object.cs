@@ -48,9 +48,8 @@ namespace UnityEngine
 		public static Object Instantiate( Object original ) { return EngineHost.Clone( original, null, null ); }
 		public static Object Instantiate( Object original, Vector3 position, Quaternion rotation ) { return EngineHost.Clone( original, position, rotation ); }
 
-		public static void Destroy( Object obj ) { Destroy( obj, 0f ); }
-		public static void Destroy( Object obj, float t ) { EngineHost.ScheduleDestroy( obj, t ); }
-		public static void DestroyObject( Object obj ) { Destroy( obj, 0f ); }
+		public static void Destroy( Object obj ) { EngineHost.ScheduleDestroy( obj, 0f ); }
+		public static void DestroyObject( Object obj ) { Destroy( obj ); }
 		public static void DestroyImmediate( Object obj ) { EngineHost.DestroyNow( obj ); }
 
 		public static void DontDestroyOnLoad( Object target )

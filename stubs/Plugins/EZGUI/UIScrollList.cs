@@ -328,11 +328,6 @@ public class UIScrollList : MonoBehaviour, IUIObject
 		isScrolling = false;
 	}
 
-	public void SetValueChangedDelegate(EZValueChangedDelegate del)
-	{
-		changeDelegate = del;
-	}
-
 	public void AddValueChangedDelegate(EZValueChangedDelegate del)
 	{
 		changeDelegate += del;
