@@ -7,5 +7,4 @@ public interface IUIListObject : IUIObject
 	SpriteText TextObj { get; }
 	void Unclip();
 	void SetList(UIScrollList list);
-	UIScrollList GetScrollList();
 }

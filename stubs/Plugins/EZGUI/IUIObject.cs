@@ -5,7 +5,6 @@ public interface IUIObject
 {
 	GameObject gameObject { get; }
 	Transform transform { get; }
-	bool controlIsEnabled { get; set; }
 	bool DropHandled { get; set; }
 	void CancelDrag();
 	void OnInput(ref POINTER_INFO ptr);

@@ -30,11 +30,6 @@ public class UIListItem : UIButton, IUIListObject
 		m_list = list;
 	}
 
-	public UIScrollList GetScrollList()
-	{
-		return m_list;
-	}
-
 	protected override void Clicked()
 	{
 		base.Clicked();
