@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: AudioListener, the ears of the scene (global volume kept, nothing heard).
+// Stand-in for the Unity engine: AudioListener, the ears of the scene (nothing heard).
 namespace UnityEngine
 {
 	public class AudioListener : Behaviour

@@ -16,7 +16,6 @@ namespace UnityEngine
 			public MonoBehaviour owner;
 			public string method;
 			public float time;
-			public float repeat;
 		}
 
 		class PendingDestroy
@@ -90,7 +89,6 @@ namespace UnityEngine
 			Time.s_DeltaTime = 0f;
 			Time.s_FixedTime = 0f;
 			Time.s_FrameCount = 0;
-			Time.s_TimeScale = 1f;
 			s_LastFrame = Time.realtimeSinceStartup;
 			PlayerPrefs.Reload();
 		}
@@ -104,7 +102,7 @@ namespace UnityEngine
 			double now = Time.realtimeSinceStartup;
 			float unscaled = Time.s_FrameCount == 0 ? 0f : (float)Math.Min( now - s_LastFrame, Time.s_MaximumDeltaTime );
 			s_LastFrame = now;
-			Time.s_DeltaTime = unscaled * Time.s_TimeScale;
+			Time.s_DeltaTime = unscaled;
 			Time.s_Time += Time.s_DeltaTime;
 
 			Input.s_KeysDown.Clear();
@@ -488,13 +486,12 @@ namespace UnityEngine
 
 		// --- Invoke ---
 
-		internal static void ScheduleInvoke( MonoBehaviour owner, string method, float time, float repeat )
+		internal static void ScheduleInvoke( MonoBehaviour owner, string method, float time )
 		{
 			Invocation inv = new Invocation();
 			inv.owner = owner;
 			inv.method = method;
 			inv.time = Time.s_Time + time;
-			inv.repeat = repeat;
 			s_Invokes.Add( inv );
 		}
 
@@ -510,8 +507,7 @@ namespace UnityEngine
 				if( inv.time > Time.s_Time || !s_Invokes.Contains( inv ) ) continue;
 				if( inv.owner.m_Destroyed ) { s_Invokes.Remove( inv ); continue; }
 				if( !inv.owner.gameObject.activeInHierarchy ) continue;
-				if( inv.repeat > 0f ) inv.time += inv.repeat;
-				else s_Invokes.Remove( inv );
+				s_Invokes.Remove( inv );
 				Call( inv.owner, inv.method );
 			}
 		}

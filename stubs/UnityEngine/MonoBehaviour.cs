@@ -21,7 +21,7 @@ namespace UnityEngine
 
 		public void StopCoroutine( string methodName ) { EngineHost.StopCoroutines( this, methodName, null ); }
 
-		public void Invoke( string methodName, float time ) { EngineHost.ScheduleInvoke( this, methodName, time, -1f ); }
+		public void Invoke( string methodName, float time ) { EngineHost.ScheduleInvoke( this, methodName, time ); }
 
 		public static void print( object message ) { System.Console.WriteLine( message ); }
 	}

@@ -6,7 +6,6 @@ namespace UnityEngine
 		internal static float s_Time;
 		internal static float s_DeltaTime;
 		internal static int s_FrameCount;
-		internal static float s_TimeScale = 1f;
 		internal static float s_FixedTime;
 		internal static System.Diagnostics.Stopwatch s_Clock = System.Diagnostics.Stopwatch.StartNew();
 
