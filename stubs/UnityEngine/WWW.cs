@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine: WWW, a real HTTP request through .NET (file:// read from disk),
 // done in the background; a coroutine that yields it resumes once it is done.
 using System;
-using System.Collections;
 using System.IO;
 using System.Net.Http;
 using System.Text;
@@ -18,15 +17,13 @@ namespace UnityEngine
 		byte[] m_Bytes;
 		string m_Error;
 
-		public WWW( string url ) : this( url, null, null ) { }
-
-		public WWW( string url, byte[] postData, Hashtable headers )
+		public WWW( string url )
 		{
 			m_Url = url;
-			m_Task = Task.Run( () => Fetch( postData, headers ) );
+			m_Task = Task.Run( () => Fetch() );
 		}
 
-		void Fetch( byte[] postData, Hashtable headers )
+		void Fetch()
 		{
 			try
 			{
@@ -35,20 +32,7 @@ namespace UnityEngine
 					m_Bytes = File.ReadAllBytes( new Uri( m_Url ).LocalPath );
 					return;
 				}
-				HttpRequestMessage request = new HttpRequestMessage( postData != null ? HttpMethod.Post : HttpMethod.Get, m_Url );
-				if( postData != null ) request.Content = new ByteArrayContent( postData );
-				if( headers != null )
-				{
-					foreach( DictionaryEntry h in headers )
-					{
-						string key = h.Key.ToString(), value = h.Value.ToString();
-						if( !request.Headers.TryAddWithoutValidation( key, value ) && request.Content != null )
-						{
-							request.Content.Headers.Remove( key );
-							request.Content.Headers.TryAddWithoutValidation( key, value );
-						}
-					}
-				}
+				HttpRequestMessage request = new HttpRequestMessage( HttpMethod.Get, m_Url );
 				using( HttpResponseMessage response = s_Client.SendAsync( request ).GetAwaiter().GetResult() )
 				{
 					m_Bytes = response.Content.ReadAsByteArrayAsync().GetAwaiter().GetResult();
