@@ -10,7 +10,6 @@ namespace UnityEngine
 		internal bool m_Started;
 		internal bool m_OnEnableSent;
 
-
 		public Coroutine StartCoroutine( IEnumerator routine ) { return EngineHost.StartCoroutine( this, routine, null ); }
 		public Coroutine StartCoroutine( string methodName ) { return StartCoroutine( methodName, null ); }
 		public Coroutine StartCoroutine( string methodName, object value )
@@ -21,10 +20,8 @@ namespace UnityEngine
 		}
 
 		public void StopCoroutine( string methodName ) { EngineHost.StopCoroutines( this, methodName, null ); }
-		public void StopCoroutine( IEnumerator routine ) { EngineHost.StopCoroutines( this, null, routine ); }
 
-		public void Invoke( string methodName, float time ) { EngineHost.ScheduleInvoke( this, methodName, time, -1f ); }
-		public void InvokeRepeating( string methodName, float time, float repeatRate ) { EngineHost.ScheduleInvoke( this, methodName, time, repeatRate ); }
+		public void Invoke( string methodName, float time ) { EngineHost.ScheduleInvoke( this, methodName, time ); }
 
 		public static void print( object message ) { System.Console.WriteLine( message ); }
 	}

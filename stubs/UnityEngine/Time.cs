@@ -6,20 +6,13 @@ namespace UnityEngine
 		internal static float s_Time;
 		internal static float s_DeltaTime;
 		internal static int s_FrameCount;
-		internal static float s_TimeScale = 1f;
 		internal static float s_FixedTime;
 		internal static System.Diagnostics.Stopwatch s_Clock = System.Diagnostics.Stopwatch.StartNew();
 
 		public static float time { get { return s_Time; } }
 		public static float deltaTime { get { return s_DeltaTime; } }
 		public static float realtimeSinceStartup { get { return (float)s_Clock.Elapsed.TotalSeconds; } }
-		public static int frameCount { get { return s_FrameCount; } }
 		internal const float s_FixedDeltaTime = 0.02f;
 		internal const float s_MaximumDeltaTime = 0.333333343f;
-		public static float timeScale
-		{
-			get { return s_TimeScale; }
-			set { s_TimeScale = value; }
-		}
 	}
 }

@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine: WWW, a real HTTP request through .NET (file:// read from disk),
 // done in the background; a coroutine that yields it resumes once it is done.
 using System;
-using System.Collections;
 using System.IO;
 using System.Net.Http;
 using System.Text;
@@ -18,19 +17,13 @@ namespace UnityEngine
 		byte[] m_Bytes;
 		string m_Error;
 
-		public WWW( string url ) : this( url, null, null ) { }
-
-		public WWW( string url, WWWForm form ) : this( url, form.data, form.headers ) { }
-
-		public WWW( string url, byte[] postData ) : this( url, postData, null ) { }
-
-		public WWW( string url, byte[] postData, Hashtable headers )
+		public WWW( string url )
 		{
 			m_Url = url;
-			m_Task = Task.Run( () => Fetch( postData, headers ) );
+			m_Task = Task.Run( () => Fetch() );
 		}
 
-		void Fetch( byte[] postData, Hashtable headers )
+		void Fetch()
 		{
 			try
 			{
@@ -39,20 +32,7 @@ namespace UnityEngine
 					m_Bytes = File.ReadAllBytes( new Uri( m_Url ).LocalPath );
 					return;
 				}
-				HttpRequestMessage request = new HttpRequestMessage( postData != null ? HttpMethod.Post : HttpMethod.Get, m_Url );
-				if( postData != null ) request.Content = new ByteArrayContent( postData );
-				if( headers != null )
-				{
-					foreach( DictionaryEntry h in headers )
-					{
-						string key = h.Key.ToString(), value = h.Value.ToString();
-						if( !request.Headers.TryAddWithoutValidation( key, value ) && request.Content != null )
-						{
-							request.Content.Headers.Remove( key );
-							request.Content.Headers.TryAddWithoutValidation( key, value );
-						}
-					}
-				}
+				HttpRequestMessage request = new HttpRequestMessage( HttpMethod.Get, m_Url );
 				using( HttpResponseMessage response = s_Client.SendAsync( request ).GetAwaiter().GetResult() )
 				{
 					m_Bytes = response.Content.ReadAsByteArrayAsync().GetAwaiter().GetResult();
@@ -67,7 +47,6 @@ namespace UnityEngine
 			}
 		}
 
-		public string url { get { return m_Url; } }
 		public bool isDone { get { return m_Task.IsCompleted; } }
 		public float progress { get { return isDone ? 1f : 0f; } }
 		public string error { get { return isDone ? m_Error : null; } }
@@ -82,8 +61,6 @@ namespace UnityEngine
 		public static WWW LoadFromCacheOrDownload( string url, int version ) { return new WWW( url ); }
 
 		public static string EscapeURL( string s ) { return System.Web.HttpUtility.UrlEncode( s, Encoding.UTF8 ); }
-		public static string EscapeURL( string s, Encoding e ) { return System.Web.HttpUtility.UrlEncode( s, e ); }
 		public static string UnEscapeURL( string s ) { return System.Web.HttpUtility.UrlDecode( s, Encoding.UTF8 ); }
-		public static string UnEscapeURL( string s, Encoding e ) { return System.Web.HttpUtility.UrlDecode( s, e ); }
 	}
 }
