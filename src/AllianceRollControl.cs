@@ -48,7 +48,7 @@ public class AllianceRollControl : MonoBehaviour {
 	
 	protected IEnumerator goNext()
 	{
-		if (AppGlobal.EpilogueSeqOrigin == AppGlobal.EPILOGUE_SEQ_ORIGIN.LOGIN) {
+		if (AppGlobal.EpilogueSeqOrigin == AppGlobal.SceneID.CITY) {
 			CNetworkPrefetch.instance.Prefetch("City");
 		} else {
 			CNetworkPrefetch.instance.Prefetch("ProfileHistory");
@@ -57,7 +57,7 @@ public class AllianceRollControl : MonoBehaviour {
 		FadeManager.BlackOut();
 		yield return new WaitForSeconds(0.2f);
 
-		if (AppGlobal.EpilogueSeqOrigin == AppGlobal.EPILOGUE_SEQ_ORIGIN.LOGIN) {
+		if (AppGlobal.EpilogueSeqOrigin == AppGlobal.SceneID.CITY) {
 			SceneTransitionScript.LoadLevel("City");
 		} else {
 			SceneTransitionScript.LoadLevel("ProfileHistory");
