@@ -2,6 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
+using TrialModelParam = ActUserGlobal.TrialModelParam;
 
 /// <summary>
 /// アイテム装備アプリケーション

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 
 using UnityEngine;
 
+using TrialModelParam = ActUserGlobal.TrialModelParam;
 
 namespace StatusNS
 {

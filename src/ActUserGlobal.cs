@@ -1,0 +1,12 @@
+/// <summary>
+/// ユーザー情報
+/// </summary>
+public class ActUserGlobal
+{
+	/// <summary>
+	/// 試着モデルのパラメータ
+	/// </summary>
+	public class TrialModelParam
+	{
+	}
+}
