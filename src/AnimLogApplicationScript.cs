@@ -189,7 +189,7 @@ public class AnimLogApplicationScript : MonoBehaviour
 
 	bool IsArenaMode()
 	{
-		if( m_Mode == AppGlobal.ArenaTransition.None ) return false;
+		if( m_Mode == AppGlobal.ArenaTransition.Normal ) return false;
 		else													 return true;
 	}
 
@@ -343,7 +343,7 @@ public class AnimLogApplicationScript : MonoBehaviour
 		 ***********************************************************/
 		m_Mode = AppGlobal.GetArenaTransition();
 		
-		if( m_Mode != AppGlobal.ArenaTransition.None )
+		if( m_Mode != AppGlobal.ArenaTransition.Normal )
 		{
 			m_BtnsNormal.SetActive( false );
 			m_BtnsArena.SetActive( true );

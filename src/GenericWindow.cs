@@ -386,6 +386,5 @@ public class GenericWindow : NinePartsWindow
 		BUTTON_CANCEL,		// 「 CANCEL(ボタン) 」の場合
 		BUTTON_CLOSE,		// 「 CLOSE(ボタン) 」の場合
 		OPEN,
-		ANCHOER_RIGHTBOTTOM,
 	}
 }

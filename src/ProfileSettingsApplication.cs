@@ -278,7 +278,7 @@ public class ProfileSettingsApplication : MonoBehaviour
 			window = baseObject.GetComponent<PoleGenericWindowScript>();
 			
 			// Waits frame by frame until the window leaves RUNNING.
-			while (window.Status == PoleGenericWindowScript.STATUS.NONE)
+			while (window.Status == PoleGenericWindowScript.STATUS.RUNNING)
 			{
 				yield return null;
 			}

@@ -1108,7 +1108,7 @@ public class UnitEditLayoutViewMAScript : UnitEditLayoutBase
 				comp.Init(this.m_MonsterCardPageIndex + 1, this.m_MonsterCardPageNum);
 				while (true) 
 				{
-					if (comp.Status != PresentInputPageWindowScript.STATUS.NONE) {
+					if (comp.Status != PresentInputPageWindowScript.STATUS.READY) {
 						break;
 					}
 					yield return null;
@@ -1119,7 +1119,7 @@ public class UnitEditLayoutViewMAScript : UnitEditLayoutBase
 				switch(status){
 					case PresentInputPageWindowScript.STATUS.CANCEL:
 						break;
-					case PresentInputPageWindowScript.STATUS.OK:
+					case PresentInputPageWindowScript.STATUS.CONFIRM:
 						this.AccessMonsterAwakePresentList(tmpPage);
 						break;
 					case PresentInputPageWindowScript.STATUS.CLOSE:

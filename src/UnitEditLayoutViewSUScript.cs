@@ -1301,9 +1301,9 @@ public class UnitEditLayoutViewSUScript : UnitEditLayoutBase
 			{
 				script.Init(m_MonsterCardPageIndex + 1,m_MonsterCardPageNum);
 				
-				// Waits one frame at a time until the page window leaves NONE. Any result
+				// Waits one frame at a time until the page window leaves PROCESSING. Any result
 				// other than cancel or close requests the entered page.
-				while(script.Status == PresentInputPageWindowScript.STATUS.NONE)
+				while(script.Status == PresentInputPageWindowScript.STATUS.PROCESSING)
 				{
 					yield return null;
 				}
