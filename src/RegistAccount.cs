@@ -54,7 +54,7 @@ public class RegistAccount
     }
 
     /// <summary>
-    /// On success only user_id is read; on failure CheckResultCode has already filled resp.
+    /// On success user_id, sim_fqdn, act_fqdn, act_port and serial_id are read; on failure CheckResultCode has already filled resp.
     /// </summary>
     public static void Parse(string jstr, RegistAccountResponse resp)
     {
@@ -71,6 +71,18 @@ public class RegistAccount
             // user_id
             cur_prs_key = "user_id";
             resp.m_data.user_id = Convert.ToInt32(dic[cur_prs_key]);
+            // sim_fqdn
+            cur_prs_key = "sim_fqdn";
+            resp.m_data.sim_fqdn = Convert.ToString(dic[cur_prs_key]);
+            // act_fqdn
+            cur_prs_key = "act_fqdn";
+            resp.m_data.act_fqdn = Convert.ToString(dic[cur_prs_key]);
+            // act_port
+            cur_prs_key = "act_port";
+            resp.m_data.act_port = Convert.ToString(dic[cur_prs_key]);
+            // serial_id
+            cur_prs_key = "serial_id";
+            resp.m_data.serial_id = Convert.ToString(dic[cur_prs_key]);
         }
         catch (Exception e)
         {

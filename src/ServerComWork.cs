@@ -354,7 +354,7 @@ public class ServerComWork
 		}
 		public MLTable.Language GetLanguage() 
 		{ 
-			return (MLTable.Language)PlayerPrefs.GetInt( m_keyLanguage, m_language ); 
+			return (MLTable.Language)PlayerPrefs.GetInt( m_keyLanguage, AppGlobal.GetSystem2GameDefLanguage() ); 
 		}
 		public void SetLanguage( MLTable.Language lng )
 		{

@@ -5,7 +5,7 @@ public class SystemTests
 {
 	// The global prefab ("System/Prefab/GlobalScript") is not written, so the tests put its managers
 	// on one object the way the prefab holds them: kept across levels, tagged GlobalScript.
-	static GameObject Globals()
+	internal static GameObject Globals()
 	{
 		EngineHost.Reset();
 		GameObject go = new GameObject( "GlobalScript" );
