@@ -247,7 +247,7 @@ public class CityBuild : MonoBehaviour {
 				}
 				
 				if(build_enable){
-					build_enable = AppGlobal.IsBuildEnoughResources(type.id, 1);	// 建てれるか判定する
+					build_enable = AppGlobal.IsBuildEnoughResources(type.id);	// 建てれるか判定する
 				}
 				
 				// The arrow goes to the tutorial's target facility only if it has not been built

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 #if OVERWRITE_UNITY_DEBUG
+using Debug = FriendlyConsole;
 #endif
 
 public class SkitDeveloperScript : MonoBehaviour

@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 #if OVERWRITE_UNITY_DEBUG
+using Debug = FriendlyConsole;
 #endif
 
 public class SkitMessageWindowScript : MonoBehaviour

@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 #if OVERWRITE_UNITY_DEBUG
+using Debug = FriendlyConsole;
 #endif
 
 public class SkitParser

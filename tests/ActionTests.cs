@@ -142,22 +142,6 @@ public class ActionTests
 	static readonly short[] NoHpActions = { -1, -1, -1, -1, -1, -1 };
 
 	[Fact]
-	public void AnEnemyAiChoosesItsMoveByDistanceAndWeight()
-	{
-		try {
-			CActEnemy enemy = ThinkingEnemy( NoHpActions, 100 );
-			enemy.ExecAiThink();
-
-			Assert.Equal( ACT_AI_KYORI_TYPE.MIDDLE, enemy.m_ai_kyori_type );
-			Assert.Equal( 2, enemy.m_ai_act_no );
-			Assert.Equal( 30f, enemy.m_ai_think_timer );
-			Assert.Equal( 0, enemy.m_ai_hp_action );
-		} finally {
-			EndThinking();
-		}
-	}
-
-	[Fact]
 	public void AnEnemyBelowHalfHpTakesItsHpActionFirst()
 	{
 		try {

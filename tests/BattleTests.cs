@@ -5,13 +5,6 @@ using Xunit;
 
 public class BattleTests
 {
-	// Fills the text table the way a loaded language table would.
-	class Texts : MLTable
-	{
-		public static void Set( ushort id, string text ) { m_table[ id ] = text; }
-		public static void Reset() { m_table.Clear(); }
-	}
-
 	static SIM_ReportBattleDetail Detail( string script, string result )
 	{
 		SIM_ReportBattleDetail detail = new SIM_ReportBattleDetail();
@@ -24,13 +17,16 @@ public class BattleTests
 		return detail;
 	}
 
-	static void Start()
+	// The texts are the lines of the English table, which the game loads.
+	static void Start( params string[] texts )
 	{
 		EngineHost.Reset();
 		new GameObject( "AppGlobal" ).AddComponent<AppGlobal>();
+		new GameObject( "GlobalScript" ).AddComponent<ResourceManager>();
 		ReportContextScript.Current = null;
 		ReportContextScript.m_Detail = null;
-		Texts.Reset();
+		TextTests.WriteTable( MLTable.Language.English, texts );
+		MLTable.LoadTable( MLTable.Language.English );
 	}
 
 	// Answers each request with the reply named by its file name, on this machine, and points the
@@ -42,9 +38,9 @@ public class BattleTests
 		return server;
 	}
 
-	static ShopNetAccessScript Net()
+	static ShopNetAccessScript Net( params string[] texts )
 	{
-		Start();
+		Start( texts );
 		CommonPrefetch.Reset();
 		ShopNetAccessScript net = LocalServer.StartAccess().AddComponent<ShopNetAccessScript>();
 		EngineHost.Run( 1 );
@@ -70,11 +66,7 @@ public class BattleTests
 	[Fact]
 	public void BattleReportTextIsParsedAndAShortLineSkipped()
 	{
-		Start();
-		Texts.Set( 3294, "Battle begins" );
-		Texts.Set( 3255, "[COMMANDER_01] orders [COMMAND_01]" );
-		Texts.Set( 3287, "[MONSTER_01] falls" );
-		Texts.Set( 3297, "Turn [VALUE_01]" );
+		Start( "3294\tBattle begins", "3255\t[COMMANDER_01] orders [COMMAND_01]", "3287\t[MONSTER_01] falls", "3297\tTurn [VALUE_01]" );
 
 		List<ReportParseBattle.ParseResult> lines = new ReportParseBattle.Parser().Parse( Detail(
 			"TURN 0 0\nC-SKL 1 1 7\nM-KILL 5 1\nM-KILL 5 1 2\nTURN 0 2\n", "" ) );
@@ -94,9 +86,7 @@ public class BattleTests
 	[Fact]
 	public void AnimationLogIsParsedIntoCuts()
 	{
-		Start();
-		Texts.Set( 3287, "[MONSTER_01] falls" );
-		Texts.Set( 3296, "Spoils" );
+		Start( "3287\t[MONSTER_01] falls", "3296\tSpoils" );
 		AnimLog.Script.Scene scene = new AnimLog.Script.Scene();
 
 		Assert.True( new AnimLog.Parser().Parse( Detail( "M-SMN 5 0 1\nM-KILL 7 1\nM-KILL 7 1 8\nBTL_END 0\n", "STRING won\n" ), scene ) );
@@ -190,12 +180,7 @@ public class BattleTests
 	[Fact]
 	public void RaidEnemyInfoIsRead()
 	{
-		ShopNetAccessScript net = Net();
-		Texts.Set( 1239, "Lv [Lv_01]" );
-		Texts.Set( 2074, "HP [VALUE_01]/[VALUE_02]" );
-		Texts.Set( 2090, "Alliance target" );
-		Texts.Set( 2092, "Yours [VALUE_01]" );
-		Texts.Set( 2093, "All [VALUE_01]" );
+		ShopNetAccessScript net = Net( "1239\tLv [Lv_01]", "2074\tHP [VALUE_01]/[VALUE_02]", "2090\tAlliance target", "2092\tYours [VALUE_01]", "2093\tAll [VALUE_01]" );
 		using( LocalServer server = Serve( new Dictionary<string, string> {
 			{ "RaidArenaDuelList.do", "{\"res_code\":0,\"is_regist\":1,\"reload_tm\":0,\"page\":1,\"page_max\":1,\"remain\":2,\"cp\":0,\"cp_cost\":5,"
 				+ "\"cp_remain\":0,\"raid_point\":0,\"raid_point_total\":0,\"recover_tm\":\"\",\"server_tm\":0,\"raid_monsters\":[{\"uniq_id\":900,"
@@ -364,10 +349,7 @@ public class BattleTests
 	[Fact]
 	public void SkillBuffOfAnUnknownKindShowsNothing()
 	{
-		Start();
-		Texts.Set( 3390, "power" );
-		Texts.Set( 3412, "[MONSTER_01] [KIND_01] [VALUE_01]" );
-		Texts.Set( 3418, "[VALUE_01]%" );
+		Start( "3390\tpower", "3412\t[MONSTER_01] [KIND_01] [VALUE_01]", "3418\t[VALUE_01]%" );
 		AnimLog.Script.Scene scene = new AnimLog.Script.Scene();
 
 		Assert.True( new AnimLog.Parser().Parse( Detail( "M-SKL-BUFF 5 1 2 1 2 25\nM-SKL-BUFF 5 1 2 12 2 0\n", "" ), scene ) );

@@ -218,8 +218,8 @@ public class HomeTests
 		web.SetActive( false );
 		control.m_webView = web.AddComponent<WebViewObject>();
 		System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
-		// The page view is native; a closed one stands in for it.
-		typeof( WebViewObject ).GetField( "m_webView", flags ).SetValue( control.m_webView, new ClosedWebView() );
+		// The page view is native; the game's dummy stands in for it.
+		typeof( WebViewObject ).GetField( "m_webView", flags ).SetValue( control.m_webView, new WebViewDummy() );
 		System.Reflection.FieldInfo state = typeof( TitleControl ).GetField( "m_state", flags );
 
 		string[] got = ServeOnce( "{\"res_code\":0,\"sim_fqdn\":\"sim.local\",\"act_fqdn\":\"act.local\",\"act_port\":\"9100\","
@@ -289,26 +289,20 @@ public class HomeTests
 		Assert.Null( resp.m_data.array[1].monster );
 	}
 
-	// A native page view that shows nothing (the title's web view is native).
-	class ClosedWebView : WebView
+	[Fact]
+	public void AStatusRequestBlocksInputUntilItsReply()
 	{
-		protected override bool create( string gameObjectName ) { return true; }
-		public override void _Destroy() {}
-		public override void SetMargins( float left, float top, float right, float bottom ) {}
-		public override void SetRect( float xx, float yy, float width, float height ) {}
-		public override void Show() {}
-		public override void Hide() {}
-		public override bool IsShow() { return false; }
-		public override void LoadURL( string url ) {}
-		public override void StopLoading() {}
-		public override void AddCookieDictionary( string value, string key ) {}
-		public override void LoadURLWithCookie( string url ) {}
-		public override void AddTargetDictionary( string key, string value ) {}
-		public override void LoadHTMLString( string htmlstring, string baseURL ) {}
-		public override void RunJavaScript( string js ) {}
-		public override void FadeIn( float time ) {}
-		public override void FadeOut( float time ) {}
-		public override void CallUpdate() {}
-		public override void CallOnGUI() {}
+		EngineHost.Reset();
+		StatusNetAccessScript net = new GameObject( "StatusNet" ).AddComponent<StatusNetAccessScript>();
+		GameObject block = net.transform.Find( "Block Input" ).gameObject;
+		Assert.False( block.activeSelf );
+		StatusNS.CNetSkillItemSetExecRequest request = new StatusNS.CNetSkillItemSetExecRequest();
+		request.Set( 1, 1, 77 );
+		bool blocked = false;
+		string[] got = ServeOnce( "{\"res_code\":0}", () => { net.StartCoroutine( net.Access( request ) ); blocked = block.activeSelf; }, () => !block.activeSelf );
+		Assert.True( blocked );
+		Assert.False( block.activeSelf );
+		Assert.Equal( "/sim/ActplaySkillSetExec.do", got[0] );
+		Assert.StartsWith( "skill_1_type=1&skill_1_id=77", got[1] );
 	}
 }

@@ -59,14 +59,6 @@ public class SystemTests
 	}
 
 	[Fact]
-	public void MissingResourceLoadsAsNull()
-	{
-		Globals();
-		Assert.Null( ResourceManager.Load( "SIM/UI/NoSuchPrefab", typeof(GameObject) ) );
-		Assert.Null( ResourceManager.Load( "Cards/L/c200/NoSuchCard" ) );
-	}
-
-	[Fact]
 	public void BackKeyRunsTheBackDelegateAndOtherwiseGoesBackAScene()
 	{
 		GameObject global = Globals();

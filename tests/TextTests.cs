@@ -1,3 +1,4 @@
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -6,6 +7,13 @@ public class TextTests
 	class Bookmark : BookmarkInput
 	{
 		public string Lay( string text ) { return ProcessText( text ); }
+	}
+
+	// Writes a language table where the engine stand-in's Resources.Load reads "MLTable/<language>".
+	internal static void WriteTable( MLTable.Language lang, params string[] lines )
+	{
+		Directory.CreateDirectory( "Resources/MLTable" );
+		File.WriteAllLines( "Resources/MLTable/" + lang + ".txt", lines );
 	}
 
 	[Fact]
@@ -17,16 +25,11 @@ public class TextTests
 		MLTable.Clear();
 		Assert.Equal( MLTable.Language.Korean, MLTable.GetLanguage() );
 
+		WriteTable( MLTable.Language.Japanese, "1239\tLv [Lv_01]" );
 		MultiLanguageTableLoader.LoadLanguage( MLTable.Language.Japanese );
 		Assert.Equal( MLTable.Language.Japanese, MLTable.GetLanguage() );
-		// No table asset is written: every id reads as an empty string.
-		Assert.Equal( string.Empty, MLTable.GetString( (ushort)eMLTable.Id_Word_1239 ) );
-	}
-
-	[Fact]
-	public void IdTheTableLacksReadsEmpty()
-	{
-		MLTable.Clear();
+		Assert.Equal( "Lv [Lv_01]", MLTable.GetString( (ushort)eMLTable.Id_Word_1239 ) );
+		// An id the table lacks, or a name that is no symbol, reads as an empty string.
 		Assert.Equal( string.Empty, MLTable.GetString( ML.String.REPORT_TITLE_ALL ) );
 		Assert.Equal( string.Empty, MLTableForSprite.Translate( "BUTTON_TRADE" ) );
 	}

@@ -24,8 +24,9 @@ public class ControlBase : AutoSpriteBase, IUIObject
 	protected EZValueChangedDelegate changeDelegate;
 	protected EZInputDelegate inputDelegate;
 
-	protected virtual void Awake()
+	protected override void Awake()
 	{
+		base.Awake();
 		if (dragDropHelper == null)
 			dragDropHelper = new EZDragDropHelper();
 		dragDropHelper.Host = this;

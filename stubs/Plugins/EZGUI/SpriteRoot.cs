@@ -1,4 +1,4 @@
-// Stand-in for the EZ GUI plugin: the base of every sprite; keeps size, colour, anchor, UVs and clipping. Nothing is drawn.
+// Stand-in for the EZ GUI plugin: the base of every sprite; gives it its MeshRenderer, keeps size, colour, anchor, UVs and clipping. Nothing is drawn.
 using UnityEngine;
 
 public class SpriteRoot : MonoBehaviour
@@ -32,6 +32,13 @@ public class SpriteRoot : MonoBehaviour
 	protected Vector2 m_lowerLeftPixel;
 	protected Vector2 m_pixelDimensions;
 	protected Material m_material;
+
+	// Each sprite is a mesh and carries its MeshRenderer.
+	protected virtual void Awake()
+	{
+		if (GetComponent<MeshRenderer>() == null)
+			gameObject.AddComponent<MeshRenderer>();
+	}
 
 	public Color Color
 	{

@@ -1,4 +1,4 @@
-// Stand-in for the FriendlyConsole on-screen log console, which SkitNetwork names as its Debug:
+// Stand-in for the FriendlyConsole on-screen log console, which SkitNetwork and SkitParser name as their Debug:
 // this player has no screen, so a message is shown nowhere.
 public static class FriendlyConsole
 {
