@@ -155,7 +155,7 @@ public class RaidExecFlowImpScript : RaidExecFlowScript
 		// earlier battle is not shown with this report.
 		ReportContextScript.m_Detail = null; // キャッシュクリア
 		ReportContextScript.Current = this.m_NetBattle.ResponseData.data.report;
-		ReportContextScript.Type = ReportNS.CNetUserListRequest.RAID;
+		ReportContextScript.Type = ReportContextScript.TYPE.RAID;
 		ReportContextScript.Page = 1;
 		// Must come after the report context is filled, since Completion may call the delegate and
 		// destroy this object.

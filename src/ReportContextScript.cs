@@ -14,6 +14,12 @@ public static class ReportContextScript {
 	public static bool m_HasDebris = false;
 	// tutorial_mode of the report list that opens the tutorial window
 	public const int REPORT_TUTORIAL = 1;
+	// レポートタイプ (Type)
+	public static class TYPE
+	{
+		public const int TRIAL = 8;		// 試験場
+		public const int RAID = 19;		// アリーナ討伐戦
+	}
 
 	public static void SetAllianceMode(bool mode)
 	{

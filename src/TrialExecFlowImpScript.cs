@@ -149,7 +149,7 @@ public class TrialExecFlowImpScript : TrialExecFlowScript
 		// Clears the cached detail before switching Current to the new report.
 		ReportContextScript.m_Detail = null; // キャッシュクリア
 		ReportContextScript.Current = this.m_NetBattle.ResponseData.data.report;
-		ReportContextScript.Type = ReportNS.CNetUserListRequest.TRIAL;
+		ReportContextScript.Type = ReportContextScript.TYPE.TRIAL;
 		ReportContextScript.Page = 1;
 		Completion( RESULT.DONE );
 

@@ -380,4 +380,39 @@ public class BattleTests
 		Assert.Single( shown );
 		Assert.EndsWith( "power 2.5%", shown[0] );
 	}
+
+	[Fact]
+	public void RaidAndTrialReportDetailsAreAskedOfTheirOwnApis()
+	{
+		ShopNetAccessScript net = Net();
+		const string DETAIL = "{\"res_code\":0,\"result\":\"\",\"battle_script\":\"\"}";
+		using( LocalServer server = Serve( new Dictionary<string, string> {
+			{ "ArenaUnitEntry.do", "{\"res_code\":0}" },
+			{ "RaidArenaBattle.do", "{\"res_code\":0,\"report\":" + ReportJson( 41, 19, 0 ) + "}" },
+			{ "ExamArenaBattle.do", "{\"res_code\":0,\"report\":" + ReportJson( 42, 8, 1 ) + "}" },
+			{ "RaidArenaReportBattleDetail.do", DETAIL },
+			{ "ExamArenaReportBattleDetail.do", DETAIL } } ) )
+		{
+			RaidExecFlowImpScript raid = new GameObject( "RaidFlow" ).AddComponent<RaidExecFlowImpScript>();
+			raid.m_NetAccess = net;
+			raid.Begin( new SIM_ArenaRaidList(), 900, 3, 2 );
+			RunFlow( raid, "FlowRaidExec", false );
+			LocalServer.RunUntil( () => raid.GetResult() != RaidExecFlowScript.RESULT.NONE );
+			// As the raid and trial lists do on a finished battle, before they load the battle log.
+			CNetworkPrefetch.instance.Prefetch( "AnimationLog" );
+			LocalServer.RunUntil( () => CommonPrefetch.Mode != CommonPrefetch.EXEC_MODE.BUSY );
+			CommonPrefetch.Reset();
+
+			TrialExecFlowImpScript trial = new GameObject( "TrialFlow" ).AddComponent<TrialExecFlowImpScript>();
+			trial.m_NetAccess = net;
+			trial.Begin( new SIM_ArenaExamList(), 8, 3, 2 );
+			RunFlow( trial, "FlowTrialExec", false );
+			LocalServer.RunUntil( () => trial.GetResult() != TrialExecFlowScript.RESULT.NONE );
+			CNetworkPrefetch.instance.Prefetch( "AnimationLog" );
+			LocalServer.RunUntil( () => CommonPrefetch.Mode != CommonPrefetch.EXEC_MODE.BUSY );
+
+			Assert.Equal( new[] { "/sv/ArenaUnitEntry.do", "/sv/RaidArenaBattle.do", "/sv/RaidArenaReportBattleDetail.do",
+				"/sv/ArenaUnitEntry.do", "/sv/ExamArenaBattle.do", "/sv/ExamArenaReportBattleDetail.do" }, server.Paths.ToArray() );
+		}
+	}
 }

@@ -32,9 +32,9 @@ namespace ReportNS
 		public const int NORMAL_OTHERS = 4;
 		public const int ARENA_DUEL = 5;
 		public const int DUEL = 6;
-		public const int RAID = 7;
-		public const int DEBRIS_RAID = 8;
-		public const int TRIAL = 9;
+		public const int RAID = ReportContextScript.TYPE.RAID;
+		public const int DEBRIS_RAID = 14;
+		public const int TRIAL = ReportContextScript.TYPE.TRIAL;
 		// 名前・座標検索フィルタの種類
 		public const int TYPE_NONE = 0;
 		public const int TYPE_ATTACK = 1;
