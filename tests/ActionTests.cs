@@ -255,6 +255,98 @@ public class ActionTests
 		}
 	}
 
+	// The regulation reply for a room of one: player 0 with every number the action game reads
+	// set to 1, no enemies and no treasures.
+	static string Regulation()
+	{
+		StringBuilder player = new StringBuilder( "{\"player_no\":0,\"job\":1,\"user_name\":\"Alba\"" );
+		foreach( string n in new[] { "base", "1", "2", "3", "4", "5", "6" } )
+			foreach( string k in new[] { "id", "count", "effect", "level", "num_type", "type", "use_sp" } )
+				player.Append( ",\"skill_" + n + "_" + k + "\":1" );
+		foreach( string st in new[] { "giddiness", "poison", "flinches", "paralysis", "freeze", "swoon", "sleep", "burn", "kb", "curse" } )
+			player.Append( ",\"tolerance_" + st + "\":1,\"atc_" + st + "\":1" );
+		foreach( string k in ( "level hp sp sp_rcv atc df mdf crt spd protector_type weapon_type fire water wind thunder"
+			+ " world_id user_id play_count revival hp_auto hp_auto_type hp_rcv" ).Split( ' ' ) )
+			player.Append( ",\"" + k + "\":1" );
+		return "{\"res_code\":0,\"dungeon_id\":101000,\"players\":[" + player + "}],\"enemy\":[],\"treasure\":[]}";
+	}
+
+	// The room ready screen, kept from starting: its parts come from the scene.
+	static ActUIRoomReadyApplication RoomReady()
+	{
+		ActUIRoomReadyApplication app = new GameObject( "RoomReady" ).AddComponent<ActUIRoomReadyApplication>();
+		app.enabled = false;
+		return app;
+	}
+
+	[Fact]
+	public void TheRoomReadySortieSetsTheLoadParametersFromTheRegulationReply()
+	{
+		EngineHost.Reset();
+		ActDef.act_load_param_set_flag = false;
+		LocalServer.StartAccess();
+		ServerComWork.userID = 42;
+		using( LocalServer server = new LocalServer( Regulation() ) )
+		{
+			ServerComWork.stBaseURL = server.Url + "sim/";
+			ActUIRoomReadyApplication app = RoomReady();
+			ActUIUseNetActMng net = app.gameObject.AddComponent<ActUIUseNetActMng>();
+			NetActMng.InitParam param = new NetActMng.InitParam();
+			param.m_CreateRoom = NetActMng.SPE_BOOL.TRUE;
+			param.m_userId = 42;
+			param.m_user_name = "Alba";
+			param.m_job_id = 1;
+			param.m_stage_id = 101000;
+			int stage = 0;
+			string member = null;
+			bool sortie = false;
+			net.StartCoroutine( net.CoRequestAccessRoom( param, id => stage = id, ( fatal, message ) => {} ) );
+			LocalServer.RunUntil( () => stage != 0 );
+			net.StartCoroutine( net.CoCheckRoom( ( i, name, job, level ) => { if( i == 0 ) member = name; }, () => sortie = true, error => {} ) );
+			LocalServer.RunUntil( () => member != null );
+			net.RequestSortie( app.RequestRegulation );
+			LocalServer.RunUntil( () => sortie );
+			net.StartCoroutine( net.CoServerDeconnect() );
+			EngineHost.Run( 1 );
+
+			Assert.Equal( 101000, stage );
+			Assert.Equal( "Alba", member );
+			Assert.Equal( "/sim/ActplayRegulation.do", server.Paths[0] );
+			Assert.True( ActDef.act_load_param_set_flag );
+			Assert.Equal( 1, ActDef.act_load_param.player_flag[0] );
+			Assert.Equal( "Alba", ActDef.act_load_param.player[0].user_name );
+		}
+	}
+
+	[Fact]
+	public void TheActionGameWithTheRoomsParametersRunsPastItsSyncToLoading()
+	{
+		EngineHost.Reset();
+		RoomReady().GetServerMessage( "ActplayRegulation.do", new ServerSimpleJSON( Regulation(), true ).parse() );
+		// What the action scene holds: the global objects, the main camera and the stage set.
+		GameObject global = new GameObject( "Global" );
+		global.AddComponent<QuitManager>();
+		global.AddComponent<EconomyMode>();
+		global.SetActive( false );
+		global.AddComponent<ErrorDialog>().m_windowObj = global.AddComponent<GenericWindow>().gameObject;
+		global.SetActive( true );
+		GameObject camera = new GameObject( "Camera" );
+		camera.tag = "MainCamera";
+		camera.AddComponent<Camera>();
+		GameObject stage = new GameObject( "ActStageSet" );
+		stage.SetActive( false );
+		stage.AddComponent<ActStageSet>().m_stringTowerID = "TOWER_0_LV2";
+		stage.SetActive( true );
+		GameObject act = new GameObject( "ActMain" );
+		act.AddComponent<ActDebugParam>();
+		act.AddComponent<ActControlParam>();
+		act.AddComponent<ActMain>();
+		LocalServer.RunUntil( () => ActMain.m_mode == ACT_MODE.LOAD );
+
+		Assert.Equal( ACT_MODE.LOAD, ActMain.m_mode );
+		Assert.False( ActDef.act_load_param.no_server_mode );
+	}
+
 	static ActAiMoveData[] Moves( params int[] weights )
 	{
 		ActAiMoveData[] moves = new ActAiMoveData[CActCharaBase.ACT_AI_ACT_COUNT_MAX];
