@@ -175,8 +175,8 @@ public enum ACT_SK_ICN_COL
 public enum ACT_STATUS_CHANGE : short
 {
     /// <summary>
-    /// NONE is -1 and STATUS_CLEAR is 0. Every later value is implicit, so the trailing numbers in
-    /// the comments below go stale if an entry is inserted or removed above them.
+    /// NONE is -1 and STATUS_CLEAR is 0. Every later value up to LAST_STAND3 is implicit, so the
+    /// trailing numbers in the comments below go stale if an entry is inserted or removed above them.
     /// </summary>
     NONE = -1,
     STATUS_CLEAR,					// 状態異常解除 0
@@ -413,15 +413,20 @@ public enum ACT_STATUS_CHANGE : short
 	LAST_STAND1,					// ラストスタンド1
 	LAST_STAND2,					// ラストスタンド2
 	LAST_STAND3,					// ラストスタンド3
-	DEAD,							// 死亡
-	VANISH,							// 消滅
-	RESURRECTION,					// 蘇生
+	/// <summary>
+	/// DEAD, VANISH and RESURRECTION index a player's m_st_change_time, not the status table: slots
+	/// 17 to 19 (ACT_ST_SPECIAL's TAKARA, TAKARA_100 and HP_KAIHUKU), which no effect in ExecStatus
+	/// sets. MAX still counts them.
+	/// </summary>
+	DEAD = 17,						// 死亡
+	VANISH = 18,					// 消滅
+	RESURRECTION = 19,				// 蘇生
 
 	/// <summary>
 	/// MAX counts every entry from STATUS_CLEAR on. It moves whenever an entry is added, so any
 	/// array sized by it must grow with it.
 	/// </summary>
-	MAX
+	MAX = LAST_STAND3 + 4
 }
 
 /// <summary>

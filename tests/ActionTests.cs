@@ -16,6 +16,8 @@ public class ActionTests
 		public static void Enemy( Stream s ) { LoadEnemyData( s ); }
 		public static void Tower( Stream s ) { LoadTowerData( s ); }
 		public static void EnemyAi( Stream s ) { LoadEnemyAiData( s ); }
+		public static void Player( Stream s ) { LoadPlayerData( s ); }
+		public static void Resource( Stream s ) { LoadResourceData( s ); }
 	}
 
 	static ActLoadDataProbe NewTables()
@@ -251,6 +253,40 @@ public class ActionTests
 			Assert.Equal( 1, enemy.CalcStParam( ACT_ST_PARAM.POISON, val, false, false ) );
 		} finally {
 			ActMain.m_player = null;
+			ActMain.DBGPRM = null;
+		}
+	}
+
+	[Fact]
+	public void ADeadPlayersUpdateCountsItsDeathCounterDown()
+	{
+		NewTables();
+		try {
+			ActMain.DBGPRM = new GameObject( "Debug" ).AddComponent<ActDebugParam>();
+			// One job with one motion, idle.
+			ActLoadDataProbe.Player( Written( new ActPlayerPack( new ACT_PL_JOB[] { 0 }, new Dictionary<int, ACT_PL_JOB>(),
+				new Dictionary<ACT_PL_JOB, ActPlayerData>(), new Dictionary<ACT_PLAYER_MODEL, Dictionary<int, ActPlayerModelData>>(),
+				new Dictionary<ACT_PLAYER_LEVEL, ActPlayerLvData>(), new ACT_ATTACK_PL[0, 0],
+				new ActMotionPlayerState[] { new ActMotionPlayerState( 0, ACT_PRIO_PL.IDLE, new ACT_MOTION_PL_STATE[] { ACT_MOTION_PL_STATE.IDLE } ) },
+				new ActMotionPlayerData[,] { { new ActMotionPlayerData( ActMotionLockData.s_Default, null, 0, 0f, 0f, new ActMotionPlayerFrameData() ) } } ) ) );
+			ActLoadDataProbe.Resource( Written( new ActResourceData( "", new string[0], "", new string[] { "idle" }, "", new string[0], "", new string[0], "", new string[0], null ) ) );
+			// The effect pool as its loader leaves it when no effect is needed.
+			CEffectManager.m_num_load_effect_size = new int[258];
+			CEffectManager.m_ptc_top_idx = new int[258];
+			CEffectManager.m_effect = new CEffect[0];
+			CActPlayerFriend friend = new CActPlayerFriend( 1 );
+			// The models the missing assets would give: the body with its idle clip and root node, and the shadow.
+			GameObject body = friend.m_model.m_mdl = new GameObject( "model" );
+			body.AddComponent<Animation>().AddClip( new AnimationClip(), "idle" );
+			friend.m_model.m_chara_controller = body.AddComponent<CharacterController>();
+			friend.m_model.m_node_trans[0] = body.transform;
+			friend.m_model_shadow.m_mdl = new GameObject( "shadow" );
+			friend.m_st_change_time[(int)ACT_STATUS_CHANGE.DEAD] = 3;
+			friend.Exec( false );
+			Assert.Equal( 2, friend.m_st_change_time[(int)ACT_STATUS_CHANGE.DEAD] );
+		} finally {
+			CEffectManager.Release();
+			ActLoadDataProbe.Drop();
 			ActMain.DBGPRM = null;
 		}
 	}

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: Animation, a component that plays animation clips. No clips are written
-// (engine assets are not here), so it holds no states and nothing plays.
+// (engine assets are not here), so it holds only the states AddClip gives and nothing plays.
 using System.Collections;
 using System.Collections.Generic;
 
@@ -50,6 +50,8 @@ namespace UnityEngine
 		}
 
 		public void Sample() { }
+
+		public void AddClip( AnimationClip clip, string newName ) { m_States.Add( new AnimationState( newName, clip ) ); }
 
 		public IEnumerator GetEnumerator() { return new List<AnimationState>( m_States ).GetEnumerator(); }
 
