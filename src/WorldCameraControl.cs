@@ -3,9 +3,9 @@ using System.Collections;
 
 /// <summary>
 /// Field map (Map scene) control: asks the server for the fields around the field to show
-/// (AppGlobal.fieldJumpID) and keeps the reply, its bookmarks and the simple map. A tile chosen
-/// by its field id opens its status window, whose buttons and those of the march confirmation
-/// call this manager's *_cb methods by name.
+/// (AppGlobal.fieldJumpID) and keeps the reply, its bookmarks and the simple map. A tile tapped
+/// through this object's camera, or chosen by its field id, opens its status window, whose buttons
+/// and those of the march confirmation call this manager's *_cb methods by name.
 /// </summary>
 public class WorldCameraControl : MonoBehaviour
 {
@@ -69,6 +69,24 @@ public class WorldCameraControl : MonoBehaviour
 			s_Prefetch = null;
 		} else {
 			RequestFields(m_FieldId);
+		}
+	}
+
+	// タップしたマスの情報ウィンドウを開く(UIへのタップ、フィールドの無いマスへのタップは無視).
+	void Update()
+	{
+		if (m_Data == null || TouchManager.IsScrolling() || !TouchManager.IsSingleTap()) {
+			return;
+		}
+		Vector3 tap_pos = TouchManager.GetTapPosition();
+		if (GameObject.Find("SimUI").GetComponent<SimUI>().CheckGuiHit(tap_pos)) {
+			return;
+		}
+		// calcChipPosの置いた位置に最も近いチップ.
+		Vector3 pos = camera.ScreenToWorldPoint(tap_pos);
+		SIM_Field field = System.Array.Find(m_Data.m_data.fields, f => f.x == Mathf.Floor(pos.x / CHIP_W + 0.5f) && f.y == Mathf.Floor(pos.y / CHIP_H + 0.5f));
+		if (field != null) {
+			SelectField(field.id);
 		}
 	}
 

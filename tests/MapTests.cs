@@ -71,11 +71,20 @@ public class MapTests
 		return window;
 	}
 
-	// The Map scene with its windows, its fields read from the server.
+	// The Map scene with its windows, its camera, the touch reader and the UI it skips, its fields read from the server.
 	static WorldCameraControl Map( LocalServer server )
 	{
 		EngineHost.Reset();
 		new GameObject( "AppGlobal" ).AddComponent<AppGlobal>();
+		new GameObject( "TouchManager" ).AddComponent<TouchManager>();
+		GameObject ui = new GameObject( "SimUI" );
+		ui.SetActive( false );
+		SimUI simUI = ui.AddComponent<SimUI>();
+		simUI.enabled = false;	// only its CheckGuiHit is read
+		simUI.m_Camera = ui.AddComponent<Camera>();
+		simUI.m_Menu = new GameObject[] { Part(), Part(), Part(), Part() };
+		simUI.m_News = new UINews();
+		ui.SetActive( true );
 		AppGlobal.SetFieldMaterial( new SIM_FieldMaterial { array = new SIM_FieldMaterial.Item[0] } );
 		AppGlobal.fieldID = ServerUtility.GetMapFieldId( 0, 0 );
 		new GameObject( "UIManager" ).AddComponent<UIManager>();
@@ -84,6 +93,8 @@ public class MapTests
 		GameObject go = new GameObject( "WorldControl" );
 		go.SetActive( false );
 		WorldCameraControl map = go.AddComponent<WorldCameraControl>();
+		go.AddComponent<Camera>().orthographic = true;
+		map.camera.orthographicSize = 320f;	// a world unit a pixel
 		map.m_MasuStatusWindow = Window<MasuStatusWindow>();
 		map.m_BookmarkInput = Window<BookmarkInput>();
 		map.m_MarchConfirm = Window<MarchConfirm>();
@@ -107,7 +118,9 @@ public class MapTests
 		using( LocalServer server = new LocalServer( Reply ) )
 		{
 			WorldCameraControl map = Map( server );
-			map.SelectField( Tile );
+			EngineHost.Run( 5 );	// past the frame TouchManager skips after it wakes
+			EngineHost.Touch( map.camera.WorldToScreenPoint( WorldCameraControl.calcChipPos( 3, 4 ) ), 3 );
+			LocalServer.RunUntil( map.m_MasuStatusWindow.IsShow );
 			UIButton coord = map.m_MasuStatusWindow.m_coordButton;
 			Assert.True( coord.controlIsEnabled );
 			BookmarkInput input = map.m_BookmarkInput;

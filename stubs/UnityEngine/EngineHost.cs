@@ -42,6 +42,7 @@ namespace UnityEngine
 		static Dictionary<string, Type> s_Types = new Dictionary<string, Type>();
 		static double s_LastFrame;
 		static List<string> s_PressedKeys = new List<string>();
+		static Queue<Touch> s_Touches = new Queue<Touch>();
 		internal static bool s_Quit;
 		internal static string s_LoadedLevelName = "";
 
@@ -67,6 +68,13 @@ namespace UnityEngine
 			s_PressedKeys.Add( name );
 		}
 
+		// Puts a finger down at a screen position on the next frame, holds it still there and lifts it the given
+		// number of frames later: Input.touches holds it, one frame a phase (Began, Stationary ..., Ended).
+		public static void Touch( Vector2 position, int frames )
+		{
+			for( int i = 0; i <= frames; i++ ) s_Touches.Enqueue( new Touch { position = position, phase = i == 0 ? TouchPhase.Began : i < frames ? TouchPhase.Stationary : TouchPhase.Ended } );
+		}
+
 		// Destroys every object at once and clears scheduled work, coroutines, the level name, time and the quit flag.
 		public static void Reset()
 		{
@@ -83,6 +91,8 @@ namespace UnityEngine
 			s_LevelIndex.Clear();
 			s_PressedKeys.Clear();
 			Input.s_KeysDown.Clear();
+			s_Touches.Clear();
+			Input.s_Touches = new Touch[0];
 			s_Quit = false;
 			s_LoadedLevelName = "";
 			Time.s_Time = 0f;
@@ -108,6 +118,7 @@ namespace UnityEngine
 			Input.s_KeysDown.Clear();
 			Input.s_KeysDown.UnionWith( s_PressedKeys );
 			s_PressedKeys.Clear();
+			Input.s_Touches = s_Touches.Count > 0 ? new Touch[] { s_Touches.Dequeue() } : new Touch[0];
 			StartPending();
 			while( Time.s_FixedTime + Time.s_FixedDeltaTime <= Time.s_Time )
 			{
