@@ -45,13 +45,13 @@ public static class CCommanderPrefetch
 			//------------------------
 			// 家雇用画面
 			//------------------------
-			return SimCommanderEmploymentList.callDelegate(true , RecvWebResponseRoot);
+			return SimExecutiveEmployListResponse.callDelegate(true , RecvWebResponseRoot);
 		}
 		else{
 			//------------------------
 			// 家配置画面
 			//------------------------
-			return SimExecutiveEmployListResponse.callDelegate(true , RecvWebResponseRoot);
+			return SimCommanderEmploymentList.callDelegate(true , RecvWebResponseRoot);
 		}
 	}
 
@@ -66,14 +66,14 @@ public static class CCommanderPrefetch
 			return s_NetCommanderListRequest.GetCIResponse();
 		}
 		else if(s_enumMode == AppGlobal.EMPLOY_MODE.EXECUTIVE_EMPLOY){
-			s_NetCommanderEmployListReq = new CommanderEmployNS.CNetCommanderEmploymentListRequest();
-			s_NetCommanderEmployListReq.Parse(dict);
-			return s_NetCommanderEmployListReq.GetCIResponse();
-		}
-		else{
 			s_NetExecutiveListRequest = new CommanderEmployNS.CNetExecutiveListRequest();
 			s_NetExecutiveListRequest.Parse(dict);
 			return s_NetExecutiveListRequest.GetCIResponse();
+		}
+		else{
+			s_NetCommanderEmployListReq = new CommanderEmployNS.CNetCommanderEmploymentListRequest();
+			s_NetCommanderEmployListReq.Parse(dict);
+			return s_NetCommanderEmployListReq.GetCIResponse();
 		}
 	}
 
@@ -93,14 +93,14 @@ public static class CCommanderPrefetch
 			s_NetCommanderListRequest.error		= sErrMsg;
 		}
 		else if(s_enumMode == AppGlobal.EMPLOY_MODE.EXECUTIVE_EMPLOY){
-			s_NetCommanderEmployListReq			= new CommanderEmployNS.CNetCommanderEmploymentListRequest();
-			s_NetCommanderEmployListReq.res_code= iErrCode;
-			s_NetCommanderEmployListReq.error	= sErrMsg;
-		}
-		else{
 			s_NetExecutiveListRequest			= new CommanderEmployNS.CNetExecutiveListRequest();
 			s_NetExecutiveListRequest.res_code	= iErrCode;
 			s_NetExecutiveListRequest.error		= sErrMsg;
+		}
+		else{
+			s_NetCommanderEmployListReq			= new CommanderEmployNS.CNetCommanderEmploymentListRequest();
+			s_NetCommanderEmployListReq.res_code= iErrCode;
+			s_NetCommanderEmployListReq.error	= sErrMsg;
 		}
 	}
 }
