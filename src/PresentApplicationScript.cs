@@ -171,6 +171,7 @@ public class PresentApplicationScript : MonoBehaviour {
 			yield return null;
 		}
 		if (CommonPrefetch.LatestError != CommonPrefetch.ERROR_MODE.NONE) {
+			CommonPrefetch.Reset();
 			TapCity();
 			yield break;
 		}

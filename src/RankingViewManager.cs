@@ -428,7 +428,8 @@ public class RankingViewManager : MonoBehaviour
 	//=========================================
 	void Start()
 	{
-		if (AppGlobal.GetArenaTransition() == AppGlobal.ArenaTransition.Raid)
+		AppGlobal.ArenaTransition tr = AppGlobal.GetArenaTransition();
+		if (tr == AppGlobal.ArenaTransition.Raid)
 		{
 			SetNationMode(NATION_MODE.NONE);
 			QuitManager.EnableGoBackFromTop();
@@ -441,7 +442,7 @@ public class RankingViewManager : MonoBehaviour
 			m_BtnDuel.controlIsEnabled = AppGlobal.ArenaDuelOpen;
 			m_BtnRaid.controlIsEnabled = AppGlobal.ArenaRaidOpen;
 		}
-		else if (AppGlobal.GetArenaTransition() == AppGlobal.ArenaTransition.Duel)
+		else if (tr == AppGlobal.ArenaTransition.Duel)
 		{
 			SetNationMode(NATION_MODE.NONE);
 			QuitManager.EnableGoBackFromTop();

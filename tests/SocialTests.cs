@@ -27,6 +27,77 @@ public class SocialTests
 	}
 
 	[Fact]
+	public void RankingOpenedFromTheDuelListIsInItsArenaMode()
+	{
+		EngineHost.Reset();
+		CommonPrefetch.Reset();
+		new GameObject( "AppGlobal" ).AddComponent<AppGlobal>();
+		using( LocalServer server = new LocalServer( "{\"res_code\":0}" ) )
+		{
+			ServerComWork.stBaseURL = server.Url + "sv/";
+			GameObject global = LocalServer.StartAccess();
+			global.AddComponent<SimpleSprite>();
+			global.AddComponent<FadeManager>().enabled = false;
+			GameObject go = new GameObject( "Ranking" );
+			go.SetActive( false );
+			RankingViewManager view = go.AddComponent<RankingViewManager>();
+			view.m_BGArena = new GameObject( "BGArena" );
+			view.m_BGNormal = new GameObject( "BGNormal" );
+			view.m_SearchObj = new GameObject( "Search" );
+			view.m_BtnBack = view.m_BtnDuel = view.m_BtnRaid = view.m_BtnNation = view.m_BtnAll = new GameObject( "Button" ).AddComponent<UIButton>();
+			// The search window stays closed, so its object is never shown.
+			GameObject window = new GameObject( "SearchWindow" );
+			window.SetActive( false );
+			view.m_SearchWindow = window.AddComponent<GenericWindow>();
+			view.m_TextSearchText = window.AddComponent<SystemText_ActiveScript>();
+			// As the duel list leaves it when its ranking button is tapped.
+			AppGlobal.SetArenaTransition( AppGlobal.ArenaTransition.Duel );
+			go.SetActive( true );
+			LocalServer.RunUntil( () => server.Paths.Count > 0 );
+
+			Assert.True( view.m_BGArena.activeSelf );
+			Assert.False( view.m_BGNormal.activeSelf );
+			Assert.Equal( new[] { "/sv/ArenaRanking.do" }, server.Paths.ToArray() );
+		}
+	}
+
+	[Fact]
+	public void ShopIsPrefetchedAfterThePresentListWasRefused()
+	{
+		EngineHost.Reset();
+		CommonPrefetch.Reset();
+		new GameObject( "AppGlobal" ).AddComponent<AppGlobal>();
+		using( LocalServer server = new LocalServer( "{\"res_code\":50,\"error_msg\":\"later\"}" ) )
+		{
+			ServerComWork.stBaseURL = server.Url + "sv/";
+			LocalServer.StartAccess();
+			GameObject global = new GameObject( "Global" );
+			global.SetActive( false );
+			global.AddComponent<ResourceManager>();
+			global.AddComponent<SimpleSprite>();
+			global.AddComponent<FadeManager>().enabled = false;
+			// The error dialog's window prefab is not written: it is given the text sprite it sets.
+			ErrorDialog dialog = global.AddComponent<ErrorDialog>();
+			GenericWindow window = global.AddComponent<GenericWindow>();
+			window.m_SystemFontSprite = global.AddComponent<SimpleSpriteSystemFont>();
+			dialog.m_windowObj = window.gameObject;
+			global.SetActive( true );
+			// As the city's present button does before the present list opens.
+			CNetworkPrefetch.instance.Prefetch( "Present" );
+			new GameObject( "Present" ).AddComponent<PresentApplicationScript>();
+			LocalServer.RunUntil( () => ErrorDialog.GetLastStatus() == ErrorDialog.EndStatus.DISPLAY );
+			// A non-fatal error: its dialog's OK sends the present list to the city.
+			dialog.OKButton_cb();
+			LocalServer.RunUntil( () => CommonPrefetch.Mode != CommonPrefetch.EXEC_MODE.BUSY );
+			EngineHost.Run( 1 );
+			CNetworkPrefetch.instance.Prefetch( "Shop" );
+			LocalServer.RunUntil( () => server.Paths.Count > 1 );
+
+			Assert.Equal( new[] { "/sv/PresentList.do", "/sv/Gacha.do" }, server.Paths.ToArray() );
+		}
+	}
+
+	[Fact]
 	public void AllianceMemberListIsReadAndAMemberBanished()
 	{
 		AllianceNS.CNetMemberRequest list = new AllianceNS.CNetMemberRequest();
