@@ -534,8 +534,8 @@ public enum ACT_SKILL_CHANGE_TGT : sbyte
 	KB,
 	CURSE,
 	ATTACK = DAMAGE,		// 攻撃力
-	MINUS_ST,				// ステータス異常低下
-	ST_3,					// ステータス異常3
+	MINUS_ST = 16,			// ステータス異常低下
+	ST_3 = 17,				// ステータス異常3
 }
 
 /// <summary>

@@ -99,13 +99,13 @@ public class SIM_RankingTypePersonalDefeatData
 public class SIM_RankingTypeEventData
 {
 	/// <summary>
-	/// 行の種類 (type). 順位枠の絵柄番号と同じ並び
+	/// 行の種類 (type). 順位枠の絵柄は ALL_SERVER から順に 0～2
 	/// </summary>
 	public static class TYPE
 	{
-		public const int ALL_SERVER = 0;
-		public const int NATION = 1;
-		public const int COUNTRY = 2;
+		public const int ALL_SERVER = 2;
+		public const int NATION = 0;
+		public const int COUNTRY = 1;
 	}
 
 	/// <summary>

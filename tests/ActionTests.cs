@@ -18,6 +18,11 @@ public class ActionTests
 		public static void EnemyAi( Stream s ) { LoadEnemyAiData( s ); }
 		public static void Player( Stream s ) { LoadPlayerData( s ); }
 		public static void Resource( Stream s ) { LoadResourceData( s ); }
+		public static void AttackPlayer( Stream s ) { LoadAttackPlayerData( s ); }
+		public static void AttackPlayerHit( Stream s ) { LoadAttackPlayerHitData( s ); }
+		public static void PlayerSkill( Stream s ) { LoadPlayerSkillData( s ); }
+		public static void StatusChange( Stream s ) { LoadStatusChangeData( s ); }
+		public static void EnemyState( Stream s ) { LoadMotionEnemyState( s ); }
 	}
 
 	static ActLoadDataProbe NewTables()
@@ -118,7 +123,7 @@ public class ActionTests
 		ActAiMoveData[] middle = Moves( 0, 0, 100 );
 		ActAiEnData ai = new ActAiEnData( 0, 1, new ActParamData(), 0, new short[0], new short[0],
 			new ActAiKyoriMoveData[] { new ActAiKyoriMoveData( 3f, close ), new ActAiKyoriMoveData( 10f, middle ), new ActAiKyoriMoveData( 99f, close ) },
-			new ACT_EN_AI_EX[0], hp_act, new short[0], new ActAiEnYarareData[0] );
+			new ACT_EN_AI_EX[0], hp_act, new short[] { -1, -1 }, new ActAiEnYarareData[0] );
 		ActLoadDataProbe.EnemyAi( Written( ai ) );
 
 		ActMain.m_player = new CActPlayer[ActDef.ACT_PLAYER_MAX];
@@ -364,6 +369,49 @@ public class ActionTests
 			CEffectManager.Release();
 			ActLoadDataProbe.Drop();
 			ActMain.DBGPRM = null;
+		}
+	}
+
+	[Fact]
+	public void APlayersRangeSkillHittingAnEnemyLeavesItsAilmentReductionOff()
+	{
+		try {
+			CActEnemy enemy = ThinkingEnemy( NoHpActions, 100 );
+			// The action scene's UI and camera, which show and shake nothing here.
+			ActMain.m_ui = new CActMainUI();
+			ActMain.m_camera = new GameObject( "Camera" ).AddComponent<ActCamera>();
+			ActLoadDataProbe.EnemyState( Written( new ActMotionEnemyState( ACT_MOTION_EN_STATE.IDLE, ACT_MOTION_EN.NONE, 0, new ACT_MOTION_EN_STATE[0] ) ) );
+			// Player 0's first skill changes its range, by 30; its attack's hit slows for 300 frames.
+			ActLoadDataProbe.PlayerSkill( Written( new ActPlayerSkillData { skill_change_tgt = ACT_SKILL_CHANGE_TGT.RANGE, at_mot = new ACT_MOTION_PL_STATE[0],
+				next_mot = new ACT_MOTION_PL_STATE[CActCharaBase.ACT_SKILL_ATTACK_MAX, CActCharaBase.ACT_SKILL_NEXT_ATTACK_MAX], lv_lock = new byte[0],
+				lv_lock_charge = new byte[0], force_key_rot_flag = new ACT_FORCE_KEY_ROT[0], fly = new ActFlyCntData[0] } ) );
+			ActMain.m_player[0].m_skill_num_type[0] = ACT_SKILL_NUM_TYPE.SEISUU;
+			ActMain.m_player[0].m_skill_effect[0] = 30;
+			ActLoadDataProbe.AttackPlayer( Written( new ActAttackData { hit = new short[0], fly = new short[0], eff_play = new short[0],
+				hit_se = ACT_SE_ID.NONE, se_id = new ACT_SE_ID[0], se_frame = new short[0], camera_hit_add = ACT_ADD_CAMERA.NONE } ) );
+			ActLoadDataProbe.AttackPlayerHit( Written( new ActAttackHitData { status_change = ACT_STATUS_CHANGE.SLOW, damage_eff = -1 } ) );
+			ActStatusChangeData[] changes = new ActStatusChangeData[(int)ACT_STATUS_CHANGE.SLOW + 1];
+			changes[(int)ACT_STATUS_CHANGE.SLOW] = new ActStatusChangeData { time = 300, moji = ACT_STATUS_CHANGE_MOJI.NONE, eff = -1 };
+			System.AppContext.SetSwitch( "System.Runtime.Serialization.EnableUnsafeBinaryFormatterSerialization", true );
+			MemoryStream bin = new MemoryStream();
+#pragma warning disable SYSLIB0011
+			new BinaryFormatter().Serialize( bin, changes );
+#pragma warning restore SYSLIB0011
+			bin.Position = 0;
+			ActLoadDataProbe.StatusChange( bin );
+
+			ActEvent_DAMAGE hit = new ActEvent_DAMAGE();
+			hit.damage_chara_type = ACT_CHARA_TYPE.PLAYER;
+			hit.enchant_hit = ACT_BUKI_ENC.NONE;
+			hit.damage_type = ACT_DAMAGE_TYPE.NORMAL;
+			enemy.Event_DAMAGE( new ActEventBase(), hit, false );
+			// The slow keeps its own time: only an ailment reduction skill sets it to the skill's 30.
+			Assert.Equal( ACT_STATUS_CHANGE.SLOW, enemy.m_status_change[0].id );
+			Assert.Equal( 300f, enemy.m_status_change[0].time );
+		} finally {
+			EndThinking();
+			ActMain.m_ui = null;
+			ActMain.m_camera = null;
 		}
 	}
 

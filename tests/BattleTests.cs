@@ -397,4 +397,31 @@ public class BattleTests
 				"/sv/ArenaUnitEntry.do", "/sv/ExamArenaBattle.do", "/sv/ExamArenaReportBattleDetail.do" }, server.Paths.ToArray() );
 		}
 	}
+
+	[Fact]
+	public void ReportTappedInTheOthersTabAsksTheNormalDetail()
+	{
+		SystemTests.Globals();
+		CommonPrefetch.Reset();
+		LocalServer.StartAccess();
+		using( LocalServer server = Serve( new Dictionary<string, string> {
+			{ "ReportBattleDetail.do", "{\"res_code\":0,\"result\":\"\",\"battle_script\":\"\"}" } } ) )
+		{
+			// The list screen itself is not started: its tabs and rows come from a scene.
+			ReportApplicationScript list = Part<ReportApplicationScript>( "Report" );
+			list.enabled = false;
+			list.m_TabAttack = Part<UIRadioBtn>( "Attack" );
+			list.m_TabDefense = Part<UIRadioBtn>( "Defense" );
+			list.m_TabOther = Part<UIRadioBtn>( "Other" );
+			list.m_TabOther.Value = true;
+			ReportDataAdapter report = new ReportDataAdapter();
+			report.m_SimReport = new SIM_ReportList.SIM_Report();
+			report.m_SimReport.type = 1;
+			list.gameObject.SendMessage( "TapReport", report, SendMessageOptions.RequireReceiver );
+			LocalServer.RunUntil( () => CommonPrefetch.Mode != CommonPrefetch.EXEC_MODE.BUSY );
+			CommonPrefetch.Reset();
+
+			Assert.Equal( new[] { "/sv/ReportBattleDetail.do" }, server.Paths.ToArray() );
+		}
+	}
 }

@@ -252,4 +252,36 @@ public class SocialTests
 		wnd.SendMessage( "TapOK" );
 		Assert.Equal( PresentInputPageWindowScript.STATUS.CONFIRM, wnd.Status );
 	}
+
+	[Fact]
+	public void RaidRankingTabAsksTheRaidRankingAndShowsItsRows()
+	{
+		EngineHost.Reset();
+		LocalServer.StartAccess();
+		string row = "{\"id\":5,\"rank\":1,\"name\":\"Ann\",\"raid_score\":900,\"rank_last_week\":2,\"rank_max\":1,\"win_max\":4}";
+		using( LocalServer server = new LocalServer( "{\"res_code\":0,\"blink_cursor_line\":-1,\"page\":1,\"str_tm\":\"\",\"name\":\"\",\"page_max\":1,\"type\":11,\"ranking\":["
+			+ row + "," + row + "]}" ) )
+		{
+			ServerComWork.stBaseURL = server.Url + "sv/";
+			// The ranking screen and its raid view as the scene holds them, not started; the row
+			// prefab's texts come from the scene, so its script is kept from starting.
+			GameObject screen = new GameObject( "Ranking" );
+			screen.AddComponent<RankingViewManager>().enabled = false;
+			RankingViewRaid raid = new GameObject( "Raid" ).AddComponent<RankingViewRaid>();
+			raid.transform.parent = screen.transform;
+			raid.m_ScrollList = raid.gameObject.AddComponent<UIScrollList>();
+			raid.m_PageNum = raid.gameObject.AddComponent<SpriteText>();
+			raid.m_ArrowSlider = new GameObject( "Arrows" );
+			raid.m_PrefabListRanking = new GameObject( "Row" );
+			raid.m_PrefabListRanking.AddComponent<UIListItemContainer>();
+			raid.m_PrefabListRanking.AddComponent<RankingRaidListItemScript>().enabled = false;
+			screen.SendMessage( "TapRaidTab", null, SendMessageOptions.RequireReceiver );
+			LocalServer.RunUntil( () => raid.m_ScrollList.Count > 0 );
+
+			Assert.Equal( "/sv/RaidArenaRanking.do", server.Paths[0] );
+			Assert.StartsWith( "type=11&", server.Bodies[0] );
+			Assert.Equal( 2, raid.m_ScrollList.Count );
+			Assert.Equal( "1/1", raid.m_PageNum.Text );
+		}
+	}
 }

@@ -29,7 +29,7 @@ namespace ReportNS
 		public const int ALLIANCE = 1;
 		public const int ATTACK = 2;
 		public const int DEFENSE = 3;
-		public const int NORMAL_OTHERS = 4;
+		public const int NORMAL_OTHERS = 24;
 		public const int ARENA_DUEL = 5;
 		public const int DUEL = 6;
 		public const int RAID = ReportContextScript.TYPE.RAID;

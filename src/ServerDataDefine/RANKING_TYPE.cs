@@ -7,7 +7,7 @@ namespace ServerDataDefine
 	{
 		ATTACK			= 2,	// 攻撃
 		DEFENSE			= 3,	// 防衛
-		RAID_TOTAL		= 4,	// 討伐(累計)
-		RAID_LASTWEEK	= 5,	// 討伐(先週)
+		RAID_TOTAL		= 11,	// 討伐(累計)
+		RAID_LASTWEEK	= 12,	// 討伐(先週)
 	}
 }
