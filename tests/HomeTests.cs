@@ -312,18 +312,11 @@ public class HomeTests
 		SystemTests.Globals();
 		new GameObject( "AppGlobal" ).AddComponent<AppGlobal>();
 		CommonPrefetch.Reset();
-		string amount = "{\"now\":0,\"inc_bs\":0,\"inc_cp\":0,\"inc_al\":0,\"inc_of\":0}";
-		string resource = "{\"stone\":" + amount + ",\"wood\":" + amount + ",\"iron\":" + amount + ",\"commander_point\":30";
-		foreach( string key in ( "mat_capa population dp cp cp_buy cp_free crystal reign_use reign_max fort_now fort_max actplay_free actplay_cp "
-			+ "item_resurrect_pot item_heal_pot item_sp_pot item_ticket_status_reset item_ticket_build_additional_reserve "
-			+ "item_ticket_build_finish_immediate item_ticket_battle_return_immediate item_area_release_0 item_area_release_1 "
-			+ "item_area_release_2 client_wait" ).Split( ' ' ) )
-			resource += ",\"" + key + "\":0";
 		System.Func<int, int, string> officer = ( id, price ) => "{\"o_id\":" + id + ",\"n_id\":1,\"field_id\":0,\"slot_idx\":0,\"price\":" + price
 			+ ",\"name\":\"O\",\"period\":0,\"wait_time\":0,\"now_period\":0,\"now_wait_time\":0,\"effects\":[{\"effect_id\":1}]}";
 		// The city's officer scout button sets the mode, and its fade-out prefetches the next scene.
 		AppGlobal.EmployMode = AppGlobal.EMPLOY_MODE.EXECUTIVE_EMPLOY;
-		string[] got = ServeOnce( "{\"res_code\":0,\"resource\":" + resource + "},\"officers\":[" + officer( 11, 50 ) + "," + officer( 12, 20 ) + "]}",
+		string[] got = ServeOnce( "{\"res_code\":0,\"resource\":" + MapTests.Resource( 30 ) + ",\"officers\":[" + officer( 11, 50 ) + "," + officer( 12, 20 ) + "]}",
 			() => CNetworkPrefetch.instance.Prefetch( "CommanderEmployment" ), () => CommonPrefetch.Mode == CommonPrefetch.EXEC_MODE.DONE );
 		Assert.Equal( "/sim/OfficerAddMenu.do", got[0] );
 

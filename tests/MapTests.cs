@@ -8,6 +8,17 @@ public class MapTests
 	// The tile (3,4), user 7's; the player's own field is (0,0).
 	static readonly int Tile = ServerUtility.GetMapFieldId( 3, 4 );
 
+	// A reply's resources: every amount the parser reads at 0, but for the commander points given.
+	internal static string Resource( int commanderPoint )
+	{
+		string amount = "{\"now\":0,\"inc_bs\":0,\"inc_cp\":0,\"inc_al\":0,\"inc_of\":0}";
+		return "{\"stone\":" + amount + ",\"wood\":" + amount + ",\"iron\":" + amount + string.Concat( new string[] { "mat_capa",
+			"population", "dp", "cp", "cp_buy", "cp_free", "crystal", "reign_use", "reign_max", "fort_now", "fort_max", "actplay_free",
+			"actplay_cp", "item_resurrect_pot", "item_heal_pot", "item_sp_pot", "item_ticket_status_reset", "item_ticket_build_additional_reserve",
+			"item_ticket_build_finish_immediate", "item_ticket_battle_return_immediate", "item_area_release_0", "item_area_release_1",
+			"item_area_release_2", "client_wait" }.Select( k => ",\"" + k + "\":0" ) ) + ",\"commander_point\":" + commanderPoint + "}";
+	}
+
 	static string Reply( string path )
 	{
 		if( path.EndsWith( "/FieldBookmarkRegist.do" ) )
@@ -17,13 +28,7 @@ public class MapTests
 		if( path.EndsWith( "/BattleMarch.do" ) )
 			return "{\"res_code\":0,\"reload_time\":60}";
 		// The field map: the tile among the fields, its owner, and the keys the reply always holds.
-		string amount = "{\"now\":0,\"inc_bs\":0,\"inc_cp\":0,\"inc_al\":0,\"inc_of\":0}";
-		string resource = "{\"stone\":" + amount + ",\"wood\":" + amount + ",\"iron\":" + amount + string.Concat( new string[] { "mat_capa",
-			"population", "dp", "cp", "cp_buy", "cp_free", "crystal", "reign_use", "reign_max", "fort_now", "fort_max", "actplay_free",
-			"actplay_cp", "item_resurrect_pot", "item_heal_pot", "item_sp_pot", "item_ticket_status_reset", "item_ticket_build_additional_reserve",
-			"item_ticket_build_finish_immediate", "item_ticket_battle_return_immediate", "item_area_release_0", "item_area_release_1",
-			"item_area_release_2", "client_wait", "commander_point" }.Select( k => ",\"" + k + "\":0" ) ) + "}";
-		return "{\"res_code\":0,\"server_tm\":0,\"reload_time\":0,\"resource\":" + resource
+		return "{\"res_code\":0,\"server_tm\":0,\"reload_time\":0,\"resource\":" + Resource( 0 )
 			+ ",\"fields\":[{\"id\":" + Tile + ",\"x\":3,\"y\":4,\"lev\":1,\"vari\":0,\"type\":0,\"user_id\":7,\"name\":\"Keep\"}]"
 			+ ",\"users\":[{\"user_id\":7,\"name\":\"Rival\",\"alliance_id\":0,\"castle_level\":1,\"attr\":0,\"is_beginner\":0,\"is_ban\":0,"
 			+ "\"is_leader\":0,\"arena_award_grade\":0}],\"alliances\":[],\"task_sortie\":[],\"sortie_count\":0,\"sortie_unit\":0,"
