@@ -23,8 +23,9 @@ public class WorldCameraControl : MonoBehaviour
 	private const int MARCH_REINFORCE = 2;
 	private const int MARCH_RUIN = 3;
 
-	// プリフェッチの結果.
+	// プリフェッチの結果と、その返答待ち.
 	private static SimFieldMapResponse s_Prefetch = null;
+	private static bool s_Busy = false;
 
 	public SimpleMap m_SimpleMap;
 	public MasuStatusWindow m_MasuStatusWindow;
@@ -47,23 +48,32 @@ public class WorldCameraControl : MonoBehaviour
 	public static void Prefetch(string scenename)
 	{
 		s_Prefetch = null;
+		s_Busy = true;
+		int field_id = AppGlobal.fieldJumpID;
+		AppGlobal.fieldJumpID = field_id;	// Startが同じフィールドを読む.
 		ServerWebAccessMain.Wakeup();
-		ServerWebRequest req = SimFieldMap.callDelegate(true, RecvPrefetch, AppGlobal.fieldJumpID);
+		ServerWebRequest req = SimFieldMap.callDelegate(true, RecvPrefetch, field_id);
+		req.m_errDlgt = (type, isFatal) => s_Busy = false;
 		ServerWebAccessMain.Request(req);
 	}
 
 	private static CIResponse RecvPrefetch(ServerWebRequest req)
 	{
 		SimFieldMapResponse res = SimFieldMap.close(req);
+		s_Busy = false;
 		if (res.res_code == 0 && string.IsNullOrEmpty(res.error)) {
 			s_Prefetch = res;
 		}
 		return res;
 	}
 
-	void Start()
+	IEnumerator Start()
 	{
 		m_FieldId = AppGlobal.fieldJumpID;
+		// 先に出したプリフェッチの返答を待つ.
+		while (s_Busy) {
+			yield return null;
+		}
 		if (s_Prefetch != null) {
 			SetData(s_Prefetch);
 			s_Prefetch = null;

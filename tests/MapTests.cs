@@ -76,8 +76,9 @@ public class MapTests
 		return window;
 	}
 
-	// The Map scene with its windows, its camera, the touch reader and the UI it skips, its fields read from the server.
-	static WorldCameraControl Map( LocalServer server )
+	// The Map scene with its windows, its camera, the touch reader and the UI it skips, its fields read from the server;
+	// for a field to jump to, entered as UICommon.WaitFadeOut enters it: prefetched, the level started before the reply.
+	static WorldCameraControl Map( LocalServer server, int jump = 0 )
 	{
 		EngineHost.Reset();
 		new GameObject( "AppGlobal" ).AddComponent<AppGlobal>();
@@ -103,8 +104,14 @@ public class MapTests
 		map.m_MasuStatusWindow = Window<MasuStatusWindow>();
 		map.m_BookmarkInput = Window<BookmarkInput>();
 		map.m_MarchConfirm = Window<MarchConfirm>();
+		if( jump != 0 )
+		{
+			AppGlobal.fieldJumpID = jump;
+			CNetworkPrefetch.instance.Prefetch( "Map" );
+		}
 		go.SetActive( true );
 		LocalServer.RunUntil( () => server.Paths.Count == 1 && ServerWebAccessMain.IsWaiting() );
+		EngineHost.Run( 1 );	// Start takes the reply it waited for
 		return map;
 	}
 
@@ -146,7 +153,8 @@ public class MapTests
 	{
 		using( LocalServer server = new LocalServer( Reply ) )
 		{
-			WorldCameraControl map = Map( server );
+			WorldCameraControl map = Map( server, Tile );
+			Assert.StartsWith( "field_id=" + Tile + "&", server.Bodies[0] );
 			map.SelectField( Tile );
 			Tap( map.m_MasuStatusWindow.m_attackButton, "masu_Attack_cb" );
 			LocalServer.RunUntil( map.m_MarchConfirm.IsShow );
@@ -157,6 +165,7 @@ public class MapTests
 			Assert.Equal( "/sim/BattleMarch.do", server.Paths[2] );
 			Assert.StartsWith( "type=0&from_field_id=" + AppGlobal.fieldID + "&unit_idx=2&to_field_id=" + Tile + "&", server.Bodies[2] );
 			Assert.Equal( "/sim/FieldMap.do", server.Paths[3] );
+			Assert.StartsWith( "field_id=" + Tile + "&", server.Bodies[3] );
 			Assert.False( map.m_MarchConfirm.IsShow() );
 		}
 	}
