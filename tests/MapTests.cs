@@ -158,6 +158,7 @@ public class MapTests
 			map.SelectField( Tile );
 			Tap( map.m_MasuStatusWindow.m_attackButton, "masu_Attack_cb" );
 			LocalServer.RunUntil( map.m_MarchConfirm.IsShow );
+			Assert.True( ServerWebAccessMain.IsWaiting() );
 			Assert.Equal( "/sim/BattleMarchConfirm.do", server.Paths[1] );
 			Assert.StartsWith( "type=0&from_field_id=" + AppGlobal.fieldID + "&unit_idx=0&to_field_id=" + Tile + "&", server.Bodies[1] );
 			Tap( map.m_MarchConfirm.m_attackButton.GetComponent<UIButton>(), "cfm_Sortie_cb" );
