@@ -154,6 +154,9 @@ public class ActLobbyScript : MonoBehaviour
 		this.m_InitParam.m_ServerIP = this.m_ServerIP;
 		this.m_InitParam.m_ServerPort = (ushort)this.m_ServerPort;
 		this.m_InitParam.m_stage_id = this.m_dungeonID;
+		if (ServerComWork.userID <= 0) {
+			this.m_InitParam.m_job_id = this.m_actplayJob;
+		}
 	}
 
 	private void OnGUICreateRoom()
