@@ -471,6 +471,7 @@ public partial class ActMain : MonoBehaviour {
 						ev_data.chara_idx = i;
 					}else{
 						ev_data.chara_idx = ActDef.act_load_param.self_id;
+						place_pl = place_data.player[ActDef.act_load_param.self_id];
 					}
 
 					ev_data.pos.Set( place_pl.x, place_pl.y, place_pl.z);
