@@ -147,10 +147,9 @@ public partial class ActMain : MonoBehaviour
             continue;
           }
 
-          // The type part here uses the current camera target type, not ENEMY, so enemy keys only
-          // line up with old_val when the old target was also an enemy. Index times 10 assumes
-          // node values stay below 10.
-          int val = (int)m_camera.m_target_chara_type * 100 + i * 10;
+          // The type part here uses ENEMY, so enemy keys rank against old_val by type the same way
+          // boss keys do. Index times 10 assumes node values stay below 10.
+          int val = (int)ACT_CHARA_TYPE.ENEMY * 100 + i * 10;
           if (old_val < val && brk == false) {
             m_camera.m_target_chara = enemy;
             m_camera.m_target_chara_idx = i;
