@@ -162,7 +162,7 @@ public partial class ActMain : MonoBehaviour
 	{
 		ChangeWndState(ACT_WND_STATE.REVIVE_WAIT);
 		// The revive button comes back only while the local continue-wait flag is set.
-		if(ActMain.m_continue_wait[0] != 0){
+		if(ActMain.m_continue_wait[ActDef.m_self_id] != 0){
 			ActMain.m_ui.SetReviveButton(0);
 		}
 		ActMain.m_ui.SetTouchFlagResurrectionButton(true);
