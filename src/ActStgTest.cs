@@ -41,24 +41,27 @@ public class ActStgTest : MonoBehaviour
 	
 	void Awake()
 	{
-		// Empty inspector arrays are replaced with four slots, because the loop below always reads
+		// Inspector arrays shorter than four are padded to four slots, because the loop below always reads
 		// indices 0 to 3.
-		if(test_player.Length == 0)
+		if(test_player.Length < 4)
 		{
-			test_player = new ACT_PLAYER_LEVEL[4];
-			for(int i = 3;i >= 0;--i)
+			int n = test_player.Length;
+			Array.Resize(ref test_player, 4);
+			for(int i = 3;i >= n;--i)
 			{ test_player[i] = ACT_PLAYER_LEVEL.NONE; }
 		}
-		if(test_armor.Length == 0)
+		if(test_armor.Length < 4)
 		{
-			test_armor = new int[4];
-			for(int i = 3;i >= 0;--i)
+			int n = test_armor.Length;
+			Array.Resize(ref test_armor, 4);
+			for(int i = 3;i >= n;--i)
 			{ test_armor[i] = 0; }
 		}
-		if(test_weapon.Length == 0)
+		if(test_weapon.Length < 4)
 		{
-			test_weapon = new int[4];
-			for(int i = 3;i >= 0;--i)
+			int n = test_weapon.Length;
+			Array.Resize(ref test_weapon, 4);
+			for(int i = 3;i >= n;--i)
 			{ test_weapon[i] = 0; }
 		}
 		// Player 0 gets WARRI_01_LV01 when it is unset, so at least one player is always present.
