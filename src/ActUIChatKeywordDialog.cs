@@ -81,10 +81,12 @@ public class ActUIChatKeywordDialog : CommonDialog
 	}
 
 	/// <summary>
-	/// TapOK does not unregister or pop the back handler the way TapCancel does.
+	/// TapOK unregisters and pops the back handler the way TapCancel does.
 	/// </summary>
 	private void TapOK()
 	{
+		QuitManager.UnregisterBackDelegate(TapCancel);
+		QuitManager.PopBackDelegate();
 		if (delegateInputKeywordID != null && numInputKeywordID >= 0)
 		{
 			delegateInputKeywordID(numInputKeywordID);
