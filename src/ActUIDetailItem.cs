@@ -124,8 +124,8 @@ public class ActUIDetailItem : MonoBehaviour {
 		}
 		
 		// 余った表示を非表示にする
-		if(num_etc_set_count < objectEtcText.Length){
-			objectEtcText[num_etc_set_count].transform.localScale = Vector3.zero;
+		for(int i = num_etc_set_count; i < objectEtcText.Length; i++){
+			objectEtcText[i].transform.localScale = Vector3.zero;
 		}
 	}
 	
