@@ -313,9 +313,12 @@ public class ActUILobbyMng {
 
     public EIconNo ExStageIdxToIconNo(int iStageIdx){
         // Builds the level-1 id for the index, e.g. 3 -> 31. Index 100 gives 1001, which is
-        // StageR002 and has no icon, so it falls back to DIcon1 rather than DIconEvent.
+        // StageR002 and has no icon, so the level-0 id 1000 is tried next.
         EStageNo stageNo = SVDungeonIDToEStateNo(iStageIdx * 10 + 1);
 
+        if(m_ExStageIdxToIconNo.ContainsKey(stageNo) == false){
+            stageNo = SVDungeonIDToEStateNo(iStageIdx * 10);
+        }
         if(m_ExStageIdxToIconNo.ContainsKey(stageNo) == false){
             stageNo = EStageNo.Stage0101;
         }
