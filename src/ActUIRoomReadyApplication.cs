@@ -42,8 +42,8 @@ public class ActUIRoomReadyApplication : CommonMenuBase
 				ActDef.act_load_param.raid_boss.hp = System.Convert.ToInt32( _json_dictionary["raid_hp"] );
 				ActDef.act_load_param.raid_boss.mhp = System.Convert.ToInt32( _json_dictionary["raid_mhp"] );
 				ActDef.act_load_param.raid_boss.physical_at = System.Convert.ToInt32( _json_dictionary["raid_attack"] );
-				ActDef.act_load_param.raid_boss.physical_df = System.Convert.ToInt32( _json_dictionary["raid_m_attack"] );
-				ActDef.act_load_param.raid_boss.magic_at = System.Convert.ToInt32( _json_dictionary["raid_defense"] );
+				ActDef.act_load_param.raid_boss.physical_df = System.Convert.ToInt32( _json_dictionary["raid_defense"] );
+				ActDef.act_load_param.raid_boss.magic_at = System.Convert.ToInt32( _json_dictionary["raid_m_attack"] );
 				ActDef.act_load_param.raid_boss.magic_df = System.Convert.ToInt32( _json_dictionary["raid_m_defense"] );
 			}else {
 				ActDef.act_load_param.raid_boss.hp = 3000.0f;
