@@ -320,6 +320,9 @@ public class ActUIUseNetActMng : MonoBehaviour {
 			while( !NetActMng.IsResultDispatchCheck() && !isTimeout ){
 				yield return null;
 			}
+		}else{
+			// ローディングアイコンを消す
+			IndicatorView.Stop();
 		}
 
 		// タイムアウト
