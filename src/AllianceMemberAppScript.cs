@@ -125,7 +125,17 @@ public class AllianceMemberAppScript : AllianceSubAppBaseScript
 		// as regex syntax.
 		if (word.Length>0)
 		{
-			reg = new Regex (word.ToLower());
+			try
+			{
+				reg = new Regex (word.ToLower());
+			}
+			catch ( ArgumentException )
+			{
+				// An invalid expression matches no member.
+				m_NumPage = 1;
+				m_Index = 0;
+				return;
+			}
 		}
 	
 		if ( reg == null )
