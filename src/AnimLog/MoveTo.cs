@@ -36,8 +36,8 @@ namespace AnimLog
             public override void Start()
             {
                 // With no group or a non-positive duration the step does nothing; clearing m_Group
-                // here is why Update and Done must not be reached in that state, since both
-                // dereference it.
+                // here lets Update skip the move and Done report the step as finished, since both
+                // check it first.
                 if( m_Group == null || m_Dulation <= 0f )
                 {
                     m_Group = null;
@@ -66,6 +66,8 @@ namespace AnimLog
             /// </summary>
             public override void Update()
             {
+                if( m_Group == null ) return;
+
                 // 移動
                 m_Group.transform.position = m_Mover.GetCurrentPos();
 
@@ -84,7 +86,7 @@ namespace AnimLog
             {
                 // The step ends only once Update has called Act_Idle after the mover reached the
                 // target.
-                return( !m_Group.isActing );
+                return( m_Group == null || !m_Group.isActing );
             }
 
             /// <summary>
