@@ -228,6 +228,7 @@ namespace AnimLog
             {
                 // The step ends only when the hit motion and both effects have finished, so a long
                 // effect can keep it alive after the group is idle.
+                if( m_Group == null ) return true;
                 return ( !m_Group.isActing && m_Main.Done() && m_Sub.Done() );
             }
 
