@@ -134,6 +134,7 @@ public class AnimLogApplicationScript : MonoBehaviour
 		{
 			// アクセスが貧弱だったので高速化した際にstatic化した処理にしておいた。
 			yield return StartCoroutine(CoAccessDetail());
+			if (ReportContextScript.m_Detail == null) yield break;
 		}
 		
 		IndicatorView.Start();
