@@ -26,7 +26,7 @@ public class AnimLogFollowerTexture
     m_TextureResource = ResourceManager.Load( name, typeof( Texture2D ) );
     if( m_TextureResource == null )
     {
-      m_TextureResource = ResourceManager.Load( "Cards/AnimatinLog/Textures/btl_10000100_s", typeof( Texture2D ) );
+      m_TextureResource = ResourceManager.Load( "Cards/AnimationLog/Textures/btl_10000100_s", typeof( Texture2D ) );
     }
   }
 }
