@@ -179,6 +179,7 @@ using System.Collections.Generic;
       }
     } else if(m_IconNow == -1) {
       m_IconNow = m_BlinkingStartIcon - 1;
+      PlaceIcons();
     }
   }
 
