@@ -466,10 +466,12 @@ public class ArenaUnitWindowScript : MonoBehaviour
 
 		// Request communication
 		yield return StartCoroutine(m_NetAccess.Access(m_NetArenaDuelEntry));
-		// On a failed request the object is destroyed without popping the back delegate that was
-		// pushed in Awake.
+		// On a failed request the back delegate pushed in Awake is restored and the object is
+		// destroyed.
 		if (m_NetArenaDuelEntry.IsError())
 		{
+			QuitManager.UnregisterBackDelegate(TapClose);
+			QuitManager.PopBackDelegate();
 			Destroy(gameObject);
 			yield break;
 		}
