@@ -35,7 +35,9 @@ namespace Auction {
 				return 0;
 			}
 			// The UIButton lock is a single on/off state, so its count is only 0 or 1.
-			return m_Button.gameObject.activeInHierarchy ? 1 : 0;
+			int count = m_Button.gameObject.activeInHierarchy ? 1 : 0;
+			m_Button.gameObject.SetActive(false);
+			return count;
 		}
 		
 		public override void RestoreLock (int count)
