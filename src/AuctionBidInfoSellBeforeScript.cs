@@ -16,6 +16,7 @@ public class AuctionBidInfoSellBeforeScript : MonoBehaviour
 
     private int m_Price;
     private int m_Fee;
+    private bool m_FeeReady;
     private System.Action m_ButtonTapped;
 
     /*==========================================================================*/
@@ -60,6 +61,7 @@ public class AuctionBidInfoSellBeforeScript : MonoBehaviour
                     // The fee must be fetched before the confirmation opens, because the confirm
                     // window shows m_Fee.
                     yield return StartCoroutine(CoGetCommissionFee());
+                    if (!m_FeeReady) { yield break; }
                     yield return StartCoroutine(CoConfirmSell(ConfirmSellWindowScript.MESSAGE_TYPE.OK));
                 }
                 break;
@@ -71,21 +73,23 @@ public class AuctionBidInfoSellBeforeScript : MonoBehaviour
         AuctionApplicationScript AuctionApplication = GameObject.Find("Application").GetComponent<AuctionApplicationScript>();
 
         AuctionNetAccessScript m_NetAccess = AuctionApplication.m_NetAccess;
-        // If the fee request reports an error this coroutine exits before Stop, so the indicator
-        // stays running, and the confirmation still opens with the previous m_Fee.
+        // The indicator is stopped on every exit; m_FeeReady is set only when a fresh fee
+        // was received.
+        m_FeeReady = false;
         IndicatorView.Start();
 
-        // Without a network access object no request is sent, and IsError/ResponseData reflect
-        // whatever this request object already holds.
+        // Without a network access object no request is sent and no fee is set.
         if (m_NetAccess)
         {
             m_NetAuctionCommissionFee.Init(m_Price);
             yield return StartCoroutine(m_NetAccess.Access(m_NetAuctionCommissionFee));
         }
+        else { IndicatorView.Stop(); yield break; }
 
-        if (m_NetAuctionCommissionFee.IsError()) { yield break; }
+        if (m_NetAuctionCommissionFee.IsError()) { IndicatorView.Stop(); yield break; }
 
         m_Fee = m_NetAuctionCommissionFee.ResponseData.data.fee;
+        m_FeeReady = true;
 
         IndicatorView.Stop();
     }
