@@ -36,6 +36,7 @@ public class BGMPlayer : MonoBehaviour {
 	private float			m_Volume = 1.0f;
 	private float			m_MasterVolume = 1.0f;
 	private float			m_BGMVolume = 1.0f;
+	private float			m_FadeVolume = 1.0f;
 
 	// Update is called once per frame
 	void Update () {
@@ -74,7 +75,7 @@ public class BGMPlayer : MonoBehaviour {
 			}else{
 				// フェード途中.
 				float frac = (m_FadeSecond-m_FadePastSecond)/m_FadeSecond;
-				if(m_AudioSourceLoop != null && frac < m_AudioSourceLoop.volume){
+				if(frac < m_FadeVolume){
 					// 現在のボリュームより小さければ下げる.
 					setVolume(frac);
 				}
@@ -171,6 +172,7 @@ public class BGMPlayer : MonoBehaviour {
 	}
 
 	private void setVolume(float volume){
+		m_FadeVolume = volume;
 		if(m_AudioSourceIntro != null){
 			m_AudioSourceIntro.volume = m_AudioParamIntro.Volume * m_MasterVolume * m_BGMVolume * m_Volume * volume;
 		}
