@@ -96,7 +96,9 @@ namespace Ballista
 		{
 			if (m_Button == null) return 0;
 			// The button holds at most one lock, so the count is only ever 0 or 1.
-			return m_Button.gameObject.activeSelf ? 1 : 0;
+			int count = m_Button.gameObject.activeSelf ? 1 : 0;
+			m_Button.gameObject.SetActive(false);
+			return count;
 		}
 
 		public override void RestoreLock(int count)
