@@ -68,6 +68,7 @@ public class BallistaApplicationScript : MonoBehaviour
         if (m_ConfirmWindow)
         {
             m_ConfirmWindow.Close();
+            UnregisterBackKeyDlgt();
         }
         if (m_SettingWindow)
         {
@@ -236,6 +237,7 @@ public class BallistaApplicationScript : MonoBehaviour
     {
 		// The screen is destroyed here, so the static reference must be cleared as well, or a
 		// later OpenWindow would destroy a dead object.
+		UnregisterBackKeyDlgt();
 		QuitManager.UnregisterBackDelegate(this.TapClose);
 		QuitManager.PopBackDelegate();
 
