@@ -1778,8 +1778,8 @@ public abstract class CActCharaBase
 		{
 			for (int i = 0; i < CActCharaBase.ACT_STATUS_COUNT_MAX; i++)
 			{
-				// An existing entry with the same id is found first only if it sits before the
-				// first empty slot, since the scan stops at the first NONE.
+				// An existing entry with the same id is preferred anywhere in the table; otherwise
+				// the first empty slot is used.
 				if (this.m_status_change[i].id == id)
 				{
 					num = i;
@@ -1787,10 +1787,9 @@ public abstract class CActCharaBase
 					eff_play_idx = this.m_status_change[num].eff_play_idx;
 					break;
 				}
-				if (this.m_status_change[i].id == ACT_STATUS_CHANGE.NONE)
+				if (this.m_status_change[i].id == ACT_STATUS_CHANGE.NONE && num == -1)
 				{
 					num = i;
-					break;
 				}
 			}
 			if (num != -1)
@@ -1808,7 +1807,7 @@ public abstract class CActCharaBase
 				ActMain.m_ui.SetStatusChangeMoji(this.m_model.m_pos, actStatusChangeData.moji);
 				if (actStatusChangeData.eff != -1)
 				{
-					if (num2 == 0)
+					if (num2 == 0 || eff_play_idx == -1)
 					{
 						this.m_status_change[num].eff_play_idx = this.SetEffectPlay((int)actStatusChangeData.eff, chara_type, CActCharaBase.ACT_MOT_EFF_PLAY_ALL_OK, Vector3.zero, ACT_NODE.NONE);
 					}
