@@ -165,8 +165,16 @@ public class CEffectManager : MonoBehaviour {
 			dic_effect_limit.Add(tower_data.effect_limit_id_t,			1);
 			is_valid_effect_data	= ( ACT_EFFECT_LIMIT.NONE != tower_data.effect_limit_id_t );
 		} else {
-			dic_effect_limit.Add(ACT_EFFECT_LIMIT.SET_02,				1);
-			dic_effect_limit.Add(tower_data.effect_limit_id,			1);
+			if ( dic_effect_limit.ContainsKey(ACT_EFFECT_LIMIT.SET_02) ) {
+				++dic_effect_limit[ACT_EFFECT_LIMIT.SET_02];
+			} else {
+				dic_effect_limit.Add(ACT_EFFECT_LIMIT.SET_02,				1);
+			}
+			if ( dic_effect_limit.ContainsKey(tower_data.effect_limit_id) ) {
+				++dic_effect_limit[tower_data.effect_limit_id];
+			} else {
+				dic_effect_limit.Add(tower_data.effect_limit_id,			1);
+			}
 			is_valid_effect_data	= ( ACT_EFFECT_LIMIT.NONE != tower_data.effect_limit_id );
 		}
 		// When the tower has no limit id for the current memory mode, no capping is done and every
@@ -343,13 +351,15 @@ public class CEffectManager : MonoBehaviour {
 		int idx = -1;
 		int uniq = -1;
 		// When the returned entry is still playing, it is a stolen oldest effect; Destroy then
-		// Init clears its state before Start. Init also zeroes m_uniq, so the uniq handed out
-		// after a steal is always 1.
+		// Init clears its state before Start. m_uniq is kept across Init, so the uniq handed out
+		// after a steal still differs from the earlier one.
 		CEffect ptc = SetEffect_core(ref idx, eff_id);
 		if (ptc != null) {
 			if (ptc.m_flag == true) {
+				int prev_uniq = ptc.m_uniq;
 				ptc.Destroy();
 				ptc.Init();
+				ptc.m_uniq = prev_uniq;
 			}
 			Quaternion rot = Quaternion.Euler(0.0f, rot_y, 0.0f);
 			int top = m_ptc_top_idx[(int)eff_id];
@@ -389,8 +399,10 @@ public class CEffectManager : MonoBehaviour {
 		CEffect ptc = SetEffect_core(ref idx, eff_id);
 		if (ptc != null) {
 			if (ptc.m_flag == true) {
+				int prev_uniq = ptc.m_uniq;
 				ptc.Destroy();
 				ptc.Init();
+				ptc.m_uniq = prev_uniq;
 			}
 			// Start sets m_flag as well, so setting it here changes nothing.
 			ptc.m_flag = true;
@@ -634,7 +646,9 @@ public class CEffect {
 			}
 			if (m_renderers != null) {
 				foreach (Renderer r in m_renderers) {
-					r.enabled = true;
+					if (r != null) {
+						r.enabled = true;
+					}
 				}
 			}
 		}
@@ -642,9 +656,9 @@ public class CEffect {
 			if (m_ptc == null) {
 				// パーティクルが消されている
 				m_flag = false;
+				return;
 			}
-			// The effect ends once no animation and no particle system is playing; this also fires
-			// the same frame the object has been lost.
+			// The effect ends once no animation and no particle system is playing.
 			bool end_flag = true;
 			if (m_anim != null) {
 				foreach (Animation anim in m_anim) {
@@ -662,8 +676,8 @@ public class CEffect {
 							}
 						}
 					}
-					// anim is read here without the null check used above.
-					if (anim.isPlaying == true) {
+					// anim is checked for null here as above.
+					if (anim != null && anim.isPlaying == true) {
 						end_flag = false;
 					}
 				}
