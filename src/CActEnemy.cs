@@ -1069,16 +1069,15 @@ public class CActEnemy : CActEnemyBase
                     act == (int)ActEnMove.HP_EXPLAY_01 ||
                     act == (int)ActEnMove.HP_EXPLAY_02)
                 {
-                    // The table is looked up with the m_ai_ex_no that is still set from before,
-                    // and the index is reassigned only on the line after. The first counter is
-                    // read from that earlier sequence's data.
+                    // The extended sequence number is set first, so the first counter is read
+                    // from the new sequence's data.
+                    m_ai_ex_no = act - (int)ActEnMove.HP_EXPLAY_00;
                     ActAiExData ai_ex_data = ActLoadData.GetActEnemyAiExData(enAIData.ex_id[m_ai_ex_no]);
                     m_ai_think_timer = 0;
                     m_ai_ex_play = ACT_EX_PLAY_STATE.PLAY;
                     m_ai_ex_play_idx = 0;
                     // The extended sequence number is the offset of the HP action from
                     // HP_EXPLAY_00, giving 0, 1 or 2.
-                    m_ai_ex_no = act - (int)ActEnMove.HP_EXPLAY_00;
                     m_ai_ex_counter = ai_ex_data.action_data[m_ai_ex_play_idx].tunagi_frame;
                 }
                 else
@@ -3270,7 +3269,7 @@ public class CActEnemy : CActEnemyBase
     public bool IsCalcAiTypeAttackOK(ACT_AI_TYPE ai_type)
     {
         bool attack_ok = false;
-        Vector3 tgt_pos = Vector3.zero;//マニピュレートの生成時点
+        Vector3 tgt_pos = ActMain.m_player[m_tgt_player_id].m_model.m_vec_pos;//マニピュレートの生成時点
         float x = tgt_pos.x - m_model.m_vec_pos.x;
         float z = tgt_pos.z - m_model.m_vec_pos.z;
         float range = x * x + z * z;//PCとの距離のみ見る(2次元)
