@@ -1806,7 +1806,7 @@ public abstract class CActEnemyBoss : CActEnemyBase
         {
             int damage_calc = ev_data.damage + ev_data.damage_rand;
 
-            if( ev_data.enchant_hit == ACT_BUKI_ENC.NONE )
+            if( ev_data.enchant_hit == ACT_BUKI_ENC.FIRE )
             {
                 ActStatusChangeData data = ActLoadData.GetActStatusChangeData( ACT_STATUS_CHANGE.ENC_FIRE );
                 if( data != null )
@@ -3423,11 +3423,6 @@ public abstract class CActEnemyBoss : CActEnemyBase
                     m_ai_ex_counter = 0;
                 }
 
-                m_ai_ex_play = ACT_EX_PLAY_STATE.NONE;
-                m_ai_ex_play_idx = 0;
-                m_ai_ex_no = 0;
-                m_ai_ex_counter = 0;
-
                 m_think_player_id = m_tgt_player_id;
                 m_ai_act_end = 0;
 
@@ -4757,7 +4752,7 @@ public abstract class CActEnemyBoss : CActEnemyBase
                                     {
                                         m_no_event_skip_flag[i] = 1;
 
-                                        if( i == tgt_idx )
+                                        if( i != tgt_idx )
                                         {
                                             {
                                                 ActEventBase ev_base;
