@@ -282,6 +282,7 @@ public class CActEnemyBossTitan : CActEnemyBoss
 					this.m_phase = ACT_TITAN_PHASE.PHASE_CHARGE_R;
 				}
 				this.m_shoukan_timer = 2f;
+				this.m_charge_count = 0;
 				int attack_index = mani_attack.hanyou[0];
 				this.m_shoukan_idx = aied.hp_shoukan_idx[attack_index];
 			}
