@@ -484,7 +484,7 @@ public class CActFlyManager
 									at_uniq = ActMain.m_enemy[ m_fly_data[ i ].owner_idx ].SetAttackUniqInc();
 									break;
 								case ACT_CHARA_TYPE.ENEMY_BOSS:
-									at_data = ActLoadData.GetActAttackEnemyData( (ACT_ATTACK_EN)at_fly.bom_at_id );
+									at_data = ActLoadData.GetActAttackEnemyBossData( (ACT_ATTACK_ENB)at_fly.bom_at_id );
 									at_uniq = ActMain.m_boss[ m_fly_data[ i ].owner_idx ].SetAttackUniqInc();
 									break;
 								default:
@@ -789,12 +789,11 @@ public class CActFlyManager
 		float py					= at_fly.py + ActMain.DBGPRM.FLY_ADD_OFS_PY;
 		float pz					= at_fly.pz + ActMain.DBGPRM.FLY_ADD_OFS_PZ;
 
-		// For POS nodes the start point is rebuilt from the offset alone; other node types add the
-		// offset to the current position. The z terms differ in sign between the two forms.
+		// For all node types the offset, rotated by the yaw, is added to the current position.
 		if ( at_fly.node_type == ACT_NODE_TYPE.POS ) {
-			m_fly_data[ idx ].pos.x	= ( mz * sin ) + ( mx * cos );
-			m_fly_data[ idx ].pos.y	= my;
-			m_fly_data[ idx ].pos.z = ( mz * cos ) + ( mx * sin );
+			m_fly_data[ idx ].pos.x	= m_fly_data[idx].pos.x + ( mz * sin ) + ( mx * cos );
+			m_fly_data[ idx ].pos.y	= m_fly_data[idx].pos.y + my;
+			m_fly_data[ idx ].pos.z = m_fly_data[idx].pos.z + ( mz * cos ) - ( mx * sin );
 		} else {
 			m_fly_data[ idx ].pos.x	= m_fly_data[idx].pos.x + ( mz * sin ) + ( mx * cos );
 			m_fly_data[ idx ].pos.y	= m_fly_data[idx].pos.y + my;
@@ -850,9 +849,9 @@ public class CActFlyManager
 							sin						= ActDef.ActSin( ActDef.DEGtoRAD( m_fly_data[ idx ].rot_y ) );
 							cos						= ActDef.ActCos( ActDef.DEGtoRAD( m_fly_data[ idx ].rot_y ) );
 							speed_s					= ActDef.ActAbsF( speed_s );
-							m_fly_data[ idx ].speed.x	= speed_s  * cos;
+							m_fly_data[ idx ].speed.x	= speed_s  * sin;
 							m_fly_data[ idx ].speed.y	= speed_y;
-							m_fly_data[ idx ].speed.z	= speed_s * sin;
+							m_fly_data[ idx ].speed.z	= speed_s * cos;
 						}break;
 			default: {
 							//エラー回避（データ作成側を確認してください、enumなのでそのままの番号を読んでしまいます
@@ -1175,9 +1174,9 @@ public class CActFlyManager
 					float tgt_dot2 = ActDef.Clampf( Vector3.Dot( prd , tgt_d2 ) / ( prd.magnitude * tgt_d2.magnitude ) , -1.0f , 1.0f );
 					float tgt2 = ActDef.ActACos( tgt_dot2 );
 					float tgt_kaku2 = ActDef.RADtoDEG( tgt2 );
-					// speed_add_add starts as the full pitch gap and is then moved by at most
-					// ho_kaku_y, so the step is the gap minus or plus that limit.
-					speed_add_add = tgt_kaku2;
+					// speed_add_add starts at zero and is then moved by at most ho_kaku_y
+					// toward the target pitch.
+					speed_add_add = 0.0f;
 
 					Vector3 prod = Vector3.Cross( prd , tgt_d2 );
 					if ( prod.z > 0.0f ) {
