@@ -80,7 +80,7 @@ public class CActStage
     for ( int i = 0 ; i < ActDef.TOWER_MAX ; i++ )
     {
       m_stage_object[ i ] = GameObject.Find( s_stage_name[ i ] );
-      if ( m_stage_object[ i ] != null )
+      if ( ( m_stage_object[ i ] != null ) && ( idx < STAGE_EFF_MAX ) )
       {
         // GetComponentsInChildren includes the root itself, so each stage root also takes one
         // effect slot.
@@ -91,8 +91,7 @@ public class CActStage
           m_stage_eff_kaisou[ idx ] = i;
           idx++;
           // All floors share the STAGE_EFF_MAX slots; once full, later children and later floors
-          // get no slots, and idx stays at the limit, so each later floor with children breaks
-          // again after writing the last slot.
+          // get no slots, and idx stays at the limit, so each later floor is skipped.
           if ( idx >= STAGE_EFF_MAX )
           {
             ActDef.DEBUG_BREAK();
