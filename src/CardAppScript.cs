@@ -171,6 +171,8 @@ public class AuctionCardAppScript : MonoBehaviour
         // items.
         if (keyword.Length != 0)
         {
+            foreach (AuctionLineupCardScript card in Cards) { card.transform.parent = null; }
+            m_List.ClearList(true);
             CardSetList(m_List, Cards);
         }
         return ret;
@@ -253,6 +255,8 @@ public class AuctionCardAppScript : MonoBehaviour
         // When neither filter is active the list is not re-added, but the count is still returned.
         if (RaseID != 0 || RarityID >= 0)
         {
+            foreach (AuctionLineupCardScript card in Cards) { card.transform.parent = null; }
+            m_List.ClearList(true);
             CardSetList(m_List, Cards);
         }
         return ret;
@@ -311,8 +315,12 @@ public class AuctionCardAppScript : MonoBehaviour
                             }
                             else
                             {
-                                // For a race-0 card under a race-1 filter this continue skips the
-                                // rarity check, so such cards are kept whatever their rarity.
+                                // A race-0 card under a race-1 filter is kept only if its rarity
+                                // matches.
+                                if (card.m_RarityID != RarityID)
+                                {
+                                    ng_num.Add(i);
+                                }
                                 continue;
                             }
                         }
