@@ -75,6 +75,7 @@ public class CardMonsterInitializeSimpleScript : CardBaseScript
 		m_Size = size;		//0:小 1:大
 		m_Rarity = rarity;	//0:Common, 1:Rare, 2:Epic, 3:Legend, 4:Rainbow
 		m_Variation = variation;	//0:通常 1:色違い 3:激レベ
+		m_AwakeLevel = -1;			// 覚醒の仮数のリフレッシュ要求
 		
 		loadTexture(m_BaseSprite, textureId);
 		updateBackPlate(awakeLevel);
