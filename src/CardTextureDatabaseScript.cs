@@ -83,6 +83,14 @@ public partial class CardTextureDatabaseScript : MonoBehaviour
 
 	private void OnDestroy()
 	{
+		if (m_Texture != null)
+		{
+			Destroy(m_Texture);
+		}
+		if (m_Material != null)
+		{
+			Destroy(m_Material);
+		}
 		m_Texture = null;
 		m_Material = null;
 	}
@@ -254,6 +262,12 @@ public partial class CardTextureDatabaseScript : MonoBehaviour
 			{
 				foreach (string key in m_StoreNameList)
 				{
+					// Names registered again since being dropped keep their area.
+					if (m_NameSpriteListDictionary.ContainsKey(key))
+					{
+						continue;
+					}
+
 					// ルート辞書から削除
 					removeNameRectDictionary(key);
 
