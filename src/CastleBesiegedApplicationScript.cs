@@ -679,6 +679,7 @@ public class CastleBesiegedApplicationScript : MonoBehaviour
 	/// 攻城戦解除設定をタップしたときの処理
 	/// </summary>
 	private void TapBesiegedStop() {
+		if (m_CastleBesiegedRespData == null) { return; }
 		// Status 1 (preparing) and status 2 (under siege) get different wording. Other statuses
 		// open the window with whatever text it held before.
 		switch(m_CastleBesiegedRespData.m_data.besieged_status){
@@ -780,6 +781,7 @@ public class CastleBesiegedApplicationScript : MonoBehaviour
 	/// <param name="hour"></param>
 	/// <param name="minute"></param>
 	public void SetBesiegedModeTime(int hour, int minute) {
+		if (m_CastleBesiegedRespData == null) { return; }
 		m_ModePushButton = MODE_PUSH_BUTTON.OK;
 		m_BesiegedModeHour = hour;
 		m_BesiegedModeMinute = minute;
