@@ -1398,7 +1398,7 @@ public class City : MonoBehaviour
             // Point mode marks at most TUTORIAL_ARROW_MAX facilities by bit index. In mode 2, only
             // level-2 facilities are marked.
             List<CityFacility.Data> list = m_Area.GetFacilityInArea(0, 3040);
-            for (int i = 0; i < list.Count; i++)
+            for (int i = 0; i < list.Count && i < TUTORIAL_ARROW_MAX; i++)
             {
                 if (m_TutorialMode == 2 && list[i].m_Level != 2)
                 {
