@@ -1865,9 +1865,9 @@ public class CityFacility : MonoBehaviour
 				case 11620:
 				{
 					// Holds the tapped tile plus each distinct neighbour found in the one-chip
-					// ring around it. Only 10 slots exist, so more than 9 distinct neighbours
-					// would overrun the array.
-					CityFacility.Data[] set_array = new CityFacility.Data[10];
+					// ring around it. It has one slot per scanned cell plus one for the tapped
+					// tile, so every distinct facility found fits.
+					CityFacility.Data[] set_array = new CityFacility.Data[(item_type.size_w + 2) * (item_type.size_h + 2) + 1];
 					set_array[0] = item;
 					int data_num = 1;
 					// Scans one chip beyond every edge: rows from z-1 to z+size_h and columns from
