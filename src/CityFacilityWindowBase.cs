@@ -285,7 +285,7 @@ public class CityFacilityWindowBase : MonoBehaviour
 
     }
     // 建設可判定.
-    City.BUILD_STATUS build_status = m_City.GetBuildStatus(true,item);
+    City.BUILD_STATUS build_status = (m_City != null) ? m_City.GetBuildStatus(true,item) : City.BUILD_STATUS.OK;
     // The command-point icon is shown whenever the status is anything other than plain OK.
     if(build_status == City.BUILD_STATUS.OK)
     {
@@ -411,7 +411,7 @@ public class CityFacilityWindowBase : MonoBehaviour
       button.methodToInvoke = "PushDestroy";
 
       // チュートリアル判定.
-      if(m_City.TutorialMode == 1
+      if(m_City != null && m_City.TutorialMode == 1
          && m_City.TutorialValue == item.m_Id)
       {
         // The tutorial arrow is parented to the button so it follows the button's final position.
