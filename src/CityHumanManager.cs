@@ -102,9 +102,10 @@ public class CityHumanManager : MonoBehaviour {
 			item.z = data.m_Position[1];
 
 			int floor = CityAreaEx.GetFloorNo(item.x, item.z);
-			if (floor > 0) {
-				item.floor = (byte)floor;
+			if (floor <= 0) {
+				continue;
 			}
+			item.floor = (byte)floor;
 
 			m_OtherAppearPoint.Add(item);
 		}
