@@ -140,7 +140,7 @@ public class CityObstaclePresonRewardWindow : MonoBehaviour
 			if(2 <= count) text_y += sprite.height * 0.5f;
 			
 			// Only moves the text upward, never below where the prefab placed it.
-			if(text_y < m_MainTextObject.transform.localPosition.y)
+			if(text_y > m_MainTextObject.transform.localPosition.y)
 				m_MainTextObject.transform.localPosition = new Vector3(0, text_y, 0);
 				
 			m_TextManagerObject.AddText(m_MainTextObject);
