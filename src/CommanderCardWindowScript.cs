@@ -363,6 +363,11 @@ public class CommanderCardWindowScript : MonoBehaviour {
 			return;
 		}
 
+		m_ExpNowText.gameObject.SetActive(true);
+		m_ExpNow.gameObject.SetActive(true);
+		m_ExpNextText.gameObject.SetActive(true);
+		m_ExpNext.gameObject.SetActive(true);
+
 		// Both current and next experience use the same string template with its placeholder
 		// replaced.
 		string result = MLTable.GetString( 3353 );	// [VALUE_01]
