@@ -31,8 +31,6 @@ public class CommanderCardWindowSliderScript : MonoBehaviour {
 		float sliderKnobSize 								= m_Slider.knobSize.x * ratio;
 		m_Slider.knobSize.x									= sliderKnobSize;
 		m_Slider.stopKnobFromEdge							= sliderKnobSize * 0.5f;
-		// Only the knob width was scaled; this enlarges the whole knob size eightfold afterwards.
-		m_Slider.knobSize									*= 8;
 		// Start is called again so the slider applies the new knob size at once.
 		m_Slider.Start();
 
