@@ -652,6 +652,10 @@ public class CommanderEmployAppScript : MonoBehaviour
 			SortScript.ItemTapped = SortFilterTapped;
 			SortScript.StateChanged = SortStateChange;
 		}
+		if(SortScript_Get)
+		{
+			SortScript_Get.ItemTapped = SortFilterTapped;
+		}
 		if(FilterScript)
 		{
 			FilterScript.ItemTapped = SortFilterTapped;
