@@ -24,8 +24,8 @@ public class CommonScrollListLightExpansion : MonoBehaviour
 	{
 		ShopUIScrollList max_scroll_list = GetComponent<ShopUIScrollList>();
 		// Maps the index to a 0..1 scroll position, e.g. index 3 of 7 items gives 0.5; with a
-		// single item the divisor is zero.
-		max_scroll_list.ScrollListTo(((float)_num_current_index) / (max_scroll_list.Count - 1));
+		// single item or none the list stays at the start.
+		max_scroll_list.ScrollListTo(max_scroll_list.Count > 1 ? ((float)_num_current_index) / (max_scroll_list.Count - 1) : 0f);
 	}
 
 	/// <summary>
