@@ -26,6 +26,7 @@ public class CommonTextGroup : MonoBehaviour
 	}
 	public void Create(string _text)
 	{
+		this.OnDestory();
 		string[] max_split_array = _text.Replace("<BR>", "\n").Split('\n');
 
 		if(0 < max_split_array.Length)
@@ -33,7 +34,7 @@ public class CommonTextGroup : MonoBehaviour
 			if(1 < max_split_array.Length)
 			{
 				// Clones hold lines 2..n; objectBase keeps line 1. Clones from an earlier Create
-				// are not destroyed here.
+				// are destroyed at the start of Create.
 				this.objectClone = new GameObject[max_split_array.Length - 1];
 				for(int num_index = this.objectClone.Length - 1; 0 <= num_index; num_index--)
 				{
