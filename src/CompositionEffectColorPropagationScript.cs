@@ -36,7 +36,7 @@ public class CompositionEffectColorPropagationScript : MonoBehaviour
         var mr = m_SourceGameObject.GetComponent<MeshRenderer>();
         m_SourceMaterial = mr.material;
         m_PrevColor = m_SourceMaterial.GetColor("_TintColor");
-        m_ChildSpriteArray = GetComponentsInChildren<SpriteRoot>(true);
+        m_ChildSpriteArray = System.Array.FindAll(GetComponentsInChildren<SpriteRoot>(true), c => c.Color.a > 0.0f);
         // Doubles the tint color before applying it. For example, a tint of (0.5, 0.5, 0.5, 0.5)
         // gives (1, 1, 1, 1) on the sprites.
         var color = m_PrevColor * 2.0f;
@@ -56,9 +56,7 @@ public class CompositionEffectColorPropagationScript : MonoBehaviour
             m_PrevColor = color;
             color = m_PrevColor * 2.0f;
             foreach(var child in m_ChildSpriteArray) {
-                if(child.Color.a > 0.0f) {
-                    child.Color = color;
-                }
+                child.Color = color;
             }
         }
     }
