@@ -590,7 +590,9 @@ public class DebrisRaidListApplicationScript : MonoBehaviour
 			
 			// Closemode.
 			Destroy(window);
-			// This exit leaves the unit window object and the back-key handler registered.
+			// This exit also releases the unit window object and the back-key handler.
+			Destroy(go);
+			UnregisterUnitSelectBackKeyDlgt();
 			yield break;
 		}
 		
