@@ -40,6 +40,7 @@ public class DebugPrint : SpriteText
 	/// </summary>
 	[System.Diagnostics.Conditional("LORMENIA_DEBUG")]
 	public static void SetFontColor(Color col){
+		if(m_instance == null) return;
 		m_instance.m_currentColor = col;
 		if(!IsPrepared()) return;
 		m_instance.SetColor(col);
@@ -53,6 +54,7 @@ public class DebugPrint : SpriteText
 	/// </summary>
 	[System.Diagnostics.Conditional("LORMENIA_DEBUG")]
 	public static void SetFontSize(float sz){
+		if(m_instance == null) return;
 		m_instance.m_currentFontSize = sz;
 		if(!IsPrepared()) return;
 		m_instance.SetCharacterSize(sz);
