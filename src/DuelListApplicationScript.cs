@@ -62,6 +62,8 @@ public class DuelListApplicationScript : MonoBehaviour
 
 	protected long m_RemainingSeconds;
 
+	protected bool m_Loading; // ページ読み込み中
+
 	/// <summary>
 	/// Rebuilds the header texts and the list rows from the last duel list response. It runs only
 	/// after AccessPage has cleared the scroll list, so rows are never added twice.
@@ -153,6 +155,7 @@ public class DuelListApplicationScript : MonoBehaviour
 			yield break;
 		}
 		
+		m_Loading = true;
 		m_ScrollList.ClearList(true);
 
 		AppGlobal.UnloadUnusedAssets();		// リソースを開放する
@@ -165,6 +168,7 @@ public class DuelListApplicationScript : MonoBehaviour
 			m_NetDuelList.page = page;
 			yield return StartCoroutine( m_NetAccess.Access(m_NetDuelList) );
 		}
+		m_Loading = false;
 
 		if (m_NetDuelList.IsError())
 		{
@@ -566,7 +570,7 @@ public class DuelListApplicationScript : MonoBehaviour
 	/// </summary>
 	void OnApplicationPause( bool pause )
 	{
-		if (m_StartFlow)
+		if (m_StartFlow || m_Loading)
 		{
 			return;
 		}
