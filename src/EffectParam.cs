@@ -66,8 +66,8 @@ public class EffectParam : MonoBehaviour
 	public void SetScale(Vector3 scale)
 	{
 		base.gameObject.transform.localScale = scale;
-		// The vector length is used, so a uniform scale of 1 gives about 1.73, not 1.
-		float num = scale.magnitude;
+		// The vector length is divided by its uniform length, so a uniform scale of 1 gives 1.
+		float num = scale.magnitude / Mathf.Sqrt(3f);
 		foreach (ParticleSystem particleSystem in this.m_ps)
 		{
 			// Multiplies the current values, so each call compounds on the last instead of setting
