@@ -161,6 +161,7 @@ public class EnterAreaScript : MonoBehaviour {
 		{
 
 			m_EnterAreaResponse.error = req.error;
+			m_EnterAreaResponse.res_code = -1;
 		}
 		// Clearing the mode here is what ends the wait loop in Access, on success and on failure
 		// alike.
@@ -233,6 +234,7 @@ public class EnterAreaScript : MonoBehaviour {
 		}
 		catch( System.Exception e )
 		{
+			resp.res_code = -1;
 			if( e != null )
 				resp.error = e.Message + ":" + parsekey;
 			else
