@@ -12,7 +12,7 @@ public class GaugeBar : MonoBehaviour
 
 	private Vector3 MaximumScale_;
 
-	private void Start()
+	private void Awake()
 	{
 		this.Now_[0] = this.Maximum;
 		this.Now_[1] = this.Maximum;
