@@ -100,7 +100,7 @@ public class GenericWindow : NinePartsWindow
 			break;
 		}
 
-		SetButtonSoundOnClick(button, se_name);
+		SetButtonSoundOnClick(button, sw ? se_name : "");
 	}
 
 	/// <summary>
