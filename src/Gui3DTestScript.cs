@@ -411,9 +411,6 @@ public class Gui3DTestScript : MonoBehaviour
 			Debug.Log("EffectListItem Tap " + EffectName);
 			Object obj = ResourceManager.Load(EffectName);
 			m_currentObject = Instantiate(obj) as GameObject;
-			// The source asset is unloaded right after instancing; the instance is what stays in
-			// the scene.
-			Resources.UnloadAsset(obj);
 			m_currentObject.transform.localScale = new Vector3(EFFECT_SCALE, EFFECT_SCALE, EFFECT_SCALE);
 			ParticleSystem[] particle = m_currentObject.GetComponentsInChildren<ParticleSystem>();
 			Animation[] animation = m_currentObject.GetComponentsInChildren<Animation>();
