@@ -180,7 +180,7 @@ public class HomeSelectApplicationScript : MonoBehaviour {
 
 		// The recommendation window opens on its own only on the normal path, not when arriving
 		// from breakaway.
-		if (!m_AreaSelectEstrangementFlag)
+		if (!m_AreaSelectEstrangementFlag && string.IsNullOrEmpty(m_HomeSelectResponse.error) && m_HomeSelectResponse.m_data.recommend != null)
 		{
 			//おススメ振り分けシステム
 			yield return new WaitForSeconds( 1.0f );
