@@ -77,6 +77,7 @@ public class JobDecideControl : MonoBehaviour
 			if(ErrorDialog.GetLastStatus() == ErrorDialog.EndStatus.OK)
 			{
 				StartCoroutine(WaitFadeOut( "title" ));
+				m_state = JOB_DECIDE_STATE.JOB_DECISION_WAIT;
 			}
 			break;
 		}
