@@ -312,12 +312,12 @@ public class JobSelectApplicationScript : MonoBehaviour
 		yield return StartCoroutine(m_NetAccess.Access(m_NetJobRebirthRequest));
 
 		// A positive res_code stays on this screen; zero or negative sends the player to the
-		// title. A positive code still falls through to the scene change below.
+		// title.
 		if(m_NetJobRebirthRequest.IsError())
 		{
 			if(m_NetJobRebirthRequest.res_code > 0){
 				//コイン不足
-				yield return null;
+				yield break;
 			}else{
 				StartCoroutine(WaitFadeOut("title"));
 				yield break;
@@ -701,7 +701,9 @@ namespace JobSelect
 		public override int UnlockForce()
 		{
 			if(m_Button==null) return 0;
-			return m_Button.gameObject.activeInHierarchy ? 1:0 ;
+			int count = m_Button.gameObject.activeInHierarchy ? 1:0 ;
+			m_Button.gameObject.SetActive(false);
+			return count;
 		}
 		
 		public override void RestoreLock(int count)
