@@ -54,6 +54,7 @@ public class LoadAssetSequence : MonoBehaviour
 		private	float			m_LoadStartTime;
 		private LoadState		m_loadState;
 		private DialogResult	m_DialogResult;
+		private int				m_loadId;
 		
 		protected readonly string[] staticAssetsName = { "SE", "Font" };
 		
@@ -83,6 +84,7 @@ public class LoadAssetSequence : MonoBehaviour
         //
         protected IEnumerator loadAssets( bool resume = false )
         {
+				int loadId = m_loadId;
 				if( !m_assetBundleLoaded )
 				{
 						Debug.Log( "AB : assets load start" );
@@ -94,6 +96,12 @@ public class LoadAssetSequence : MonoBehaviour
 						else
 						{
 								yield return StartCoroutine( ResourceManager.ResumeLoad() );
+						}
+						
+						// A load replaced by a restart ends without touching the state.
+						if( loadId != m_loadId )
+						{
+								yield break;
 						}
 						
                         string error = ResourceManager.GetLastErrorMessage();
@@ -422,6 +430,7 @@ public class LoadAssetSequence : MonoBehaviour
 				// Unloads everything and restarts from LOAD_INIT, keeping the already loaded
 				// version data.
 				ResourceManager.UnloadAssetBundleAll( true );
+				m_loadId++;
 				m_state = State.LOAD_INIT;
 		}
 			
