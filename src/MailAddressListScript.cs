@@ -247,6 +247,19 @@ public class MailAddressListScript : MonoBehaviour
 	private void tapAddress(List<string> listA, List<string> listB, List<string> listC)
 	{
 		var address = getCurrentItem(true);
+		// Each field holds up to 20 addresses. On overflow the address stays in its old field and
+		// is not added here.
+		if (!listC.Contains(address) && listC.Count >= 20)
+		{
+			getCurrentItem(listA.Contains(address) || listB.Contains(address));
+			var script = instantiateMessageWindow();
+			// Only a message window's close callback clears m_Lock here. This path never sets
+			// it.
+			System.Action closeScript = () => { m_Lock = false; };
+			script.OpenWindow(MailMessageWindowScript.MessageType.AddressList, closeScript, null);
+			return;
+		}
+
 		if (listA.Contains(address))
 		{
 			listA.Remove(address);
@@ -257,24 +270,11 @@ public class MailAddressListScript : MonoBehaviour
 			listB.Remove(address);
 		}
 
-		// Each field holds up to 20 addresses. On overflow the address has already left its old
-		// field but is not added here, and the registered list is not redrawn.
 		if (!listC.Contains(address))
 		{
-			if (listC.Count >= 20)
-			{
-				var script = instantiateMessageWindow();
-				// Only a message window's close callback clears m_Lock here. This path never sets
-				// it.
-				System.Action closeScript = () => { m_Lock = false; };
-				script.OpenWindow(MailMessageWindowScript.MessageType.AddressList, closeScript, null);
-			}
-			else
-			{
-				listC.Add(address);
-				createRegisteredList();
-				updateText();
-			}
+			listC.Add(address);
+			createRegisteredList();
+			updateText();
 		}
 	}
 
