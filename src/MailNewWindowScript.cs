@@ -630,9 +630,10 @@ public class MailNewWindowScript : MonoBehaviour
                 CloseWindow(true);
             };
             
-            // On a failed reply the web text stays hidden and only the lock is released.
+            // On a failed reply the web text is shown again and the lock is released.
             System.Action<Dictionary<string, object>> onFailed = (dict) =>
             {
+                m_MessageWebText.Show();
                 m_Lock = false;
             };
 
