@@ -150,6 +150,9 @@ public class MailReceiverListScript : MonoBehaviour
 	/// </summary>
 	private void createAddressList ()
     {
+		m_TextWriter.Remove(m_SharedSystemFontAddress);
+		m_SharedSystemFontAddress.DestroyRect();
+		
 		m_AddressScrollList.ClearList(true);
 
         foreach (string address in m_ToAddressList)
