@@ -196,6 +196,7 @@ public class MenuWindowButton : MonoBehaviour
 				int num = m_IconsPlacement[j, k];
 				if (num < 0)
 				{
+					pos.x += m_IconsSpace.x;
 					continue;
 				}
 				GameObject gameObject3 = m_IconObject[num];
