@@ -79,6 +79,10 @@ public class MonsterCardWindowInnerScript : MonoBehaviour
 
         MonsterDataBase.Monster monsterData = AppGlobal.GetMonster(m_Monster.m_id);
 
+        if (m_CardSprite != null)
+        {
+            Destroy(m_CardSprite);
+        }
         m_CardSprite = instantiateCardSprite(monsterData.size);
         m_CardSprite.transform.parent = this.transform;
         m_CardSprite.transform.position = this.transform.position;
