@@ -140,6 +140,8 @@ public class NinePartsWindow : MonoBehaviour
 				num ++;
 			}
 
+			m_WindowParts[(int)WINDOW_PARTS_KIND.WPK_UC].SetActive(true);
+			m_WindowParts[(int)WINDOW_PARTS_KIND.WPK_DC].SetActive(true);
 			PlaceSpriteX(m_WindowParts[(int)WINDOW_PARTS_KIND.WPK_UC],num);
 			PlaceSpriteX(m_WindowParts[(int)WINDOW_PARTS_KIND.WPK_DC],num);
 
@@ -167,6 +169,8 @@ public class NinePartsWindow : MonoBehaviour
 				num ++;
 			}
 
+			m_WindowParts[(int)WINDOW_PARTS_KIND.WPK_CL].SetActive(true);
+			m_WindowParts[(int)WINDOW_PARTS_KIND.WPK_CR].SetActive(true);
 			PlaceSpriteY(m_WindowParts[(int)WINDOW_PARTS_KIND.WPK_CL],num);
 			PlaceSpriteY(m_WindowParts[(int)WINDOW_PARTS_KIND.WPK_CR],num);
 
