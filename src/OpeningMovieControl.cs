@@ -50,6 +50,7 @@ public class OpeningMovieControl : MonoBehaviour
 	public	bool 					m_end_flag;
 
 	private bool					m_load_flag;
+	private bool					m_blacked_out;
 
 
 
@@ -106,8 +107,9 @@ public class OpeningMovieControl : MonoBehaviour
 		case Sequence.FADE_IN:
 			// m_next_page_type holds the type of the scene just left, so the fade in used here
 			// matches the fade out used before it.
-			if(m_next_page_type == PAGE_TYPE.SCREEN_FADE){
+			if(m_blacked_out || m_next_page_type == PAGE_TYPE.SCREEN_FADE){
 				FadeManager.BlackIn();
+				m_blacked_out = false;
 			} else {
 				m_alpha = 0.0f;
 				if(op_scene[m_text_no].msg_obj != null){
@@ -184,6 +186,7 @@ public class OpeningMovieControl : MonoBehaviour
 				// only their text.
 				if(m_skip || m_next_page_type == PAGE_TYPE.SCREEN_FADE){
 					FadeManager.BlackOut();
+					m_blacked_out = true;
 				} else {
 					m_alpha = 1.0f;
 				}
