@@ -35,11 +35,12 @@ public class PresentFilerWindowScript : MonoBehaviour {
 
 		if (m_Update)
 		{
-			// Index 0 needs no scroll, so it is coloured directly; other indexes are coloured once
-			// the scroll makes them nearest.
+			// Index 0 needs no scroll, so it is coloured directly; other indexes are scrolled to
+			// and then coloured.
 			if (m_ItemIndex != 0)
 			{
 				m_ScrollList.ScrollToItem(m_ItemIndex, 0);
+				ChangeColor(m_ItemIndex);
 			}
 			else
 			{
