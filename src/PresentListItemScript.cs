@@ -63,7 +63,7 @@ public class PresentListItemScript : MonoBehaviour {
 		if(m_PresentSkill != null){
 			// Lists the level of each monster skill after a fixed label, joined by " / ".
 			string skillStr = MLTable.GetString(1674);
-			for(int iSkill = 0; iSkill < present.monster.skills.Length; iSkill++){
+			for(int iSkill = 0; present.monster != null && iSkill < present.monster.skills.Length; iSkill++){
 				skillStr += " / " + present.monster.skills[iSkill].lv.ToString();
 			}
 			m_PresentSkill.Text = skillStr;
