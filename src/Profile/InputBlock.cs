@@ -26,8 +26,8 @@ namespace Profile
 
 	/// <summary>
 	/// Blocks input by showing a button object, so an active object means locked. Lock and Unlock
-	/// keep no nesting count, and UnlockForce here only reports the state without deactivating
-	/// anything.
+	/// keep no nesting count, and UnlockForce here reports the state and then deactivates
+	/// the object.
 	/// </summary>
 	public class CInputBlock_UIButton : IInputBlock
 	{
@@ -69,7 +69,9 @@ namespace Profile
 				return 0;
 			}
 			
-			return (m_Button.gameObject.activeSelf == true)? 1: 0;
+			int ret = (m_Button.gameObject.activeSelf == true)? 1: 0;
+			m_Button.gameObject.SetActive(false);
+			return ret;
 		}
 		
 		// 強制解除したロック回数分ロックをかける
