@@ -59,7 +59,7 @@ public class PushApplicationScript : MonoBehaviour
 		}
 		public void Parse(Dictionary<string, object> dict)
 		{
-			// Without a "push" key the array stays null, and InitToggleButtonAll reads its Length.
+			// Without a "push" key the array stays null, and InitToggleButtonAll then adds no rows.
 			if (true == dict.ContainsKey("push"))
 			{
 				List<object> list			= dict["push"] as List<object>;
@@ -143,7 +143,7 @@ public class PushApplicationScript : MonoBehaviour
 
 	void InitToggleButtonAll () {
 		m_ScrollList.ClearList(true);
-		for( int i=0; i<m_NetPushManage.ResponseData.push.Length; i++ ) {
+		for( int i=0; m_NetPushManage.ResponseData.push != null && i<m_NetPushManage.ResponseData.push.Length; i++ ) {
 			InitToggleButton(m_NetPushManage.ResponseData.push[i]);
 		}
 		// Called after all items are added so the slider matches the filled list.
