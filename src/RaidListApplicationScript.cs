@@ -164,6 +164,7 @@ public class RaidListApplicationScript : MonoBehaviour
 		{
 			yield break;
 		}
+		m_ScrollList.ClearList(true);
 		yield return StartCoroutine(InitItems());
 	}
 
@@ -598,6 +599,8 @@ public class RaidListApplicationScript : MonoBehaviour
 
 			Destroy(targetWindow);
 
+			UnregisterUnitSelectBackKeyDlgt();
+			Destroy(go);
 			yield break;
 		}
 
