@@ -541,42 +541,53 @@ public class ResourceManager : MonoBehaviour
 		// for bundle download cache
 		
 		m_cancelWWW			= false;
-		m_currentWWW		= WWW.LoadFromCacheOrDownload( url, bd.version );
+		WWW www				= WWW.LoadFromCacheOrDownload( url, bd.version );
+		m_currentWWW		= www;
 		// LoadFromCacheOrDownload needs the cache to be ready. The WWW is created before this
 		// wait.
 		yield return StartCoroutine( "waitCaching" );
-		yield return StartCoroutine( "waitWWW", m_currentWWW );
+		yield return StartCoroutine( "waitWWW", www );
 
-		// After a cancel, the WWW has already been disposed in cancelLoadAssetBundleOne, so it is
-		// only cleared here.
+		// After a cancel, the current WWW has already been disposed in cancelLoadAssetBundleOne,
+		// so it is only cleared here.
 		if( m_cancelWWW )
 		{
 			m_cancelWWW		= false;
-			m_currentWWW	= null;
+			if( m_currentWWW == www )
+			{
+				m_currentWWW	= null;
+			}
+			else
+			{
+				www.Dispose();
+			}
 			yield break;
 		}
 
 		// エラー確認
-		if( m_currentWWW.error != null )
+		if( www.error != null )
 		{
-			m_lastErrorMessage	= m_currentWWW.error;
+			m_lastErrorMessage	= www.error;
 		}
-		else if( m_currentWWW.assetBundle == null )
+		else if( www.assetBundle == null )
 		{
 			m_lastErrorMessage	= "loadAssets:" + bd.name + " error";
 		}
 		else
 		{
 			// エラーが無いので
-			bd.bundle			= m_currentWWW.assetBundle;
+			bd.bundle			= www.assetBundle;
 			m_lastErrorMessage	= null;
 		}
 
 		// 破棄
 		// ここでdisposeしないとキャンセル側でが問題
-		m_currentWWW.Dispose();
+		www.Dispose();
 
-		m_currentWWW	= null;
+		if( m_currentWWW == www )
+		{
+			m_currentWWW	= null;
+		}
 	}
 
 	// WWW要求を止める
