@@ -289,6 +289,7 @@ public class RuinApplicationScript : MonoBehaviour {
 		}
 	}
 	private IEnumerator RequestGetPrize( long ruins_id ){
+		m_getPrizeRespData = null;
 		yield return StartCoroutine( Access( GetPrizeRequestDlgt, ruins_id ));	
 		
 		// If the prize request did not run because another request was pending, the window is not
@@ -346,6 +347,7 @@ public class RuinApplicationScript : MonoBehaviour {
 
 	private IEnumerator RequestRuinsList()
 	{
+		if (m_Mode == EXEC_MODE.EM_SERVER_REQUEST) yield break;
 		yield return StartCoroutine( Access( m_Type, m_Page ));
 		// Clear only after the response has arrived so the old list stays visible during the
 		// request.
