@@ -3,12 +3,12 @@ using UnityEngine;
 public class SimActplayItemCombineMonsterMenu : MonoBehaviour
 {
 	/// <summary>
-	/// Posts to the GemSet endpoint with the CombineMenu response type; a negative item_id sends an
+	/// Posts to the MonsterMenu endpoint with the CombineMenu response type; a negative item_id sends an
 	/// empty form.
 	/// </summary>
 	public static ServerWebRequest callDelegate( bool isTerminator, ServerWebRequest.ResponseDelegate dlgt, int item_id)
 	{
-		string url = ServerComWork.stBaseURL + "ActplayItemCombineGemSet.do";
+		string url = ServerComWork.stBaseURL + "ActplayItemCombineMonsterMenu.do";
 		
 		WWWForm form = new WWWForm();
 		if( item_id >= 0 ) {
