@@ -85,10 +85,10 @@ public class SIM_Commander
 		dst.c_id = c_id;
 		// Strings are immutable, so sharing the reference is enough.
 		dst.name = name;
-		// An existing dst.layouts array is reused. The values are copied into it from index 0.
+		// An existing dst.layouts array of the same length is reused. The values are copied into it from index 0.
 		if( layouts != null )
 		{
-			if( dst.layouts == null )
+			if( dst.layouts == null || dst.layouts.Length != layouts.Length )
 				dst.layouts = new int[ layouts.Length ];
 			layouts.CopyTo( dst.layouts, 0 );
 		}
@@ -107,7 +107,7 @@ public class SIM_Commander
 		// Command elements are shared references after this copy.
 		if( commands != null )
 		{
-			if( dst.commands == null )
+			if( dst.commands == null || dst.commands.Length != commands.Length )
 				dst.commands = new Command[ commands.Length ];
 			commands.CopyTo( dst.commands, 0 );
 		}
