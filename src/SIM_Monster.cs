@@ -294,11 +294,11 @@ public class SIM_Monster
 		else
 			dst.statusPoint = null;
 
-		// An existing dst.skills array is reused, not replaced. The Skill elements are shared
+		// An existing dst.skills array of the same length is reused, not replaced. The Skill elements are shared
 		// references, not cloned.
 		if( skills != null )
 		{
-			if( dst.skills == null )
+			if( dst.skills == null || dst.skills.Length != skills.Length )
 				dst.skills = new Skill[ skills.Length ];
 			skills.CopyTo( dst.skills, 0 );
 		}
