@@ -35,7 +35,7 @@ public class SIM_MonsterUnit
 	public Commander commander;
 
 	/// <summary>
-	/// Copies this unit onto dst. An existing monsters array is reused and its elements are shared.
+	/// Copies this unit onto dst. An existing monsters array of the same length is reused and its elements are shared.
 	/// </summary>
 	public void CopyTo( SIM_MonsterUnit dst )
 	{
@@ -45,7 +45,7 @@ public class SIM_MonsterUnit
 		dst.sortie_code = sortie_code;
 		if( monsters != null )
 		{
-			if( dst.monsters == null )
+			if( dst.monsters == null || dst.monsters.Length != monsters.Length )
 				dst.monsters = new Monster[ monsters.Length ];
 			monsters.CopyTo( dst.monsters, 0 );
 		}
