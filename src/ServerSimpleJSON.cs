@@ -95,6 +95,7 @@ public class ServerSimpleJSON
         }
 
         // For "{}", the loop is skipped and the brace is consumed below.
+        skipSpace();
         while (stBuffer[iIndex] != '}')
         {
             skipSpace();
@@ -270,8 +271,10 @@ public class ServerSimpleJSON
     {
         List<object> objArray = new List<object>();
 
+        skipSpace();
         while (stBuffer[iIndex] != ']')
         {
+            skipSpace();
             objArray.Add(jValue());
 
             skipSpace();
