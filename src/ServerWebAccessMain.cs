@@ -422,6 +422,7 @@ public class ServerWebAccessMain : MonoBehaviour {
 				}
 				else
 				{
+					int respCount = m_ResponseData.Count;
 					if(oWebRequest1.m_CallbackScript != null)
 					{
 						setReqest(oWebRequest1);
@@ -432,11 +433,12 @@ public class ServerWebAccessMain : MonoBehaviour {
 						m_ResponseData.Add(oWebRequest1.m_respDlgt(oWebRequest1));
 					}
 					// Takes the last added response; if neither callback script nor delegate
-					// produced one, this reads an earlier response or throws on an empty list.
-					CIResponse resp = m_ResponseData[m_ResponseData.Count - 1];
-					resp.type = oWebRequest1.m_RequestType;
+					// produced one, there is nothing to check for this request.
+					bool hasResp = m_ResponseData.Count > respCount;
+					CIResponse resp = hasResp ? m_ResponseData[m_ResponseData.Count - 1] : default(CIResponse);
+					if(hasResp) resp.type = oWebRequest1.m_RequestType;
 					// Only the first error in a series is recorded; later ones don't overwrite it.
-					if(m_ErrorFlg == false)
+					if(hasResp && m_ErrorFlg == false)
 					{
 						if(!oWebRequest1.m_throughErrorEnable || !IsThroughErrorCode(resp.res_code))
 						{
