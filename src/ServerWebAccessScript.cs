@@ -295,6 +295,13 @@ public class ServerWebAccessScript : MonoBehaviour
 			oRequest = new HTTP.Request("POST", req_url);
 		}catch(Exception webEx){
 			Exception exception = webEx;
+			stErrorMes = exception.Message;
+			errorCode = ServerConst.GetUnknownErrorCode();
+			eHTTPPhase = HTTPPhase.Error;	//エラー.
+		}
+		if(oRequest == null)
+		{
+			yield break;
 		}
 
 		if (!ServerComWork.bExpect100ContinueFlg)
