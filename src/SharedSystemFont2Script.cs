@@ -37,10 +37,10 @@ public class SharedSystemFont2Script : SharedSystemFontBaseScript
 	// 生成
 	public void Create(int textAreaSizeX, int textAreaSizeY, Vector2 spriteSize)
 	{
-		// When the area is narrower than the current sprite width it becomes a square of that
-		// width, before the new sprite size is stored.
-		if(textAreaSizeX < m_SpriteSize.x){
-			textAreaSizeX = (int)m_SpriteSize.x;
+		// When the area is narrower than the given sprite width it becomes a square of that
+		// width.
+		if(textAreaSizeX < spriteSize.x){
+			textAreaSizeX = (int)spriteSize.x;
 			textAreaSizeY = textAreaSizeX;
 		}
 		m_TextAreaSizeX = textAreaSizeX;
