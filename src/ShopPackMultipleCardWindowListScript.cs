@@ -91,7 +91,14 @@ public class ShopPackMultipleCardWindowListScript : MonoBehaviour
 			// Monster size 1 is a large card.
 			m_CardlistInfo[i].space_needed = (mtmp.size == 1 ? m_SizeSpace_L : m_SizeSpace_S);
 			m_CardlistInfo[i].rarity_value = Convert_Rarity_To_Localdef(mtmp.rarity);
-			if (pagespace + m_CardlistInfo[i].space_needed > m_RowSpaceMax)
+		}
+
+		SortCards();
+
+		for (int i = 0; i < array.Length; i++)
+		{
+			int idx = m_CardSortInfo[i];
+			if (pagespace + m_CardlistInfo[idx].space_needed > m_RowSpaceMax)
 			{
 				if (rowmaxnow == 0) rowmaxnow++;
 				else
@@ -99,16 +106,15 @@ public class ShopPackMultipleCardWindowListScript : MonoBehaviour
 					pagenum++;
 					rowmaxnow = 0;
 				}
-				pagespace = m_CardlistInfo[i].space_needed;
+				pagespace = m_CardlistInfo[idx].space_needed;
 			}
-			else pagespace += m_CardlistInfo[i].space_needed;
+			else pagespace += m_CardlistInfo[idx].space_needed;
 			
-			m_CardlistInfo[i].page_no = pagenum;
+			m_CardlistInfo[idx].page_no = pagenum;
 		}
 
 		m_PageMax = pagenum;
 
-		SortCards();
 		PlaceCards();
 
 	}
@@ -424,17 +430,18 @@ public class ShopPackMultipleCardWindowListScript : MonoBehaviour
 			{
 				if (m_CardSortInfo[i] > -1 && m_CardlistInfo[m_CardSortInfo[i]].page_no > m_PageNow)
 				{
-					if (!checktop)
+					if (!checktop && (m_RowSpaceUsed[1] + m_CardlistInfo[m_CardSortInfo[i]].space_needed) <= m_RowSpaceMax)
 					{
 						checktop = true;
 						m_CardlistInfo[m_CardSortInfo[i]].page_no = m_PageNow;
 						firsttopage = m_PageNow;
 						// The first later card joins this page's row 1 if it fits.
-						if ((m_RowSpaceUsed[1] + m_CardlistInfo[m_CardSortInfo[i]].space_needed) <= m_RowSpaceMax) PlaceACard(1, i);
+						PlaceACard(1, i);
 					}
 					else
 					{
-						if (firsttopage == m_PageNow) firsttopage++;
+						checktop = true;
+						if (firsttopage < m_PageNow + 1) firsttopage = m_PageNow + 1;
 						
 						// Counts row fills. Every second overflowing row moves the following cards
 						// to the next page.
