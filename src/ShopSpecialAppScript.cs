@@ -67,7 +67,8 @@ public class ShopSpecialAppScript : MonoBehaviour {
 				wnd.DlgtOnCancel= new ShopGenericWindowScript.Callback(master.OnCancel);
 				wnd.DlgtOnClose	= new ShopGenericWindowScript.Callback(master.OnClose);
 			}
-			// Reached even when no window came back, in which case wnd is null here.
+			// Nothing more to set up when no window came back.
+			if( !wnd ) return;
 			ShopSpecialConfirmWindowScript confirmWnd = wnd.GetComponent<ShopSpecialConfirmWindowScript>();
 			if( confirmWnd ) {
 				confirmWnd.Init( catalog, item );
