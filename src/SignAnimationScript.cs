@@ -37,9 +37,11 @@ public class SignAnimationScript : MonoBehaviour
 		if( WaitSecond == 0.0f ) WaitSecond = 1.0f;
 		if( ExitSecond == 0.0f ) ExitSecond = 1.0f;
 
-		renderer.enabled = false;
-		// Starts hidden and inactive until Play is called.
-		enabled = false;
+		if( SignStatus_ == SIGN_ANIMATION.SA_NONE ) {
+			renderer.enabled = false;
+			// Starts hidden and inactive until Play is called.
+			enabled = false;
+		}
 	}
 
 	// 繰り返し処理
