@@ -20,7 +20,7 @@ public class SimActplayItemSell : MonoBehaviour
 				wwwForm.AddField("uniq_id",item_id[i]);
 			}
 		}
-		ServerWebRequest ret = new ServerWebRequest(url, wwwForm,ServerComWork.hsHeader, dlgt, ServerConst.RESPONSE_TYPE.SimActplayItemCombineMenu,isTerminator);
+		ServerWebRequest ret = new ServerWebRequest(url, wwwForm,ServerComWork.hsHeader, dlgt, ServerConst.RESPONSE_TYPE.SimActplayItemSell,isTerminator);
 		
 		return ret;
 	}
@@ -30,7 +30,7 @@ public class SimActplayItemSell : MonoBehaviour
 	{
 		string url = ServerComWork.stBaseURL + "ActplayItemSell.do";
 		WWWForm wwwForm = new WWWForm();
-		ServerWebRequest ret = new ServerWebRequest(url, wwwForm,ServerComWork.hsHeader, dlgt, ServerConst.RESPONSE_TYPE.SimActplayItemCombineMenu,isTerminator);
+		ServerWebRequest ret = new ServerWebRequest(url, wwwForm,ServerComWork.hsHeader, dlgt, ServerConst.RESPONSE_TYPE.SimActplayItemSell,isTerminator);
 		
 		return ret;
 
