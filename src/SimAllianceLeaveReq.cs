@@ -9,7 +9,7 @@ using UnityEngine;
 public class SimAllianceLeaveReq
 {
 	/// <summary>
-	/// The form is sent empty. state and comment are not added to it.
+	/// state and comment are added to the form.
 	/// </summary>
 	public static ServerWebRequest callDelegate(
 		bool isTerminator,
@@ -20,6 +20,8 @@ public class SimAllianceLeaveReq
 		string url = ServerComWork.stBaseURL + "AllianceLeaveReq.do";
 		// リクエストデータ.
 		WWWForm dat = new WWWForm();
+		dat.AddField("state", state);
+		dat.AddField("comment", comment);
 
 		// リクエスト送信.
 		ServerWebRequest swr = new ServerWebRequest(
