@@ -90,7 +90,7 @@ public class SimArenaDebrisRaidListResponse : CIResponse
 		contributer = new SIM_ArenaDebrisRaidList.SIM_DebrisRaidMonster.SIM_Contributer();
 		contributer.rank   = System.Convert.ToInt32(dict["rank"]);
 		contributer.user   = System.Convert.ToString(dict["user"]);
-		contributer.num    = (int)System.Convert.ToInt32(dict["num"]);
+		contributer.num    = System.Convert.ToInt64(dict["num"]);
 
 	}
 
