@@ -17,7 +17,7 @@ public class SimArenaRaidListResponse : CIResponse
 		contributer = new SIM_ArenaRaidList.SIM_RaidMonster.SIM_Contributer();
 		contributer.rank = System.Convert.ToInt32(dict["rank"]);
 		contributer.user = System.Convert.ToString(dict["user"]);
-		contributer.num = System.Convert.ToInt32(dict["num"]);
+		contributer.num = System.Convert.ToInt64(dict["num"]);
 	}
 
 	public void Parse(System.Collections.Generic.Dictionary<string, object> dict, out SIM_ArenaRaidList.SIM_RaidMonster monster)
