@@ -7,8 +7,8 @@ public class SimCPShopSelect
 		string URL = ServerComWork.stBaseURL + "CpShopSelect.do";
 		UnityEngine.WWWForm form =  new UnityEngine.WWWForm();
 
-		// This response type is the auction sell-list one, which does not match CpShopSelect.
-		var wr = new ServerWebRequest(URL, form, ServerComWork.hsHeader, dlgt, ServerConst.RESPONSE_TYPE.SimAuctionMonsterSellList, isTerminator);
+		// This response type is the CpShopSelect one.
+		var wr = new ServerWebRequest(URL, form, ServerComWork.hsHeader, dlgt, ServerConst.RESPONSE_TYPE.SimCPShopSelect, isTerminator);
 		return wr;
 	}
 }
