@@ -323,7 +323,7 @@ public class SimpleSpriteSystemFont : MonoBehaviour {
 		m_TextArea.SetWrappingWidth(wrapping_width);
 		
 		float width, height;
-		GetStringSize(str, out width, out height);
+		m_TextArea.GetStringSize(str, out width, out height);
 		
 		m_TextArea.DrawString(str, pos.x, pos.y);
 
