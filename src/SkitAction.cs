@@ -6,6 +6,7 @@ using UnityEngine;
 public class SkitAction {
 	public void Setup(SkitStageScript stage) {
 		Stage = stage;
+		m_FirstUpdate = true;
 	}
 	public bool Execute() {
 		if(m_FirstUpdate) {
