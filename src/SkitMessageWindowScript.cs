@@ -57,7 +57,7 @@ public class SkitMessageWindowScript : MonoBehaviour
 				m_MessageOldTime = m_MessageNewTime;
 				if (m_MessageSpeed > 0.0f)
 				{
-					++m_MessageCounter;
+					m_MessageCounter = Mathf.Min (m_MessageCounter + 1, m_MessageLength);
 				}
 				else
 				{
