@@ -103,9 +103,11 @@ namespace Status
 				return 0;
 			}
 
-			// Returns 1 or 0 but never hides the button; the dialog path relies on RestoreLock
+			// Returns 1 or 0 and hides the button; the dialog path relies on RestoreLock
 			// afterwards.
-			return m_Button.gameObject.activeInHierarchy ? 1 : 0;
+			int result = m_Button.gameObject.activeInHierarchy ? 1 : 0;
+			m_Button.gameObject.SetActive(false);
+			return result;
 		}
 
 		public override void RestoreLock(int count)
