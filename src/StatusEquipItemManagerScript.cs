@@ -56,7 +56,7 @@ public class StatusEquipItemManagerScript : MonoBehaviour
      m_iconItem.SetData(item_list.item_id);
     
      // 装備アイコン表示(子供アイテムが99なのであげる。)
-     if (item_list.equip_flg == 0)
+     if (item_list.equip_flg != 0)
      {
        // おもてにだす
        m_iconEquipped.transform.localPosition = new Vector3(0.0f, 0.0f, 1000.0f);
