@@ -540,6 +540,12 @@ public class StatusEquipStrengthApplicartionScript : CommonMenuBase
 			// 新しいアイテムのセット
 			scriptTargetItemObject.RegisterItem(dicList[_unique_id]);
 			scriptTargetItemObject.UpdateNameColor( CommonMenuTextColor.FONT_COLOR.YELLOW );
+			EquipItemListObject newTarget = GetItemListObject(_unique_id);
+			if(newTarget != null)
+			{
+				newTarget.UpdatePowerupTarget(true);
+				newTarget.SetValidAllTap(false);
+			}
 		}
 		UpdateBriefingView();
 	}
