@@ -268,6 +268,9 @@ public class StatusSkillItemSetApplicationScript : MonoBehaviour
         // スキルリストを設定する
         SetSkillList(m_NetSkillItemSetRequest.ResponseData.data);
 
+        // アイテムリストを設定する
+        SetItemList(m_NetSkillItemSetRequest.ResponseData.data);
+
         // 説明表示ウィンドウを初期化する
         m_Description.GetComponent<StatusSkillItemSetDescriptionWindowScript>().Init();
     }
