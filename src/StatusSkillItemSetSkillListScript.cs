@@ -80,7 +80,7 @@ public partial class StatusSkillItemSetSkillListScript : StatusSkillItemSetListS
 		}
 
 		// 使用不能の場合アイコンを映さない
-		if (!m_SkillList.bEquiPossible) {
+		if (!m_SkillList.bEquiPossible && m_SkillSetIcon != null) {
 			Vector3 pos = m_SkillSetIcon.transform.localPosition;
 			pos.z = 100.0f;
 			m_SkillSetIcon.transform.localPosition = pos;
