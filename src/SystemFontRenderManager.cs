@@ -126,6 +126,10 @@ public class SystemFontRenderManager : MonoBehaviour {
             {
                 m_TextArea.SetWrappingWidth(tt.m_WrappingWidth);
             }
+            else
+            {
+                m_TextArea.SetWrappingWidth(0);
+            }
 
             float width, height;
             m_TextArea.GetStringSize(str, out width, out height);
