@@ -39,6 +39,23 @@ public class SystemText_SharedScript : MonoBehaviour
         if (m_Text.Length > 0) DrawText();
     }
 
+    void OnEnable()
+    {
+        if (m_bAttach && !m_Manager.m_DrawList.Contains(dlgtDrawText))
+        {
+            m_Manager.m_DrawList.Add(new SystemText_SharedManagerScript.DrawText(dlgtDrawText));
+            m_Manager.Invalidate();
+        }
+    }
+
+    void OnDisable()
+    {
+        if (m_bAttach)
+        {
+            m_Manager.m_DrawList.Remove(new SystemText_SharedManagerScript.DrawText(dlgtDrawText));
+        }
+    }
+
     // true if dlgtDrawText added m_DrawList
     protected bool m_bAttach;
     // true if shared.GetRect is called
