@@ -15,7 +15,7 @@ public class TextMeshTest : MonoBehaviour
 
 		MeshRenderer mr = this.gameObject.GetComponent<MeshRenderer>();
 		// A TextMesh needs its font's material on the renderer before the shader is replaced.
-		mr.material = tm.font.material;
+		mr.material = tm.font != null ? tm.font.material : new Material(Shader.Find("Lormenia/Font/A8 Font Shader"));
 		mr.material.shader = Shader.Find("Lormenia/Font/A8 Font Shader");
 	}
 	
