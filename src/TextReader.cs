@@ -68,9 +68,9 @@ public class TextReader
 	}
 	public float ReadFloat()
 	{
-		// Parses with the current culture, so a comma decimal separator would break matching with
-		// TextWriter output.
-		return float.Parse(GetToken());
+		// Parses with the invariant culture, so the decimal separator is always a point whatever
+		// the device culture.
+		return float.Parse(GetToken(), System.Globalization.CultureInfo.InvariantCulture);
 	}
 
 	public string ReadString()
