@@ -379,6 +379,7 @@ public class TouchManager : MonoBehaviour
 				if (m_tapTime < DOUBLE_TAP_TIME) {
 					// 指を上げた：ダブルタップ判定へ移行
 					m_checkTapPhase++;
+					m_tapTime = 0;
 				} else if (m_tapTime < TIMEUP_TAP_TIME) {
 					setSingleTap(endedIndex);
 				}
