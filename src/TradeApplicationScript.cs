@@ -172,11 +172,11 @@ public class TradeApplicationScript : MonoBehaviour
 		{
 			m_uiManager.LockInput();
 		}
-		// Commas are removed because the fields show grouped numbers ("1,234"). int.Parse throws
-		// on text that is not a number.
-		int stone = int.Parse(m_NumInputFields[0].Text.Replace(",", string.Empty));
-		int wood = int.Parse(m_NumInputFields[1].Text.Replace(",", string.Empty));
-		int iron = int.Parse(m_NumInputFields[2].Text.Replace(",", string.Empty));
+		// Commas are removed because the fields show grouped numbers ("1,234"). Text that is not
+		// a number counts as 0.
+		int.TryParse(m_NumInputFields[0].Text.Replace(",", string.Empty), out int stone);
+		int.TryParse(m_NumInputFields[1].Text.Replace(",", string.Empty), out int wood);
+		int.TryParse(m_NumInputFields[2].Text.Replace(",", string.Empty), out int iron);
 		// The target resource is sent as 0, so only the other two count as the amount given.
 		switch (m_ActiveType)
 		{
@@ -430,13 +430,13 @@ public class TradeApplicationScript : MonoBehaviour
 		int.TryParse(m_NumInputFields[type].Text.Replace(",", string.Empty), out int result);
 		float num = result;
 		// Typed values above the current stock are clamped and written back to the field. With a
-		// stock of 0 the division gives NaN or infinity.
+		// stock of 0 the slider is set to 0.
 		if (num > GetResourceNowValue(type))
 		{
 			num = GetResourceNowValue(type);
 			SetNumInputFieldText(type, num);
 		}
-		float value = num / GetResourceNowValue(type);
+		float value = (GetResourceNowValue(type) > 0f) ? (num / GetResourceNowValue(type)) : 0f;
 		SetSlider(type, value);
 	}
 }
