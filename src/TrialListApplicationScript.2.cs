@@ -528,7 +528,7 @@ public class TrialListApplicationScript : MonoBehaviour
 		}
 
 		// With no usable units or no towns there is nothing to choose, so a message is shown and
-		// the flow ends. The select window object is left alone here.
+		// the flow ends. The select window object and its back-key level are released here.
 		if (units == null || other_town_task == null)
 		{
 			GameObject window = Instantiate(ResourceManager.Load("SIM/Arena/TrialList/Prefabs/TrialListMessageWindow")) as GameObject;
@@ -546,6 +546,8 @@ public class TrialListApplicationScript : MonoBehaviour
 			}
 
 			Destroy(window);
+			Destroy(go);
+			UnregisterUnitSelectBackKeyDlgt();
 
 			yield break;
 		}
