@@ -15,8 +15,8 @@ public class UIInfoBasicInformation : MonoBehaviour
 	
 	bool m_Started = false;
 	
-	short m_DefenseNow;
-	short m_DefenseMax;
+	int m_DefenseNow;
+	int m_DefenseMax;
 	int m_MonsterNow;
 	int m_MonsterMax;
 	
@@ -55,9 +55,9 @@ public class UIInfoBasicInformation : MonoBehaviour
 	}
 	
 	public void SetParameter(int defense_now, int defense_max, int monster_now, int monster_max) {
-		// Defense is stored as short, so values above 32767 do not fit.
-		m_DefenseNow = (short)defense_now;
-		m_DefenseMax = (short)defense_max;
+		// Defense is stored as int, so the full value range fits.
+		m_DefenseNow = defense_now;
+		m_DefenseMax = defense_max;
 		m_MonsterNow = monster_now;
 		m_MonsterMax = monster_max;
 	}
