@@ -57,7 +57,7 @@ public class UIInfoTimeFacility : UIInfoRoot
 	void Update()
 	{
 		// 建築残り時間を更新
-		if(m_TaskBuild != null)
+		if(m_TaskBuild != null && m_TaskBuildTimeText != null)
 		{
 			// Assumes m_TaskBuildTimeText has the same length as m_TaskBuild. Both are sized in
 			// SetCityTask.
