@@ -51,22 +51,22 @@ public class UIInfoTimeMonster : UIInfoRoot
 	}
 
 	/// <summary>
-	/// Redraws every remaining time each frame. A task array set without its text array being
-	/// rebuilt by SetCityTask or SetMapTask would fail here on the null or shorter text array.
+	/// Redraws every remaining time each frame, skipping a list whose text array is null. A text
+	/// array shorter than its task array would fail here.
 	/// </summary>
 	private void Update()
 	{
-		if( m_TaskCreate != null ) {
+		if( m_TaskCreate != null && m_TaskCreateTimeText != null ) {
 			for( int i = 0; i < m_TaskCreate.Length; i++ ) {
 				m_TaskCreateTimeText[i].Text = ServerWebAccessMain.GetStringFromSecond( ServerWebAccessMain.GetSecondsRemaining( m_TaskCreate[i].tm ) );
 			}
 		}
-		if( m_TaskSortie != null ) {
+		if( m_TaskSortie != null && m_TaskSortieTimeText != null ) {
 			for( int i = 0; i < m_TaskSortie.Length; i++ ) {
 				m_TaskSortieTimeText[i].Text = ServerWebAccessMain.GetStringFromSecond( ServerWebAccessMain.GetSecondsRemaining( m_TaskSortie[i].tm ) );
 			}
 		}
-		if( m_TaskReturn != null ) {
+		if( m_TaskReturn != null && m_TaskReturnTimeText != null ) {
 			for( int i = 0; i < m_TaskReturn.Length; i++ ) {
 				m_TaskReturnTimeText[i].Text = ServerWebAccessMain.GetStringFromSecond( ServerWebAccessMain.GetSecondsRemaining( m_TaskReturn[i].tm ) );
 			}
