@@ -199,8 +199,8 @@ public class UINews{
 		m_ClearRuins = (news.is_clear_ruins!=0) ? (true) : (false);
 		m_ClearRuinsAlliance = (news.is_clear_ruins_alliance!=0) ? (true) : (false);
 
-		// An empty info array would throw on info[0], and a null first entry clears the bar.
-		if( (news.info!=null) && (news.info[0]!=null) ){
+		// An empty info array or a null first entry clears the bar.
+		if( (news.info!=null) && (news.info.Length>0) && (news.info[0]!=null) ){
 			SetNewsInformation(news.info);
 		}
 		else{
@@ -347,6 +347,8 @@ public class UINews{
 
 		if( info==null ){
 			DeleteNews();
+			m_NewsInfoData = null;
+			m_Id = -1;
 			return;
 		}
 
