@@ -533,6 +533,10 @@ public class UnitEditDataBaseScript : UnityEngine.MonoBehaviour
             // list before the new one is taken.
             if( m_AddRequestMonsterList != null )
             {
+                if( m_AddEnableMonsterList == null )
+                {
+                    m_AddEnableMonsterList = new List<SIM_Monster>();
+                }
                 m_AddEnableMonsterList.AddRange( m_AddRequestMonsterList );
                 m_AddRequestMonsterList.Clear();
                 // Dropping the card cache forces GetAddMonsterList to rebuild it, since the enable
