@@ -532,6 +532,7 @@ public class UnitEditLayoutViewSLScript : UnitEditLayoutBase
 	{
 		// The CP learn call. Passes the donor snapshot taken at payment and whether this is the
 		// paid retry.
+		m_Lock = true;
 		new UnitEditUpdater.SkillLearnExec(edlgt, successAction, failureAction, m_BaseMonsterUniqId, true, m_TryAddMonsterUniqId, m_RetryFlow);
 	}
 
@@ -663,7 +664,12 @@ public class UnitEditLayoutViewSLScript : UnitEditLayoutBase
 	
 	void AccessSkillLearnList(Action done = null)
 	{
-		if(m_Lock) return;
+		if(m_Lock) {
+			if(done != null) {
+				done();
+			}
+			return;
+		}
 		m_Lock = true;
 		
 		Action<UnitEditCommonDefine.UserData> successAction = delegate(UnitEditCommonDefine.UserData data) {
