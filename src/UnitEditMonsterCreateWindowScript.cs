@@ -163,10 +163,12 @@ public class UnitEditMonsterCreateWindowScript : MonoBehaviour {
 		Action<string>	okAction	= (string _text) => {
 			int	value;
 			if (int.TryParse(_text, out value)) {
-				// Only the upper bound is clamped; a typed value below the minimum is kept as
-				// entered.
+				// The typed value is clamped to the minimum and maximum.
 				if (value > m_MaxValue) {
 					value	= m_MaxValue;
+				}
+				if (value < m_MinValue) {
+					value	= m_MinValue;
 				}
 				m_CreateNum				= value;
 				m_SliderValueText.Text	= m_CreateNum.ToString("N0");
