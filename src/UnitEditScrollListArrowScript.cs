@@ -38,8 +38,8 @@ public class UnitEditScrollListArrowScript : MonoBehaviour
             if (this.ScrollList.ContentExtents > this.ScrollList.viewableArea.y)
             {
                 float current = this.ScrollList.ScrollPosition;
-                this.m_UpperArrow.enabled = current < 1.0f;
-                this.m_LowerArrow.enabled = current > 0.0f;
+                this.m_UpperArrow.enabled = current > 0.0f;
+                this.m_LowerArrow.enabled = current < 1.0f;
             }
             else
             {
