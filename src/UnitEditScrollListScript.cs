@@ -58,7 +58,7 @@ public class UnitEditScrollListScript : MonoBehaviour
         for (int i = 0; i < childTransform.GetChildCount(); i++)
         {
             Transform child = childTransform.GetChild(i);
-            if (child == null || child.gameObject)
+            if (child == null || child.gameObject == null)
             {
                 continue;
             }
