@@ -164,9 +164,9 @@ public class UnitEditUnitDragCheckScript : MonoBehaviour {
 			for (int i = 0; i < absDiff; ++i) {
 				for (int j = 0; j < m_UnitDragMoveArray.Length; ++j) {
 					UnitEditUnitDragMoveScript script = m_UnitDragMoveArray[j];
-					// UnitIndex is not updated until after the loops. Every step therefore uses
-					// the starting window to decide which panels are visible.
-					script.SetMoveUpImmediate(UnitIndex <= j && j < UnitIndex + UnitEditCommonDefine.UnitDisplayInfo.UnitDisplayNum);	
+					// UnitIndex is not updated until after the loops. Every step therefore offsets
+					// it by the steps taken to decide which panels are visible.
+					script.SetMoveUpImmediate(UnitIndex + i + 1 <= j && j < UnitIndex + i + 1 + UnitEditCommonDefine.UnitDisplayInfo.UnitDisplayNum);	
 				}	
 			}
 		}
@@ -174,7 +174,7 @@ public class UnitEditUnitDragCheckScript : MonoBehaviour {
 			for (int i = 0; i < absDiff; ++i) {
 				for (int j = 0; j < m_UnitDragMoveArray.Length; ++j) {
 					UnitEditUnitDragMoveScript script = m_UnitDragMoveArray[j];
-					script.SetMoveDownImmediate(UnitIndex <= j && j < UnitIndex + UnitEditCommonDefine.UnitDisplayInfo.UnitDisplayNum);	
+					script.SetMoveDownImmediate(UnitIndex - i - 1 <= j && j < UnitIndex - i - 1 + UnitEditCommonDefine.UnitDisplayInfo.UnitDisplayNum);	
 				}	
 			}
 		}
