@@ -65,7 +65,7 @@ public class UnitEditUnitDragMoveScript : MonoBehaviour {
 	private void SetActiveRecursively(bool bActive) {
 		for (int i = 0; i < transform.GetChildCount(); i++) {
 			Transform child = transform.GetChild(i);
-			if (child == null || child.gameObject) continue;
+			if (child == null || child.gameObject == null) continue;
 			child.gameObject.SetActive(bActive);
 		}
 	}
