@@ -271,6 +271,9 @@ public class UnitEditUnits {
 		else {
 			// ユニットにデータがない場合はフィールドデータを取得し設定
 			UnitEditFieldDataHolderScript fieldDataHolderScript = unitRootTransform.GetComponent<UnitEditFieldDataHolderScript>();
+			if (fieldDataHolderScript.Data == null) {
+				return null;
+			}
 			formData.fieldId = fieldDataHolderScript.Data.GetFieldId();
 			formData.unitIndex = unitIndex;
 		}
