@@ -45,6 +45,7 @@ public class UserNameEntry : MonoBehaviour
 	public SystemText_ActiveScript m_decideText;
 	
 	private float m_fade_timer;
+	private State m_errorReturnState = State.INPUT_NAME_WAIT;
 
 
 	
@@ -55,8 +56,9 @@ public class UserNameEntry : MonoBehaviour
 		RegistAccount.Parse( req.stReturn, m_registAccountResp );
 		if( m_registAccountResp.res_code != 0 )
 		{
-			// On error the state falls to ERROR, and after the dialog it returns to name input,
-			// not to account registration.
+			// On error the state falls to ERROR, and after the dialog it returns to account
+			// registration.
+			m_errorReturnState = State.REGIST_ACCOUNT;
 			m_state = State.ERROR;
 		}else{
 			ServerComWork.userID = m_registAccountResp.m_data.user_id;
@@ -72,6 +74,7 @@ public class UserNameEntry : MonoBehaviour
 		RegistUser.Parse( req.stReturn, m_registUserResp );
 		if( m_registUserResp.res_code != 0 )
 		{
+			m_errorReturnState = State.INPUT_NAME_WAIT;
 			m_state = State.ERROR;
 		}else{
 			ServerComWork.userID = m_registUserResp.m_data.user_id;
@@ -87,6 +90,7 @@ public class UserNameEntry : MonoBehaviour
 		BasePlayerLogin.Parse( req.stReturn, m_loginResp );
 		if( m_loginResp.res_code != 0 )
 		{
+			m_errorReturnState = State.LOGIN;
 			m_state = State.ERROR;
 		}else{
 			m_state = State.FADE_OUT;
@@ -232,7 +236,7 @@ public class UserNameEntry : MonoBehaviour
 		case State.ERROR:
 			if( ErrorDialog.GetLastStatus() == ErrorDialog.EndStatus.OK )
 			{
-				m_state = State.INPUT_NAME_WAIT;
+				m_state = m_errorReturnState;
 			}
 			break;
 		}
@@ -291,9 +295,11 @@ public class UserNameEntry : MonoBehaviour
 	{
 		m_StSeqResp_AUTH = new StSeqResponse_AUTH();
 		StartSequenceReq.Parse_AUTH( req.stReturn, m_StSeqResp_AUTH );
-		// On failure the state is left unchanged, so the screen stays in AUTH_WAIT.
+		// On failure the state falls to ERROR, and after the dialog authentication is retried.
 		if( m_StSeqResp_AUTH.res_code != 0 )
 		{
+			m_errorReturnState = State.AUTH;
+			m_state = State.ERROR;
 		}else{
 			ServerComWork.SetAuthInfo( m_StSeqResp_AUTH.m_data.user_id, m_StSeqResp_AUTH.m_data.sim_fqdn, m_StSeqResp_AUTH.m_data.act_fqdn, m_StSeqResp_AUTH.m_data.act_port, string.Empty );
 			if( m_StSeqResp_AUTH.m_data.is_new_user == 1 )			// 新規アカウント登録
