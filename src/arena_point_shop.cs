@@ -299,11 +299,11 @@ public class APS_ListItemD : APS_ListItemC
 			this.buttonOpenLock.controlIsEnabled = false;
 			this.objectLockMessageTop.SetActive(true);
 	
-			// <BR> is treated as a line break. More lines than textLockMessage slots would
-			// overflow the array. At least two slots are needed for the spacing calculation below.
+			// <BR> is treated as a line break. Lines beyond the textLockMessage slots are not
+			// shown. At least two slots are needed for the spacing calculation below.
 			string[] message = _data.stringLockMessage.Replace("<BR>", "\n").Split('\n');
 			int i = 0;
-			for(; i < message.Length; ++i) {
+			for(; i < message.Length && i < this.textLockMessage.Length; ++i) {
 				this.textLockMessage[i].Text = message[i];
 			}
 			for(; i < this.textLockMessage.Length; ++i) {
@@ -314,7 +314,7 @@ public class APS_ListItemD : APS_ListItemC
 			// vertically centered. For example, a 20-unit pitch and 3 lines gives y = 10 × 2 = 20.
 			float move_size  = (this.textLockMessage[0].transform.localPosition.y - this.textLockMessage[1].transform.localPosition.y) * 0.5f;
 			Vector3 move_base = this.objectLockMessageBase.transform.localPosition;
-			move_base.y = move_size * (message.Length - 1);
+			move_base.y = move_size * (Mathf.Min(message.Length, this.textLockMessage.Length) - 1);
 			this.objectLockMessageBase.transform.localPosition = move_base;
 		}
 		else {														// 交換可能
