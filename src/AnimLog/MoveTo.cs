@@ -128,8 +128,8 @@ namespace AnimLog
             /// </summary>
             public override void Start()
             {
-                // Without a group nothing starts; Update and Done still dereference m_Group, so
-                // callers are expected to supply one.
+                // Without a group nothing starts; Update then skips the move and Done reports the
+                // step as finished.
                 if( m_Group == null ) return;
 
                 m_Group.Act_Walk();
@@ -164,6 +164,8 @@ namespace AnimLog
             /// </summary>
             public override void Update()
             {
+                if( m_Group == null ) return;
+
                 // 移動
                 m_Group.transform.position = m_Mover.GetCurrentPos();
 
@@ -181,7 +183,7 @@ namespace AnimLog
             public override bool Done()
             {
                 // Finishes once the mover has ended and the group has been returned to idle.
-                return( !m_Group.isActing );
+                return( m_Group == null || !m_Group.isActing );
             }
 
             /// <summary>
