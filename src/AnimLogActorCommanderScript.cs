@@ -144,7 +144,7 @@ public class AnimLogActorCommanderScript : MonoBehaviour
         SimpleSprite  sprite = m_Instance.GetComponent<SimpleSprite>();
         if( sprite != null )
         {
-          Object obj = ResourceManager.Load( "Cards/AnimatinLog/Textures/btl_20000100", typeof( Texture2D ) );
+          Object obj = ResourceManager.Load( "Cards/AnimationLog/Textures/btl_20000100", typeof( Texture2D ) );
           if( obj != null )
           {
             // The loaded texture is copied and the source asset is unloaded, so the sprite holds
