@@ -52,7 +52,7 @@ public class AnimLogActorMonsterBossScript : MonoBehaviour
         SimpleSprite  sprite = m_Instance.GetComponent<SimpleSprite>();
         if( sprite != null )
         {
-          Object obj = ResourceManager.Load( "Cards/AnimatinLog/Textures/btl_10000100", typeof( Texture2D ) );
+          Object obj = ResourceManager.Load( "Cards/AnimationLog/Textures/btl_10000100", typeof( Texture2D ) );
           if( obj ) {
             Texture2D texture = obj as Texture2D;
             if ( texture ) sprite.SetTexture( texture );
@@ -156,7 +156,7 @@ public class AnimLogActorMonsterBossScript : MonoBehaviour
     Object obj = ResourceManager.Load( name, typeof( Texture2D ) );
     if( obj == null )
     {
-      obj = ResourceManager.Load( "Cards/AnimatinLog/Textures/btl_10000100", typeof( Texture2D ) );
+      obj = ResourceManager.Load( "Cards/AnimationLog/Textures/btl_10000100", typeof( Texture2D ) );
     }
     if( obj != null )
     {
