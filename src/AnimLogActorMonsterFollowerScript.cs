@@ -132,7 +132,7 @@ public class AnimLogActorMonsterFollowerScript : MonoBehaviour
 			SimpleSprite simple = m_Prefab.GetComponent<SimpleSprite>();
 			if (simple != null)
 			{
-				UnityEngine.Object resource = ResourceManager.Load("Cards/AnimatinLog/Textures/btl_10000100_s", typeof(Texture2D));
+				UnityEngine.Object resource = ResourceManager.Load("Cards/AnimationLog/Textures/btl_10000100_s", typeof(Texture2D));
 				if (resource != null)
 				{
 					Texture2D texture = resource as Texture2D;
