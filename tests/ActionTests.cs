@@ -307,6 +307,11 @@ public class ActionTests
 			Assert.Equal( 1, ActDef.act_load_param.player_flag[0] );
 			Assert.Equal( "Alba", ActDef.act_load_param.player[0].user_name );
 		}
+		// A raid boss's defense and magic attack each take their own value.
+		RoomReady().GetServerMessage( "ActplayRegulation.do", new ServerSimpleJSON( Regulation().Replace( "{\"res_code\":0,",
+			"{\"res_code\":0,\"raid_hp\":1,\"raid_mhp\":2,\"raid_attack\":3,\"raid_defense\":4,\"raid_m_attack\":5,\"raid_m_defense\":6," ), true ).parse() );
+		Assert.Equal( 4f, ActDef.act_load_param.raid_boss.physical_df );
+		Assert.Equal( 5f, ActDef.act_load_param.raid_boss.magic_at );
 	}
 
 	[Fact]
