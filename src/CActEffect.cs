@@ -158,11 +158,13 @@ public class CEffectManager : MonoBehaviour {
 
 		//低メモリ動的エフェクト減数
 		if ( ActLoadData.IsLowMemory() ) {
-			// Add throws if the key already exists, so a player limit equal to SET_01/SET_02 or
-			// the tower limit would break here; in low memory no player keys are present, so only
-			// tower limit equal to SET_01 matters.
+			// In low memory no player keys are present, so only the tower limit can repeat SET_01.
 			dic_effect_limit.Add(ACT_EFFECT_LIMIT.SET_01,				1);
-			dic_effect_limit.Add(tower_data.effect_limit_id_t,			1);
+			if ( dic_effect_limit.ContainsKey(tower_data.effect_limit_id_t) ) {
+				++dic_effect_limit[tower_data.effect_limit_id_t];
+			} else {
+				dic_effect_limit.Add(tower_data.effect_limit_id_t,			1);
+			}
 			is_valid_effect_data	= ( ACT_EFFECT_LIMIT.NONE != tower_data.effect_limit_id_t );
 		} else {
 			if ( dic_effect_limit.ContainsKey(ACT_EFFECT_LIMIT.SET_02) ) {
