@@ -59,6 +59,22 @@ public class SystemTests
 	}
 
 	[Fact]
+	public void MusicAtALoweredVolumeFadesOutFromTheStart()
+	{
+		EngineHost.Reset();
+		GameObject go = new GameObject( "BGM" );
+		AudioSource loop = go.AddComponent<AudioSource>();
+		loop.clip = new AudioClip();
+		BGMPlayer player = go.AddComponent<BGMPlayer>();
+		player.SetBGMVolume( 0.5f );
+		player.Play( null, loop, 0f );
+		EngineHost.Run( 2 );
+		player.Stop( 10f );
+		EngineHost.Run( 6 );
+		Assert.InRange( loop.volume, 0.3f, 0.499f );
+	}
+
+	[Fact]
 	public void BackKeyRunsTheBackDelegateAndOtherwiseGoesBackAScene()
 	{
 		GameObject global = Globals();
