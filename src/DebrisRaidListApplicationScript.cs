@@ -40,6 +40,7 @@ public class DebrisRaidListApplicationScript : MonoBehaviour
 	private		bool						m_RegisterdUnitSelectBackKey	= false;
 	private		UnitSelect					m_UnitSelect					= UnitSelect.None;
 	private		bool						m_StartFlow						= false;
+	private		bool						m_Loading						= false;	// ページ読み込み中
 
 
 
@@ -127,6 +128,7 @@ public class DebrisRaidListApplicationScript : MonoBehaviour
 
 		// Old rows are cleared before the request, so a failed request leaves the list empty
 		// rather than stale.
+		m_Loading	= true;
 		m_ScrollList.ClearList(true);
 
 		AppGlobal.UnloadUnusedAssets();
@@ -144,6 +146,7 @@ public class DebrisRaidListApplicationScript : MonoBehaviour
 			m_NetDebrisRaidList.page	= page;
 			yield return StartCoroutine(m_NetAccess.Access(m_NetDebrisRaidList));
 		}
+		m_Loading	= false;
 
 		// On error the labels and rows stay as they were after the clear; CoStart checks the same
 		// flag to leave the screen.
@@ -681,7 +684,7 @@ public class DebrisRaidListApplicationScript : MonoBehaviour
 	{
 		// Resuming while a battle flow runs does not reload, so rows the flow relies on stay in
 		// place.
-		if (m_StartFlow)	return;
+		if (m_StartFlow || m_Loading)	return;
 
 		if (!pause)
 		{
