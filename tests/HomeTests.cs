@@ -133,6 +133,26 @@ public class HomeTests
 	}
 
 	[Fact]
+	public void RoadsOfACityWithoutAreasAreNoAppearPoints()
+	{
+		NewAppGlobal();
+		// Area rows: id, floor, x, y, w, h, three items, monster level, reward.
+		AppGlobal.ParseCityArea( new ServerSimpleJSON( "{\"town_area\":[[0,0,0,0,8,8,0,0,0,1,0]]}", true ).parse() );
+		// A city that is not a castle has no areas, so its roads have no floor.
+		CityAreaEx.IsValid = false;
+		CityHumanManager humans = new GameObject( "City" ).AddComponent<CityHumanManager>();
+		humans.m_Facility = humans.gameObject.AddComponent<CityFacility>();
+		CityFacility.Data road = new CityFacility.Data();
+		road.m_Id = 10000;
+		road.m_AnimationPattern = 1;
+		road.m_Position = new short[] { 10, 12 };
+		humans.m_Facility.DataList.Add( road );
+		try { humans.InitializeAppearPoint(); }
+		finally { CityAreaEx.IsValid = true; }
+		Assert.False( humans.IsAppearPoint( 10, 12 ) );
+	}
+
+	[Fact]
 	public void TradeSendsTheAmountsAndKeepsDataOnAnErrorReply()
 	{
 		NewAppGlobal();
