@@ -344,6 +344,18 @@ public class ActionTests
 	}
 
 	[Fact]
+	public void AnHpBarSetInTheFrameItIsMadeShowsThatValue()
+	{
+		EngineHost.Reset();
+		GaugeBar bar = new GameObject( "BarHP_1" ).AddComponent<GaugeBar>();
+		bar.SetMaximum( 200 );
+		bar.Set( 50 );
+		EngineHost.Run( 1 );
+		Assert.Equal( 50f, bar.Get() );
+		Assert.Equal( 0.25f, bar.transform.localScale.x );
+	}
+
+	[Fact]
 	public void ADeadPlayersUpdateCountsItsDeathCounterDown()
 	{
 		NewTables();
