@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections.Generic;
 using Xunit;
 
 public class ServerTests
@@ -84,5 +85,26 @@ public class ServerTests
 		SimFieldMonsterViewResponse none = new SimFieldMonsterViewResponse();
 		SimFieldMonsterView.Parse( "{\"res_code\":0,\"units\":[{\"field_id\":7,\"deck_idx\":0,\"sortie_code\":2,\"commander_id\":3}]}", none );
 		Assert.False( ServerUtility.IsSortieEnable( none.m_data ) );
+	}
+
+	[Fact]
+	public void ReplyWithSpacesInsideBracesAndArraysIsParsed()
+	{
+		Dictionary<string, object> reply = new ServerSimpleJSON( "{\"ids\": [1, 2], \"data\": { }}", true ).parse();
+		Assert.Equal( 2, ( (List<object>)reply["ids"] ).Count );
+		Assert.Empty( (Dictionary<string, object>)reply["data"] );
+	}
+
+	[Fact]
+	public void RequestToAMalformedAddressEndsAsAnError()
+	{
+		EngineHost.Reset();
+		LocalServer.StartAccess();
+		ServerComWork.stBaseURL = "socialsv/";
+		ServerWebRequest req = SimAllianceManageSlave.callDelegate( false, r => null, 5, 2 );
+		Assert.True( ServerWebAccessMain.Wakeup() );
+		ServerWebAccessMain.Request( req );
+		LocalServer.RunUntil( () => req.IsError() );
+		Assert.True( req.IsError() );
 	}
 }
