@@ -51,7 +51,7 @@ public class TextWriter
 	}
 	public void WriteFloat(float val)
 	{
-		m_stream.Write(val);
+		m_stream.Write(val.ToString(System.Globalization.CultureInfo.InvariantCulture));
 		WriteCannma();
 	}
 	/// <summary>
