@@ -63,6 +63,17 @@ public class ActionTests
 			Assert.Single( stage.heal_stone );
 			Assert.Equal( 2f, stage.heal_stone[0].z );
 
+			// On a device whose culture writes a decimal comma, the written table reads back the same.
+			System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+			System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo( "de-DE" );
+			try {
+				ActLoadDataProbe.Stage( Written( stage ) );
+			} finally {
+				System.Globalization.CultureInfo.CurrentCulture = culture;
+			}
+			Assert.Equal( 1.5f, ActLoadData.GetActStageData( (ACT_STAGE)0 ).cam_ofs_x );
+			Assert.Equal( -3f, ActLoadData.GetActStageData( (ACT_STAGE)0 ).cam_ofs_z );
+
 			// The game's binary tables need the serializer that .NET keeps switched off.
 			System.AppContext.SetSwitch( "System.Runtime.Serialization.EnableUnsafeBinaryFormatterSerialization", true );
 			MemoryStream bin = new MemoryStream();

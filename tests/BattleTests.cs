@@ -323,6 +323,12 @@ public class BattleTests
 		}
 		// The two well-formed waits run one after the other: 0.3 s, then 0.2 s.
 		Assert.InRange( Time.time - start, 0.45f, 1.5f );
+
+		// Set up again, the cut replays and takes as long.
+		cut.Setup( stage );
+		start = Time.time;
+		for( frames = 0; !cut.Execute() && frames < 600; frames++ ) EngineHost.Run( 1 );
+		Assert.InRange( Time.time - start, 0.45f, 1.5f );
 	}
 
 	[Fact]
