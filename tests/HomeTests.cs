@@ -271,6 +271,18 @@ public class HomeTests
 	}
 
 	[Fact]
+	public void AUnitPanelBehindTheShownOneHidesItsParts()
+	{
+		EngineHost.Reset();
+		GameObject panel = new GameObject( "Unit 1" );
+		GameObject button = new GameObject( "Button" );
+		button.transform.parent = panel.transform;
+		panel.AddComponent<UnitEditUnitDragMoveScript>().Setup( 1, false, panel.transform, false );
+		EngineHost.Run( 1 );
+		Assert.False( button.activeSelf );
+	}
+
+	[Fact]
 	public void ItemIsEquippedAndSkillsAreSetBySlot()
 	{
 		ServerComWork.stBaseURL = "http://127.0.0.1/sim/";

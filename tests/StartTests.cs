@@ -54,4 +54,36 @@ public class StartTests
 			Assert.Contains( "name=Aria", sim.Bodies[0] );
 		}
 	}
+
+	[Fact]
+	public void NameEntryAsksForAuthAgainAfterAFailedAuthsErrorDialog()
+	{
+		GameObject global = SystemTests.Globals();
+		GameObject dialog = new GameObject( "ErrorDialog" );
+		dialog.transform.parent = global.transform;
+		dialog.SetActive( false );
+		ErrorDialog errors = dialog.AddComponent<ErrorDialog>();
+		GenericWindow window = dialog.AddComponent<GenericWindow>();
+		window.m_SystemFontSprite = dialog.AddComponent<SimpleSpriteSystemFont>();
+		errors.m_windowObj = window.gameObject;
+		dialog.SetActive( true );
+		LocalServer.StartAccess();
+		GameObject scene = new GameObject( "UserNameEntry" );
+		scene.SetActive( false );
+		UserNameEntry entry = scene.AddComponent<UserNameEntry>();
+		entry.m_nameObject = new GameObject( "Name" );
+		entry.m_nameObject.AddComponent<UITextField>();
+		entry.m_inviteObject = new GameObject( "Invite" );
+		entry.m_inviteObject.AddComponent<UITextField>();
+		entry.m_decideWindow = new GameObject( "Decide" );
+		using( LocalServer auth = new LocalServer( "{\"res_code\":50,\"error_msg\":\"busy\"}" ) )
+		{
+			scene.SetActive( true );
+			ServerComWork.stAuthURL = auth.Url + "auth/";
+			LocalServer.RunUntil( () => ErrorDialog.GetLastStatus() == ErrorDialog.EndStatus.DISPLAY );
+			errors.OKButton_cb();
+			LocalServer.RunUntil( () => auth.Paths.Count > 1 );
+			Assert.Equal( new[] { "/auth/common/Auth.do", "/auth/common/Auth.do" }, auth.Paths );
+		}
+	}
 }
