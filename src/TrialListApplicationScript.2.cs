@@ -33,6 +33,7 @@ public class TrialListApplicationScript : MonoBehaviour
 	bool m_RegisterdUnitSelectBackKey = false;
 	UnitSelect m_UnitSelect = UnitSelect.None;
 	bool m_StartFlow = false;
+	bool m_Loading = false;	// ページ読み込み中
 	Tutorial m_TutorialState = Tutorial.Idle;
 	enum UnitSelect
 	{
@@ -108,6 +109,7 @@ public class TrialListApplicationScript : MonoBehaviour
 
 		// The old items are cleared before the request, so a failed request leaves an empty list
 		// and not stale opponents.
+		m_Loading = true;
 		m_ScrollList.ClearList(true);
 
 		AppGlobal.UnloadUnusedAssets();
@@ -122,6 +124,7 @@ public class TrialListApplicationScript : MonoBehaviour
 			m_NetList.page = page;
 			yield return StartCoroutine(m_NetAccess.Access(m_NetList));
 		}
+		m_Loading = false;
 
 		if (m_NetList.IsError())
 		{
@@ -708,8 +711,8 @@ public class TrialListApplicationScript : MonoBehaviour
 
 	void OnApplicationPause(bool pause)
 	{
-		// No reload while a battle flow runs, so the list does not change under it.
-		if (m_StartFlow)
+		// No reload while a battle flow or a page load runs, so the list does not change under it.
+		if (m_StartFlow || m_Loading)
 		{
 			return;
 		}
