@@ -662,6 +662,7 @@ public class HomeSelectApplicationScript : MonoBehaviour {
 		}
 		catch( System.Exception e )
 		{
+			resp.res_code = -1;
 			if( e != null )
 				resp.error = e.Message + ":" + parsekey;
 			else
