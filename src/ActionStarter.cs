@@ -24,7 +24,7 @@ public class ActionStarter
 	public class ActResurrection
 	{
         /// <summary>
-        /// target_user_spid is accepted but never added to the form, so the request carries no
+        /// target_user_spid is added to the form so the request carries the
         /// target.
         /// </summary>
         public static ServerWebRequest CallDelegate(
@@ -34,6 +34,7 @@ public class ActionStarter
             ) {
             string url = ServerComWork.stBaseURL + "ActplayResurrection.do";
             WWWForm form = new WWWForm();
+            form.AddField("target_user_spid", target_user_spid);
             return new ServerWebRequest(url, form, ServerComWork.hsHeader, dlgt, ServerConst.RESPONSE_TYPE.SimQuestStarter, isTerminator);
         }
 	}
