@@ -268,33 +268,33 @@ public class WorldSelectApplication : CommonMenuBase
 			}
 			dicInherit = new SortedDictionary<long, int>();
 			listWorld.ClearList(true);
-			List<object> list2 = _json_dictionary["world_list"] as List<object>;
-			foreach (Dictionary<string, object> item3 in list2)
+			List<object> worldList = _json_dictionary["world_list"] as List<object>;
+			foreach (Dictionary<string, object> world in worldList)
 			{
 				WorldInfo worldInfo = new WorldInfo();
-				if (item3.ContainsKey("is_new"))
+				if (world.ContainsKey("is_new"))
 				{
-					worldInfo.isNew = Convert.ToInt32(item3["is_new"]) != 0;
+					worldInfo.isNew = Convert.ToInt32(world["is_new"]) != 0;
 				}
 				else
 				{
 					worldInfo.isNew = false;
 				}
 				worldInfo.isInherit = false;
-				if (item3.ContainsKey("is_inherit") && !isInvalidInherit)
+				if (world.ContainsKey("is_inherit") && !isInvalidInherit)
 				{
-					worldInfo.isInherit = Convert.ToInt32(item3["is_inherit"]) != 0;
+					worldInfo.isInherit = Convert.ToInt32(world["is_inherit"]) != 0;
 				}
-				worldInfo.isFull = Convert.ToInt32(item3["is_full"]) != 0;
-				worldInfo.isRegist = Convert.ToInt32(item3["is_regist_user"]) != 0;
-				worldInfo.isMaintenance = Convert.ToInt32(item3["is_maintenance"]) != 0;
-				worldInfo.numID = Convert.ToInt32(item3["world_id"]);
-				worldInfo.numConnect = Convert.ToInt32(item3["online"]);
-				worldInfo.stringName = Convert.ToString(item3["world_name"]);
-				worldInfo.stringComment = Convert.ToString(item3["info"]);
-				worldInfo.stringSeason = Convert.ToString(item3["season_name"]);
-				worldInfo.stringStartDate = Convert.ToString(item3["start_tm_str"]);
-				worldInfo.stringVersion = Convert.ToString(item3["version"]);
+				worldInfo.isFull = Convert.ToInt32(world["is_full"]) != 0;
+				worldInfo.isRegist = Convert.ToInt32(world["is_regist_user"]) != 0;
+				worldInfo.isMaintenance = Convert.ToInt32(world["is_maintenance"]) != 0;
+				worldInfo.numID = Convert.ToInt32(world["world_id"]);
+				worldInfo.numConnect = Convert.ToInt32(world["online"]);
+				worldInfo.stringName = Convert.ToString(world["world_name"]);
+				worldInfo.stringComment = Convert.ToString(world["info"]);
+				worldInfo.stringSeason = Convert.ToString(world["season_name"]);
+				worldInfo.stringStartDate = Convert.ToString(world["start_tm_str"]);
+				worldInfo.stringVersion = Convert.ToString(world["version"]);
 				// A world is marked as recommended when its id is the suggestion for any area.
 				worldInfo.isRecommend = dicRecommend.ContainsValue(worldInfo.numID);
 				if (worldInfo.isInherit)
@@ -303,7 +303,7 @@ public class WorldSelectApplication : CommonMenuBase
 					// with the same start time still get distinct keys (start 1000 gives 10000,
 					// then 10001). Negating the key makes the ascending SortedDictionary list the
 					// newest start first.
-					long key = Convert.ToInt64(item3["timestamp_start"]) * 10 + dicInherit.Count;
+					long key = Convert.ToInt64(world["timestamp_start"]) * 10 + dicInherit.Count;
 					dicInherit.Add(-key, worldInfo.numID);
 				}
 				AddWorldList(worldInfo);
