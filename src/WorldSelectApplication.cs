@@ -312,15 +312,15 @@ public class WorldSelectApplication : CommonMenuBase
 			sliderWorldList.AdjustSlider();
 			// Zero means no earlier login, so the first world in the list is chosen. That call
 			// throws if the server sent an empty list.
-			int num = Convert.ToInt32(_json_dictionary["last_login_world_id"]);
-			if (num == 0)
+			int worldId = Convert.ToInt32(_json_dictionary["last_login_world_id"]);
+			if (worldId == 0)
 			{
 				WorldSelectListItem component = listWorld.GetItem(0).gameObject.GetComponent<WorldSelectListItem>();
-				num = component.GetWorldInfo().numID;
+				worldId = component.GetWorldInfo().numID;
 			}
 			// Selection is skipped silently when the id is not among the listed worlds, and Decide
 			// stays disabled.
-			SelectWorldList(num, true);
+			SelectWorldList(worldId, true);
 			if (isActiveRecommend)
 			{
 				TapRecommend();
