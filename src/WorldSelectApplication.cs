@@ -330,8 +330,8 @@ public class WorldSelectApplication : CommonMenuBase
 		}
 		else if (_request_url == "Auth.do")
 		{
-			bool flag = Convert.ToInt32(_json_dictionary["is_new_user"]) != 0;
-			bool flag2 = Convert.ToInt32(_json_dictionary["exist_user_name"]) != 0;
+			bool isNewUser = Convert.ToInt32(_json_dictionary["is_new_user"]) != 0;
+			bool existUserName = Convert.ToInt32(_json_dictionary["exist_user_name"]) != 0;
 			int id = Convert.ToInt32(_json_dictionary["user_id"]);
 			string simFqdn = Convert.ToString(_json_dictionary["sim_fqdn"]);
 			string actFqdn = Convert.ToString(_json_dictionary["act_fqdn"]);
@@ -339,11 +339,11 @@ public class WorldSelectApplication : CommonMenuBase
 			ServerComWork.SetAuthInfo(id, simFqdn, actFqdn, actPort, authIp);
 			// A new account comes before a missing name. Only a user who has both goes on to log
 			// in.
-			if (flag)
+			if (isNewUser)
 			{
 				AppGlobal.start_seq_auth_type = AppGlobal.START_SEQ_AUTH_TYPE.REGIST_ACCOUNT;
 			}
-			else if (!flag2)
+			else if (!existUserName)
 			{
 				AppGlobal.start_seq_auth_type = AppGlobal.START_SEQ_AUTH_TYPE.REGIST_NAME;
 			}
