@@ -223,9 +223,9 @@ public abstract class CActCharaBase
 		Vector3 b = my_pos;
 		a.y = 0f;
 		b.y = 0f;
-		float num = Vector3.Distance(a, b);
-		float num2 = num / speed;
-		return (tgt_pos.y - my_pos.y) / num2 + 0.5f * grav * num2;
+		float dist_xz = Vector3.Distance(a, b);
+		float time = dist_xz / speed;
+		return (tgt_pos.y - my_pos.y) / time + 0.5f * grav * time;
 	}
 
 	/// <summary>
