@@ -235,18 +235,18 @@ public abstract class CActCharaBase
 	/// </summary>
 	public static bool CalcColiCircleBoxXY(float cx, float cy, float cr, float x1, float y1, float x2, float y2, float x3, float y3, float x4, float y4)
 	{
-		float num = 0f;
-		float num2 = 0f;
-		float num3 = 0f;
-		float num4 = 0f;
-		float[] array = new float[]
+		float dx = 0f;
+		float dy = 0f;
+		float dist_sq = 0f;
+		float r_sq = 0f;
+		float[] corner_x = new float[]
 		{
 			x1,
 			x2,
 			x3,
 			x4
 		};
-		float[] array2 = new float[]
+		float[] corner_y = new float[]
 		{
 			y1,
 			y2,
@@ -255,12 +255,12 @@ public abstract class CActCharaBase
 		};
 		for (int i = 0; i < 4; i++)
 		{
-			num = cx - array[i];
-			num2 = cy - array2[i];
-			num3 = num * num + num2 * num2;
-			num4 = cr * cr;
+			dx = cx - corner_x[i];
+			dy = cy - corner_y[i];
+			dist_sq = dx * dx + dy * dy;
+			r_sq = cr * cr;
 			// Strict < means a circle just touching a corner is not a hit.
-			if (num3 < num4)
+			if (dist_sq < r_sq)
 			{
 				return true;
 			}
