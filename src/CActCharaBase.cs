@@ -300,17 +300,17 @@ public abstract class CActCharaBase
 		{
 			if ((sbyte)hit_data.katati == (sbyte)ACT_ATTACK_KATATI.ENSYU)
 			{
-				float num = hit_data.radius * at_radius_rate + ActMain.DBGPRM.HIT_ADD_RADIUS;
-				float num2 = my_pos.x - pos_attack_coli.x;
-				float num3 = my_pos.y - pos_attack_coli.y;
-				float num4 = my_pos.z - pos_attack_coli.z;
-				float num5 = num2 * num2 + num3 * num3 + num4 * num4;
+				float radius = hit_data.radius * at_radius_rate + ActMain.DBGPRM.HIT_ADD_RADIUS;
+				float dx = my_pos.x - pos_attack_coli.x;
+				float dy = my_pos.y - pos_attack_coli.y;
+				float dz = my_pos.z - pos_attack_coli.z;
+				float dist_sq = dx * dx + dy * dy + dz * dz;
 				// The squared distance is compared with the squared summed radius, so no square
 				// root is needed. Equality counts as a hit.
-				float num6 = (my_radius + num) * (my_radius + num);
-				if (num5 <= num6)
+				float hit_dist_sq = (my_radius + radius) * (my_radius + radius);
+				if (dist_sq <= hit_dist_sq)
 				{
-					out_huki_rot_y = ActDef.RADtoDEG(ActDef.ActATan2(num2, num4));
+					out_huki_rot_y = ActDef.RADtoDEG(ActDef.ActATan2(dx, dz));
 					flag = true;
 				}
 			}
