@@ -296,7 +296,7 @@ public abstract class CActCharaBase
 	public static bool CalcAttackColi(ref float out_huki_rot_y, ActAttackHitData hit_data, float teki_frame, Vector3 pos_attack_coli, Vector3 my_pos, float my_radius, float at_radius_rate)
 	{
 		bool flag = false;
-		if (teki_frame >= (float)(hit_data.start_f + ActMain.DBGPRM.HIT_ADD_START_FRAME) && teki_frame <= (float)(hit_data.end_f + ActMain.DBGPRM.HIT_ADD_END_FRAME))
+		if (teki_frame >= hit_data.start_f + ActMain.DBGPRM.HIT_ADD_START_FRAME && teki_frame <= hit_data.end_f + ActMain.DBGPRM.HIT_ADD_END_FRAME)
 		{
 			if ((sbyte)hit_data.katati == (sbyte)ACT_ATTACK_KATATI.ENSYU)
 			{
