@@ -76,9 +76,9 @@ public class ActLobbyScript : MonoBehaviour
 	private void ExecuteRecvData()
 	{
 		byte[] buffer = new byte[256];
-		ushort num2 = 0;
-		int num3;
-		while ((num3 = NetActMng.RecvData(ref num2, buffer, 256)) > 0) {
+		ushort size = 0;
+		int result;
+		while ((result = NetActMng.RecvData(ref size, buffer, 256)) > 0) {
 		}
 	}
 
