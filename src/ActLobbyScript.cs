@@ -173,8 +173,8 @@ public class ActLobbyScript : MonoBehaviour
 			}
 		} else if (GUI.Button(this.MakeRectBottom(0xb4, 0x46, 0x96, 0x3c), "JoinRoom")) {
 			this.SetupInitParam(false);
-			int num2 = NetActMng.Init(ref this.m_InitParam);
-			if (num2 == 0) {
+			int result = NetActMng.Init(ref this.m_InitParam);
+			if (result == 0) {
 				this.m_eScrState = ActLobbyScript.ScrState.GameClientWaitRoom;
 			} else {
 				this.m_eScrState = ActLobbyScript.ScrState.Finish;
