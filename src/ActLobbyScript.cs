@@ -183,52 +183,52 @@ public class ActLobbyScript : MonoBehaviour
 			this.m_eScrState = ActLobbyScript.ScrState.GotoCity;
 			base.StartCoroutine(this.ExecuteGotoCity());
 		}
-		int num3 = 0x26c;
+		int row_y = 0x26c;
 		string text = "Character Select - ";
 		text += this.m_actplayJob.ToString();
 		// Class buttons appear only when not logged in, since a logged-in player's class comes
 		// from the server.
 		if (ServerComWork.userID <= 0) {
-			GUI.Label(this.MakeRectBottom(0, num3, 0x15e, 0x32), text);
-			if (GUI.Button(this.MakeRectBottom(0x14, num3 - 0x1e, 0x96, 0x32), "WARRIOR")) {
+			GUI.Label(this.MakeRectBottom(0, row_y, 0x15e, 0x32), text);
+			if (GUI.Button(this.MakeRectBottom(0x14, row_y - 0x1e, 0x96, 0x32), "WARRIOR")) {
 				this.m_actplayJob = 1;
-			} else if (GUI.Button(this.MakeRectBottom(0xb4, num3 - 0x1e, 0x96, 0x32), "HEALER")) {
+			} else if (GUI.Button(this.MakeRectBottom(0xb4, row_y - 0x1e, 0x96, 0x32), "HEALER")) {
 				this.m_actplayJob = 4;
-			} else if (GUI.Button(this.MakeRectBottom(0x154, num3 - 0x1e, 0x96, 0x32), "MAGIC")) {
+			} else if (GUI.Button(this.MakeRectBottom(0x154, row_y - 0x1e, 0x96, 0x32), "MAGIC")) {
 				this.m_actplayJob = 3;
-			} else if (GUI.Button(this.MakeRectBottom(0x14, num3 - 100, 0x96, 0x32), "HEAVW")) {
+			} else if (GUI.Button(this.MakeRectBottom(0x14, row_y - 100, 0x96, 0x32), "HEAVW")) {
 				this.m_actplayJob = 2;
-			} else if (GUI.Button(this.MakeRectBottom(0xb4, num3 - 100, 0x96, 0x32), "NINJA")) {
+			} else if (GUI.Button(this.MakeRectBottom(0xb4, row_y - 100, 0x96, 0x32), "NINJA")) {
 				this.m_actplayJob = 5;
 			}
 		}
-		num3 = 0x1c2;
+		row_y = 0x1c2;
 		text = string.Format("Dungeon Select - {0}-{1}", this.m_iStageNo + 1, this.m_iLevelNo + 1);
-		GUI.Label(this.MakeRectBottom(0, num3, 0x15e, 0x32), text);
-		if (GUI.Button(this.MakeRectBottom(0x14, num3 - 0x1e, 0x96, 0x32), "Stage 1")) {
+		GUI.Label(this.MakeRectBottom(0, row_y, 0x15e, 0x32), text);
+		if (GUI.Button(this.MakeRectBottom(0x14, row_y - 0x1e, 0x96, 0x32), "Stage 1")) {
 			this.m_iStageNo = 0;
-		} else if (GUI.Button(this.MakeRectBottom(0xb4, num3 - 0x1e, 0x96, 0x32), "Stage 2")) {
+		} else if (GUI.Button(this.MakeRectBottom(0xb4, row_y - 0x1e, 0x96, 0x32), "Stage 2")) {
 			this.m_iStageNo = 1;
-		} else if (GUI.Button(this.MakeRectBottom(0x154, num3 - 0x1e, 0x96, 0x32), "Stage 3")) {
+		} else if (GUI.Button(this.MakeRectBottom(0x154, row_y - 0x1e, 0x96, 0x32), "Stage 3")) {
 			this.m_iStageNo = 2;
-		} else if (GUI.Button(this.MakeRectBottom(0x14, num3 - 100, 0x96, 0x32), "Stage 4")) {
+		} else if (GUI.Button(this.MakeRectBottom(0x14, row_y - 100, 0x96, 0x32), "Stage 4")) {
 			this.m_iStageNo = 3;
-		} else if (GUI.Button(this.MakeRectBottom(0xb4, num3 - 100, 0x96, 0x32), "Stage 5")) {
+		} else if (GUI.Button(this.MakeRectBottom(0xb4, row_y - 100, 0x96, 0x32), "Stage 5")) {
 			this.m_iStageNo = 4;
-		} else if (GUI.Button(this.MakeRectBottom(0x154, num3 - 100, 0x96, 0x32), "Stage 6")) {
+		} else if (GUI.Button(this.MakeRectBottom(0x154, row_y - 100, 0x96, 0x32), "Stage 6")) {
 			this.m_iStageNo = 5;
-		} else if (GUI.Button(this.MakeRectBottom(0x14, num3 - 170, 0x96, 0x32), "Stage 7")) {
+		} else if (GUI.Button(this.MakeRectBottom(0x14, row_y - 170, 0x96, 0x32), "Stage 7")) {
 			// This button sets stage index 7, not 6, so it shows as "8" in the label above.
 			this.m_iStageNo = 7;
 		}
-		num3 = 200;
+		row_y = 200;
 		text = string.Format("Rank {0}", this.m_iLevelNo + 1);
-		GUI.Label(this.MakeRectBottom(0, num3, 0x15e, 0x32), text);
-		if (GUI.Button(this.MakeRectBottom(0x14, num3 - 0x1e, 0x96, 0x32), "Rank 1")) {
+		GUI.Label(this.MakeRectBottom(0, row_y, 0x15e, 0x32), text);
+		if (GUI.Button(this.MakeRectBottom(0x14, row_y - 0x1e, 0x96, 0x32), "Rank 1")) {
 			this.m_iLevelNo = 0;
-		} else if (GUI.Button(this.MakeRectBottom(0xb4, num3 - 0x1e, 0x96, 0x32), "Rank 2")) {
+		} else if (GUI.Button(this.MakeRectBottom(0xb4, row_y - 0x1e, 0x96, 0x32), "Rank 2")) {
 			this.m_iLevelNo = 1;
-		} else if (GUI.Button(this.MakeRectBottom(0x154, num3 - 0x1e, 0x96, 0x32), "Rank 3")) {
+		} else if (GUI.Button(this.MakeRectBottom(0x154, row_y - 0x1e, 0x96, 0x32), "Rank 3")) {
 			this.m_iLevelNo = 2;
 		}
 		// The dungeon id is stage times ten plus rank: stage 3 rank 2 gives 2 * 10 + 1 = 21.
