@@ -44,10 +44,10 @@ public class SimBattleMarchCancel
 					// of adding to it, and OnEnable then redraws it.
 					uimenur.m_TimeMonsterScript.ClearTaskMarch();
 
-					var list0 = dict["task_sortie"] as System.Collections.Generic.List<object>;
-					ServerUtility.Parse_SIM_TaskSortieData(list0, out UIInfoTimeMonster.m_TaskSortie);
-					var list1 = dict["task_return"] as System.Collections.Generic.List<object>;
-					ServerUtility.Parse_SIM_TaskReturnData(list1, out UIInfoTimeMonster.m_TaskReturn);
+					var lst_task_sortie = dict["task_sortie"] as System.Collections.Generic.List<object>;
+					ServerUtility.Parse_SIM_TaskSortieData(lst_task_sortie, out UIInfoTimeMonster.m_TaskSortie);
+					var lst_task_return = dict["task_return"] as System.Collections.Generic.List<object>;
+					ServerUtility.Parse_SIM_TaskReturnData(lst_task_return, out UIInfoTimeMonster.m_TaskReturn);
 					uimenur.m_TimeMonsterScript.OnEnable();
 				}
 			}
