@@ -10,7 +10,7 @@ public partial class ActMain : MonoBehaviour
     /// </summary>
     private void AttackCollision()
     {
-        for (int player_idx = 0; player_idx < 4; player_idx++)
+        for (int player_idx = 0; player_idx < ActDef.ACT_PLAYER_MAX; player_idx++)
         {
             if (m_player[player_idx] != null && m_player[player_idx].IsCalc())
             {
@@ -110,7 +110,7 @@ public partial class ActMain : MonoBehaviour
                                     }
                                     if ((int)hit_data.hit_target == (int)ACT_ATTACK_HIT_TARGET.ENEMY)
                                     {
-                                        for (int enemy_idx = 0; enemy_idx < 30; enemy_idx++)
+                                        for (int enemy_idx = 0; enemy_idx < ActDef.ACT_ENEMY_MAX; enemy_idx++)
                                         {
                                             if (m_enemy[enemy_idx] != null && m_enemy[enemy_idx].IsCalc())
                                             {
@@ -150,7 +150,7 @@ public partial class ActMain : MonoBehaviour
                                         // Bosses are checked part by part. One attack can hit
                                         // several parts of the same boss, and IsDamage decides
                                         // whether each one counts.
-                                        for (int boss_idx = 0; boss_idx < 5; boss_idx++)
+                                        for (int boss_idx = 0; boss_idx < ActDef.ACT_ENEMY_BOSS_MAX; boss_idx++)
                                         {
                                             if (m_boss[boss_idx] != null && m_boss[boss_idx].IsCalc())
                                             {
@@ -196,7 +196,7 @@ public partial class ActMain : MonoBehaviour
                                         // The loop includes player_idx itself, so the attacker is
                                         // tested against its own body. IsDamage decides whether
                                         // that counts.
-                                        for (int coli_target_idx = 0; coli_target_idx < 4; coli_target_idx++)
+                                        for (int coli_target_idx = 0; coli_target_idx < ActDef.ACT_PLAYER_MAX; coli_target_idx++)
                                         {
                                             if (m_player[coli_target_idx] != null && m_player[coli_target_idx].IsCalc())
                                             {
@@ -248,7 +248,7 @@ public partial class ActMain : MonoBehaviour
                                         {
                                             m_player[player_idx].m_hit_coli_pos = m_player[player_idx].m_model.m_kosi_pos;
                                         }
-                                        for (int coli_target_idx = 0; coli_target_idx < 4; coli_target_idx++)
+                                        for (int coli_target_idx = 0; coli_target_idx < ActDef.ACT_PLAYER_MAX; coli_target_idx++)
                                         {
                                             if (m_player[coli_target_idx] != null && m_player[coli_target_idx].IsCalc())
                                             {
@@ -297,7 +297,7 @@ public partial class ActMain : MonoBehaviour
                                         }
                                         if (coli_target_exist)
                                         {
-                                            for (int enemy_idx = 0; enemy_idx < 30; enemy_idx++)
+                                            for (int enemy_idx = 0; enemy_idx < ActDef.ACT_ENEMY_MAX; enemy_idx++)
                                             {
                                                 if (m_enemy[enemy_idx] != null && m_enemy[enemy_idx].IsCalc())
                                                 {
@@ -323,7 +323,7 @@ public partial class ActMain : MonoBehaviour
                                                     }
                                                 }
                                             }
-                                            for (int boss_idx = 0; boss_idx < 5; boss_idx++)
+                                            for (int boss_idx = 0; boss_idx < ActDef.ACT_ENEMY_BOSS_MAX; boss_idx++)
                                             {
                                                 if (m_boss[boss_idx] != null && m_boss[boss_idx].IsCalc())
                                                 {
@@ -368,7 +368,7 @@ public partial class ActMain : MonoBehaviour
         }
         // Enemy attacks. For enemies, hit_target ENEMY means the attack aims at players and PLAYER
         // means it aims at other enemies. This is the reverse of the player section above.
-        for (int enemy_idx = 0; enemy_idx < 30; enemy_idx++)
+        for (int enemy_idx = 0; enemy_idx < ActDef.ACT_ENEMY_MAX; enemy_idx++)
         {
             if (m_enemy[enemy_idx] != null && m_enemy[enemy_idx].IsCalc())
             {
@@ -419,7 +419,7 @@ public partial class ActMain : MonoBehaviour
                                 skill_eff_rate = 1.0f;
                                 if ((int)hit_data.hit_target == (int)ACT_ATTACK_HIT_TARGET.ENEMY)
                                 {
-                                    for (int player_idx = 0; player_idx < 4; player_idx++)
+                                    for (int player_idx = 0; player_idx < ActDef.ACT_PLAYER_MAX; player_idx++)
                                     {
                                         if (m_player[player_idx] != null && m_player[player_idx].IsCalc())
                                         {
@@ -474,7 +474,7 @@ public partial class ActMain : MonoBehaviour
                                 {
                                     // Enemy-on-enemy checks include the attacker itself. IsDamage
                                     // is the only filter.
-                                    for (int coli_target_idx = 0; coli_target_idx < 30; coli_target_idx++)
+                                    for (int coli_target_idx = 0; coli_target_idx < ActDef.ACT_ENEMY_MAX; coli_target_idx++)
                                     {
                                         if (m_enemy[coli_target_idx] != null && m_enemy[coli_target_idx].IsCalc())
                                         {
@@ -511,7 +511,7 @@ public partial class ActMain : MonoBehaviour
         }
         // Boss attacks use the same target mapping as enemy attacks. PLAYER-target boss hits test
         // both normal enemies and boss parts.
-        for (int boss_idx = 0; boss_idx < 5; boss_idx++)
+        for (int boss_idx = 0; boss_idx < ActDef.ACT_ENEMY_BOSS_MAX; boss_idx++)
         {
             if (m_boss[boss_idx] != null && m_boss[boss_idx].IsCalc())
             {
@@ -560,7 +560,7 @@ public partial class ActMain : MonoBehaviour
                                 skill_eff_rate = 1.0f;
                                 if ((int)hit_data.hit_target == (int)ACT_ATTACK_HIT_TARGET.ENEMY)
                                 {
-                                    for (int player_idx = 0; player_idx < 4; player_idx++)
+                                    for (int player_idx = 0; player_idx < ActDef.ACT_PLAYER_MAX; player_idx++)
                                     {
                                         if (m_player[player_idx] != null && m_player[player_idx].IsCalc())
                                         {
@@ -603,7 +603,7 @@ public partial class ActMain : MonoBehaviour
                                 }
                                 else if ((int)hit_data.hit_target == (int)ACT_ATTACK_HIT_TARGET.PLAYER)
                                 {
-                                    for (int enemy_idx = 0; enemy_idx < 30; enemy_idx++)
+                                    for (int enemy_idx = 0; enemy_idx < ActDef.ACT_ENEMY_MAX; enemy_idx++)
                                     {
                                         if (m_enemy[enemy_idx] != null && m_enemy[enemy_idx].IsCalc())
                                         {
@@ -631,7 +631,7 @@ public partial class ActMain : MonoBehaviour
                                             }
                                         }
                                     }
-                                    for (int boss_coli_idx = 0; boss_coli_idx < 5; boss_coli_idx++)
+                                    for (int boss_coli_idx = 0; boss_coli_idx < ActDef.ACT_ENEMY_BOSS_MAX; boss_coli_idx++)
                                     {
                                         if (m_boss[boss_coli_idx] != null && m_boss[boss_coli_idx].IsCalc())
                                         {
@@ -727,7 +727,7 @@ public partial class ActMain : MonoBehaviour
                             skill_eff_rate = 1.0f;
                             if ((int)hit_data.hit_target == (int)ACT_ATTACK_HIT_TARGET.ENEMY)
                             {
-                                for (int player_idx = 0; player_idx < 4; player_idx++)
+                                for (int player_idx = 0; player_idx < ActDef.ACT_PLAYER_MAX; player_idx++)
                                 {
                                     if (m_player[player_idx] != null && m_player[player_idx].IsCalc())
                                     {
@@ -819,7 +819,7 @@ public partial class ActMain : MonoBehaviour
                             }
                             else if ((int)hit_data.hit_target == (int)ACT_ATTACK_HIT_TARGET.PLAYER)
                             {
-                                for (int coli_enemy_idx = 0; coli_enemy_idx < 30; coli_enemy_idx++)
+                                for (int coli_enemy_idx = 0; coli_enemy_idx < ActDef.ACT_ENEMY_MAX; coli_enemy_idx++)
                                 {
                                     if (m_enemy[coli_enemy_idx] != null && m_enemy[coli_enemy_idx].IsCalc())
                                     {
@@ -1046,7 +1046,7 @@ public partial class ActMain : MonoBehaviour
                             skill_eff_rate = 1.0f;
                             if ((int)hit_data.hit_target == (int)ACT_ATTACK_HIT_TARGET.ENEMY)
                             {
-                                for (int enemy_idx = 0; enemy_idx < 30; enemy_idx++)
+                                for (int enemy_idx = 0; enemy_idx < ActDef.ACT_ENEMY_MAX; enemy_idx++)
                                 {
                                     if (m_enemy[enemy_idx] != null && m_enemy[enemy_idx].IsCalc())
                                     {
@@ -1104,7 +1104,7 @@ public partial class ActMain : MonoBehaviour
                                         }
                                     }
                                 }
-                                for (int boss_idx = 0; boss_idx < 5; boss_idx++)
+                                for (int boss_idx = 0; boss_idx < ActDef.ACT_ENEMY_BOSS_MAX; boss_idx++)
                                 {
                                     if (m_boss[boss_idx] != null && m_boss[boss_idx].IsCalc())
                                     {
@@ -1172,7 +1172,7 @@ public partial class ActMain : MonoBehaviour
                             }
                             else if ((int)hit_data.hit_target == (int)ACT_ATTACK_HIT_TARGET.PLAYER)
                             {
-                                for (int coli_target_idx = 0; coli_target_idx < 4; coli_target_idx++)
+                                for (int coli_target_idx = 0; coli_target_idx < ActDef.ACT_PLAYER_MAX; coli_target_idx++)
                                 {
                                     if (m_player[coli_target_idx] != null && m_player[coli_target_idx].IsCalc())
                                     {
