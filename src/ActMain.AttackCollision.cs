@@ -21,7 +21,7 @@ public partial class ActMain : MonoBehaviour
                 {
                     // Each character can hold up to ACT_ATTACK_JOB_SET_COUNT_MAX attack slots at
                     // once. An empty slot comes back as null and is skipped.
-                    for (int j = 0; j < (int)CActCharaBase.ACT_ATTACK_JOB_SET_COUNT_MAX; j++)
+                    for (int j = 0; j < CActCharaBase.ACT_ATTACK_JOB_SET_COUNT_MAX; j++)
                     {
                         ActAttackData attack;
                         attack = null;
@@ -372,7 +372,7 @@ public partial class ActMain : MonoBehaviour
         {
             if (m_enemy[enemy_idx] != null && m_enemy[enemy_idx].IsCalc())
             {
-                for (int j = 0; j < (int)CActCharaBase.ACT_ATTACK_JOB_SET_COUNT_MAX; j++)
+                for (int j = 0; j < CActCharaBase.ACT_ATTACK_JOB_SET_COUNT_MAX; j++)
                 {
                     ActAttackData attack;
                     attack = null;
@@ -515,7 +515,7 @@ public partial class ActMain : MonoBehaviour
         {
             if (m_boss[boss_idx] != null && m_boss[boss_idx].IsCalc())
             {
-                for (int j = 0; j < (int)CActCharaBase.ACT_ATTACK_JOB_SET_COUNT_MAX; j++)
+                for (int j = 0; j < CActCharaBase.ACT_ATTACK_JOB_SET_COUNT_MAX; j++)
                 {
                     ActAttackData attack;
                     attack = null;
