@@ -35,7 +35,7 @@ public partial class ActMain : MonoBehaviour {
 		place_data = ActLoadData.GetActPlacementData( stage_data.placement_id );
 
 		// 敵の読み込み
-		m_enemy = new CActEnemy[30];
+		m_enemy = new CActEnemy[ActDef.ACT_ENEMY_MAX];
 		
 		int		en_count = 0;
 		
@@ -93,7 +93,7 @@ public partial class ActMain : MonoBehaviour {
 
 
 		// ボスの読み込み
-		m_boss = new CActEnemyBoss[5];
+		m_boss = new CActEnemyBoss[ActDef.ACT_ENEMY_BOSS_MAX];
 
 		for( int i=0; i<5; i++ ){
 
