@@ -811,8 +811,8 @@ public partial class ActMain : MonoBehaviour {
 		ProfilerScript.GetInstance(0).Print();
 
 		//プレイヤー
-		m_player = new CActPlayer[4];
-		for(int i=0;i<4;i++){
+		m_player = new CActPlayer[ActDef.ACT_PLAYER_MAX];
+		for(int i=0;i<ActDef.ACT_PLAYER_MAX;i++){
 
 			if( m_abort_end ){
 				yield break;
