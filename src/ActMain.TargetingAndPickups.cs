@@ -23,7 +23,7 @@ public partial class ActMain : MonoBehaviour
     m_camera.m_target_chara_idx = -1;
     m_camera.m_target_chara_type = ACT_CHARA_TYPE.NONE;
 
-    for (int i = 0; i < 30; i++) {
+    for (int i = 0; i < ActDef.ACT_ENEMY_MAX; i++) {
       CActEnemy enemy = m_enemy [i];
       // The self player's m_next_in_flag gates every candidate, so no target is chosen at all
       // while it is false.
@@ -45,7 +45,7 @@ public partial class ActMain : MonoBehaviour
       }
     }
 
-    for (int i = 0; i < 5; i++) {
+    for (int i = 0; i < ActDef.ACT_ENEMY_BOSS_MAX; i++) {
       CActEnemyBoss enemy_boss = m_boss [i];
       if (enemy_boss != null && enemy_boss.IsCalc_live () && m_next_in_flag[ActDef.m_self_id] && !enemy_boss.m_no_target_flag) {
         float dx = enemy_boss.m_model.m_pos.x - m_player[ActDef.m_self_id].m_model.m_pos.x;
@@ -130,7 +130,7 @@ public partial class ActMain : MonoBehaviour
     }
 
     bool brk = false;
-    for (int i = 0; i < 30; i++) {
+    for (int i = 0; i < ActDef.ACT_ENEMY_MAX; i++) {
       CActEnemy enemy = m_enemy [i];
       if (enemy != null && enemy.IsCalc_live () && m_next_in_flag[ActDef.m_self_id] && !enemy.m_no_target_flag) {
         // When the previous target was a player, enemies count even if off screen; bosses below
@@ -163,7 +163,7 @@ public partial class ActMain : MonoBehaviour
       }
     }
 
-    for (int i = 0; i < 5; i++) {
+    for (int i = 0; i < ActDef.ACT_ENEMY_BOSS_MAX; i++) {
       CActEnemyBoss enemy_boss = m_boss [i];
       if (enemy_boss != null && enemy_boss.IsCalc_live () && m_next_in_flag[ActDef.m_self_id] && !enemy_boss.m_no_target_flag) {
         if (enemy_boss != null && m_ui.IsInScreen (enemy_boss.m_model.m_pos)) {
@@ -550,7 +550,7 @@ public partial class ActMain : MonoBehaviour
     m_ui.ChangeSkillIcon(m_player[ActDef.m_self_id].m_skill_set_type);
 
     // 幽霊もスキル変更する
-    for (int i = 0; i < 4; i++) {
+    for (int i = 0; i < ActDef.ACT_PLAYER_MAX; i++) {
       // Ghost players other than self follow the local player's skill change; this assumes
       // m_player[i] exists for each ghost slot.
       if(ActDef.m_self_id != i && ActDef.act_load_param.player[i].ghost){
@@ -585,7 +585,7 @@ public partial class ActMain : MonoBehaviour
   public static bool IsPlayerAllDead()
   {
     bool all_dead = true;
-    for (int i = 0; i < 4; i++) {
+    for (int i = 0; i < ActDef.ACT_PLAYER_MAX; i++) {
       if (m_player [i] != null) {
         if(m_player[i].IsCalc_live()){
           all_dead = false;
