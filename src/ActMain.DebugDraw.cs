@@ -192,7 +192,7 @@ public partial class ActMain : MonoBehaviour
             DebugPrint.Draw(); add_count++;
             DebugPrint.Draw(); add_count++;
 			// One row per player slot that is filled.
-			for (int i = 0; i < 4; ++i) {
+			for (int i = 0; i < ActDef.ACT_PLAYER_MAX; ++i) {
 				if (m_player[i] != null) {
                     DebugPrint.Draw(); add_count++;
 				} 
@@ -265,7 +265,7 @@ public partial class ActMain : MonoBehaviour
 
             DebugPrint.Draw(); add_count++;
             DebugPrint.Draw(); add_count++;
-            for (int i = 0; i < 4; ++i)
+            for (int i = 0; i < ActDef.ACT_PLAYER_MAX; ++i)
             {
                 if (m_player[i] != null)
                 {
@@ -296,7 +296,7 @@ public partial class ActMain : MonoBehaviour
 		if (DBGPRM.DEBUG_SPHERE == true)
 		{
 		
-			for (int k = 0; k < 4; k++)
+			for (int k = 0; k < ActDef.ACT_PLAYER_MAX; k++)
 			{
 				if (m_player [k] != null && m_player[k].IsCalc())
 				{
@@ -329,7 +329,7 @@ public partial class ActMain : MonoBehaviour
 				}
 			}
 		
-			for (int k = 0; k < 30; k++)
+			for (int k = 0; k < ActDef.ACT_ENEMY_MAX; k++)
 			{
 				if (m_enemy [k] != null && m_enemy[k].IsCalc())
 				{
@@ -358,7 +358,7 @@ public partial class ActMain : MonoBehaviour
 				}
 			}
 			
-			for (int k = 0; k < 5; k++)
+			for (int k = 0; k < ActDef.ACT_ENEMY_BOSS_MAX; k++)
 			{
 				if (m_boss [k] != null && m_boss[k].IsCalc())
 				{
@@ -412,7 +412,7 @@ public partial class ActMain : MonoBehaviour
 		
 		if (DBGPRM.DEBUG_SPHERE == true)
 		{
-			for (int k = 0; k < 4; k++)
+			for (int k = 0; k < ActDef.ACT_PLAYER_MAX; k++)
 			{
 				if (m_player [k] != null && m_player[k].IsCalc())
 				{
@@ -521,7 +521,7 @@ public partial class ActMain : MonoBehaviour
 				}
 			}
 			
-			for (int k = 0; k < 30; k++)
+			for (int k = 0; k < ActDef.ACT_ENEMY_MAX; k++)
 			{
 				if (m_enemy [k] != null && m_enemy[k].IsCalc())
 				{
@@ -582,7 +582,7 @@ public partial class ActMain : MonoBehaviour
 				}
 			}
 			
-			for (int k = 0; k < 5; k++)
+			for (int k = 0; k < ActDef.ACT_ENEMY_BOSS_MAX; k++)
 			{
 				if (m_boss [k] != null && m_boss[k].IsCalc())
 				{
@@ -717,7 +717,7 @@ public partial class ActMain : MonoBehaviour
 		
 		if (DBGPRM.DEBUG_SPHERE == true)
 		{
-			for (int k = 0; k < 4; k++)
+			for (int k = 0; k < ActDef.ACT_PLAYER_MAX; k++)
 			{
 				if (m_player [k] != null && m_player[k].IsCalc())
 				{
@@ -725,7 +725,7 @@ public partial class ActMain : MonoBehaviour
 				}
 			}
 
-			for (int k = 0; k < 30; k++)
+			for (int k = 0; k < ActDef.ACT_ENEMY_MAX; k++)
 			{
 				if (m_enemy [k] != null && m_enemy[k].IsCalc())
 				{
@@ -733,7 +733,7 @@ public partial class ActMain : MonoBehaviour
 				}
 			}
 			
-			for (int k = 0; k < 5; k++)
+			for (int k = 0; k < ActDef.ACT_ENEMY_BOSS_MAX; k++)
 			{
 				if (m_boss [k] != null && m_boss[k].IsCalc())
 				{
