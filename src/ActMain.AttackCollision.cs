@@ -644,11 +644,7 @@ public partial class ActMain : MonoBehaviour
                                                     Vector3 col_pos;
                                                     col_pos = m_boss[boss_coli_idx].GetNodePos(enb_data.hit[parts_idx].node);
                                                     float col_rad;
-                                                    // In this branch only, the boss part radius is
-                                                    // multiplied by 0.01. For example, 150 becomes 1.5.
-                                                    // Every other section passes the table radius
-                                                    // unchanged.
-                                                    col_rad = enb_data.hit[parts_idx].radius * 0.01f;
+                                                    col_rad = enb_data.hit[parts_idx].radius;
                                                     float col_deg;
                                                     col_deg = 0.0f;
                                                     if (CActCharaBase.CalcAttackColi(ref col_deg, hit_data, hit_frame, m_boss[boss_idx].m_hit_coli_pos, col_pos, col_rad, skill_eff_rate))
