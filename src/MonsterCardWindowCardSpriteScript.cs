@@ -56,9 +56,10 @@ public class MonsterCardWindowCardSpriteScript : MonoBehaviour {
         initializeCore();
     }
 
-    public void Initialize( Texture2D texture )
+    public void Initialize( Texture2D texture, Texture2D aTexture )
     {
         this.Texture = texture;
+        this.ATexture = aTexture;
         initializeCore();
     }
     

@@ -164,8 +164,8 @@ public class MonsterCardWindowInnerScript : MonoBehaviour
             = m_FullSizeSprite.GetComponent<MonsterCardWindowCardSpriteScript>();
         MonsterCardWindowCardSpriteScript cardSpriteScript
             = m_CardSprite.GetComponent<MonsterCardWindowCardSpriteScript>();
-        // Reuses the texture already chosen for the card, including the edition choice.
-        spriteScript.Initialize(cardSpriteScript.Texture);
+        // Reuses the textures already chosen for the card, including the edition choice.
+        spriteScript.Initialize(cardSpriteScript.Texture, cardSpriteScript.ATexture);
 
         MonsterCardWindowCardParamScript paramScript
             = m_FullSizeSprite.GetComponent<MonsterCardWindowCardParamScript>();
