@@ -47,8 +47,8 @@ public class ServerComWork
 	{
 		"ja_JP",
 		"en_US",
-		"zh_TW",
 		"zh_CN",
+		"zh_TW",
 		"ko_KR",
 		"fr_FR",
 		"de_DE",

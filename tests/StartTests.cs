@@ -22,6 +22,13 @@ public class StartTests
 		new GameObject( "BootSequence" ).AddComponent<BootSequence>();
 		Assert.EndsWith( "/client/", ServerComWork.stOpURL );
 		Assert.Equal( 0, PlayerPrefs.GetInt( ServerComWork.UserPreferences.m_keyDeviceType, -1 ) );
+
+		// Simplified Chinese takes the mainland locale with its "sc/" pages.
+		ServerComWork.UserPrefs.SetLanguage( MLTable.Language.Chinese );
+		new GameObject( "BootSequence" ).AddComponent<BootSequence>();
+		Assert.EndsWith( "sc/client/", ServerComWork.stOpURL );
+		Assert.Equal( "zh_CN", ServerComWork.stLocale );
+		PlayerPrefs.DeleteKey( ServerComWork.UserPreferences.m_keyLanguage );
 	}
 
 	[Fact]
