@@ -50,10 +50,7 @@ public class SimFieldBattleMarch
         string url = getURL();
         WWWForm form = getForm(type, from_field_id, to_field_id, unit_idx);
 
-        // The response type is SimFieldBattleMarchConfirm, the same one used by the confirm
-        // request, so replies are routed to the confirm handler type rather than a march-specific
-        // one.
-        ServerWebRequest swre = new ServerWebRequest(url, form, ServerComWork.hsHeader, dlgt, ServerConst.RESPONSE_TYPE.SimFieldBattleMarchConfirm, isTerminator);
+        ServerWebRequest swre = new ServerWebRequest(url, form, ServerComWork.hsHeader, dlgt, ServerConst.RESPONSE_TYPE.SimFieldBattleMarch, isTerminator);
 
         return swre;
     }
