@@ -65,7 +65,7 @@ public class SkitSentence_FLASH : SkitSentence
 
 
 /// <summary>
-/// Parses an ITEM line as slot first, then item id; the stage's PushItem takes them in the opposite
+/// Parses an ITEM line as slot first, then item id, and hands them on in the stage's PushItem
 /// order.
 /// </summary>
 public class SkitSentence_ITEM : SkitSentence
@@ -80,7 +80,7 @@ public class SkitSentence_ITEM : SkitSentence
 		int position = int.Parse(arguments[1]) ;
 		int item_id = int.Parse(arguments[2]) ;
 
-		skitContext.AddItem(position, item_id) ;
+		skitContext.AddItem(item_id, position) ;
 	}
 }
 
