@@ -125,8 +125,9 @@ public class ActLobbyScript : MonoBehaviour
 		if (ServerComWork.userID > 0) {
 			this.RequestActPlayRegulation();
 		}
-		// Waits until the regulation response fills in the party data and sets this flag.
-		while (!ActDef.act_load_param_set_flag) {
+		// Waits until the regulation response fills in the party data and sets this flag; with no
+		// login none is asked, and the action game starts without load parameters.
+		while (ServerComWork.userID > 0 && !ActDef.act_load_param_set_flag) {
 			yield return null;
 		}
 		yield return new WaitForSeconds(fTime);
