@@ -209,11 +209,11 @@ public class ActDef : MonoBehaviour
 	public const int TREBOX_MAX					= ACT_TAKARA_STAGE_MAX;
 	public const int HEAL_STONE_MAX				= ACT_HEAL_STONE_STAGE_MAX;
 	/// <summary>
-	/// A placement holds three stage slots (ActPlacementData.place_stage) and its enemy table as
-	/// many packs as ACT_PLACE_ENEMY_PACK_MAX.
+	/// A placement holds three stage slots (ActPlacementData.place_stage); each slot's enemy data
+	/// (ActPlacementEnData.enemy) holds a pack of ACT_ENEMY_ONE_PACK_MAX enemies.
 	/// </summary>
 	public const int MAX_PLACE_STAGE			= 3;
-	public const int MAX_PLACE_EN_DATA			= ACT_PLACE_ENEMY_PACK_MAX;
+	public const int MAX_PLACE_EN_DATA			= ACT_ENEMY_ONE_PACK_MAX;
 //状態
 	public const int ACT_EXIST_ON				= (int)ACT_EXIST.ON;
 	public const int ACT_EXIST_DEAD_WAIT		= (int)ACT_EXIST.DEAD_WAIT;
